@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Keeps its GameObject alive when a new scene loads.
+/// </summary>
+public class DoNotDestoryMe : MonoBehaviour
+{
+	public DoNotDestoryMe()
+	{
+	}
+
+	private void Awake()
+	{
+		// Done in Awake so the object survives the first scene change.
+		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+	}
+
+	private void Update()
+	{
+	}
+
+}

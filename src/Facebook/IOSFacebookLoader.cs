@@ -1,0 +1,10 @@
+using FB;
+using UnityEngine;
+
+namespace Facebook
+{
+	public class IOSFacebookLoader : CompiledFacebookLoader {
+		public IOSFacebookLoader() {}
+	  protected override IFacebook fb { get { return FBComponentFactory.GetComponent<IOSFacebook>(IfNotExist.AddNew); } }
+	}
+}

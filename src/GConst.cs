@@ -1,0 +1,8 @@
+public class GConst
+{
+
+    public GConst()
+    {
+
+    }
+}

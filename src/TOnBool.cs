@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback with one bool argument.
+/// </summary>
+public delegate void TOnBool(bool iValue);

@@ -1,0 +1,6 @@
+using System;
+
+/// <summary>
+/// Callback with a string array.
+/// </summary>
+public delegate void TOnStringAy(String[] iValueAy);

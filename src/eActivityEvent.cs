@@ -1,0 +1,8 @@
+public enum eActivityEvent
+{
+    /// <summary>
+    /// Two activity phases.
+    /// </summary>
+    First,
+    Second
+}

@@ -1,0 +1,8 @@
+public enum eAppointMode
+{
+    /// <summary>
+    /// Appointment can be to captain or vice captain.
+    /// </summary>
+    Captain,
+    ViceCaptain,
+}
