@@ -1,17 +1,6 @@
 using System.Collections;
 using UnityEngine;
 
-//色鏡
-public enum eCameraColor
-{
-	CC_Null,	//0 無色鏡
-	CC_W0,		//1
-	CC_W1,		//2
-	CC_W2,		//3
-	CC_W3,		//4
-	CC_W4,		//5
-}
-
 public class MCameraColor : MonoBehaviour 
 {	
 	#region Inspector

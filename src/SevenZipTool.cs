@@ -2,6 +2,8 @@ using System;
 using System.Text;
 using System.IO;
 using SevenZip.Compression.LZMA;
+using Encoder = SevenZip.Compression.LZMA.Encoder;
+using Decoder = SevenZip.Compression.LZMA.Decoder;
 
 public static class SevenZipTool
 {

@@ -22,7 +22,7 @@ public class TDateTimeConverter : JsonConverter
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
 		// Only integer tokens are accepted; a null or a date string throws.
-		if(reader.TokenType != JsonToken.Integer )
+		if(reader.TokenType != Newtonsoft.Json.JsonToken.Integer )
 			throw new Exception(string.Format("Unexpected token parsing date. Expected Integer, got {0}.", reader.TokenType));
 		
 		long mJavaMilliSecond = (long)reader.Value;

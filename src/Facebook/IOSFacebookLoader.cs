@@ -1,4 +1,3 @@
-using FB;
 using UnityEngine;
 
 namespace Facebook

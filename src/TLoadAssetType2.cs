@@ -1,0 +1,6 @@
+/// <summary>
+/// Parameter type of the TLoadOneAsset2 delegate, which nothing calls.
+/// </summary>
+public struct TLoadAssetType2
+{
+}

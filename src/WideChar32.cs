@@ -1,0 +1,23 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using Newtonsoft.Json;
+
+/// <summary>
+/// Text of at most 31 characters; in XML and JSON it is a plain string.
+/// </summary>
+[Serializable]
+[JsonConverter(typeof(WideCharConverter))]
+public struct WideChar32 : IXmlSerializable
+{
+	public char[] Text;
+
+	public override string ToString() { return WideChar.ToText(Text); }
+	public static implicit operator string(WideChar32 iValue) { return iValue.ToString(); }
+	public static implicit operator WideChar32(string iValue) { return new WideChar32 { Text = WideChar.ToChars(iValue, 32) }; }
+
+	public XmlSchema GetSchema() { return null; }
+	public void ReadXml(XmlReader iReader) { Text = WideChar.ReadXml(iReader, 32); }
+	public void WriteXml(XmlWriter iWriter) { iWriter.WriteString(ToString()); }
+}
