@@ -14,6 +14,7 @@ public static class GMachineSys
 	/// </summary>
 	public static void Init()
 	{
+		mNowMode = cFindMode;
 		if (mNowMode == eMachineMode.Tablet)
 		{
 			GAssetDLoad.AssetBaseType = EAssetBaseType.Pad;

@@ -229,8 +229,7 @@ public class MLoadUI : MonoBehaviour
             return;
         }
 
-        // The bar fills at 1.0 per second until it reaches mLimitLoadValue. A step that would pass
-        // the limit is not written, so the bar holds where it is.
+        // The bar fills at 1.0 per second until it reaches mLimitLoadValue.
         float aValue = mLoadBar.sliderValue;
 
         aValue += Time.deltaTime;
@@ -238,10 +237,7 @@ public class MLoadUI : MonoBehaviour
         {
             aValue = mLimitLoadValue;
         }
-        else
-        {
-            mLoadBar.sliderValue = aValue;
-        }
+        mLoadBar.sliderValue = aValue;
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for Unity's asset loading, Application and PlayerPrefs. An asset bundle is the folder
 // Bundles/<name>/ beside the program, Resources.Load reads Resources/<path>.*: text files load as TextAsset, an
-// empty .prefab as a blank GameObject, sound files as AudioClip, other files as blank Texture2D.
+// empty .prefab as a blank GameObject, font files as Font, sound files as AudioClip, other files as blank Texture2D.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +46,8 @@ namespace UnityEngine
 					aAsset = new TextAsset { bytes = File.ReadAllBytes(iFile) }; break;
 				case ".prefab":
 					aAsset = new GameObject(aName, true) { mBlank = true }; break;
+				case ".ttf": case ".otf":
+					aAsset = new Font(); break;
 				case ".wav": case ".ogg": case ".mp3":
 					aAsset = new AudioClip(); break;
 				default:

@@ -14,5 +14,12 @@ namespace UnityEngine
 		public int fontSize;
 		public FontStyle fontStyle;
 		public Color color = Color.white;
+		public Font font;
+	}
+
+	// A font asset: the material its glyphs draw with.
+	public class Font : Object
+	{
+		public Material material = new Material(Shader.Find("Font"));
 	}
 }

@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using System.Xml;
+using UnityEngine;
+
+/// <summary>
+/// Client build settings, read from Settings.xml beside the program.
+/// </summary>
+public static class CSystem
+{
+	private static XmlDocument sSettings;
+
+	public static readonly string cLanguage = Setting("Language");
+	public static readonly string Ver = Setting("Ver");
+	public static readonly string cSavePath = Application.persistentDataPath;
+	public static bool sDebugFlag = Setting("DebugFlag") == "true";
+
+	/// <summary>
+	/// The text of the named setting, or null when Settings.xml does not hold it.
+	/// </summary>
+	public static string Setting(string iName)
+	{
+		if (sSettings == null)
+		{
+			sSettings = new XmlDocument();
+			sSettings.Load(Path.Combine(AppContext.BaseDirectory, "Settings.xml"));
+		}
+		XmlNode aNode = sSettings.DocumentElement.SelectSingleNode(iName);
+		return aNode == null ? null : aNode.InnerText;
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Build switches, read from Settings.xml.
+/// </summary>
+public static class DefineCenter
+{
+	public static bool sDebugMode = CSystem.Setting("DebugMode") == "true";
+	public static bool sNODecompress = CSystem.Setting("NODecompress") == "true";
+}

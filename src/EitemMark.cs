@@ -1,0 +1,8 @@
+/// <summary>
+/// Bits of an equipment item's Mark.
+/// </summary>
+public enum EitemMark
+{
+	Equipped,
+	Lock,
+}

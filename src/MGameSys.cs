@@ -1,0 +1,82 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The game's root object. It holds the cameras and the 2D UI anchor, runs the boot (settings, text, the
+/// loading screen and its table loaders, then the login title) and lives through scene loads.
+/// </summary>
+public class MGameSys : MonoBehaviour
+{
+	public static MGameSys Self;
+
+	public GameObject Anchor2D;
+	public Camera mCamera2D;
+	public Camera mCamera3D;
+	public Camera mCamera;
+	public int mMemoryLevel = 1;
+	public bool IsFacebookAccount;
+	public TTimeEvent mTimeEvent = new TTimeEvent();
+
+	public static Coroutine DoStartCoroutine(IEnumerator iRoutine)
+	{
+		return Self.StartCoroutine(iRoutine);
+	}
+
+	public void LoadingIsOpen(bool iOpen = true, eLoadAnimState iKind = eLoadAnimState.None)
+	{
+		MLoadUI.Self.Open(iOpen, iKind);
+	}
+
+	/// <summary>
+	/// Builds the NGUI root (UIRoot/Camera/Anchor) and the 3D camera.
+	/// </summary>
+	void Awake()
+	{
+		Self = this;
+		DontDestroyOnLoad(gameObject);
+
+		GameObject aRoot = new GameObject("UIRoot");
+		aRoot.AddComponent<UIRoot>();
+		DontDestroyOnLoad(aRoot);
+		mCamera2D = new GameObject("Camera").AddComponent<Camera>();
+		mCamera2D.orthographic = true;
+		mCamera2D.AddComponent<UICamera>();
+		aRoot.AddChild(mCamera2D.gameObject);
+		Anchor2D = new GameObject("Anchor");
+		mCamera2D.AddChild(Anchor2D);
+
+		mCamera3D = new GameObject("Main Camera").AddComponent<Camera>();
+		mCamera3D.tag = "MainCamera";
+		mCamera3D.AddComponent<Color3Grading>().enabled = false;
+		gameObject.AddChild(mCamera3D.gameObject);
+		mCamera = mCamera3D;
+
+		new GameObject().AddComponent<MMessageBox>();
+	}
+
+	IEnumerator Start()
+	{
+		GMachineSys.Init();
+		GCheckVer.Init();
+		yield return StartCoroutine(TUITextManager.Init());
+		yield return StartCoroutine(TDynamicTextManager.Init());
+		yield return StartCoroutine(MInfoBox.Init());
+		yield return StartCoroutine(TConnectManager.Init());
+
+		MLoadUI.Init();
+		yield return StartCoroutine(MLoadUI.Self.ChangeLoadPic());
+		LoadingIsOpen(true);
+		yield return StartCoroutine(MLoadUI.Self.StartLoad(AllLoadFinish,
+			TDataManger.Init(), TDefineParmMgr.Init(), TFileMonster.Init(), TFileSkill.Init(), TEquip.Init(),
+			TWeaponRefineData.Init(), TFileFormation.Init(), TFileMMos.Init(), TFileDMMon.Init(), TFaceTimeData.Init(), TFacceEmotionStrData.Init(),
+			TPlayerStateAddData.Init(), TMonsterHistoryData.Init(), TFileWar.Init(), TFileYYWar.Init(), TFilePushWar.Init(),
+			TFileMBonusTime.Init(), TFileBonus.Init(), TFileRoomFogInfo.Init(), TPlotTalk.Init(), TMovie.Init(),
+			TFileSever.Init(), TFileWeb.Init()));
+	}
+
+	private void AllLoadFinish()
+	{
+		LoadingIsOpen(false);
+		StartCoroutine(TLoginManager.Init());
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Fight constants.
+/// </summary>
+public static class PuzzleConst
+{
+	/// <summary>
+	/// Stat multiplier of a locked equipment item.
+	/// </summary>
+	public const float FlashCardTimes = 1.5f;
+}

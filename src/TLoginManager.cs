@@ -1,0 +1,38 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The login title screen, built from the LoginMenu package.
+/// </summary>
+public class TLoginManager
+{
+	public static TLoginManager Self;
+	public MLoginUI mUI;
+
+	public static IEnumerator Init()
+	{
+		if (Self != null) yield break;
+
+		Self = new TLoginManager();
+		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.LoginMenu, Self.FinishData));
+	}
+
+	private IEnumerator FinishData(UnityEngine.Object[] iBundle)
+	{
+		yield return true;
+		GameObject aObj = iBundle.Build("LoginMenu", "LoginMenu");
+		GAssetDLoad.FreeBundle(CBundle.LoginMenu);
+		mUI = aObj.AddComponent<MLoginUI>();
+		MGameSys.Self.Anchor2D.AddChild(aObj);
+		mUI.Init();
+	}
+
+	public static IEnumerator Free()
+	{
+		yield return true;
+		if (Self == null) yield break;
+
+		Object.Destroy(Self.mUI.gameObject);
+		Self = null;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// How the loading picture closes: at once, turning, or shrinking.
+/// </summary>
+public enum eLoadAnimState
+{
+	None,
+	Rot,
+	Small,
+}

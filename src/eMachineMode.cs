@@ -1,0 +1,8 @@
+/// <summary>
+/// Device layout: tablet or phone.
+/// </summary>
+public enum eMachineMode
+{
+	Tablet,
+	Phone,
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game once, as the player does: the root object with MGameSys, then frames until the login title
+/// is up. The loading bar's value is kept for every frame of the load.
+/// </summary>
+public class GameFixture
+{
+	public readonly List<float> mBarValues = new List<float>();
+	public readonly string mDataPath = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+
+	public GameFixture()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mDataPath);
+		new GameObject("GameSys").AddComponent<MGameSys>();
+		for (int i = 0; i < 3000 && (TLoginManager.Self == null || TLoginManager.Self.mUI == null); i++)
+		{
+			PlayerLoop.Step();
+			GameObject aBar = GameObject.Find("UIRoot/Camera/Anchor/FirstLoad/Bar");
+			if (aBar != null) mBarValues.Add(aBar.GetComponent<UISlider>().sliderValue);
+		}
+		PlayerLoop.Run(1f);
+	}
+
+	/// <summary>
+	/// Presses and clicks the object as NGUI's camera does, then runs a frame.
+	/// </summary>
+	public static void Tap(GameObject iObj)
+	{
+		iObj.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		iObj.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		iObj.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		PlayerLoop.Step();
+	}
+}
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameFixture>
+{
+}
