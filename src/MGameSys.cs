@@ -64,6 +64,7 @@ public class MGameSys : MonoBehaviour
 		yield return StartCoroutine(TConnectManager.Init());
 
 		MLoadUI.Init();
+		MLoadUI.Self.SetFlower(Resources.Load("Loading/Flower") as GameObject);
 		yield return StartCoroutine(MLoadUI.Self.ChangeLoadPic());
 		LoadingIsOpen(true);
 		yield return StartCoroutine(MLoadUI.Self.StartLoad(AllLoadFinish,
