@@ -36,6 +36,7 @@ public class MInfoBox : MonoBehaviour
 		Self.mOkWord = Self.SetButton("OkBtn", "Ok");
 		Self.mCancelWord = Self.SetButton("CancelBtn", "Cancel");
 		Self.mMiddleWord = Self.SetButton("MiddleBtn", "Middle");
+		yield return MGameSys.Self.StartCoroutine(GAltasManger.PlugBackAlta(aObj));
 		aObj.SetActive(false);
 	}
 

@@ -25,6 +25,7 @@ public class TLoginManager
 		mUI = aObj.AddComponent<MLoginUI>();
 		MGameSys.Self.Anchor2D.AddChild(aObj);
 		mUI.Init();
+		yield return MGameSys.Self.StartCoroutine(GAltasManger.PlugBackAlta(aObj));
 	}
 
 	public static IEnumerator Free()

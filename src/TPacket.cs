@@ -604,3 +604,123 @@ public class GSocket : TPacket
         }
     }
 }
+
+/// <summary>
+/// Base of the socket transport: the outgoing message body with its push helpers (little-endian, appended at
+/// SendBuf.Size), and the reading of whole frames into the command ring and their dispatch.
+/// </summary>
+public class TPacket
+{
+    /// <summary>
+    /// A frame's length field is 16 bits, so no frame is longer than this.
+    /// </summary>
+    public const int Max_RecBufSize = 65535;
+
+    public static int Max_SendBuf = Max_RecBufSize;
+    public static ByteArray SendBuf;
+
+    public static void Init_Buf()
+    {
+        SendBuf = new ByteArray();
+        SendBuf.Data = new byte[1024];
+    }
+
+    public static void Free_Buf()
+    {
+        SendBuf = null;
+    }
+
+    static void Push(byte[] iData)
+    {
+        if (SendBuf.Size + iData.Length > SendBuf.Data.Length)
+            Array.Resize(ref SendBuf.Data, Math.Max(SendBuf.Data.Length * 2, SendBuf.Size + iData.Length));
+        Array.Copy(iData, 0, SendBuf.Data, SendBuf.Size, iData.Length);
+        SendBuf.Size += iData.Length;
+    }
+
+    public static void PushByte(byte iValue) { Push(new byte[] { iValue }); }
+    public static void PushWord(ushort iValue) { Push(BitConverter.GetBytes(iValue)); }
+    public static void PushInt(int iValue) { Push(BitConverter.GetBytes(iValue)); }
+    public static void PushDWord(uint iValue) { Push(BitConverter.GetBytes(iValue)); }
+
+    /// <summary>
+    /// The UTF-8 bytes of the text after their count as a word.
+    /// </summary>
+    public static void PushStringByWordLen(string iText)
+    {
+        byte[] aBytes = Encoding.UTF8.GetBytes(iText ?? string.Empty);
+        PushWord((ushort)aBytes.Length);
+        Push(aBytes);
+    }
+
+    /// <summary>
+    /// Appends what the socket has to the buffer and decodes the whole frames in it; no data waiting is not an
+    /// error, a closed connection is.
+    /// </summary>
+    public static void SocketRead(ref Socket iSocket, ref TCommands iCmds, ref ByteArray iRecBuf, TDecodePacketProc iDecode, int iWho)
+    {
+        if (iSocket == null)
+            return;
+        SocketError aError;
+        int aCount = iSocket.Receive(iRecBuf.Data, iRecBuf.Size, iRecBuf.Data.Length - iRecBuf.Size, SocketFlags.None, out aError);
+        if (aCount <= 0)
+        {
+            if (aError == SocketError.WouldBlock)
+                return;
+            throw new SocketException((int)(aError == SocketError.Success ? SocketError.ConnectionReset : aError));
+        }
+        iRecBuf.Size += aCount;
+        DecodeAll(ref iCmds, ref iRecBuf, iDecode, iWho);
+    }
+
+    public static void UdpSocketRead(ref UdpClient iClient, ref TCommands iCmds, ref ByteArray iRecBuf, TDecodePacketProc iDecode, int iWho, IPEndPoint iEndPoint)
+    {
+        if (iClient == null || iClient.Available <= 0)
+            return;
+        IPEndPoint aFrom = iEndPoint;
+        byte[] aData = iClient.Receive(ref aFrom);
+        Array.Copy(aData, 0, iRecBuf.Data, iRecBuf.Size, Math.Min(aData.Length, iRecBuf.Data.Length - iRecBuf.Size));
+        iRecBuf.Size += Math.Min(aData.Length, iRecBuf.Data.Length - iRecBuf.Size);
+        DecodeAll(ref iCmds, ref iRecBuf, iDecode, iWho);
+    }
+
+    /// <summary>
+    /// Queues each whole frame and drops its bytes; a frame shorter than its 6-byte header is an error that
+    /// drops the buffer.
+    /// </summary>
+    static void DecodeAll(ref TCommands iCmds, ref ByteArray iRecBuf, TDecodePacketProc iDecode, int iWho)
+    {
+        while (iRecBuf.Size > 0 && iDecode(ref iCmds.Cmds[iCmds.CmdTail], ref iRecBuf))
+        {
+            if (iRecBuf.Index < 6)
+            {
+                iRecBuf.Size = 0;
+                return;
+            }
+            iCmds.Who = iWho;
+            iCmds.CmdTail = (iCmds.CmdTail + 1) % iCmds.Cmds.Length;
+            iRecBuf.Size -= iRecBuf.Index;
+            Array.Copy(iRecBuf.Data, iRecBuf.Index, iRecBuf.Data, 0, iRecBuf.Size);
+            iRecBuf.Index = 0;
+        }
+    }
+
+    /// <summary>
+    /// Runs the handler registered for each queued command, oldest first.
+    /// </summary>
+    public static void Handle_Commands(ref TCommands iCmds)
+    {
+        while (iCmds.Cmds != null && iCmds.CmdHead != iCmds.CmdTail)
+        {
+            int aIndex = iCmds.CmdHead;
+            iCmds.CmdHead = (iCmds.CmdHead + 1) % iCmds.Cmds.Length;
+            iCmds.MsgNo = iCmds.Cmds[aIndex].MsgNo;
+            iCmds.SubNo = iCmds.Cmds[aIndex].SubNo;
+            TNetMessageProc aProc = iCmds.NetMsgProcs[iCmds.MsgNo, iCmds.SubNo];
+            if (aProc != null)
+                aProc(ref iCmds.Cmds[aIndex]);
+            else
+                Debug.Log("No handler for message " + iCmds.MsgNo + "-" + iCmds.SubNo);
+        }
+    }
+}
