@@ -9,6 +9,8 @@ public class MGameSys : MonoBehaviour
 {
 	public static MGameSys Self;
 
+	private const int cLinkFailTextID = 100010;
+
 	public GameObject Anchor2D;
 	public Camera mCamera2D;
 	public Camera mCamera3D;
@@ -52,6 +54,31 @@ public class MGameSys : MonoBehaviour
 		mCamera = mCamera3D;
 
 		new GameObject().AddComponent<MMessageBox>();
+
+		GSocket.Initialization();
+		GSocket.sOnConnect = GSocket.HandleAfterLink;
+		GSocket.sOnLinkFail = LinkFail;
+		GSocket.sOnDiconnect = LinkFail;
+		AddMsgProcs();
+	}
+
+	void Update()
+	{
+		GSocket.Update();
+	}
+
+	/// <summary>
+	/// Registers the reply handler of every game-server message; a reply carries its request's numbers.
+	/// </summary>
+	private static void AddMsgProcs()
+	{
+		GSocket.AddMsgProcs(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, GMsgCommon.Rec_GetPlayerData_Msg);
+	}
+
+	private void LinkFail()
+	{
+		TConnectManager.Self.Close();
+		MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(cLinkFailTextID), TUITextManager.Self.GetUIText(100009));
 	}
 
 	IEnumerator Start()

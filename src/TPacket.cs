@@ -584,7 +584,16 @@ public class GSocket : TPacket
             case EConnectStatus.Connecting:
                 // Completion of a non-blocking connect is seen by polling Connected each Update.
                 if (!FSocket.Connected)
+                {
+                    // A connect that has finished without connecting was refused or failed.
+                    if (FSocket.Poll(0, SelectMode.SelectWrite) && !FSocket.Connected)
+                    {
+                        Disconnect();
+                        if (sOnLinkFail != null)
+                            sOnLinkFail();
+                    }
                     return;
+                }
                 
                 Debug.Log("sOnConnect");
                 sConnectStatus = EConnectStatus.Connect;

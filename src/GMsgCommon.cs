@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Common game-server messages. GetPlayerData is message (2, 1): the request carries the kind (word), a sub
+/// kind (byte) and a flag (byte); the reply carries the kind (word), then that kind's data.
+/// </summary>
+public static class GMsgCommon
+{
+	public const byte cMsgNo = 2;
+	public const byte cGetPlayerData = 1;
+
+	public static void Send_GetPlayerData_Msg(ushort iKind, byte iSub = 0, bool iFlag = false)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushWord(iKind);
+		TPacket.PushByte(iSub);
+		TPacket.PushByte((byte)(iFlag ? 1 : 0));
+		GSocket.SendMsg(cMsgNo, cGetPlayerData);
+	}
+
+	/// <summary>
+	/// Player: the player record as JSON.
+	/// </summary>
+	public static void Rec_GetPlayerData_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		ushort aKind = iMsg.GetMsgToWord();
+		switch ((ePlayerDataKind)aKind)
+		{
+			case ePlayerDataKind.Player:
+				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
+				break;
+			default:
+				Debug.Log("Rec_GetPlayerData_Msg kind " + aKind);
+				break;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What GMsgCommon.Send_GetPlayerData_Msg asks the game server for.
+/// </summary>
+public enum ePlayerDataKind : ushort
+{
+	Player = 1,
+}

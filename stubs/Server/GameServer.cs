@@ -1,0 +1,192 @@
+// Stand-in for the game's server, written from the client's messages: TCP on 127.0.0.1 in the client's frame
+// format (ED B3, u16 length with the 6-byte header, MsgNo, SubNo, body), one reply a request with the request's
+// numbers, players kept in memory; and an HTTP listener on 127.0.0.1 for the web calls.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using Newtonsoft.Json;
+
+namespace Server
+{
+	public class GameServer : IDisposable
+	{
+		public delegate byte[] TOnMessage(TSession iSession, BinaryReader iBody);
+
+		public readonly int mPort;
+		public readonly int mWebPort;
+		public readonly Dictionary<string, TBaseType> mPlayers = new Dictionary<string, TBaseType>();
+		public readonly Dictionary<int, TOnMessage> mHandlers = new Dictionary<int, TOnMessage>();
+		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
+		readonly TcpListener mListener;
+		readonly HttpListener mWeb = new HttpListener();
+
+		public static void Main()
+		{
+			var aSettings = new XmlDocument();
+			aSettings.Load(Path.Combine(AppContext.BaseDirectory, "ServerSettings.xml"));
+			var aServer = new GameServer(int.Parse(aSettings.DocumentElement["Port"].InnerText), int.Parse(aSettings.DocumentElement["WebPort"].InnerText));
+			System.Console.WriteLine("Game server on 127.0.0.1:" + aServer.mPort + ", web on 127.0.0.1:" + aServer.mWebPort);
+			Thread.Sleep(Timeout.Infinite);
+		}
+
+		/// <summary>
+		/// Port 0 takes a free port.
+		/// </summary>
+		public GameServer(int iPort = 0, int iWebPort = 0)
+		{
+			mListener = new TcpListener(IPAddress.Loopback, iPort);
+			mListener.Start();
+			mPort = ((IPEndPoint)mListener.LocalEndpoint).Port;
+			mWebPort = iWebPort != 0 ? iWebPort : FreePort();
+			mWeb.Prefixes.Add("http://127.0.0.1:" + mWebPort + "/");
+			mWeb.Start();
+			Messages.Add(this);
+			new Thread(Accept) { IsBackground = true }.Start();
+			new Thread(Serve) { IsBackground = true }.Start();
+		}
+
+		static int FreePort()
+		{
+			var aProbe = new TcpListener(IPAddress.Loopback, 0);
+			aProbe.Start();
+			int aPort = ((IPEndPoint)aProbe.LocalEndpoint).Port;
+			aProbe.Stop();
+			return aPort;
+		}
+
+		public void On(byte iMsgNo, byte iSubNo, TOnMessage iHandler) { mHandlers[iMsgNo << 8 | iSubNo] = iHandler; }
+
+		/// <summary>
+		/// The player of the session's account, made on first use.
+		/// </summary>
+		public TBaseType Player(TSession iSession)
+		{
+			TBaseType aPlayer;
+			lock (mPlayers)
+				if (!mPlayers.TryGetValue(iSession.mAccount, out aPlayer))
+					mPlayers[iSession.mAccount] = aPlayer = Messages.NewPlayer((uint)mPlayers.Count + 1);
+			return aPlayer;
+		}
+
+		public void Save(TSession iSession, TBaseType iPlayer) { lock (mPlayers) mPlayers[iSession.mAccount] = iPlayer; }
+
+		void Accept()
+		{
+			try
+			{
+				while (true)
+				{
+					TcpClient aClient = mListener.AcceptTcpClient();
+					new Thread(() => Talk(aClient)) { IsBackground = true }.Start();
+				}
+			}
+			catch (Exception) { }
+		}
+
+		void Talk(TcpClient iClient)
+		{
+			var aSession = new TSession();
+			try
+			{
+				using (iClient)
+				{
+					NetworkStream aStream = iClient.GetStream();
+					byte[] aHead = new byte[6];
+					while (Read(aStream, aHead))
+					{
+						if (aHead[0] != 0xED || aHead[1] != 0xB3) return;
+						byte[] aBody = new byte[BitConverter.ToUInt16(aHead, 2) - 6];
+						if (!Read(aStream, aBody)) return;
+						TOnMessage aHandler;
+						if (!mHandlers.TryGetValue(aHead[4] << 8 | aHead[5], out aHandler))
+						{
+							System.Console.WriteLine("No handler for message " + aHead[4] + "-" + aHead[5]);
+							continue;
+						}
+						byte[] aReply = aHandler(aSession, new BinaryReader(new MemoryStream(aBody)));
+						if (aReply != null) aStream.Write(Frame(aHead[4], aHead[5], aReply));
+					}
+				}
+			}
+			catch (IOException) { }
+		}
+
+		static bool Read(Stream iStream, byte[] iBuffer)
+		{
+			for (int aDone = 0, aGot; aDone < iBuffer.Length; aDone += aGot)
+				if ((aGot = iStream.Read(iBuffer, aDone, iBuffer.Length - aDone)) <= 0) return false;
+			return true;
+		}
+
+		public static byte[] Frame(byte iMsgNo, byte iSubNo, byte[] iBody)
+		{
+			var aFrame = new MemoryStream();
+			var aWriter = new BinaryWriter(aFrame);
+			aWriter.Write((ushort)0xB3ED);
+			aWriter.Write((ushort)(iBody.Length + 6));
+			aWriter.Write(iMsgNo);
+			aWriter.Write(iSubNo);
+			aWriter.Write(iBody);
+			return aFrame.ToArray();
+		}
+
+		void Serve()
+		{
+			try
+			{
+				while (true)
+				{
+					HttpListenerContext aContext = mWeb.GetContext();
+					Func<HttpListenerRequest, string> aPage;
+					string aText = mPages.TryGetValue(aContext.Request.Url.AbsolutePath, out aPage) ? aPage(aContext.Request) : null;
+					aContext.Response.StatusCode = aText == null ? 404 : 200;
+					byte[] aBytes = Encoding.UTF8.GetBytes(aText ?? "Not Found");
+					aContext.Response.OutputStream.Write(aBytes, 0, aBytes.Length);
+					aContext.Response.Close();
+				}
+			}
+			catch (Exception) { }
+		}
+
+		public void Dispose()
+		{
+			mListener.Stop();
+			mWeb.Close();
+		}
+	}
+
+	/// <summary>
+	/// One client connection and the account it signed in with.
+	/// </summary>
+	public class TSession
+	{
+		public string mAccount = string.Empty;
+	}
+
+	/// <summary>
+	/// Writes a reply body in the client's layout: little-endian numbers, word-length texts.
+	/// </summary>
+	public class TReply
+	{
+		readonly MemoryStream mStream = new MemoryStream();
+		readonly BinaryWriter mWriter;
+
+		public TReply() { mWriter = new BinaryWriter(mStream); }
+		public TReply Byte(byte iValue) { mWriter.Write(iValue); return this; }
+		public TReply Word(ushort iValue) { mWriter.Write(iValue); return this; }
+		public TReply Int(int iValue) { mWriter.Write(iValue); return this; }
+		public TReply DWord(uint iValue) { mWriter.Write(iValue); return this; }
+		public TReply Json(object iValue)
+		{
+			byte[] aBytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(iValue));
+			return Word((ushort)aBytes.Length).Bytes(aBytes);
+		}
+		public TReply Bytes(byte[] iValue) { mWriter.Write(iValue); return this; }
+		public byte[] ToArray() { return mStream.ToArray(); }
+	}
+}
