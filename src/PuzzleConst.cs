@@ -7,4 +7,9 @@ public static class PuzzleConst
 	/// Stat multiplier of a locked equipment item.
 	/// </summary>
 	public const float FlashCardTimes = 1.5f;
+
+	/// <summary>
+	/// Game time at which the stage-clear cooldown ends.
+	/// </summary>
+	public static float ClearStageTime;
 }

@@ -4,4 +4,5 @@
 public enum ePlayerDataKind : ushort
 {
 	Player = 1,
+	BuyPointPrice = 2,
 }
