@@ -149,50 +149,69 @@ public static class GManData
 		if (aVIP > mPlayer.KeepData.VIP) mPlayer.KeepData.VIP = aVIP;
 	}
 
-	//--------------------------------------------------------------- diamond prices
-	public static int BuyEnergyNeedDiamond()
+	//--------------------------------------------------------------- diamond prices (of the signed-in player, or of the
+	// given one: the server stand-in charges the same)
+	public static int BuyEnergyNeedDiamond() { return BuyEnergyNeedDiamond(mPlayer); }
+
+	public static int BuyEnergyNeedDiamond(TBaseType iPlayer)
 	{
-		return cEnergyBaseDia + cEnergyStepDia * mPlayer.BEC;
+		return cEnergyBaseDia + cEnergyStepDia * iPlayer.BEC;
 	}
 
-	public static int BuyEnergeLimitCount()
+	public static int BuyEnergeLimitCount() { return BuyEnergeLimitCount(mPlayer); }
+
+	public static int BuyEnergeLimitCount(TBaseType iPlayer)
 	{
-		return cEnergyBuyBaseLimit + mPlayer.KeepData.VIP;
+		return cEnergyBuyBaseLimit + iPlayer.KeepData.VIP;
 	}
 
-	public static int SLatticeNeedDimand()
+	public static int SLatticeNeedDimand() { return SLatticeNeedDimand(mPlayer); }
+
+	public static int SLatticeNeedDimand(TBaseType iPlayer)
 	{
-		return cLatticeBaseDia + cLatticeStepDia * mPlayer.KeepData.BuyBoxNum;
+		return cLatticeBaseDia + cLatticeStepDia * iPlayer.KeepData.BuyBoxNum;
 	}
 
-	public static int ELatticeNeedDimand()
+	public static int ELatticeNeedDimand() { return ELatticeNeedDimand(mPlayer); }
+
+	public static int ELatticeNeedDimand(TBaseType iPlayer)
 	{
-		return cLatticeBaseDia + cLatticeStepDia * mPlayer.KeepData.BuyEBoxNum;
+		return cLatticeBaseDia + cLatticeStepDia * iPlayer.KeepData.BuyEBoxNum;
 	}
 
-	public static int GetPVPCDNeedDiamond()
+	public static int GetPVPCDNeedDiamond() { return GetPVPCDNeedDiamond(mPlayer); }
+
+	public static int GetPVPCDNeedDiamond(TBaseType iPlayer)
 	{
-		return cPVPCDBaseDia + cPVPCDStepDia * mPlayer.PvPCD;
+		return cPVPCDBaseDia + cPVPCDStepDia * iPlayer.PvPCD;
 	}
 
-	public static int PVPResetNeedDimond()
+	public static int PVPResetNeedDimond() { return PVPResetNeedDimond(mPlayer); }
+
+	public static int PVPResetNeedDimond(TBaseType iPlayer)
 	{
-		return cPVPResetBaseDia + cPVPResetStepDia * mPlayer.NPNum;
+		return cPVPResetBaseDia + cPVPResetStepDia * iPlayer.NPNum;
 	}
 
-	public static int GetBuyPVPChallengeNumDia()
+	public static int GetBuyPVPChallengeNumDia() { return GetBuyPVPChallengeNumDia(mPlayer); }
+
+	public static int GetBuyPVPChallengeNumDia(TBaseType iPlayer)
 	{
-		return cPVPChallengeBaseDia + cPVPChallengeStepDia * mPlayer.BPVPCHNum;
+		return cPVPChallengeBaseDia + cPVPChallengeStepDia * iPlayer.BPVPCHNum;
 	}
 
-	public static int GetCrossServerPVPCDDiamond()
+	public static int GetCrossServerPVPCDDiamond() { return GetCrossServerPVPCDDiamond(mPlayer); }
+
+	public static int GetCrossServerPVPCDDiamond(TBaseType iPlayer)
 	{
-		return cDSPVPCDBaseDia + cDSPVPCDStepDia * mPlayer.DSPVP.CHN;
+		return cDSPVPCDBaseDia + cDSPVPCDStepDia * iPlayer.DSPVP.CHN;
 	}
 
-	public static int GetBuyCrossServerPVPChallengeNumDia()
+	public static int GetBuyCrossServerPVPChallengeNumDia() { return GetBuyCrossServerPVPChallengeNumDia(mPlayer); }
+
+	public static int GetBuyCrossServerPVPChallengeNumDia(TBaseType iPlayer)
 	{
-		return Math.Min(cDSPVPChallengeMaxDia, cDSPVPChallengeBaseDia + cDSPVPChallengeStepDia * mPlayer.DSPVP.BCHN);
+		return Math.Min(cDSPVPChallengeMaxDia, cDSPVPChallengeBaseDia + cDSPVPChallengeStepDia * iPlayer.DSPVP.BCHN);
 	}
 
 	/// <summary>Price of the next elite YY helper; 0 once today's VIP allowance is used up.</summary>

@@ -1,11 +1,17 @@
 // Stand-in for the game's server: the handlers of the client's messages, each answering in the layout that
 // the client's Rec_ handler reads.
+using System;
 using System.IO;
 
 namespace Server
 {
 	public static class Messages
 	{
+		// Store prices the client does not compute: resetting a war prize box, clearing the stage cooldown.
+		const int cResetPrizeBoxDia = 10, cClearStageCDDia = 10;
+		// Refusal reasons of (6,1) that the client's Rec_StoreBuy_Msg shows: not enough diamonds, no more
+		// energy refills today, no more soldier or equipment slots.
+		const byte cNoDiamond = 1, cEnergyLimit = 2, cBoxLimit = 3, cEBoxLimit = 4;
 		public static void Add(GameServer iServer)
 		{
 			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag.
@@ -16,6 +22,61 @@ namespace Server
 				if (aKind == (ushort)ePlayerDataKind.Player) aReply.Json(iServer.Player(iSession));
 				return aReply.ToArray();
 			});
+
+			// GMsgStore.Send_StoreBuy_Msg: byte kind. Reply 1, kind, the diamond total (DWord); or 2, reason.
+			iServer.On(6, 1, (iSession, iBody) =>
+			{
+				byte aKind = iBody.ReadByte();
+				TBaseType aPlayer = iServer.Player(iSession);
+				byte aRefuse = StoreBuy(ref aPlayer, aKind);
+				if (aRefuse != 0) return new TReply().Byte(2).Byte(aRefuse).ToArray();
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Byte(aKind).DWord(aPlayer.KeepData.Diamond).ToArray();
+			});
+		}
+
+		/// <summary>
+		/// Charges the kind's price at the client's rates and applies its effect; the refusal reason, or 0.
+		/// </summary>
+		static byte StoreBuy(ref TBaseType ioPlayer, byte iKind)
+		{
+			int aPrice;
+			switch (iKind)
+			{
+				case 1:
+					if (ioPlayer.BEC >= GManData.BuyEnergeLimitCount(ioPlayer)) return cEnergyLimit;
+					aPrice = GManData.BuyEnergyNeedDiamond(ioPlayer); break;
+				case 3:
+					if (ioPlayer.KeepData.BuyBoxNum >= CSystem.sItemBuyLimit) return cBoxLimit;
+					aPrice = GManData.SLatticeNeedDimand(ioPlayer); break;
+				case 4:
+					if (ioPlayer.KeepData.BuyEBoxNum >= CSystem.sEItemBuyLimit) return cEBoxLimit;
+					aPrice = GManData.ELatticeNeedDimand(ioPlayer); break;
+				case 5: aPrice = GManData.GetPVPCDNeedDiamond(ioPlayer); break;
+				case 6: aPrice = GManData.PVPResetNeedDimond(ioPlayer); break;
+				case 7: case 8: aPrice = cResetPrizeBoxDia; break;
+				case 9: aPrice = ioPlayer.KeepData.VIP >= 3 ? 3 : 5; break;
+				case 10: aPrice = GManData.GetBuyPVPChallengeNumDia(ioPlayer); break;
+				case 11: aPrice = cClearStageCDDia; break;
+				case 12: aPrice = GManData.GetCrossServerPVPCDDiamond(ioPlayer); break;
+				case 13: aPrice = GManData.GetBuyCrossServerPVPChallengeNumDia(ioPlayer); break;
+				default: return cNoDiamond;
+			}
+			if (ioPlayer.KeepData.Diamond < aPrice) return cNoDiamond;
+			ioPlayer.KeepData.Diamond -= (uint)aPrice;
+			switch (iKind)
+			{
+				case 1: ioPlayer.BEC++; ioPlayer.Energy = ioPlayer.MaxEnergy; break;
+				case 3: ioPlayer.MaxBoxNum += 5; ioPlayer.KeepData.BuyBoxNum++; break;
+				case 4: ioPlayer.MaxEBoxNum += 5; ioPlayer.KeepData.BuyEBoxNum++; break;
+				case 5: ioPlayer.PvPCD++; break;
+				case 6: ioPlayer.NPNum++; break;
+				case 7: case 8: ioPlayer.RFCTN++; break;
+				case 10: ioPlayer.BPVPCHNum++; break;
+				case 11: ioPlayer.VipClearStageCD = 0; break;
+				case 13: ioPlayer.DSPVP.CHN--; ioPlayer.DSPVP.BCHN++; break;
+			}
+			return 0;
 		}
 
 		/// <summary>
