@@ -18,14 +18,15 @@ public static class CSystem
 	public static readonly bool cUseGoogleIAB = Setting("UseGoogleIAB") == "true";
 	public static string WebServiceURL = Setting("WebServiceURL");
 	public static string[] productIdentifier = Setting("ProductIdentifier").Split(',');
+	public static eStoreVersion AndroidCash = (eStoreVersion)Enum.Parse(typeof(eStoreVersion), Setting("AndroidCash"));
 	public static int sItemBuyLimit = int.Parse(Setting("ItemBuyLimit"));
 	public static int sEItemBuyLimit = int.Parse(Setting("EItemBuyLimit"));
 
 	/// <summary>
 	/// Cards of a ten-draw and of an eleven-draw.
 	/// </summary>
-	public static int sEggX10 = 10;
-	public static int sEggX11 = 11;
+	public const int sEggX10 = 10;
+	public const int sEggX11 = 11;
 
 	/// <summary>
 	/// The text of the named setting, or null when Settings.xml does not hold it.

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MWarPrizeEnd : MBaseUI
 {
-    public TPMBoxResult mPrizeBoxData = null;
+    public TPMBoxResult mPrizeBoxData;
 
     private UISprite[] mMaterialAy;
     private int mMaxCount = 5;    

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Owns the single reward popup instance and loads and frees its asset bundle.
 /// </summary>
-public class TWarPrizeEndManager : MonoBehaviour
+public class TWarPrizeEndManager
 {
     public static TWarPrizeEndManager Self = null;
     public MWarPrizeEnd mUI = null;

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// The energy item screen: one line per energy item kind of the player record (UGEAy, kinds from 1), Item1,
+/// Item2, ..., each showing the count held (Num).
+/// </summary>
+public class MSTAInfoUI : MBaseUI
+{
+	public void Init()
+	{
+		ShowFinish();
+	}
+
+	public override void ShowFinish()
+	{
+		if (GManData.mPlayer.UGEAy == null)
+			return;
+		for (int i = 1; i <= GManData.mPlayer.UGEAy.Length; i++)
+			SetNum(i);
+	}
+
+	/// <summary>
+	/// The server gave one energy item of kind iKind (GMsgStore.Rec_AddSTA_Msg): it is added and its count
+	/// redrawn.
+	/// </summary>
+	public void AddUGECount(byte iKind)
+	{
+		GManData.AddEngeryItem(iKind, 1);
+		if (GManData.mPlayer.UGEAy != null && iKind >= 1 && iKind <= GManData.mPlayer.UGEAy.Length)
+			SetNum(iKind);
+	}
+
+	private void SetNum(int iKind)
+	{
+		GetComponent<TextMesh>("Item" + iKind + "/Num").text = GManData.mPlayer.UGEAy[iKind - 1].ToString();
+	}
+}

@@ -1,0 +1,66 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The lobby main menu, built from the MainMenu_1 package, and the lobby's 3D map under the game's root.
+/// </summary>
+public class TMainUIManger
+{
+	public static TMainUIManger Self;
+	public MMainUI mUI;
+
+	private MLobbyMap mMap;
+
+	public static IEnumerator Init()
+	{
+		yield return true;
+		if (Self != null) yield break;
+
+		Self = new TMainUIManger();
+		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.MainMenu_1, Self.FinishData));
+	}
+
+	public static IEnumerator Free()
+	{
+		if (Self == null) yield break;
+		yield return true;
+
+		Self.mUI.RemoveParent();
+		GAltasManger.FreeAltasBundle(Self.mUI.gameObject);
+		GAssetDLoad.FreeBundle(CBundle.MainMenu_1);
+		Object.Destroy(Self.mUI.gameObject);
+		Object.Destroy(Self.mMap.gameObject);
+		Self = null;
+	}
+
+	private IEnumerator FinishData(UnityEngine.Object[] iBundle)
+	{
+		yield return true;
+		GameObject aObj = iBundle.Build("MainMenu", "MainMenu");
+		mUI = aObj.AddComponent<MMainUI>();
+		yield return MGameSys.Self.StartCoroutine(GAltasManger.PlugBackAlta(aObj));
+		MGameSys.Self.Anchor2D.AddChild(aObj);
+		mUI.LocalScale(Vector3.one);
+		mUI.mOrinPos = mUI.transform.localPosition;
+		mUI.Init();
+
+		mMap = new GameObject("LobbyMap").AddComponent<MLobbyMap>();
+		MGameSys.Self.gameObject.AddChild(mMap.gameObject);
+		yield return MGameSys.Self.StartCoroutine(mMap.ChangeMap(eMap.Normal));
+	}
+
+	/// <summary>
+	/// Sets the top bar over the screen shown: its title iTitle and the back button, which sends iFunc to
+	/// iTarget. MMainUI.RetrunBack takes the bar away.
+	/// </summary>
+	public void BackBtn(string iFunc, GameObject iTarget, string iTitle)
+	{
+		TextMesh aTitle = mUI.GetComponent<TextMesh>("Title");
+		aTitle.text = iTitle;
+		aTitle.gameObject.SetActive(true);
+		UIButtonMessage aBackBtn = mUI.GetComponent<UIButtonMessage>("BackBtn");
+		aBackBtn.target = iTarget;
+		aBackBtn.functionName = iFunc;
+		aBackBtn.gameObject.SetActive(true);
+	}
+}
