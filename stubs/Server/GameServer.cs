@@ -21,6 +21,8 @@ namespace Server
 		public readonly int mWebPort;
 		public readonly Dictionary<string, TBaseType> mPlayers = new Dictionary<string, TBaseType>();
 		public readonly Dictionary<int, TOnMessage> mHandlers = new Dictionary<int, TOnMessage>();
+		// Jewel packs that a test's own call has marked paid (once each); any other purchase is unpaid.
+		public readonly HashSet<byte> mPaidJewels = new HashSet<byte>();
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
 		readonly TcpListener mListener;
 		readonly HttpListener mWeb = new HttpListener();

@@ -12,6 +12,9 @@ namespace Server
 		// Refusal reasons of (6,1) that the client's Rec_StoreBuy_Msg shows: not enough diamonds, no more
 		// energy refills today, no more soldier or equipment slots.
 		const byte cNoDiamond = 1, cEnergyLimit = 2, cBoxLimit = 3, cEBoxLimit = 4;
+		// A revive in battle; the money and silver of a war prize box, times its id.
+		const uint cReviveDia = 5;
+		const int cPrizeMoney = 500, cPrizeSilver = 50;
 		public static void Add(GameServer iServer)
 		{
 			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag.
@@ -32,6 +35,45 @@ namespace Server
 				if (aRefuse != 0) return new TReply().Byte(2).Byte(aRefuse).ToArray();
 				iServer.Save(iSession, aPlayer);
 				return new TReply().Byte(1).Byte(aKind).DWord(aPlayer.KeepData.Diamond).ToArray();
+			});
+
+			// GMsgStore.Send_BuyJewel_Msg: byte kind. Nothing is bought through a store here, so the answer is
+			// unpaid (2, kind) unless a test has marked the kind paid; then 1, kind.
+			iServer.On(6, 3, (iSession, iBody) =>
+			{
+				byte aKind = iBody.ReadByte();
+				return new TReply().Byte((byte)(iServer.mPaidJewels.Remove(aKind) ? 1 : 2)).Byte(aKind).ToArray();
+			});
+
+			// GMsgStore.Send_BuyPoint_Msg: card id, password (word-length texts), word card kind. No card service
+			// here: the card is refused (2, 1).
+			iServer.On(6, 8, (iSession, iBody) => new TReply().Byte(2).Byte(1).ToArray());
+
+			// GMsgStore.Send_Revive_Msg: byte position. Reply 1 when the diamonds pay for it, else 2, 1.
+			iServer.On(6, 6, (iSession, iBody) =>
+			{
+				TBaseType aPlayer = iServer.Player(iSession);
+				if (aPlayer.KeepData.Diamond < cReviveDia) return new TReply().Byte(2).Byte(1).ToArray();
+				aPlayer.KeepData.Diamond -= cReviveDia;
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).ToArray();
+			});
+
+			// GMsgStore.Send_GetPrizeBox_Msg: byte box id. A box whose bit (id - 1) is set in PushMapTBoxMark is
+			// opened: its prize is paid and sent as a TPMBoxResult (1, JSON); otherwise 2, 1.
+			iServer.On(6, 5, (iSession, iBody) =>
+			{
+				byte aID = iBody.ReadByte();
+				TBaseType aPlayer = iServer.Player(iSession);
+				if (aPlayer.PushMapTBoxMark == null || !GMark.Is(aPlayer.PushMapTBoxMark, aID - 1)) return new TReply().Byte(2).Byte(1).ToArray();
+				GMark.Is(ref aPlayer.PushMapTBoxMark, aID - 1, false);
+				TPMBoxResult aPrize = new TPMBoxResult { ID = aID, MN = cPrizeMoney * aID, SMN = cPrizeSilver * aID, Diamond = aID, MaterialAy = new byte[64] };
+				aPrize.MaterialAy[aID - 1] = 1;
+				aPlayer.Money += aPrize.MN;
+				aPlayer.SMoney += aPrize.SMN;
+				aPlayer.KeepData.Diamond += (uint)aPrize.Diamond;
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Json(aPrize).ToArray();
 			});
 		}
 
@@ -71,7 +113,11 @@ namespace Server
 				case 4: ioPlayer.MaxEBoxNum += 5; ioPlayer.KeepData.BuyEBoxNum++; break;
 				case 5: ioPlayer.PvPCD++; break;
 				case 6: ioPlayer.NPNum++; break;
-				case 7: case 8: ioPlayer.RFCTN++; break;
+				case 7: case 8:
+					ioPlayer.RFCTN++;
+					if (ioPlayer.PushMapTBoxMark == null) ioPlayer.PushMapTBoxMark = new byte[1];
+					GMark.Is(ref ioPlayer.PushMapTBoxMark, iKind - 7, true);
+					break;
 				case 10: ioPlayer.BPVPCHNum++; break;
 				case 11: ioPlayer.VipClearStageCD = 0; break;
 				case 13: ioPlayer.DSPVP.CHN--; ioPlayer.DSPVP.BCHN++; break;
