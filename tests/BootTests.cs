@@ -70,11 +70,13 @@ public class BootTests
 	}
 
 	[Fact]
-	public void LayoutChoiceIsKeptInTheFlagsAcrossARestart()
+	public void LayoutChoiceAndSystemDataAreKeptAcrossARestart()
 	{
 		GMachineSys.SelfSetMode = eMachineMode.Phone;
 		GMachineSys.Init();
 		Assert.Equal(EAssetBaseType.Phone, GAssetDLoad.AssetBaseType);
+		GGameSysData.mData.mQuality = 3;
+		GGameSysData.Save();
 
 		// A restart reads the flags back from the PlayerPrefs file.
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mGame.mDataPath + "-other");
@@ -86,5 +88,6 @@ public class BootTests
 		Assert.True(GMark.Is(aMarks.DataAy, (int)EGameMark.SelfSetMode));
 		Assert.True(GMark.Is(aMarks.DataAy, (int)EGameMark.SelfModeKind));
 		Assert.False(GMark.Is(aMarks.DataAy, (int)EGameMark.FirstCutScene));
+		Assert.Equal(3, XmlSaveLoad<TGameSysDataType>.LoadXmlFromPlayerPrefs("GameSysData").mQuality);
 	}
 }
