@@ -57,7 +57,13 @@ public static class GoogleIAB
 		GoogleIABManager.BillingSupported();
 	}
 
+	// The store answers on a later frame, as the plug-in's callbacks do.
 	public static void purchaseProduct(string sku)
+	{
+		new UnityEngine.GameObject("GoogleIABManager").AddComponent<GoogleIABAnswer>().mSku = sku;
+	}
+
+	internal static void Answer(string sku)
 	{
 		if (!sTestPaid)
 		{
@@ -81,5 +87,17 @@ public static class GoogleIAB
 		}
 		sOwned.Remove(aPurchase);
 		GoogleIABManager.Consumed(aPurchase);
+	}
+}
+
+// Gives a purchase's answer on the frame after it was asked for, then goes.
+class GoogleIABAnswer : UnityEngine.MonoBehaviour
+{
+	internal string mSku;
+
+	void Update()
+	{
+		Destroy(gameObject);
+		GoogleIAB.Answer(mSku);
 	}
 }
