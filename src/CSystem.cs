@@ -29,6 +29,13 @@ public static class CSystem
 	public const int sEggX11 = 11;
 
 	/// <summary>
+	/// PVP team rating: a team's fight power reaching the first n thresholds of sFightPVPRangeAy (ascending)
+	/// is rated sPVPEvaluateAy[n]. Ratings from 10 up carry their own colour.
+	/// </summary>
+	public static int[] sFightPVPRangeAy = { 500, 1000, 1500, 2000, 3000, 4000, 5000, 6500, 8000, 10000, 12500, 15000 };
+	public static string[] sPVPEvaluateAy = { "F", "E", "D", "C", "C+", "B", "B+", "A", "A+", "S", "[FF9900]S+[-]", "[FF6600]SS[-]", "[FF0000]SSS[-]" };
+
+	/// <summary>
 	/// The text of the named setting, or null when Settings.xml does not hold it.
 	/// </summary>
 	public static string Setting(string iName)

@@ -73,6 +73,20 @@ public class MGameSys : MonoBehaviour
 	private static void AddMsgProcs()
 	{
 		GSocket.AddMsgProcs(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, GMsgCommon.Rec_GetPlayerData_Msg);
+		GSocket.AddMsgProcs(6, 1, GMsgStore.Rec_StoreBuy_Msg);
+		GSocket.AddMsgProcs(6, 2, GMsgStore.Rec_CapsuleToy_Msg);
+		GSocket.AddMsgProcs(6, 3, GMsgStore.Rec_BuyJewel_Msg);
+		GSocket.AddMsgProcs(6, 4, GMsgStore.Rec_LoginGift_Msg);
+		GSocket.AddMsgProcs(6, 5, GMsgStore.Rec_GetPrizeBox_Msg);
+		GSocket.AddMsgProcs(3, 9, GMsgStore.Rec_AddSTA_Msg);
+		GSocket.AddMsgProcs(6, 6, GMsgStore.Rec_Revive_Msg);
+		GSocket.AddMsgProcs(6, 8, GMsgStore.Rec_BuyPoint_Msg);
+		GSocket.AddMsgProcs(GMsgPVP.cMsgNo, GMsgPVP.cCrossServerPVP, GMsgPVP.Rec_CrossServerPVP_Msg);
+		GSocket.AddMsgProcs(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, GMsgPVP.Rec_GuildBoss_Msg);
+		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cPVPTeamBuild, GMsgSoliderItem.Rec_PVPTeamBuild_Msg);
+		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangePVPTeam, GMsgSoliderItem.Rec_ChangePVPTeam_Msg);
+		GSocket.AddMsgProcs(GMsgGiftBouns.cMsgNo, GMsgGiftBouns.cActivityGift, GMsgGiftBouns.Rec_ActivityGift_Msg);
+		GSocket.AddMsgProcs(GMsgGiftBouns.cMsgNo, GMsgGiftBouns.cEvaluate, GMsgGiftBouns.Rec_Evaluate_Msg);
 	}
 
 	private void LinkFail()

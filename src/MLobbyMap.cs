@@ -10,7 +10,7 @@ public class MLobbyMap : MonoBehaviour
 	public static MLobbyMap Self;
 	public static eMap sNowMapState = eMap.Normal;
 
-	private GameObject mMapObj;
+	public GameObject mMapObj;
 
 	void Awake()
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The lobby main menu: the top bar (title, back button and the player's id), the black frame put behind
+/// The lobby main menu: the top bar (title, back button, a second button on the right and the player's id), the black frame put behind
 /// popups, the mask laid over the menu while the award page is up, the PVP button and the words of the menu
 /// buttons, and the prompts shown when the soldier or equipment store is full.
 /// </summary>
@@ -23,14 +23,18 @@ public class MMainUI : MBaseUI
 	public UISprite mPVPBtnPic;
 	// A PVP rank award waits: the award page shows it before the timed gifts.
 	public bool bPVPAward;
+	// The attack team was changed in siege PvE mode: the leader's weapon shown in the lobby is to be rebuilt.
+	public bool mIsWeapChange;
 
 	private TextMesh mTitle;
 	private UIButtonMessage mBackBtn;
+	private UIButtonMessage mRightBtn;
 
 	public void Init()
 	{
 		mTitle = GetComponent<TextMesh>("Title");
 		mBackBtn = AddComponent<UIButtonMessage>("BackBtn");
+		mRightBtn = AddComponent<UIButtonMessage>("RightBtn");
 		mManID = GetComponent<TextMesh>("ManID");
 		mManID.text = GManData.mPlayer.ManID.ToString();
 		mManID.gameObject.SetActive(false);
@@ -64,6 +68,9 @@ public class MMainUI : MBaseUI
 		mBackBtn.target = null;
 		mBackBtn.functionName = null;
 		mBackBtn.gameObject.SetActive(false);
+		mRightBtn.target = null;
+		mRightBtn.functionName = null;
+		mRightBtn.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -98,5 +105,45 @@ public class MMainUI : MBaseUI
 	public void ShowToolBox(TOnEvent iOnClose)
 	{
 		MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(cToolFullTextID), TUITextManager.Self.GetUIText(cNoticeTextID), iOnClose);
+	}
+
+	// The lobby's upper objects (the player's bar) and the three buttons at the top right.
+	private const string cMoveUpObj = "MoveUpObj", cRightTopBtn = "RightTopBtn";
+
+	/// <summary>
+	/// Shows or hides the menu buttons, for a screen that covers the lobby.
+	/// </summary>
+	public void SwitchAllBtn(bool iShow)
+	{
+		foreach (string aBtn in cMenuBtnAy)
+			FindChild(aBtn).gameObject.SetActive(iShow);
+	}
+
+	public void MoveUpObj(bool iShow)
+	{
+		FindChild(cMoveUpObj).gameObject.SetActive(iShow);
+	}
+
+	public void RightTopThreeBtn(bool iShow)
+	{
+		FindChild(cRightTopBtn).gameObject.SetActive(iShow);
+	}
+
+	/// <summary>
+	/// Keeps only the system part of the menu, the top right buttons, over a scene screen (guild boss).
+	/// </summary>
+	public void ShowSystem()
+	{
+		SwitchAllBtn(false);
+		RightTopThreeBtn(true);
+	}
+
+	/// <summary>
+	/// Leaves the guild boss for the guild's map; the guild boss screen is freed, to be built anew next time.
+	/// </summary>
+	public void ToGuildScene()
+	{
+		MGameSys.DoStartCoroutine(TGuildBossManager.Free());
+		MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(eMap.Guild));
 	}
 }

@@ -1,16 +1,34 @@
 using UnityEngine;
 
 /// <summary>
-/// The soldier list. Its box counter shows the soldiers held against the slots owned.
+/// The soldier list. Its box counter shows the soldiers held against the slots owned; opened to fill a team
+/// slot, it shows the cost a soldier picked may have (mCos).
 /// </summary>
 public class MSoldierListUI : MBaseUI
 {
+	// Text: "Cost".
+	private const int cCosTextID = 200223;
+
+	public int mCos;
+
 	private TextMesh mBoxNum;
+	private TextMesh mCosNum;
 
 	public void Init()
 	{
 		mBoxNum = GetComponent<TextMesh>("BoxNum");
+		mCosNum = GetComponent<TextMesh>("CosNum");
 		UpdateBoxNum();
+	}
+
+	/// <summary>
+	/// Sets the highest cost a soldier picked now may have: the team's cost room plus the cost of the soldier
+	/// it replaces.
+	/// </summary>
+	public void SetCos(int iCos)
+	{
+		mCos = iCos;
+		mCosNum.text = TUITextManager.Self.GetUIText(cCosTextID) + ":" + iCos;
 	}
 
 	/// <summary>

@@ -12,4 +12,19 @@ public static class PuzzleConst
 	/// Game time at which the stage-clear cooldown ends.
 	/// </summary>
 	public static float ClearStageTime;
+
+	/// <summary>
+	/// Siege PvE: the coming battle is the automatic stage push (no ally), which plays itself.
+	/// </summary>
+	public static bool SiegePvEAuto;
+
+	/// <summary>
+	/// Siege PvE: the coming battle is the automatic siege with the ally.
+	/// </summary>
+	public static bool SiegePvEAutoWithFriend;
+
+	/// <summary>
+	/// Lowest player level for the automatic stage push.
+	/// </summary>
+	public const int LvAutoSinglePvE = 20;
 }

@@ -7,6 +7,8 @@ using UnityEngine;
 public class TMainUIManger
 {
 	public static TMainUIManger Self;
+	// What the lobby shows over the map: the plain lobby (eLobbyState.NORMAL), the welcome page, cross-server PVP.
+	public static eLobby sLobbyState = eLobby.None;
 	public MMainUI mUI;
 
 	private MLobbyMap mMap;
@@ -62,5 +64,19 @@ public class TMainUIManger
 		aBackBtn.target = iTarget;
 		aBackBtn.functionName = iFunc;
 		aBackBtn.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// The same top bar with a second button on the right: its word iRightText, and it sends iRightFunc to
+	/// iRightTarget.
+	/// </summary>
+	public void BackBtn(string iFunc, GameObject iTarget, string iTitle, string iRightFunc, GameObject iRightTarget, string iRightText)
+	{
+		BackBtn(iFunc, iTarget, iTitle);
+		mUI.GetComponent<TextMesh>("RightBtn/Word").text = iRightText;
+		UIButtonMessage aRightBtn = mUI.GetComponent<UIButtonMessage>("RightBtn");
+		aRightBtn.target = iRightTarget;
+		aRightBtn.functionName = iRightFunc;
+		aRightBtn.gameObject.SetActive(true);
 	}
 }

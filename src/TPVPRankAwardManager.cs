@@ -42,7 +42,7 @@ public class TPVPRankAwardManager
 	/// <summary>
 	/// The row of iRank's band; an empty row when there is none.
 	/// </summary>
-	private TPVPRankAwardData GetData(int iRank)
+	public TPVPRankAwardData GetData(int iRank)
 	{
 		if (iRank > 0)
 		{

@@ -29,6 +29,19 @@ public class GameFixture
 	}
 
 	/// <summary>
+	/// Runs frames until the condition holds or two seconds of real time pass.
+	/// </summary>
+	public static bool RunUntil(Func<bool> iDone)
+	{
+		for (var aClock = System.Diagnostics.Stopwatch.StartNew(); aClock.ElapsedMilliseconds < 2000; System.Threading.Thread.Sleep(2))
+		{
+			PlayerLoop.Step();
+			if (iDone()) return true;
+		}
+		return false;
+	}
+
+	/// <summary>
 	/// Presses and clicks the object as NGUI's camera does, then runs a frame.
 	/// </summary>
 	public static void Tap(GameObject iObj)

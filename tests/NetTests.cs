@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using Server;
@@ -10,19 +9,6 @@ using Xunit;
 public class NetTests
 {
 	public NetTests(GameFixture iGame) { }
-
-	/// <summary>
-	/// Runs frames until the condition holds or two seconds of real time pass.
-	/// </summary>
-	static bool RunUntil(Func<bool> iDone)
-	{
-		for (var aClock = Stopwatch.StartNew(); aClock.ElapsedMilliseconds < 2000; System.Threading.Thread.Sleep(2))
-		{
-			PlayerLoop.Step();
-			if (iDone()) return true;
-		}
-		return false;
-	}
 
 	[Fact]
 	public void MessageSentWithoutSocketIsSentOnConnectAndItsReplyRead()
@@ -35,7 +21,7 @@ public class NetTests
 
 			GMsgCommon.Send_GetPlayerData_Msg((ushort)ePlayerDataKind.Player);
 
-			Assert.True(RunUntil(() => GManData.mPlayer.ManID != 0));
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ManID != 0));
 			Assert.Equal("Player1", (string)GManData.mPlayer.Name);
 			Assert.Equal(50u, GManData.mPlayer.KeepData.Diamond);
 			Assert.Null(GameObject.Find("UIRoot/Camera/Anchor/Connecting"));
@@ -63,22 +49,22 @@ public class NetTests
 		{
 			var aStream = aPeer.GetStream();
 			byte[] aSent = new byte[13];
-			Assert.True(RunUntil(() => aPeer.Available >= 13));
+			Assert.True(GameFixture.RunUntil(() => aPeer.Available >= 13));
 			aStream.Read(aSent, 0, 13);
 			Assert.Equal(new byte[] { 0xED, 0xB3, 13, 0, 7, 3, 9, 0x34, 0x12, 2, 0, (byte)'a', (byte)'b' }, aSent);
 
 			byte[] aReply = GameServer.Frame(7, 3, new byte[] { 0x21, 0x43 });
 			aStream.Write(aReply, 0, 4);
-			RunUntil(() => false);
+			GameFixture.RunUntil(() => false);
 			Assert.Equal(0, aCalls);
 			aStream.Write(aReply, 4, aReply.Length - 4);
-			Assert.True(RunUntil(() => aCalls == 1));
+			Assert.True(GameFixture.RunUntil(() => aCalls == 1));
 			Assert.Equal(0x4321, aValue);
 
 			aStream.Write(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, 0, 8);
-			RunUntil(() => false);
+			GameFixture.RunUntil(() => false);
 			aStream.Write(aReply, 0, aReply.Length);
-			Assert.True(RunUntil(() => aCalls == 2));
+			Assert.True(GameFixture.RunUntil(() => aCalls == 2));
 		}
 		GSocket.Disconnect();
 		aListener.Stop();
@@ -96,7 +82,7 @@ public class NetTests
 
 		GSocket.Connect();
 
-		Assert.True(RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+		Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
 		Assert.Equal(TUITextManager.Self.GetUIText(100010), GameObject.Find("UIRoot/Camera/Anchor/SystemFrame/Content").GetComponent<TextMesh>().text);
 		GameFixture.Tap(GameObject.Find("UIRoot/Camera/Anchor/SystemFrame/OkBtn"));
 	}

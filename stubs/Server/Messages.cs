@@ -37,6 +37,27 @@ namespace Server
 				return new TReply().Byte(1).Byte(aKind).DWord(aPlayer.KeepData.Diamond).ToArray();
 			});
 
+			// GMsgStore.Send_LoginGift_Msg: no payload. The next gift is the lowest bit of LoginGiftMark, ready its
+			// LoginMin minutes (MNoviceTeachUI.mLoginGift) after LoginGiftTime. Reply 1, gift number (1-based);
+			// or 2, 1, seconds left (word); or 2, 2 when no gift is left.
+			iServer.On(6, 4, (iSession, iBody) =>
+			{
+				TBaseType aPlayer = iServer.Player(iSession);
+				int aGift = 0;
+				while (aGift < MNoviceTeachUI.mLoginGift.Length && !GMark.Is(aPlayer.KeepData.LoginGiftMark, aGift)) aGift++;
+				if (aGift == MNoviceTeachUI.mLoginGift.Length) return new TReply().Byte(2).Byte(2).ToArray();
+				TLoginGift aPrize = MNoviceTeachUI.mLoginGift[aGift];
+				double aLeft = (aPlayer.LoginGiftTime.DotNETDateTime.AddMinutes(aPrize.LoginMin) - DateTime.Now).TotalSeconds;
+				if (aLeft > 0) return new TReply().Byte(2).Byte(1).Word((ushort)Math.Ceiling(aLeft)).ToArray();
+				aPlayer.Money += aPrize.Money;
+				aPlayer.KeepData.Diamond += (uint)aPrize.Diamond;
+				aPlayer.SMoney += aPrize.SMoney;
+				GMark.Is(ref aPlayer.KeepData.LoginGiftMark, aGift, false);
+				aPlayer.LoginGiftTime = DateTime.Now;
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Byte((byte)(aGift + 1)).ToArray();
+			});
+
 			// GMsgStore.Send_BuyJewel_Msg: byte kind. Nothing is bought through a store here, so the answer is
 			// unpaid (2, kind) unless a test has marked the kind paid; then 1, kind.
 			iServer.On(6, 3, (iSession, iBody) =>
@@ -139,6 +160,9 @@ namespace Server
 			aPlayer.Money = 5000;
 			aPlayer.GameMark = new byte[125];
 			aPlayer.KeepData.Diamond = 50;
+			// All eight timed login gifts wait, the first at once.
+			aPlayer.KeepData.LoginGiftMark = 0xFF;
+			aPlayer.LoginGiftTime = DateTime.Now;
 			return aPlayer;
 		}
 	}

@@ -1,0 +1,202 @@
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Cross-server PVP, guild boss and world boss messages, group cMsgNo (9). Every reply starts with the kind
+/// byte of its request.
+/// (9,1) cross-server PVP. Request: byte kind, byte rival row (1-based, kind 6), byte 1 when the player
+///   starts a fight, byte history row (kind 4, 1 = newest). Kinds: 1 enter, 2 leave, 4 replay, 6 fight.
+///   Reply 1: byte open, byte rule, int winnings, dword cool-down seconds, JSON TDSPVPType, JSON TRivalData[].
+///   Reply 2: nothing more. Reply 4: byte ePVPResult of the fight replayed.
+///   Reply 6: byte result (0 lose, 1 win, 2 refused); unless refused: dword rank, JSON ushort[] combos,
+///   int winnings, dword cool-down seconds, JSON TRivalData[].
+/// (9,2) guild boss. Request: byte kind: 1 attack, 2 enter, 3 leave, 4 replay (members again), 7 start the
+///   boss (post 1), 8 screen shown. Reply 1: byte 0 refused, 1 the player's hit, 2 another member's hit;
+///   unless refused: dword damage, then the state. Replies 2, 4, 7, 8: the state. Reply 3: nothing more.
+///   Reply 5 (sent by the server alone): byte 1 the boss's big attack, 0 its small one.
+///   State: byte TGuildBossTime.eBossStatus, dword seconds left in it, word boss ID, dword HP, dword max HP,
+///   byte LV, word weapon ID, byte own rank (0 unranked), dword own damage, JSON TInjureRankData[] (top 5),
+///   JSON uint[] ManIDs of the members on the map.
+/// (9,3) world boss. Request: byte kind (1 attack); its reply belongs to the world boss screen.
+/// </summary>
+public static class GMsgPVP
+{
+	public const byte cMsgNo = 9;
+	public const byte cCrossServerPVP = 1;
+	public const byte cGuildBoss = 2;
+	public const byte cWorldBoss = 3;
+
+	// The cross-server event is open: its buttons work only then.
+	public static bool mDSPVPIsOpen;
+	// Cross-server winnings shown on the screen.
+	public static int mWinnings;
+
+	public static void Send_CrossServerPVP_Msg(byte iKind, byte iRival, bool iIsFight, byte iHistory)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushByte(iKind);
+		TPacket.PushByte(iRival);
+		TPacket.PushByte((byte)(iIsFight ? 1 : 0));
+		TPacket.PushByte(iHistory);
+		GSocket.SendMsg(cMsgNo, cCrossServerPVP);
+	}
+
+	public static void Send_GuildBoss_Msg(byte iKind)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushByte(iKind);
+		GSocket.SendMsg(cMsgNo, cGuildBoss);
+	}
+
+	public static void Send_WorldBoss_Msg(byte iKind)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushByte(iKind);
+		GSocket.SendMsg(cMsgNo, cWorldBoss);
+	}
+
+	public static void Rec_CrossServerPVP_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		byte aKind = iMsg.GetMsgToByte();
+		MCrossServerPVPUI aUI = TCrossServerPVPManager.Self != null ? TCrossServerPVPManager.Self.mUI : null;
+		switch (aKind)
+		{
+			case 1:
+				mDSPVPIsOpen = iMsg.GetMsgToByte() == 1;
+				MCrossServerPVPUI.mRule = iMsg.GetMsgToByte();
+				mWinnings = iMsg.GetMsgToInt();
+				TCrossServerPVPTime.StartCD((int)iMsg.GetMsgToDWord());
+				GManData.mPlayer.DSPVP = iMsg.GetMsgToJsonType<TDSPVPType>(true);
+				SetRivals(ref iMsg);
+				MGameSys.DoStartCoroutine(ToCrossServerPVP());
+				break;
+			case 4:
+				ePVPResult aResult = (ePVPResult)iMsg.GetMsgToByte();
+				bool aWin = aResult == ePVPResult.IWin || aResult == ePVPResult.RivalFailure;
+				if (aUI != null)
+					MGameSys.DoStartCoroutine(aUI.SetLeaderAnim(aWin ? eSangoAnim.Cheer : eSangoAnim.Die));
+				break;
+			case 6:
+				byte aFight = iMsg.GetMsgToByte();
+				if (aFight == 2)
+				{
+					if (aUI != null)
+						aUI.SetFightState();
+					break;
+				}
+				GManData.mPlayer.DSPVP.PVPOrder = iMsg.GetMsgToDWord();
+				GManData.mPlayer.DSPVP.Combo = iMsg.GetMsgToJsonType<ushort[]>(true);
+				GManData.mPlayer.DSPVP.CHN++;
+				mWinnings = iMsg.GetMsgToInt();
+				TCrossServerPVPTime.StartCD((int)iMsg.GetMsgToDWord());
+				SetRivals(ref iMsg);
+				TPVPHistoryData aHistory;
+				aHistory.Result = aFight == 1 ? ePVPResult.IWin : ePVPResult.IFailure;
+				aHistory.RivalName = GMsgWar.mRightName;
+				aHistory.HisDateTime = GManData.mSeverTime;
+				MCrossServerPVPUI.AddHistoryDataList(aHistory);
+				if (aUI != null)
+				{
+					MGameSys.DoStartCoroutine(aUI.SetRivalInfo());
+					MGameSys.DoStartCoroutine(aUI.SetLeaderAnim(aFight == 1 ? eSangoAnim.Cheer : eSangoAnim.Die));
+				}
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The rivals of the reply; rows it leaves out get an empty name, which hides them.
+	/// </summary>
+	private static void SetRivals(ref TNetMsg iMsg)
+	{
+		TRivalData[] aRivalAy = iMsg.GetMsgToJsonType<TRivalData[]>(true) ?? new TRivalData[0];
+		MCrossServerPVPUI.mRivalDataAy = new TRivalData[MCrossServerPVPUI.mMaxRecordCount];
+		for (int i = 0; i < MCrossServerPVPUI.mRivalDataAy.Length; i++)
+		{
+			if (i < aRivalAy.Length)
+				MCrossServerPVPUI.mRivalDataAy[i] = aRivalAy[i];
+			else
+				MCrossServerPVPUI.mRivalDataAy[i].Name = string.Empty;
+		}
+	}
+
+	private static IEnumerator ToCrossServerPVP()
+	{
+		yield return MGameSys.DoStartCoroutine(TCrossServerPVPManager.Init());
+		TCrossServerPVPManager.Self.mUI.ToCrossServerPVP();
+		yield return MGameSys.DoStartCoroutine(TCrossServerPVPManager.Self.mUI.SetRivalInfo());
+	}
+
+	public static void Rec_GuildBoss_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		byte aKind = iMsg.GetMsgToByte();
+		MGuildBossUI aUI = MGuildBossUI.Self;
+		switch (aKind)
+		{
+			case 1:
+				byte aWho = iMsg.GetMsgToByte();
+				if (aWho == 0)
+				{
+					MGuildBossUI.mPlayerAttack = false;
+					break;
+				}
+				MGuildBossUI.mBossInjure = iMsg.GetMsgToDWord();
+				SetGuildBossState(ref iMsg);
+				if (aUI == null)
+					break;
+				if (aWho == 1)
+					aUI.CDStart();
+				aUI.SetRankData();
+				MGameSys.DoStartCoroutine(aUI.SetBossBloodData());
+				break;
+			case 2:
+				SetGuildBossState(ref iMsg);
+				MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(eMap.GuildBoss));
+				break;
+			case 4:
+			case 7:
+			case 8:
+				SetGuildBossState(ref iMsg);
+				if (aUI == null)
+					break;
+				aUI.SetRankData();
+				aUI.ShowRankData(TGuildBossTime.BossStatus != TGuildBossTime.eBossStatus.Wait);
+				if (MNpcManager.Self != null)
+					MGameSys.DoStartCoroutine(MNpcManager.Self.BuildGuildBossPlayer());
+				break;
+			case 5:
+				bool aBig = iMsg.GetMsgToByte() == 1;
+				if (aUI == null)
+					break;
+				if (aBig)
+					aUI.PlayBigEffect();
+				else
+					aUI.PlaySmallEffect();
+				break;
+		}
+	}
+
+	private static void SetGuildBossState(ref TNetMsg iMsg)
+	{
+		TGuildBossTime.eBossStatus aStatus = (TGuildBossTime.eBossStatus)iMsg.GetMsgToByte();
+		TGuildBossTime.SetStatus(aStatus, iMsg.GetMsgToDWord());
+		// Assigned whole through the property: it also marks the data received.
+		MGuildBossUI.mBossData = new MGuildBossUI.TBossData(iMsg.GetMsgToWord(), iMsg.GetMsgToDWord(),
+			iMsg.GetMsgToDWord(), iMsg.GetMsgToByte(), iMsg.GetMsgToWord());
+		MGuildBossUI.mNowRank = iMsg.GetMsgToByte();
+		MGuildBossUI.mNowAtkValue = iMsg.GetMsgToDWord();
+		MGuildBossUI.TInjureRankData[] aRankAy = iMsg.GetMsgToJsonType<MGuildBossUI.TInjureRankData[]>(true)
+			?? new MGuildBossUI.TInjureRankData[0];
+		for (int i = 0; i < MGuildBossUI.mInjureRankData.Length; i++)
+		{
+			MGuildBossUI.mInjureRankData[i] = i < aRankAy.Length ? aRankAy[i]
+				: new MGuildBossUI.TInjureRankData(i + 1, string.Empty, 0);
+		}
+		MNpcManager.mGBossPlayerManID = new List<uint>(iMsg.GetMsgToJsonType<uint[]>(true) ?? new uint[0]);
+	}
+}

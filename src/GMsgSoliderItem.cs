@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Soldier and team messages, group 3 (the group of the store's AddSTA message, 3/9).
+/// PVPTeamBuild (3, 1) saves one PVP team: the request carries the kind (byte: 5, 7, 8 = attack team 1, 2, 3;
+/// 6 = defence team), the slot count (byte) and the slots (word each, an ItemAy index plus one, 0 = empty);
+/// the reply carries the result (byte: 1 saved, 2 refused) and the kind (byte).
+/// ChangePVPTeam (3, 2) picks the attack team used: the request carries the team index (byte, 0-2); the reply
+/// carries the result (byte: 1 done, 2 refused) and the team index (byte).
+/// </summary>
+public static class GMsgSoliderItem
+{
+	public const byte cMsgNo = 3;
+	public const byte cPVPTeamBuild = 1;
+	public const byte cChangePVPTeam = 2;
+
+	// PVPTeamBuild kind of the defence team; 5, 7 and 8 are the attack teams 1 to 3.
+	private const byte cDefenceTeam = 6;
+
+	public static void Send_PVPTeamBuild_Msg(byte iKind, ushort[] iTeam)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushByte(iKind);
+		TPacket.PushByte((byte)iTeam.Length);
+		for (int i = 0; i < iTeam.Length; i++)
+			TPacket.PushWord(iTeam[i]);
+		GSocket.SendMsg(cMsgNo, cPVPTeamBuild);
+	}
+
+	/// <summary>
+	/// A saved attack team is copied into the player record; a refused one is rolled back on the team screen.
+	/// </summary>
+	public static void Rec_PVPTeamBuild_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		byte aResult = iMsg.GetMsgToByte();
+		byte aKind = iMsg.GetMsgToByte();
+		MPVPTeamBuild aUI = TPVPTeamBuildManager.Self.mUI;
+		if (aResult != 1)
+		{
+			Debug.Log("Rec_PVPTeamBuild_Msg refused, kind " + aKind);
+			if (aKind == cDefenceTeam)
+				aUI.ResetDBTeamData();
+			else
+				aUI.ResetPVPTeamData();
+			return;
+		}
+		switch (aKind)
+		{
+			case 5: aUI.ChangePVPTeamData(0); break;
+			case 7: aUI.ChangePVPTeamData(1); break;
+			case 8: aUI.ChangePVPTeamData(2); break;
+			case cDefenceTeam: aUI.ChangeDBTeamData(); break;
+		}
+	}
+
+	public static void Send_ChangePVPTeam_Msg(byte iIdx)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushByte(iIdx);
+		GSocket.SendMsg(cMsgNo, cChangePVPTeam);
+	}
+
+	/// <summary>
+	/// The team shown on the team screen becomes the player's attack team (PvPTeamIDX).
+	/// </summary>
+	public static void Rec_ChangePVPTeam_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		byte aResult = iMsg.GetMsgToByte();
+		byte aIdx = iMsg.GetMsgToByte();
+		if (aResult != 1)
+		{
+			Debug.Log("Rec_ChangePVPTeam_Msg refused, team " + aIdx);
+			return;
+		}
+		TPVPTeamBuildManager.Self.mUI.ChangePVPTeamShowIdxData();
+	}
+}

@@ -1,0 +1,91 @@
+using UnityEngine;
+
+/// <summary>
+/// The PVP screen: the challenges left today (Word_Challenge) and FightBtn, which starts the castle line's next
+/// fight (NPID, with the PVP team) when a challenge is left and the cool-down is over, and otherwise offers to
+/// buy 5 challenges (store kind 10) or the end of the cool-down (kind 5). ResetBtn buys the castle line's
+/// restart (kind 6). AskConsumptionBtn turns the confirm before a purchase on or off (its Check shows it is on);
+/// with it off a purchase is made at once and the fight goes on when the store answers.
+/// </summary>
+public class MPVPUI : MBaseUI
+{
+	private const int cTitleTextID = 10181;
+
+	public bool mAskConsumptionOn = true;
+
+	private TextMesh mChallengeText;
+	private GameObject mAskConsumptionCheck;
+
+	public void Init()
+	{
+		mChallengeText = GetComponent<TextMesh>("Word_Challenge");
+		mAskConsumptionCheck = FindChild("AskConsumptionBtn/Check").gameObject;
+		SetBtn("FightBtn", "FightToGame");
+		SetBtn("ResetBtn", "ResetBtnEvent");
+		SetBtn("AskConsumptionBtn", "AskConsumptionEvent");
+		SetChallengeNum();
+	}
+
+	private void SetBtn(string iPath, string iFunc)
+	{
+		UIButtonMessage aBtn = AddComponent<UIButtonMessage>(iPath);
+		aBtn.target = gameObject;
+		aBtn.functionName = iFunc;
+	}
+
+	public override void ShowFinish()
+	{
+		TMainUIManger.Self.mUI.mNowUI = this;
+		TMainUIManger.Self.BackBtn("PVPToMain", gameObject, TUITextManager.Self.GetUIText(cTitleTextID));
+		SetChallengeNum();
+	}
+
+	public void SetChallengeNum()
+	{
+		mChallengeText.text = TPVPTime.GetChallengeNum().ToString();
+	}
+
+	public void FightToGame()
+	{
+		if (TPVPTime.GetChallengeNum() <= 0)
+		{
+			Buy(10, GManData.GetBuyPVPChallengeNumDia());
+		}
+		else if (TPVPTime.mCDSecond > 0)
+		{
+			Buy(5, GManData.GetPVPCDNeedDiamond());
+		}
+		else
+		{
+			GManData.mPVPKind = 0;
+			GMsgWar.Send_IntoSiegeWar_Msg(GManData.mPlayer.NPID, false);
+		}
+	}
+
+	private void ResetBtnEvent()
+	{
+		Buy(6, GManData.PVPResetNeedDimond());
+	}
+
+	// Asks first (the price in diamonds) when mAskConsumptionOn, then sends the store purchase.
+	private void Buy(byte iKind, int iPrice)
+	{
+		TOnEvent aSend = () => GMsgStore.Send_StoreBuy_Msg(iKind, iPrice);
+		if (mAskConsumptionOn)
+			MInfoBox.Self.ShowBox(string.Empty, iPrice + TUITextManager.Self.GetUIText(200208), TUITextManager.Self.GetUIText(100001), aSend);
+		else
+			aSend();
+	}
+
+	private void AskConsumptionEvent()
+	{
+		mAskConsumptionOn = !mAskConsumptionOn;
+		mAskConsumptionCheck.SetActive(mAskConsumptionOn);
+	}
+
+	private void PVPToMain()
+	{
+		UnShow();
+		TMainUIManger.Self.mUI.RetrunBack(TMainUIManger.Self.mUI.gameObject, "ToGame");
+	}
+}
