@@ -44,6 +44,17 @@ public class MBaseUI : MonoBehaviour
 	public T AddComponent<T>(string iPath) where T : Component { return Extension.AddComponent<T>(this, iPath); }
 	public static T AddComponent<T>(Component iParent, string iPath) where T : Component { return Extension.AddComponent<T>(iParent, iPath); }
 	public Transform FindChild(string iPath) { return Extension.FindChild(this, iPath); }
+
+	/// <summary>
+	/// Makes the child at iPath a button that sends iFunc to this screen.
+	/// </summary>
+	protected UIButtonMessage SetBtn(string iPath, string iFunc)
+	{
+		UIButtonMessage aBtn = AddComponent<UIButtonMessage>(iPath);
+		aBtn.target = gameObject;
+		aBtn.functionName = iFunc;
+		return aBtn;
+	}
 	public static void AddChild(Component iParent, GameObject iChild) { Extension.AddChild(iParent, iChild); }
 	public static void AddChild(GameObject iParent, GameObject iChild) { Extension.AddChild(iParent, iChild); }
 }

@@ -14,9 +14,7 @@ public class MBossUI : MBaseUI
 
 	public void Init()
 	{
-		UIButtonMessage aFightBtn = AddComponent<UIButtonMessage>("FightBtn");
-		aFightBtn.target = gameObject;
-		aFightBtn.functionName = "FightBtnEvent";
+		SetBtn("FightBtn", "FightBtnEvent");
 	}
 
 	/// <summary>

@@ -15,9 +15,7 @@ public class MBuyPointUI : MBaseUI
 	{
 		mCardID = GetComponent<UIInput>("CardID");
 		mCardPass = GetComponent<UIInput>("CardPass");
-		UIButtonMessage aBtn = AddComponent<UIButtonMessage>("OkBtn");
-		aBtn.target = gameObject;
-		aBtn.functionName = "OkBtnEvent";
+		SetBtn("OkBtn", "OkBtnEvent");
 	}
 
 	public override void ShowFinish()

@@ -19,10 +19,7 @@ public class MKachaLobbyUI : MBaseUI
 	{
 		foreach (byte aKind in cKindAy)
 		{
-			UIButtonMessage aBtn = AddComponent<UIButtonMessage>("KachaBtn_" + aKind);
-			aBtn.target = gameObject;
-			aBtn.functionName = "KachaBtnEvent";
-			aBtn.AddComponent<MItem>().mID = aKind;
+			SetBtn("KachaBtn_" + aKind, "KachaBtnEvent").AddComponent<MItem>().mID = aKind;
 		}
 	}
 

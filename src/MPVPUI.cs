@@ -26,13 +26,6 @@ public class MPVPUI : MBaseUI
 		SetChallengeNum();
 	}
 
-	private void SetBtn(string iPath, string iFunc)
-	{
-		UIButtonMessage aBtn = AddComponent<UIButtonMessage>(iPath);
-		aBtn.target = gameObject;
-		aBtn.functionName = iFunc;
-	}
-
 	public override void ShowFinish()
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;

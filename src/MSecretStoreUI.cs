@@ -24,13 +24,6 @@ public class MSecretStoreUI : MBaseUI
 		SetELatticePrice();
 	}
 
-	private void SetBtn(string iPath, string iFunc)
-	{
-		UIButtonMessage aBtn = AddComponent<UIButtonMessage>(iPath);
-		aBtn.target = gameObject;
-		aBtn.functionName = iFunc;
-	}
-
 	public override void ShowFinish()
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;

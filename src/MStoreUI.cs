@@ -15,13 +15,6 @@ public class MStoreUI : MBaseUI
 		SetBtn("SecretStoreBtn", "SecretStoreBtnEvent");
 	}
 
-	private void SetBtn(string iPath, string iFunc)
-	{
-		UIButtonMessage aBtn = AddComponent<UIButtonMessage>(iPath);
-		aBtn.target = gameObject;
-		aBtn.functionName = iFunc;
-	}
-
 	public override void ShowFinish()
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;

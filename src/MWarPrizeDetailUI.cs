@@ -18,10 +18,7 @@ public class MWarPrizeDetailUI : MBaseUI
 	{
 		for (byte i = 1; i <= cBoxNum; i++)
 		{
-			UIButtonMessage aBtn = AddComponent<UIButtonMessage>("Box" + i);
-			aBtn.target = gameObject;
-			aBtn.functionName = "BoxBtnEvent";
-			aBtn.AddComponent<MItem>().mID = i;
+			SetBtn("Box" + i, "BoxBtnEvent").AddComponent<MItem>().mID = i;
 			SetBoxPic(i);
 		}
 	}
