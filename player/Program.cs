@@ -66,7 +66,9 @@ static class Program
 				break;
 			case "wait":
 				float aSeconds;
-				if (float.TryParse(aArg, NumberStyles.Float, CultureInfo.InvariantCulture, out aSeconds)) PlayerLoop.Run(aSeconds);
+				if (float.TryParse(aArg, NumberStyles.Float, CultureInfo.InvariantCulture, out aSeconds))
+					// A millisecond of real time a frame lets the network's answers come in.
+					for (float t = 0f; t < aSeconds - 0.0001f; t += PlayerLoop.cStep) { PlayerLoop.Step(); System.Threading.Thread.Sleep(1); }
 				else Say("error: bad seconds " + aArg);
 				break;
 			case "dump": Dump(); break;

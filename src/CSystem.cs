@@ -21,6 +21,15 @@ public static class CSystem
 	public static eStoreVersion AndroidCash = (eStoreVersion)Enum.Parse(typeof(eStoreVersion), Setting("AndroidCash"));
 	public static int sItemBuyLimit = int.Parse(Setting("ItemBuyLimit"));
 	public static int sEItemBuyLimit = int.Parse(Setting("EItemBuyLimit"));
+	public static readonly string cDeviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
+	// Builds whose platform SDK signs the player in go from the web sign-in straight to the server list.
+	public static readonly bool cUseSdkDirectLogin = Setting("UseSdkDirectLogin") == "true";
+	// The account web service: sign-up (bind), sign-in and reset.
+	public static string AcountSignUpURL = Setting("AcountSignUpURL");
+	public static string AcountSigninURL = Setting("AcountSigninURL");
+	public static string AcountResetURL = Setting("AcountResetURL");
+	// The game servers' port; their addresses come from the server table (TFileSever).
+	public static int sGamePort = int.Parse(Setting("GamePort"));
 
 	/// <summary>
 	/// Cards of a ten-draw and of an eleven-draw.

@@ -53,7 +53,7 @@ public static class GIDMgr {
             MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(200063));
         }
         else {
-            string[] aDataAy = aWWW.text.Split('|');
+            string[] aDataAy = (aWWW.text + "||").Split('|');
 
             string aAccount = aDataAy[1];
             string aCheckMD5 = aDataAy[2];
@@ -65,6 +65,7 @@ public static class GIDMgr {
                     string aMD5 = (aTs.Substring(1, 7) + aAccount + aTs.Substring(5, 4) + aDataAy[0]).ToMD5();
                     if (aMD5 != aCheckMD5) {
                         MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(200501));
+                        TConnectManager.Self.Close();
                         yield break;
                     }
 
@@ -189,7 +190,7 @@ public static class GIDMgr {
             yield break;
         }
         else {
-            string[] aDataAy = aWWW.text.Split('|');
+            string[] aDataAy = (aWWW.text + "||").Split('|');
             string aAccount = aDataAy[1];
             string aCheckMD5 = aDataAy[2];
 
@@ -204,6 +205,7 @@ public static class GIDMgr {
                     string aMD5 = (aTs.Substring(1, 7) + aAccount + aTs.Substring(5, 4) + aDataAy[0]).ToMD5();
                     if (aMD5 != aCheckMD5) {
                         MInfoBox.Self.ShowMessage("非法帳號登入"); 
+                        TConnectManager.Self.Close();
                         yield break;
                     }
                     string[] aAccountAy = aAccount.Split('_');

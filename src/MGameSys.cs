@@ -72,6 +72,7 @@ public class MGameSys : MonoBehaviour
 	/// </summary>
 	private static void AddMsgProcs()
 	{
+		GSocket.AddMsgProcs(GMsgLogin.cMsgNo, GMsgLogin.cLogin, GMsgLogin.Rec_Login_Msg);
 		GSocket.AddMsgProcs(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, GMsgCommon.Rec_GetPlayerData_Msg);
 		GSocket.AddMsgProcs(6, 1, GMsgStore.Rec_StoreBuy_Msg);
 		GSocket.AddMsgProcs(6, 2, GMsgStore.Rec_CapsuleToy_Msg);
@@ -99,6 +100,7 @@ public class MGameSys : MonoBehaviour
 	{
 		GMachineSys.Init();
 		GCheckVer.Init();
+		new GameObject("TFBConsole").AddComponent<TFBConsole>().InitSet();
 		yield return StartCoroutine(TUITextManager.Init());
 		yield return StartCoroutine(TDynamicTextManager.Init());
 		yield return StartCoroutine(MInfoBox.Init());

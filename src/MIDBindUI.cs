@@ -341,12 +341,14 @@ public class MIDBindUI : MBaseUI
 		{
 			Debug.LogWarning(text + "Error Response:\n" + result.Error);
 			this.mFBLoginBackLock = false;
+			TConnectManager.Self.Close();
 			return;
 		}
 		if (!FB.IsLoggedIn)
 		{
 			Debug.Log(text + "Login cancelled by Player");
 			this.mFBLoginBackLock = false;
+			TConnectManager.Self.Close();
 			return;
 		}
 		TFBConsole.Self.ResultLogin = JsonConvert.DeserializeObject<TFBLoginData>(result.Text);

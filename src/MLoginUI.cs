@@ -1,13 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// The login title: the player's id, the start and switch-account buttons, and the title bar with its back
-/// button that the account screens over it use.
+/// The login title: the player's id, Start (sign in again with the account used last) and Switch account (the
+/// saved accounts), and the title bar with its back button that the account screens over it use.
 /// </summary>
 public class MLoginUI : MBaseUI
 {
 	private const int cStartTextID = 1;
 	private const int cSwitchTextID = 2;
+	// Title of the saved accounts.
+	private const int cIDSelectTitleTextID = 25;
 
 	public TextMesh mUserID;
 	public MBaseUI mNowUI;
@@ -23,6 +25,54 @@ public class MLoginUI : MBaseUI
 		GetComponent<TextMesh>("SwitchBtn/Word").text = TUITextManager.Self.GetUIText(cSwitchTextID);
 		mTitle.gameObject.SetActive(false);
 		SetBackBtn(null, null);
+		mUserID.text = GIDMgr.NowUserID();
+		SetBtn("StartBtn", "StartBtnEvent");
+		SetBtn("SwitchBtn", "SwitchBtnEvent");
+	}
+
+	/// <summary>
+	/// Signs in again with the account used last; with none saved yet, the saved accounts come instead.
+	/// </summary>
+	private void StartBtnEvent()
+	{
+		if (string.IsNullOrEmpty(GIDMgr.NowUserID()))
+			SwitchBtnEvent();
+		else
+			GIDMgr.SetNowAcount();
+	}
+
+	private void SwitchBtnEvent()
+	{
+		mNowUI = TIDSelectManager.Self.mUI;
+		mNowUI.Show();
+		ShowTitle(TUITextManager.Self.GetUIText(cIDSelectTitleTextID));
+		SetBackBtn(gameObject, "BackLogin");
+	}
+
+	/// <summary>
+	/// Back from the saved accounts to the title (the back button).
+	/// </summary>
+	private void BackLogin()
+	{
+		mNowUI.UnShow();
+		mNowUI = null;
+		ReturnTitle(null, null);
+	}
+
+	/// <summary>
+	/// The account is signed in: the screen shown goes, and the server list comes.
+	/// </summary>
+	public void LoginToSeverSelect()
+	{
+		if (mNowUI != null)
+			mNowUI.UnShow();
+		TServerManager.Self.mUI.gameObject.SetActive(true);
+		ReturnTitle(TServerManager.Self.mUI.gameObject, "IDSetToSeverSelect");
+	}
+
+	public void SuccessToLogin()
+	{
+		LoginToSeverSelect();
 	}
 
 	public void ShowTitle(string iTitle)

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The login title screen, built from the LoginMenu package.
+/// The login title screen, built from the LoginMenu package, and the account and server screens over it.
 /// </summary>
 public class TLoginManager
 {
@@ -26,6 +26,11 @@ public class TLoginManager
 		MGameSys.Self.Anchor2D.AddChild(aObj);
 		mUI.Init();
 		yield return MGameSys.Self.StartCoroutine(GAltasManger.PlugBackAlta(aObj));
+		yield return MGameSys.Self.StartCoroutine(TIDSelectManager.Init());
+		yield return MGameSys.Self.StartCoroutine(TIDBindMgr.Init());
+		yield return MGameSys.Self.StartCoroutine(TIDSetManager.Init());
+		yield return MGameSys.Self.StartCoroutine(TIDInputManager.Init());
+		yield return MGameSys.Self.StartCoroutine(TServerManager.Init());
 	}
 
 	public static IEnumerator Free()

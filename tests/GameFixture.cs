@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game once, as the player does: the root object with MGameSys, then frames until the login title
+/// Starts the game once, as the player does: the root object with MGameSys, then frames until the login screens
 /// is up. The loading bar's value is kept for every frame of the load.
 /// </summary>
 public class GameFixture
@@ -19,7 +19,7 @@ public class GameFixture
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mDataPath);
 		new GameObject("GameSys").AddComponent<MGameSys>();
-		for (int i = 0; i < 3000 && (TLoginManager.Self == null || TLoginManager.Self.mUI == null); i++)
+		for (int i = 0; i < 3000 && (TServerManager.Self == null || TServerManager.Self.mUI == null); i++)
 		{
 			PlayerLoop.Step();
 			GameObject aBar = GameObject.Find("UIRoot/Camera/Anchor/FirstLoad/Bar");

@@ -48,6 +48,7 @@ namespace Server
 			mWeb.Prefixes.Add("http://127.0.0.1:" + mWebPort + "/");
 			mWeb.Start();
 			Messages.Add(this);
+			AccountWeb.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}

@@ -17,6 +17,19 @@ namespace Server
 		const int cPrizeMoney = 500, cPrizeSilver = 50;
 		public static void Add(GameServer iServer)
 		{
+			// GMsgLogin.Send_Login_Msg: account, password (word-length texts). The web sign-in gives the game user
+			// name u as account Reverse(u), password u; a fast login sends the device id and no password. Reply 1 and
+			// the player (JSON) when the account has one, 2 when it has none yet, 3 when refused.
+			iServer.On(GMsgLogin.cMsgNo, GMsgLogin.cLogin, (iSession, iBody) =>
+			{
+				string aAccount = Text(iBody), aPassword = Text(iBody);
+				if (aAccount == string.Empty || (aPassword != string.Empty && aPassword.Reverse() != aAccount)) return new TReply().Byte(3).ToArray();
+				iSession.mAccount = aAccount;
+				lock (iServer.mPlayers)
+					if (!iServer.mPlayers.ContainsKey(aAccount)) return new TReply().Byte(2).ToArray();
+				return new TReply().Byte(1).Json(iServer.Player(iSession)).ToArray();
+			});
+
 			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag.
 			iServer.On(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, (iSession, iBody) =>
 			{
@@ -97,6 +110,11 @@ namespace Server
 				return new TReply().Byte(1).Json(aPrize).ToArray();
 			});
 		}
+
+		/// <summary>
+		/// A word-length UTF-8 text of the request.
+		/// </summary>
+		static string Text(BinaryReader iBody) { return System.Text.Encoding.UTF8.GetString(iBody.ReadBytes(iBody.ReadUInt16())); }
 
 		/// <summary>
 		/// Charges the kind's price at the client's rates and applies its effect; the refusal reason, or 0.

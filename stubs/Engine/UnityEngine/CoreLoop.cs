@@ -43,7 +43,7 @@ namespace UnityEngine
 			{
 				if (aInv.mTime > Time.sTime || aInv.mOwner.mDestroyed) continue;
 				if (aInv.mRepeat < 0f) sInvokes.Remove(aInv); else aInv.mTime += aInv.mRepeat;
-				if (aInv.mOwner.isActiveAndEnabled) Call(aInv.mOwner, aInv.mMethod);
+				Call(aInv.mOwner, aInv.mMethod); // as in Unity, also on a disabled or inactive owner
 			}
 			Resume(false);
 			foreach (Behaviour b in Active()) if (b.isActiveAndEnabled) Call(b, "LateUpdate");

@@ -1,4 +1,4 @@
-// Stand-in for small Unity device and settings types (audio clip, vibration, quality level, on-screen keyboard)
+// Stand-in for small Unity device and settings types (audio clip, vibration, quality level, on-screen keyboard, device id)
 // and input/platform enums: they keep values, touch no device.
 namespace UnityEngine
 {
@@ -37,4 +37,12 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public enum KeyCode { None = 0, Return = 13, Escape = 27 }
+
+	/// <summary>
+	/// The device's id: a hex digest of this machine's name, the same on every run.
+	/// </summary>
+	public static class SystemInfo
+	{
+		public static readonly string deviceUniqueIdentifier = System.Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(System.Environment.MachineName)));
+	}
 }
