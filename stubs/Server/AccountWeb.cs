@@ -16,7 +16,6 @@ namespace Server
 		class TAccount
 		{
 			public string mPassword, mUser, mDevice;
-			public DateTime mBindTime;
 		}
 
 		public static void Add(GameServer iServer)
@@ -46,7 +45,6 @@ namespace Server
 					else aAccounts[aAs] = aAccount = new TAccount { mUser = "u" + ++aUsers };
 					aAccount.mPassword = aPassword;
 					aAccount.mDevice = aAv;
-					aAccount.mBindTime = DateTime.Now;
 					return Reply(aTs, 1, aAccount.mUser);
 				}
 			};
