@@ -30,6 +30,12 @@ public static class CSystem
 	public static string AcountResetURL = Setting("AcountResetURL");
 	// The game servers' port; their addresses come from the server table (TFileSever).
 	public static int sGamePort = int.Parse(Setting("GamePort"));
+	// The login map's look (TLoginMapType): its lords and cut-scenes.
+	public static readonly int cLoginMapType = int.Parse(Setting("LoginMapType"));
+	// Longest name a new player may type.
+	public const int sMaxNameLength = 16;
+	// The player being created plays the tutorial (set on the lord story's OK).
+	public static bool sNewPlayerFlag;
 
 	/// <summary>
 	/// Cards of a ten-draw and of an eleven-draw.

@@ -1,10 +1,11 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// The game-server login, message (1, 1). The request carries the account and password (word-length texts) that
 /// the web sign-in set (SetAccountPassword), or the device id and an empty password for a fast login. The reply
-/// carries a result byte: 1 the account has a player, whose record (JSON) follows; 2 the account has none yet;
-/// 3 refused.
+/// carries a result byte: 1 the account has a player, whose record (JSON) follows: on to the lobby; 2 the
+/// account has none yet: on to the character creation; 3 refused.
 /// </summary>
 public static class GMsgLogin
 {
@@ -40,14 +41,20 @@ public static class GMsgLogin
 		{
 			case 1:
 				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
-				Debug.Log("Rec_Login_Msg player " + GManData.mPlayer.ManID);
+				MGameSys.DoStartCoroutine(MMapChanSys.Self.LoginToLobby());
 				break;
 			case 2:
-				Debug.Log("Rec_Login_Msg no player yet");
+				MGameSys.DoStartCoroutine(ToCreatPlayer());
 				break;
 			default:
 				MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(cRefusedTextID));
 				break;
 		}
+	}
+
+	private static IEnumerator ToCreatPlayer()
+	{
+		yield return MGameSys.Self.StartCoroutine(TCreatPlayerManager.Init());
+		TCreatPlayerManager.Self.mPlayerNameUI.SeverSelectToCreatPlayer();
 	}
 }

@@ -54,6 +54,7 @@ public class MGameSys : MonoBehaviour
 		mCamera = mCamera3D;
 
 		new GameObject().AddComponent<MMessageBox>();
+		gameObject.AddComponent<MMapChanSys>().mScene = EScene.Login;
 
 		GSocket.Initialization();
 		GSocket.sOnConnect = GSocket.HandleAfterLink;
@@ -73,6 +74,9 @@ public class MGameSys : MonoBehaviour
 	private static void AddMsgProcs()
 	{
 		GSocket.AddMsgProcs(GMsgLogin.cMsgNo, GMsgLogin.cLogin, GMsgLogin.Rec_Login_Msg);
+		GSocket.AddMsgProcs(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCheckName, GMsgCreatePlayer.Rec_CheckName_Msg);
+		GSocket.AddMsgProcs(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCreatePlayer, GMsgCreatePlayer.Rec_CreatePlayer_Msg);
+		GSocket.AddMsgProcs(GMsgFriend.cMsgNo, GMsgFriend.cCheckEntertainCode, GMsgFriend.Rec_CheckEntertainCode_Msg);
 		GSocket.AddMsgProcs(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, GMsgCommon.Rec_GetPlayerData_Msg);
 		GSocket.AddMsgProcs(6, 1, GMsgStore.Rec_StoreBuy_Msg);
 		GSocket.AddMsgProcs(6, 2, GMsgStore.Rec_CapsuleToy_Msg);

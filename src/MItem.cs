@@ -12,4 +12,6 @@ public class MItem : MonoBehaviour
 	public int mID;
 	// A yes/no kept per entry (e.g. whether a history line is a win).
 	public bool mIsBool;
+	// What the entry stands for, when it is more than an id (e.g. a role to choose).
+	public object mObject;
 }

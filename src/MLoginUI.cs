@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -13,6 +14,8 @@ public class MLoginUI : MBaseUI
 
 	public TextMesh mUserID;
 	public MBaseUI mNowUI;
+	// The lords standing on the login map while a new player chooses a role.
+	public List<SangoAvatar> mLoginNpcList = new List<SangoAvatar>();
 	private TextMesh mTitle;
 	private UIButtonMessage mBackBtn;
 
@@ -68,6 +71,32 @@ public class MLoginUI : MBaseUI
 			mNowUI.UnShow();
 		TServerManager.Self.mUI.gameObject.SetActive(true);
 		ReturnTitle(TServerManager.Self.mUI.gameObject, "IDSetToSeverSelect");
+	}
+
+	/// <summary>
+	/// The account has no player yet: the title's buttons and the screen shown go, and the lords to choose from
+	/// come onto the login map (three, four on the table board), with their cut-scenes.
+	/// </summary>
+	public void DoNewPlayer()
+	{
+		if (mNowUI != null)
+			mNowUI.UnShow();
+		mNowUI = null;
+		FindChild("StartBtn").gameObject.SetActive(false);
+		FindChild("SwitchBtn").gameObject.SetActive(false);
+		TCutsceneMgr.Init();
+		if (mLoginNpcList.Count > 0) return;
+		int[] aLordAy = CSystem.cLoginMapType == (int)TLoginMapType.TABLE_BOARD ? new[] { 9, 1, 5, 10028 } : new[] { 9, 1, 5 };
+		foreach (int aID in aLordAy)
+		{
+			GameObject aLord = new GameObject("Npc" + aID);
+			TLoginMap.Self.mMapObj.AddChild(aLord);
+			aLord.AddComponent<BoxCollider>();
+			SangoAvatar aAvatar = aLord.AddComponent<SangoAvatar>();
+			StartCoroutine(aAvatar.SetNPCID(aID));
+			aLord.AddComponent<TNpcTouch>();
+			mLoginNpcList.Add(aAvatar);
+		}
 	}
 
 	public void SuccessToLogin()

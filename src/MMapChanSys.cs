@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -14,5 +15,18 @@ public class MMapChanSys : MonoBehaviour
 	void Awake()
 	{
 		Self = this;
+	}
+
+	/// <summary>
+	/// Leaves the login for the lobby: the login and creation screens and the login map go, the main menu and
+	/// the lobby map come.
+	/// </summary>
+	public IEnumerator LoginToLobby()
+	{
+		mScene = EScene.ToLobby;
+		yield return StartCoroutine(TLoginManager.Free());
+		yield return StartCoroutine(TCreatPlayerManager.Free());
+		yield return StartCoroutine(TMainUIManger.Init());
+		mScene = EScene.Lobby;
 	}
 }

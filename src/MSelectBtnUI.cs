@@ -100,8 +100,9 @@ public class MSelectBtnUI : MBaseUI
 			"SeverSelectToCreatPlayer");
 	}
 	
-    public void SelectBtnEvent(TSelectRoleData iData)
+    public void SelectBtnEvent(GameObject iBtn)
 	{
+		TSelectRoleData iData = (TSelectRoleData)iBtn.GetComponent<MItem>().mObject;
 		//檢查創角其他介面是否處於displaying
 		if(TCreatPlayerManager.Self.mSortInfoUI.gameObject.activeSelf == true)
 			return;

@@ -26,6 +26,7 @@ public class TLoginManager
 		MGameSys.Self.Anchor2D.AddChild(aObj);
 		mUI.Init();
 		yield return MGameSys.Self.StartCoroutine(GAltasManger.PlugBackAlta(aObj));
+		MGameSys.Self.gameObject.AddChild(new GameObject("LoginMap").AddComponent<TLoginMap>().gameObject);
 		yield return MGameSys.Self.StartCoroutine(TIDSelectManager.Init());
 		yield return MGameSys.Self.StartCoroutine(TIDBindMgr.Init());
 		yield return MGameSys.Self.StartCoroutine(TIDSetManager.Init());
@@ -38,6 +39,12 @@ public class TLoginManager
 		yield return true;
 		if (Self == null) yield break;
 
+		yield return MGameSys.Self.StartCoroutine(TIDSelectManager.Free());
+		yield return MGameSys.Self.StartCoroutine(TIDBindMgr.Free());
+		yield return MGameSys.Self.StartCoroutine(TIDSetManager.Free());
+		yield return MGameSys.Self.StartCoroutine(TIDInputManager.Free());
+		yield return MGameSys.Self.StartCoroutine(TServerManager.Free());
+		Object.Destroy(TLoginMap.Self.gameObject);
 		Object.Destroy(Self.mUI.gameObject);
 		Self = null;
 	}

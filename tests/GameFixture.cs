@@ -42,6 +42,17 @@ public class GameFixture
 	}
 
 	/// <summary>
+	/// From the lobby back to the login title, as at the start.
+	/// </summary>
+	public static void BackToLogin()
+	{
+		MGameSys.Self.StartCoroutine(TMainUIManger.Free());
+		MGameSys.Self.StartCoroutine(TLoginManager.Init());
+		MMapChanSys.Self.mScene = EScene.Login;
+		Assert.True(RunUntil(() => TServerManager.Self != null && TServerManager.Self.mUI != null));
+	}
+
+	/// <summary>
 	/// Presses and clicks the object as NGUI's camera does, then runs a frame.
 	/// </summary>
 	public static void Tap(GameObject iObj)

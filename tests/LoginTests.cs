@@ -80,7 +80,7 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void ServerListOfTheLanguageLogsInOverTheSocket()
+	public void ServerListOfTheLanguageLogsInOverTheSocketAndAPlayerEntersTheLobby()
 	{
 		using (var aServer = new GameServer())
 		{
@@ -92,8 +92,10 @@ public class LoginTests
 			Assert.Equal(1, TServerManager.Self.mUI.transform.childCount);
 			Tap("ServerSelect/Sever0");
 
-			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ManID == 7));
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ManID == 7 && MMapChanSys.Self.mScene == EScene.Lobby));
+			Assert.Null(TLoginManager.Self);
 			GSocket.Disconnect();
+			GameFixture.BackToLogin();
 		}
 	}
 

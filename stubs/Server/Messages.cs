@@ -30,6 +30,32 @@ namespace Server
 				return new TReply().Byte(1).Json(iServer.Player(iSession)).ToArray();
 			});
 
+			// GMsgCreatePlayer.Send_CheckName_Msg: name. Reply 1 when no player of this server has it, else 2.
+			iServer.On(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCheckName, (iSession, iBody) =>
+				new TReply().Byte((byte)(NameTaken(iServer, Text(iBody)) ? 2 : 1)).ToArray());
+
+			// GMsgCreatePlayer.Send_CreatePlayer_Msg: name, sex, feature, player kind. The session's account gets
+			// its player: reply 1 and the player (JSON); 2 when the name is taken.
+			iServer.On(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCreatePlayer, (iSession, iBody) =>
+			{
+				string aName = Text(iBody);
+				if (NameTaken(iServer, aName)) return new TReply().Byte(2).ToArray();
+				TBaseType aPlayer = iServer.Player(iSession);
+				aPlayer.Name = aName;
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Json(aPlayer).ToArray();
+			});
+
+			// GMsgFriend.Send_CheckEntertainCode_Msg: code. Reply 1 when it is a player's invite code, else 2.
+			iServer.On(GMsgFriend.cMsgNo, GMsgFriend.cCheckEntertainCode, (iSession, iBody) =>
+			{
+				string aCode = Text(iBody);
+				lock (iServer.mPlayers)
+					foreach (TBaseType aPlayer in iServer.mPlayers.Values)
+						if (GManData.IDtoEntertainCode(aPlayer.ManID) == aCode) return new TReply().Byte(1).ToArray();
+				return new TReply().Byte(2).ToArray();
+			});
+
 			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag.
 			iServer.On(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, (iSession, iBody) =>
 			{
@@ -109,6 +135,14 @@ namespace Server
 				iServer.Save(iSession, aPlayer);
 				return new TReply().Byte(1).Json(aPrize).ToArray();
 			});
+		}
+
+		static bool NameTaken(GameServer iServer, string iName)
+		{
+			lock (iServer.mPlayers)
+				foreach (TBaseType aPlayer in iServer.mPlayers.Values)
+					if (aPlayer.Name == iName) return true;
+			return false;
 		}
 
 		/// <summary>

@@ -1,0 +1,29 @@
+/// <summary>
+/// The new player's guide: the step reached (mStep). Reaching a step that ends a screen's part moves the
+/// guide on: once the name (and invite code) is accepted, the role choice comes.
+/// </summary>
+public class MNewUserGuide
+{
+	public enum NewUserGuideStep
+	{
+		None,
+		PlayerName_Step_2,
+		SelectMainSoldier,
+		SelectMainSoldier_2,
+	}
+
+	public static MNewUserGuide Self = new MNewUserGuide();
+
+	private NewUserGuideStep mNowStep;
+
+	public NewUserGuideStep mStep
+	{
+		get { return mNowStep; }
+		set
+		{
+			mNowStep = value;
+			if (value == NewUserGuideStep.PlayerName_Step_2)
+				TCreatPlayerManager.Self.mPlayerNameUI.PlayerNameToSelectBtn();
+		}
+	}
+}

@@ -1,0 +1,86 @@
+using System.IO;
+using Server;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class CreationTests
+{
+	const string cAnchor = "UIRoot/Camera/Anchor/";
+
+	public CreationTests(GameFixture iGame) { }
+
+	static void Tap(string iPath) { GameFixture.Tap(GameObject.Find(cAnchor + iPath)); }
+
+	static string Message()
+	{
+		if (!MInfoBox.Self.gameObject.activeSelf) return null;
+		string aText = GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text;
+		Tap("SystemFrame/OkBtn");
+		return aText;
+	}
+
+	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
+
+	/// <summary>
+	/// A touch on the lord, as the player's touch command makes it.
+	/// </summary>
+	static void Touch(string iLord)
+	{
+		Input.Touch(GameObject.Find("GameSys/LoginMap/" + iLord));
+		PlayerLoop.Step();
+	}
+
+	[Fact]
+	public void NewPlayerNamesChoosesALordAndEntersTheLobby()
+	{
+		using (var aServer = new GameServer())
+		{
+			CSystem.sGamePort = aServer.mPort;
+			GSocket.Disconnect();
+			GMsgLogin.SetAccountPassword("1u", "u1");
+			lock (aServer.mPlayers) aServer.mPlayers["taken"] = Messages.NewPlayer(99);
+			TLoginManager.Self.mUI.LoginToSeverSelect();
+			Tap("ServerSelect/Sever0");
+			Assert.True(GameFixture.RunUntil(() => TCreatPlayerManager.Self != null && TCreatPlayerManager.Self.mSortInfoUI != null && TCreatPlayerManager.Self.mPlayerNameUI.gameObject.activeSelf));
+			MPlayerNameUI aName = TCreatPlayerManager.Self.mPlayerNameUI;
+
+			aName.mInPutName.text = "Z";
+			Tap("PlayerName/OkBtn");
+			Assert.Equal(Text(23), Message());
+			aName.mInPutName.text = "Player99";
+			Tap("PlayerName/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Assert.Equal(Text(200199), Message());
+
+			aName.mInPutName.text = "Zhao";
+			aName.mInPutCode.text = "WRONG";
+			Tap("PlayerName/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Assert.Equal(Text(200200), Message());
+			Assert.Equal(string.Empty, aName.mInPutCode.text);
+			aName.mInPutCode.text = GManData.IDtoEntertainCode(99);
+			Tap("PlayerName/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => TCreatPlayerManager.Self.mSelectBtnUI.bCreatePlayer));
+
+			Touch("Npc1");
+			PlayerLoop.Run(3f);
+			Assert.Equal(Text(12), GameObject.Find(cAnchor + "SortInfo/Word_Name").GetComponent<UILabel>().text);
+			Tap("SortInfo/CancelBtn");
+			Assert.True(TCreatPlayerManager.Self.mSelectBtnUI.gameObject.activeSelf);
+			Touch("Npc9");
+			PlayerLoop.Run(3f);
+			Assert.Equal(Text(13), GameObject.Find(cAnchor + "SortInfo/Word_Name").GetComponent<UILabel>().text);
+
+			Tap("SortInfo/OkBtn");
+			if (MInfoBox.Self.gameObject.activeSelf) Tap("SystemFrame/CancelBtn");
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
+			Assert.Equal("Zhao", (string)GManData.mPlayer.Name);
+			Assert.Equal("Zhao", (string)aServer.mPlayers["1u"].Name);
+			Assert.Null(TLoginManager.Self);
+			GSocket.Disconnect();
+
+			GameFixture.BackToLogin();
+		}
+	}
+}
