@@ -11,6 +11,7 @@ public class MMapChanSys : MonoBehaviour
 
 	public EScene mScene = EScene.Zero;
 	public ePuzzleMode mMode = ePuzzleMode.Normal;
+	private bool mLobbyFinished;
 
 	void Awake()
 	{
@@ -19,7 +20,7 @@ public class MMapChanSys : MonoBehaviour
 
 	/// <summary>
 	/// Leaves the login for the lobby: the login and creation screens and the login map go, the main menu and
-	/// the lobby map come.
+	/// the lobby map come, then the welcome bulletin when the server sent one.
 	/// </summary>
 	public IEnumerator LoginToLobby()
 	{
@@ -28,5 +29,19 @@ public class MMapChanSys : MonoBehaviour
 		yield return StartCoroutine(TCreatPlayerManager.Free());
 		yield return StartCoroutine(TMainUIManger.Init());
 		mScene = EScene.Lobby;
+		mLobbyFinished = false;
+		yield return StartCoroutine(TWelcomeManager.Init());
+		if (TWelcomeManager.Self == null)
+			LoginToLobbyFinish();
+	}
+
+	/// <summary>
+	/// The lobby is ready once the welcome bulletin (when there is one) and the login award are closed; the
+	/// welcome page may call this twice.
+	/// </summary>
+	public void LoginToLobbyFinish()
+	{
+		if (mLobbyFinished) return;
+		mLobbyFinished = true;
 	}
 }
