@@ -127,7 +127,7 @@ static class Program
 			foreach (Component aC in aRoot.GetComponentsInChildren<Component>(false))
 			{
 				string aShow = aC is UILabel ? ((UILabel)aC).text : aC is TextMesh ? ((TextMesh)aC).text
-					: aC is UIInput ? ((UIInput)aC).text : aC is UISlider ? "value=" + ((UISlider)aC).sliderValue.ToString("0.00", CultureInfo.InvariantCulture) : aC is UISprite && !string.IsNullOrEmpty(((UISprite)aC).spriteName) ? "sprite=" + ((UISprite)aC).spriteName : null;
+					: aC is UIInput ? ((UIInput)aC).text : aC is UniWebView && ((UniWebView)aC).visible ? "web: " + ((UniWebView)aC).text : aC is UISlider ? "value=" + ((UISlider)aC).sliderValue.ToString("0.00", CultureInfo.InvariantCulture) : aC is UISprite && !string.IsNullOrEmpty(((UISprite)aC).spriteName) ? "sprite=" + ((UISprite)aC).spriteName : null;
 				if (string.IsNullOrEmpty(aShow) || (aC is Behaviour && !((Behaviour)aC).enabled)) continue;
 				if (!aLines.TryGetValue(aC.gameObject, out StringBuilder aSb))
 				{

@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// The game-server login, message (1, 1). The request carries the account and password (word-length texts) that
 /// the web sign-in set (SetAccountPassword), or the device id and an empty password for a fast login. The reply
-/// carries a result byte: 1 the account has a player, whose record (JSON) follows: on to the lobby; 2 the
-/// account has none yet: on to the character creation; 3 refused.
+/// carries a result byte: 1 the account has a player: its record, the server's clock (JSON), the day of the
+/// daily login award (0 none) and the bulletins (JSON texts) follow: on to the lobby; 2 the account has none
+/// yet: on to the character creation; 3 refused.
 /// </summary>
 public static class GMsgLogin
 {
@@ -41,6 +42,9 @@ public static class GMsgLogin
 		{
 			case 1:
 				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
+				GManData.mSeverTime = iMsg.GetMsgToJsonType<TDateTime>(true);
+				GManData.mLogitAward = iMsg.GetMsgToByte();
+				MWelcomeUI.mSystemBulletinAy = iMsg.GetMsgToJsonType<string[]>(true);
 				MGameSys.DoStartCoroutine(MMapChanSys.Self.LoginToLobby());
 				break;
 			case 2:

@@ -105,6 +105,7 @@ public class MGameSys : MonoBehaviour
 		GMachineSys.Init();
 		GCheckVer.Init();
 		new GameObject("TFBConsole").AddComponent<TFBConsole>().InitSet();
+		new GameObject("UniWebView").AddComponent<MWebViewConsole>();
 		yield return StartCoroutine(TUITextManager.Init());
 		yield return StartCoroutine(TDynamicTextManager.Init());
 		yield return StartCoroutine(MInfoBox.Init());

@@ -12,7 +12,7 @@ public class MWebViewConsole : MonoBehaviour
    
         
     // 遊戲新聞網頁的URL
-    private string mGameNewsUrl = "http://news-portal.example/news.aspx";
+    private string mGameNewsUrl = CSystem.Setting("GameNewsUrl");
 
 
 

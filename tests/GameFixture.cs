@@ -47,6 +47,7 @@ public class GameFixture
 	public static void BackToLogin()
 	{
 		MGameSys.Self.StartCoroutine(TMainUIManger.Free());
+		MGameSys.Self.StartCoroutine(TWelcomeManager.Free());
 		MGameSys.Self.StartCoroutine(TLoginManager.Init());
 		MMapChanSys.Self.mScene = EScene.Login;
 		Assert.True(RunUntil(() => TServerManager.Self != null && TServerManager.Self.mUI != null));

@@ -85,6 +85,7 @@ public class LoginTests
 		using (var aServer = new GameServer())
 		{
 			Reset(aServer);
+			TFileWeb.Self.mDataAy[13].EN = "http://127.0.0.1:" + aServer.mWebPort + "/bulletin";
 			OwnAccount("NewBtn", "IDSet", "carol", "pw");
 			lock (aServer.mPlayers) aServer.mPlayers["1u"] = Messages.NewPlayer(7);
 
@@ -94,6 +95,14 @@ public class LoginTests
 
 			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ManID == 7 && MMapChanSys.Self.mScene == EScene.Lobby));
 			Assert.Null(TLoginManager.Self);
+
+			UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
+			Assert.True(GameFixture.RunUntil(() => aPage.visible && aPage.text == aServer.mPages["/bulletin"](null)));
+			Tap("Welcome/OkBtn");
+			Assert.False(aPage.visible);
+			Assert.True(GameFixture.RunUntil(() => Shown("DayAward")));
+			Tap("DayAward/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => TLoginAwardManager.Self == null));
 			GSocket.Disconnect();
 			GameFixture.BackToLogin();
 		}

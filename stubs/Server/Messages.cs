@@ -15,11 +15,13 @@ namespace Server
 		// A revive in battle; the money and silver of a war prize box, times its id.
 		const uint cReviveDia = 5;
 		const int cPrizeMoney = 500, cPrizeSilver = 50;
+		const string cBulletin = "Welcome to the game server stand-in.";
 		public static void Add(GameServer iServer)
 		{
 			// GMsgLogin.Send_Login_Msg: account, password (word-length texts). The web sign-in gives the game user
-			// name u as account Reverse(u), password u; a fast login sends the device id and no password. Reply 1 and
-			// the player (JSON) when the account has one, 2 when it has none yet, 3 when refused.
+			// name u as account Reverse(u), password u; a fast login sends the device id and no password. Reply 1,
+			// the player, the clock (JSON), the daily award's day and the bulletins (JSON) when the account has a
+			// player; 2 when it has none yet; 3 when refused.
 			iServer.On(GMsgLogin.cMsgNo, GMsgLogin.cLogin, (iSession, iBody) =>
 			{
 				string aAccount = Text(iBody), aPassword = Text(iBody);
@@ -27,8 +29,16 @@ namespace Server
 				iSession.mAccount = aAccount;
 				lock (iServer.mPlayers)
 					if (!iServer.mPlayers.ContainsKey(aAccount)) return new TReply().Byte(2).ToArray();
-				return new TReply().Byte(1).Json(iServer.Player(iSession)).ToArray();
+				TBaseType aPlayer = iServer.Player(iSession);
+				// The first login of a day earns the daily award.
+				byte aAward = (byte)(aPlayer.KeepData.LoginTime.DotNETDateTime.Date < DateTime.Today ? 1 : 0);
+				aPlayer.KeepData.LoginTime = DateTime.Now;
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Json(aPlayer).Json(new TDateTime(DateTime.Now)).Byte(aAward).Json(new[] { cBulletin }).ToArray();
 			});
+
+			// The bulletin page (the web table's row 13) and the news page the web view opens first.
+			iServer.mPages["/bulletin"] = iServer.mPages["/news"] = iRequest => cBulletin;
 
 			// GMsgCreatePlayer.Send_CheckName_Msg: name. Reply 1 when no player of this server has it, else 2.
 			iServer.On(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCheckName, (iSession, iBody) =>
