@@ -1,14 +1,20 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// The lobby main menu: the top bar (title, back button, a second button on the right and the player's id), the black frame put behind
 /// popups, the mask laid over the menu while the award page is up, the PVP button and the words of the menu
 /// buttons, and the prompts shown when the soldier or equipment store is full.
+/// The menu buttons open the lobby's screens (StoreBtn the store hub, PVPBtn the PVP screen, KachaBtn the gacha
+/// lobby, STABtn the energy items, SoldierBtn the soldier menu: SoldierMenu/SoldierListBtn and ToolListBtn) and
+/// are hidden while a screen is up; its back button brings them back (ToGame).
 /// </summary>
 public class MMainUI : MBaseUI
 {
 	// Texts: the soldier store is full, the equipment store is full, and the prompts' title.
 	private const int cSoldierFullTextID = 200071, cToolFullTextID = 200072, cNoticeTextID = 100009;
+	// Text: the soldier menu's title.
+	private const int cSoldierMenuTextID = 10184;
 	// The PVP button's icon when no PVP award waits.
 	private const string cPVPBtnPic = "BtnIconPic_0005";
 	// The menu buttons whose words are hidden while the award page is up.
@@ -25,10 +31,13 @@ public class MMainUI : MBaseUI
 	public bool bPVPAward;
 	// The attack team was changed in siege PvE mode: the leader's weapon shown in the lobby is to be rebuilt.
 	public bool mIsWeapChange;
+	// The energy button opens the energy items only while this is set (the war confirm clears it while it is up).
+	public bool mIsSTABtn = true;
 
 	private TextMesh mTitle;
 	private UIButtonMessage mBackBtn;
 	private UIButtonMessage mRightBtn;
+	private GameObject mSoldierMenu;
 
 	public void Init()
 	{
@@ -49,6 +58,102 @@ public class MMainUI : MBaseUI
 		for (int i = 0; i < cMenuBtnAy.Length; i++)
 			mWordAy[i] = GetComponent<TextMesh>(cMenuBtnAy[i] + "/Word");
 		HideBar();
+
+		SetBtn("StoreBtn", "StoreBtnEvent");
+		SetBtn("PVPBtn", "PVPBtnEvent");
+		SetBtn("KachaBtn", "KachaBtnEvent");
+		SetBtn(cSTABtn, "STABtnEvent");
+		SetBtn("SoldierBtn", "SoldierBtnEvent");
+		SetBtn("SoldierMenu/SoldierListBtn", "SoldierListBtnEvent");
+		SetBtn("SoldierMenu/ToolListBtn", "ToolListBtnEvent");
+		mSoldierMenu = FindChild("SoldierMenu").gameObject;
+		mSoldierMenu.SetActive(false);
+	}
+
+	/// <summary>
+	/// The lobby again, the screen shown having closed itself: the menu buttons come back.
+	/// </summary>
+	public void ToGame()
+	{
+		SwitchAllBtn(true);
+	}
+
+	/// <summary>
+	/// Closes the screen shown (mNowUI) and its top bar, and goes back to the lobby.
+	/// </summary>
+	public void ToLobby()
+	{
+		if (mNowUI != null)
+			mNowUI.UnShow();
+		RetrunBack(gameObject, "ToGame");
+	}
+
+	// Loads a screen (iInit, its manager's Init), then hides the menu buttons and opens it with iEntry.
+	private IEnumerator OpenScreen(IEnumerator iInit, TOnEvent iEntry)
+	{
+		yield return MGameSys.DoStartCoroutine(iInit);
+		SwitchAllBtn(false);
+		iEntry();
+	}
+
+	private void StoreBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(TStoreManager.Init(), () => TStoreManager.Self.mUI.Show()));
+	}
+
+	private void PVPBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(TPVPManager.Init(), () => TPVPManager.Self.mUI.Show()));
+	}
+
+	private void KachaBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(TKachaLobbyManager.Init(), () => TKachaLobbyManager.Self.mUI.Show()));
+	}
+
+	private void STABtnEvent()
+	{
+		if (mIsSTABtn)
+			MGameSys.DoStartCoroutine(OpenScreen(TSTAInfoManager.Init(), () => TSTAInfoManager.Self.mUI.Show()));
+	}
+
+	private void SoldierBtnEvent()
+	{
+		SwitchAllBtn(false);
+		SoldierListToSoldierMenu();
+	}
+
+	/// <summary>
+	/// Shows the soldier menu; the screens it opens come back to it through this (TSoldierMenuManager.mObj).
+	/// </summary>
+	public void SoldierListToSoldierMenu()
+	{
+		mSoldierMenu.SetActive(true);
+		TMainUIManger.Self.BackBtn("SoldierMenuToMain", gameObject, TUITextManager.Self.GetUIText(cSoldierMenuTextID));
+	}
+
+	private void SoldierMenuToMain()
+	{
+		mSoldierMenu.SetActive(false);
+		RetrunBack(gameObject, "ToGame");
+	}
+
+	private void SoldierListBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(TSoldierListManager.Init(), () =>
+		{
+			mSoldierMenu.SetActive(false);
+			TSoldierListManager.Self.mUI.SoldierMenuToSoldierList();
+		}));
+	}
+
+	private void ToolListBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(TToolListManager.Init(), () =>
+		{
+			mSoldierMenu.SetActive(false);
+			TToolListManager.Self.mUI.SoldierMenuToToolList();
+		}));
 	}
 
 	/// <summary>
@@ -107,16 +212,17 @@ public class MMainUI : MBaseUI
 		MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(cToolFullTextID), TUITextManager.Self.GetUIText(cNoticeTextID), iOnClose);
 	}
 
-	// The lobby's upper objects (the player's bar) and the three buttons at the top right.
-	private const string cMoveUpObj = "MoveUpObj", cRightTopBtn = "RightTopBtn";
+	// The lobby's upper objects (the player's bar), the three buttons at the top right and the energy button.
+	private const string cMoveUpObj = "MoveUpObj", cRightTopBtn = "RightTopBtn", cSTABtn = "STABtn";
 
 	/// <summary>
-	/// Shows or hides the menu buttons, for a screen that covers the lobby.
+	/// Shows or hides the menu buttons and the energy button, for a screen that covers the lobby.
 	/// </summary>
 	public void SwitchAllBtn(bool iShow)
 	{
 		foreach (string aBtn in cMenuBtnAy)
 			FindChild(aBtn).gameObject.SetActive(iShow);
+		FindChild(cSTABtn).gameObject.SetActive(iShow);
 	}
 
 	public void MoveUpObj(bool iShow)

@@ -2,16 +2,25 @@ using UnityEngine;
 
 /// <summary>
 /// The energy item screen: one line per energy item kind of the player record (UGEAy, kinds from 1), Item1,
-/// Item2, ..., each showing the count held (Num).
+/// Item2, ..., each showing the count held (Num). The back button returns to the lobby.
 /// </summary>
 public class MSTAInfoUI : MBaseUI
 {
+	private const int cTitleTextID = 10183;
+
 	public void Init()
 	{
-		ShowFinish();
+		SetAllNum();
 	}
 
 	public override void ShowFinish()
+	{
+		TMainUIManger.Self.mUI.mNowUI = this;
+		TMainUIManger.Self.BackBtn("STAInfoToMain", gameObject, TUITextManager.Self.GetUIText(cTitleTextID));
+		SetAllNum();
+	}
+
+	private void SetAllNum()
 	{
 		if (GManData.mPlayer.UGEAy == null)
 			return;
@@ -33,5 +42,11 @@ public class MSTAInfoUI : MBaseUI
 	private void SetNum(int iKind)
 	{
 		GetComponent<TextMesh>("Item" + iKind + "/Num").text = GManData.mPlayer.UGEAy[iKind - 1].ToString();
+	}
+
+	private void STAInfoToMain()
+	{
+		UnShow();
+		TMainUIManger.Self.mUI.RetrunBack(TMainUIManger.Self.mUI.gameObject, "ToGame");
 	}
 }

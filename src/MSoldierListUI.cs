@@ -2,12 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// The soldier list. Its box counter shows the soldiers held against the slots owned; opened to fill a team
-/// slot, it shows the cost a soldier picked may have (mCos).
+/// slot, it shows the cost a soldier picked may have (mCos). Opened from the soldier menu, its back button
+/// returns there.
 /// </summary>
 public class MSoldierListUI : MBaseUI
 {
-	// Text: "Cost".
-	private const int cCosTextID = 200223;
+	// Texts: "Cost", the list's title.
+	private const int cCosTextID = 200223, cTitleTextID = 10185;
 
 	public int mCos;
 
@@ -37,5 +38,19 @@ public class MSoldierListUI : MBaseUI
 	public void UpdateBoxNum()
 	{
 		mBoxNum.text = GManData.mNowItemNum + "/" + GManData.mMaxItemNum;
+	}
+
+	public void SoldierMenuToSoldierList()
+	{
+		Show();
+		TMainUIManger.Self.mUI.mNowUI = this;
+		TMainUIManger.Self.BackBtn("SoldierListToSoldierMenu", gameObject, TUITextManager.Self.GetUIText(cTitleTextID));
+	}
+
+	private void SoldierListToSoldierMenu()
+	{
+		UnShow();
+		TSoldierMenuManager.Self.mObj.SetActive(true);
+		TMainUIManger.Self.mUI.RetrunBack(TSoldierMenuManager.Self.mObj, "SoldierListToSoldierMenu");
 	}
 }

@@ -3,10 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// The equipment list: one line per equipment slot owned (Content/Item0, Item1, ...), showing the name of the
-/// equipment held in it, and the box counter (equipment held against slots owned).
+/// equipment held in it, and the box counter (equipment held against slots owned). Opened from the soldier
+/// menu, its back button returns there.
 /// </summary>
 public class MToolListUI : MBaseUI
 {
+	private const int cTitleTextID = 10186;
 	// Lines drawn per frame when the content is rebuilt.
 	private const int cLinesPerFrame = 10;
 
@@ -33,6 +35,20 @@ public class MToolListUI : MBaseUI
 			if ((i + 1) % cLinesPerFrame == 0)
 				yield return null;
 		}
+	}
+
+	public void SoldierMenuToToolList()
+	{
+		Show();
+		TMainUIManger.Self.mUI.mNowUI = this;
+		TMainUIManger.Self.BackBtn("ToolListToSoldierMenu", gameObject, TUITextManager.Self.GetUIText(cTitleTextID));
+	}
+
+	private void ToolListToSoldierMenu()
+	{
+		UnShow();
+		TSoldierMenuManager.Self.mObj.SetActive(true);
+		TMainUIManger.Self.mUI.RetrunBack(TSoldierMenuManager.Self.mObj, "SoldierListToSoldierMenu");
 	}
 
 	private static string EquipName(ushort iID)

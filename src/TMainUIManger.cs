@@ -32,6 +32,7 @@ public class TMainUIManger
 		GAssetDLoad.FreeBundle(CBundle.MainMenu_1);
 		Object.Destroy(Self.mUI.gameObject);
 		Object.Destroy(Self.mMap.gameObject);
+		TSoldierMenuManager.Self = null;
 		Self = null;
 	}
 
@@ -45,6 +46,9 @@ public class TMainUIManger
 		mUI.LocalScale(Vector3.one);
 		mUI.mOrinPos = mUI.transform.localPosition;
 		mUI.Init();
+		// The soldier menu is part of the main menu: the screens it opens go back to the menu's object.
+		TSoldierMenuManager.Self = new TSoldierMenuManager();
+		TSoldierMenuManager.Self.mObj = aObj;
 
 		mMap = new GameObject("LobbyMap").AddComponent<MLobbyMap>();
 		MGameSys.Self.gameObject.AddChild(mMap.gameObject);

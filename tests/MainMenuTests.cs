@@ -1,0 +1,73 @@
+using System;
+using Server;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class MainMenuTests
+{
+	const string cMenu = "UIRoot/Camera/Anchor/MainMenu/";
+
+	public MainMenuTests(GameFixture iGame) { }
+
+	static void Tap(string iPath) { GameFixture.Tap(GameObject.Find(cMenu + iPath)); }
+
+	static bool Shown(string iPath) { return GameObject.Find(cMenu + iPath) != null; }
+
+	[Fact]
+	public void EachMenuButtonOpensItsScreenOverTheHiddenMenuAndBackReturns()
+	{
+		using (var aServer = new GameServer())
+		{
+			CSystem.sGamePort = aServer.mPort;
+			GSocket.Disconnect();
+			GSocket.SetIPPort("127.0.0.1", aServer.mPort);
+			lock (aServer.mPlayers) aServer.mPlayers["1u"] = Messages.NewPlayer(7);
+			GMsgLogin.SetAccountPassword("1u", "u1");
+			TLoginManager.Self.mUI.LoginToSeverSelect();
+			GameFixture.Tap(GameObject.Find("UIRoot/Camera/Anchor/ServerSelect/Sever0"));
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
+			GameObject aWelcomeOk = GameObject.Find("UIRoot/Camera/Anchor/Welcome/OkBtn");
+			if (aWelcomeOk != null) GameFixture.Tap(aWelcomeOk);
+
+			// The taps that open each screen, and the screen; the soldier and tool lists open from the soldier menu.
+			var aScreenAy = new (string[] mTaps, Func<MBaseUI> mUI)[]
+			{
+				(new[] { "StoreBtn" }, () => TStoreManager.Self?.mUI),
+				(new[] { "PVPBtn" }, () => TPVPManager.Self?.mUI),
+				(new[] { "KachaBtn" }, () => TKachaLobbyManager.Self?.mUI),
+				(new[] { "STABtn" }, () => TSTAInfoManager.Self?.mUI),
+				(new[] { "SoldierBtn", "SoldierMenu/SoldierListBtn" }, () => TSoldierListManager.Self?.mUI),
+				(new[] { "SoldierBtn", "SoldierMenu/ToolListBtn" }, () => TToolListManager.Self?.mUI),
+			};
+			foreach (var aScreen in aScreenAy)
+			{
+				foreach (string aTap in aScreen.mTaps)
+					Tap(aTap);
+				Assert.True(GameFixture.RunUntil(() => aScreen.mUI() != null && TMainUIManger.Self.mUI.mNowUI == aScreen.mUI()), aScreen.mTaps[0]);
+				Assert.True(aScreen.mUI().gameObject.activeSelf);
+				Assert.False(Shown("StoreBtn") || Shown("SoldierBtn") || Shown("STABtn") || Shown("SoldierMenu"));
+
+				Tap("BackBtn");
+				Assert.False(aScreen.mUI().gameObject.activeSelf);
+				if (aScreen.mTaps.Length > 1)
+				{
+					Assert.True(Shown("SoldierMenu") && Shown("BackBtn"));
+					Tap("BackBtn");
+				}
+				Assert.True(Shown("StoreBtn") && Shown("PVPBtn") && Shown("KachaBtn") && Shown("STABtn") && Shown("SoldierBtn"));
+				Assert.False(Shown("BackBtn") || Shown("SoldierMenu"));
+				Assert.Null(TMainUIManger.Self.mUI.mNowUI);
+			}
+
+			MGameSys.Self.StartCoroutine(TStoreManager.Free());
+			MGameSys.Self.StartCoroutine(TPVPManager.Free());
+			MGameSys.Self.StartCoroutine(TKachaLobbyManager.Free());
+			MGameSys.Self.StartCoroutine(TSTAInfoManager.Free());
+			MGameSys.Self.StartCoroutine(TSoldierListManager.Free());
+			MGameSys.Self.StartCoroutine(TToolListManager.Free());
+			GSocket.Disconnect();
+			GameFixture.BackToLogin();
+		}
+	}
+}
