@@ -92,6 +92,12 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangePVPTeam, GMsgSoliderItem.Rec_ChangePVPTeam_Msg);
 		GSocket.AddMsgProcs(GMsgGiftBouns.cMsgNo, GMsgGiftBouns.cActivityGift, GMsgGiftBouns.Rec_ActivityGift_Msg);
 		GSocket.AddMsgProcs(GMsgGiftBouns.cMsgNo, GMsgGiftBouns.cEvaluate, GMsgGiftBouns.Rec_Evaluate_Msg);
+		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cEnterMap, GMsgLobby.Rec_EnterMap_Msg);
+		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cPlayerIn, GMsgLobby.Rec_PlayerIn_Msg);
+		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cPlayerOut, GMsgLobby.Rec_PlayerOut_Msg);
+		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cPlayerMove, GMsgLobby.Rec_PlayerMove_Msg);
+		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cStatusIcon, GMsgLobby.Rec_StatusIcon_Msg);
+		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cChangeSoldier, GMsgLobby.Rec_ChangeSoldier_Msg);
 	}
 
 	private void LinkFail()

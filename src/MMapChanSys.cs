@@ -28,6 +28,7 @@ public class MMapChanSys : MonoBehaviour
 		yield return StartCoroutine(TLoginManager.Free());
 		yield return StartCoroutine(TCreatPlayerManager.Free());
 		yield return StartCoroutine(TMainUIManger.Init());
+		yield return StartCoroutine(MNpcManager.Init());
 		mScene = EScene.Lobby;
 		mLobbyFinished = false;
 		yield return StartCoroutine(TWelcomeManager.Init());

@@ -152,21 +152,22 @@ public class MNpcManager : MonoBehaviour
         // 統一處理動作播放時間
         if (mNowTimeAy.Length != mRandomList.Count) return;
 
-        // Index 0 is skipped: only slots from 1 upward get the timed random idle animation, so the
-        // first lobby NPC keeps playing whatever it was built with.
-        for (int i = 1; i < mRandomList.Count; i++)
+        // The timers belong to the queued NPCs, built last: the Castle map's boss and front lord, built
+        // first, have none.
+        int aFirst = mNpcList.Count - mRandomList.Count;
+        for (int i = 0; i < mRandomList.Count; i++)
         {
             mNowTimeAy[i] += Time.deltaTime;
             if (mNowTimeAy[i] > mRandomList[i])
             {
                 int aRandom = Random.Range(0, mAnimAy.Length);
-                if (mNpcList[i].mBodyType == "SC")
+                if (mNpcList[aFirst + i].mBodyType == "SC")
                 {
-                    StartCoroutine(mNpcList[i].PlayAnim(eSangoAnim.Playertouch));
+                    StartCoroutine(mNpcList[aFirst + i].PlayAnim(eSangoAnim.Playertouch));
                 }
                 else
                 {
-                    StartCoroutine(mNpcList[i].PlayAnim(mAnimAy[aRandom]));
+                    StartCoroutine(mNpcList[aFirst + i].PlayAnim(mAnimAy[aRandom]));
                 }
                 mNowTimeAy[i] = 0;
                 // Random.Range with int arguments excludes the upper bound, so the next interval
@@ -185,9 +186,15 @@ public class MNpcManager : MonoBehaviour
                 mBuildTime = 0;
                 // Building is spread out in time so that a crowded lobby does not load many
                 // avatars in the same frame.
-                StartCoroutine(BatchesBuild()); // 分批生成
+                StartCoroutine(BatchesBuildOnce()); // 分批生成
             }
         }
+    }
+    // BatchesBuild's early exits leave mBuildingFlag set; it is cleared when the batch ends.
+    IEnumerator BatchesBuildOnce()
+    {
+        yield return StartCoroutine(BatchesBuild());
+        mBuildingFlag = false;
     }
     IEnumerator FinishDataMsjhbd_32_5(Object[] iBundle)
     {
@@ -1001,8 +1008,6 @@ public class MNpcManager : MonoBehaviour
 
         if (mWaitBuildList[0].Kind == 0)
         {
-            // This early exit, and the ones below it, leave mBuildingFlag set to true. Update then
-            // stops starting new batches until ChangeNpc resets the flag.
             if (!TGameSettingManager.Self.GetSettings().bShowTeamMember &&
                 MLobbyMap.sNowMapState == eMap.Normal) yield break;
             if (MLobbyMap.sNowMapState == eMap.Boss) yield break;
@@ -1022,8 +1027,6 @@ public class MNpcManager : MonoBehaviour
         }
         else if (mWaitBuildList[0].Kind == 1)
         {
-            // This also returns with mBuildingFlag still set. With other players hidden, batch
-            // building stays stopped.
             if (!TGameSettingManager.Self.GetSettings().bViewOtherPlayer) yield break;
 
             // Over the cap, the queued player is rotated to the back of the queue instead of being
@@ -1039,7 +1042,6 @@ public class MNpcManager : MonoBehaviour
                 mWaitBuildList.Add(aData);
                 yield break;
             }
-            // This is another exit that keeps mBuildingFlag set.
             if (MMapChanSys.Self.mMode == ePuzzleMode.Boss) yield break;
             yield return StartCoroutine(BuildMovePlayer(mWaitBuildList[0].MainID, 
                 mWaitBuildList[0].Name, 
@@ -1294,6 +1296,7 @@ public class MNpcManager : MonoBehaviour
             if (mPlayerList[i].MainID == iManID)
             {
                 UISprite aIcon = mPlayerList[i].RoleAvatar.GetComponent<UISprite>("Name/StatusIcon");
+                if (aIcon == null) break; // only Normal-map players carry an icon; the others keep it in the list
                 if (iStatus == 0)
                 {
                     aIcon.spriteName = string.Empty;

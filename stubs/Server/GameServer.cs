@@ -24,6 +24,8 @@ namespace Server
 		// Jewel packs that a test's own call has marked paid (once each); any other purchase is unpaid.
 		public readonly HashSet<byte> mPaidJewels = new HashSet<byte>();
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
+		// Told when a session's connection closes (Lobby: its player leaves his map).
+		public event Action<TSession> Closed;
 		readonly TcpListener mListener;
 		readonly HttpListener mWeb = new HttpListener();
 
@@ -49,6 +51,7 @@ namespace Server
 			mWeb.Start();
 			Messages.Add(this);
 			AccountWeb.Add(this);
+			Lobby.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
@@ -99,6 +102,7 @@ namespace Server
 				using (iClient)
 				{
 					NetworkStream aStream = iClient.GetStream();
+					aSession.mStream = aStream;
 					byte[] aHead = new byte[6];
 					while (Read(aStream, aHead))
 					{
@@ -112,11 +116,21 @@ namespace Server
 							continue;
 						}
 						byte[] aReply = aHandler(aSession, new BinaryReader(new MemoryStream(aBody)));
-						if (aReply != null) aStream.Write(Frame(aHead[4], aHead[5], aReply));
+						if (aReply != null) Push(aSession, aHead[4], aHead[5], aReply);
 					}
 				}
 			}
 			catch (IOException) { }
+			finally { Closed?.Invoke(aSession); }
+		}
+
+		/// <summary>
+		/// Sends the session a message, a reply or one it did not ask for; a closed connection takes nothing.
+		/// </summary>
+		public void Push(TSession iSession, byte iMsgNo, byte iSubNo, byte[] iBody)
+		{
+			try { lock (iSession) iSession.mStream.Write(Frame(iMsgNo, iSubNo, iBody)); }
+			catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
 		}
 
 		static bool Read(Stream iStream, byte[] iBuffer)
@@ -169,6 +183,7 @@ namespace Server
 	public class TSession
 	{
 		public string mAccount = string.Empty;
+		public Stream mStream;
 	}
 
 	/// <summary>
