@@ -42,6 +42,26 @@ public class GameFixture
 	}
 
 	/// <summary>
+	/// Logs the account "1u" in from the server list of iServer, then closes the welcome page and the daily
+	/// award, as the player does.
+	/// </summary>
+	public static void EnterLobby(Server.GameServer iServer)
+	{
+		CSystem.sGamePort = iServer.mPort;
+		GSocket.Disconnect();
+		TFileWeb.Self.mDataAy[13].EN = "http://127.0.0.1:" + iServer.mWebPort + "/bulletin";
+		GMsgLogin.SetAccountPassword("1u", "u1");
+		TLoginManager.Self.mUI.LoginToSeverSelect();
+		Tap(GameObject.Find("UIRoot/Camera/Anchor/ServerSelect/Sever0"));
+		UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
+		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
+		Tap(GameObject.Find("UIRoot/Camera/Anchor/Welcome/OkBtn"));
+		Assert.True(RunUntil(() => GameObject.Find("UIRoot/Camera/Anchor/DayAward") != null));
+		Tap(GameObject.Find("UIRoot/Camera/Anchor/DayAward/OkBtn"));
+		Assert.True(RunUntil(() => TLoginAwardManager.Self == null));
+	}
+
+	/// <summary>
 	/// From the lobby back to the login title, as at the start.
 	/// </summary>
 	public static void BackToLogin()
@@ -51,6 +71,7 @@ public class GameFixture
 		MGameSys.Self.StartCoroutine(TLoginManager.Init());
 		MMapChanSys.Self.mScene = EScene.Login;
 		Assert.True(RunUntil(() => TServerManager.Self != null && TServerManager.Self.mUI != null));
+		PlayerLoop.Run(1f);
 	}
 
 	/// <summary>

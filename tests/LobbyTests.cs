@@ -37,13 +37,7 @@ public class LobbyTests
 	/// </summary>
 	static void EnterLobby(GameServer iServer)
 	{
-		CSystem.sGamePort = iServer.mPort;
-		GSocket.Disconnect();
-		GSocket.SetIPPort("127.0.0.1", iServer.mPort);
-		GMsgLogin.SetAccountPassword("1u", "u1");
-		TLoginManager.Self.mUI.LoginToSeverSelect();
-		GameFixture.Tap(GameObject.Find("UIRoot/Camera/Anchor/ServerSelect/Sever0"));
-		Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
+		GameFixture.EnterLobby(iServer);
 	}
 
 	/// <summary>
@@ -63,13 +57,12 @@ public class LobbyTests
 	}
 
 	/// <summary>
-	/// Back to the login title; BackToLogin returns before the login screens are built, so they are given a second.
+	/// Back to the login title.
 	/// </summary>
 	static void LeaveLobby()
 	{
 		GSocket.Disconnect();
 		GameFixture.BackToLogin();
-		PlayerLoop.Run(1f);
 	}
 
 	static GameObject Npc(int iID) { return GameObject.Find("MNpcManager/Npc" + iID); }

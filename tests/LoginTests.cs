@@ -97,7 +97,7 @@ public class LoginTests
 			Assert.Null(TLoginManager.Self);
 
 			UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
-			Assert.True(GameFixture.RunUntil(() => aPage.visible && aPage.text == aServer.mPages["/bulletin"](null)));
+			Assert.True(GameFixture.RunUntil(() => Shown("Welcome/OkBtn") && aPage.visible && aPage.text == aServer.mPages["/bulletin"](null)));
 			Tap("Welcome/OkBtn");
 			Assert.False(aPage.visible);
 			Assert.True(GameFixture.RunUntil(() => Shown("DayAward")));

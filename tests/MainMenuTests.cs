@@ -19,16 +19,8 @@ public class MainMenuTests
 	{
 		using (var aServer = new GameServer())
 		{
-			CSystem.sGamePort = aServer.mPort;
-			GSocket.Disconnect();
-			GSocket.SetIPPort("127.0.0.1", aServer.mPort);
 			lock (aServer.mPlayers) aServer.mPlayers["1u"] = Messages.NewPlayer(7);
-			GMsgLogin.SetAccountPassword("1u", "u1");
-			TLoginManager.Self.mUI.LoginToSeverSelect();
-			GameFixture.Tap(GameObject.Find("UIRoot/Camera/Anchor/ServerSelect/Sever0"));
-			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
-			GameObject aWelcomeOk = GameObject.Find("UIRoot/Camera/Anchor/Welcome/OkBtn");
-			if (aWelcomeOk != null) GameFixture.Tap(aWelcomeOk);
+			GameFixture.EnterLobby(aServer);
 
 			// The taps that open each screen, and the screen; the soldier and tool lists open from the soldier menu.
 			var aScreenAy = new (string[] mTaps, Func<MBaseUI> mUI)[]

@@ -15,7 +15,7 @@ namespace Server
 		// A revive in battle; the money and silver of a war prize box, times its id.
 		const uint cReviveDia = 5;
 		const int cPrizeMoney = 500, cPrizeSilver = 50;
-		const string cBulletin = "Welcome to the game server stand-in.";
+		const string cBulletin = "Welcome to the game server stand-in.", cNews = "News of the game server stand-in.";
 		public static void Add(GameServer iServer)
 		{
 			// GMsgLogin.Send_Login_Msg: account, password (word-length texts). The web sign-in gives the game user
@@ -38,7 +38,8 @@ namespace Server
 			});
 
 			// The bulletin page (the web table's row 13) and the news page the web view opens first.
-			iServer.mPages["/bulletin"] = iServer.mPages["/news"] = iRequest => cBulletin;
+			iServer.mPages["/bulletin"] = iRequest => cBulletin;
+			iServer.mPages["/news"] = iRequest => cNews;
 
 			// GMsgCreatePlayer.Send_CheckName_Msg: name. Reply 1 when no player of this server has it, else 2.
 			iServer.On(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCheckName, (iSession, iBody) =>
