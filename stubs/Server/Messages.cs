@@ -15,6 +15,8 @@ namespace Server
 		// A revive in battle; the money and silver of a war prize box, times its id.
 		const uint cReviveDia = 5;
 		const int cPrizeMoney = 500, cPrizeSilver = 50;
+		// The soldier ids of the lords a new player chooses from, by player kind.
+		static readonly ushort[] cLordAy = { 9, 1, 5, 10028 };
 		const string cBulletin = "Welcome to the game server stand-in.", cNews = "News of the game server stand-in.";
 		public static void Add(GameServer iServer)
 		{
@@ -46,13 +48,15 @@ namespace Server
 				new TReply().Byte((byte)(NameTaken(iServer, Text(iBody)) ? 2 : 1)).ToArray());
 
 			// GMsgCreatePlayer.Send_CreatePlayer_Msg: name, sex, feature, player kind. The session's account gets
-			// its player: reply 1 and the player (JSON); 2 when the name is taken.
+			// its player, led by the lord chosen: reply 1 and the player (JSON); 2 when the name is taken.
 			iServer.On(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCreatePlayer, (iSession, iBody) =>
 			{
 				string aName = Text(iBody);
 				if (NameTaken(iServer, aName)) return new TReply().Byte(2).ToArray();
+				iBody.ReadBytes(2);
 				TBaseType aPlayer = iServer.Player(iSession);
 				aPlayer.Name = aName;
+				SetLord(ref aPlayer, iBody.ReadByte());
 				iServer.Save(iSession, aPlayer);
 				return new TReply().Byte(1).Json(aPlayer).ToArray();
 			});
@@ -148,6 +152,17 @@ namespace Server
 			});
 		}
 
+		/// <summary>
+		/// The player's only soldier is the lord of iKind (the login map's lords, MSelectBtnUI's role order), who
+		/// leads his fight team and PVP team.
+		/// </summary>
+		static void SetLord(ref TBaseType ioPlayer, byte iKind)
+		{
+			ioPlayer.ItemAy = new[] { new TSaveItem(true) { ID = cLordAy[iKind] } };
+			ioPlayer.PvPTeam = new ushort[] { 1, 0, 0, 0, 0 };
+			ioPlayer.TeamDataAy = new[] { new TTeamDataType2(ioPlayer.PvPTeam) };
+		}
+
 		static bool NameTaken(GameServer iServer, string iName)
 		{
 			lock (iServer.mPlayers)
@@ -222,6 +237,7 @@ namespace Server
 			aPlayer.MaxEnergy = 30;
 			aPlayer.Money = 5000;
 			aPlayer.GameMark = new byte[125];
+			SetLord(ref aPlayer, 0);
 			aPlayer.KeepData.Diamond = 50;
 			// All eight timed login gifts wait, the first at once.
 			aPlayer.KeepData.LoginGiftMark = 0xFF;
