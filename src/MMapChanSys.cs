@@ -43,5 +43,6 @@ public class MMapChanSys : MonoBehaviour
 	{
 		if (mLobbyFinished) return;
 		mLobbyFinished = true;
+		MGameSys.DoStartCoroutine(TActivityGiftTime.ShowAwardPage());
 	}
 }

@@ -442,8 +442,9 @@ public class MNoviceTeachUI : MBaseUI
         else if (TActivityGiftTime.GetAwardMode() == eAwardMode.Evaluate)
         {
             // The review prompt state is reset each time so it can be asked again; the handler is
-            // added on every tap and never removed here.
+            // taken off before it is added, so it is on once however often the page is tapped.
             EtceteraAndroid.resetAskForReview();
+            EtceteraAndroidManager.askForReviewWillOpenMarketEvent -= GetEvaluateDiamond;
             EtceteraAndroidManager.askForReviewWillOpenMarketEvent += GetEvaluateDiamond;
             EtceteraAndroid.askForReviewNow(TUITextManager.Self.GetUIText(200494), TUITextManager.Self.GetUIText(200495), false);
 

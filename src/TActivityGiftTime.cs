@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The countdown of the teacher page's award (MNoviceTeachUI): which award the page offers (GetAwardMode), the
 /// seconds left until it can be claimed (mSecond, counted down once a second; bTimeZero while it is 0), and
-/// the page's text, redrawn every second through SetAwardText while the count runs.
+/// the page's text, redrawn every second through SetAwardText while the count runs; and the page's coming down
+/// in the lobby.
 /// </summary>
 public static class TActivityGiftTime
 {
@@ -43,14 +44,30 @@ public static class TActivityGiftTime
 	}
 
 	/// <summary>
+	/// The lobby is ready (MMapChanSys.LoginToLobbyFinish): the count starts again from the player record, the
+	/// teacher page is built anew for the player who came in, and it slides down over the menu, whose button
+	/// words are hidden and whose touches are masked until the page is touched away (MNoviceTeachUI).
+	/// </summary>
+	public static IEnumerator ShowAwardPage()
+	{
+		mSecond = LoginGiftSecondLeft();
+		bSetContentFinish = false;
+		yield return MGameSys.DoStartCoroutine(TNoviceTeachManager.Free());
+		yield return MGameSys.DoStartCoroutine(TNoviceTeachManager.Init());
+		if (TMainUIManger.Self == null)
+			yield break; // the lobby was left while the page was built
+		for (int i = 0; i < MMainUI.mWordAy.Length; i++)
+			MMainUI.mWordAy[i].gameObject.SetActive(false);
+		TMainUIManger.Self.mUI.mActMaskBox.enabled = true;
+		yield return MGameSys.DoStartCoroutine(TNoviceTeachManager.Self.mUI.ShowNoviceTeach());
+	}
+
+	/// <summary>
 	/// The award offered: the timed login gifts while any is left (LoginGiftMark), then the limited activity's
-	/// two gifts, then the one-time reward for rating the game, then none. The first call starts the count from
-	/// the player record: the next login gift comes LoginMin minutes after the last one was claimed.
+	/// two gifts, then the one-time reward for rating the game, then none.
 	/// </summary>
 	public static eAwardMode GetAwardMode()
 	{
-		if (!sTicking)
-			mSecond = LoginGiftSecondLeft();
 		if (GManData.mPlayer.KeepData.LoginGiftMark != 0)
 			return eAwardMode.OnLine;
 		if (!sActivityOver)
@@ -60,6 +77,7 @@ public static class TActivityGiftTime
 		return eAwardMode.None;
 	}
 
+	// The next login gift comes LoginMin minutes after the last one was claimed (LoginGiftTime), by the server's clock.
 	private static int LoginGiftSecondLeft()
 	{
 		for (int i = 0; i < MNoviceTeachUI.mLoginGift.Length; i++)
@@ -82,7 +100,9 @@ public static class TActivityGiftTime
 				sSecond--;
 			if (sSecond == 0)
 				bTimeZero = true;
-			if (TNoviceTeachManager.Self != null && TNoviceTeachManager.Self.mUI != null)
+			// Redrawn while the page is up over the lobby's menu: ShowAwardPage masks the menu, the page's close unmasks it.
+			MMainUI aMenu = TMainUIManger.Self != null ? TMainUIManger.Self.mUI : null;
+			if (aMenu != null && aMenu.mActMaskBox != null && aMenu.mActMaskBox.enabled)
 				TNoviceTeachManager.Self.mUI.SetAwardText((byte)Mathf.Min(sSecond / 60, 255), (byte)(sSecond % 60));
 		}
 	}

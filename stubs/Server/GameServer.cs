@@ -49,6 +49,7 @@ namespace Server
 			mWeb.Start();
 			Messages.Add(this);
 			AccountWeb.Add(this);
+			Gifts.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
