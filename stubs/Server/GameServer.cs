@@ -52,6 +52,7 @@ namespace Server
 			Messages.Add(this);
 			AccountWeb.Add(this);
 			Lobby.Add(this);
+			Gifts.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
