@@ -68,6 +68,7 @@ public class GameFixture
 	{
 		MGameSys.Self.StartCoroutine(TMainUIManger.Free());
 		MGameSys.Self.StartCoroutine(TWelcomeManager.Free());
+		MGameSys.Self.StartCoroutine(TNoviceTeachManager.Free());
 		MGameSys.Self.StartCoroutine(TLoginManager.Init());
 		MMapChanSys.Self.mScene = EScene.Login;
 		Assert.True(RunUntil(() => TServerManager.Self != null && TServerManager.Self.mUI != null));
