@@ -49,6 +49,8 @@ public static class CSystem
 	/// </summary>
 	public static int[] sFightPVPRangeAy = { 500, 1000, 1500, 2000, 3000, 4000, 5000, 6500, 8000, 10000, 12500, 15000 };
 	public static string[] sPVPEvaluateAy = { "F", "E", "D", "C", "C+", "B", "B+", "A", "A+", "S", "[FF9900]S+[-]", "[FF6600]SS[-]", "[FF0000]SSS[-]" };
+	// Element mark sprite of a soldier, by its element (TFileMonsterDataC.EME), as the soldier frames are coloured.
+	public static string[] mMarkEMEAy = { "MarkSilver", "MarkGreen", "MarkFire", "MarkWater", "MarkDark", "MarkLight", "MarkHeart", "MarkSilver" };
 
 	/// <summary>
 	/// The text of the named setting, or null when Settings.xml does not hold it.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -20,7 +21,10 @@ public static class GMsgCommon
 	}
 
 	/// <summary>
-	/// Player: the player record as JSON.
+	/// Player: the player record as JSON. Stranger, Friend: the helpers (JSON TFMonsterInfoData list: the player
+	/// and the leader of his fight team) of GMsgFriend's rank players or of the friends; the friend help is
+	/// built anew. PassStage: the teams of the last players who cleared the player's next stage (NFID), the
+	/// latest first (JSON TClearMLookData; TeamDataAy null when nobody has).
 	/// </summary>
 	public static void Rec_GetPlayerData_Msg(ref TNetMsg iMsg)
 	{
@@ -30,6 +34,17 @@ public static class GMsgCommon
 		{
 			case ePlayerDataKind.Player:
 				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
+				break;
+			case ePlayerDataKind.Stranger:
+				GManData.mStrangerData = iMsg.GetMsgToJsonType<List<TFMonsterInfoData>>(true);
+				MGameSys.DoStartCoroutine(TFriendHelpManager.Self.mUI.SetPVEDataFinish());
+				break;
+			case ePlayerDataKind.Friend:
+				GManData.mFriendData = iMsg.GetMsgToJsonType<List<TFMonsterInfoData>>(true);
+				MGameSys.DoStartCoroutine(TFriendHelpManager.Self.mUI.SetPVEDataFinish());
+				break;
+			case ePlayerDataKind.PassStage:
+				GManData.mPassStagePlayerData = iMsg.GetMsgToJsonType<TClearMLookData>(true);
 				break;
 			default:
 				Debug.Log("Rec_GetPlayerData_Msg kind " + aKind);

@@ -491,6 +491,7 @@ public class MFriendHelpUI : MBaseUI
                         aRankStr = GetHelpNum().ToHtmlColor("#66ffFF");
                         mRankWordAy[i].gameObject.LocalPostion(new Vector3(-26.48257f, -13.54459f, 7.522978f));
                         mRankWordAy[i].text = ((TUITextManager.Self.GetUIText(200355) + ":").ToHtmlColor("#66ffFF")) + aRankStr;
+                        mRankWordAy[i].gameObject.SetActive(true);
                     }
                     else
                     {
@@ -730,7 +731,7 @@ public class MFriendHelpUI : MBaseUI
                     mResetFlag = true;
                 }
                 if (aData[mRandenIdx].Friend.ManID == 0)                                //略過ID為0的資料(可能為System Mail傳入的NPC) 
-                    continue;
+                    { mRandenIdx++; continue; }
                 sShowData.Add(aData[mRandenIdx]);							
                 aData.RemoveAt(mRandenIdx);
                 mRandenIdx++;

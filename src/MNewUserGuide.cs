@@ -10,11 +10,17 @@ public class MNewUserGuide
 		PlayerName_Step_2,
 		SelectMainSoldier,
 		SelectMainSoldier_2,
+		// The first battle: the friend help chose its helper; its list is up for the first or a later battle.
+		Lobby_WaitToBattleStep_3,
+		Lobby_WaitToBattleStep_5_1,
+		Lobby_WaitToBattleStep_5_2,
 	}
 
 	public static MNewUserGuide Self = new MNewUserGuide();
 
 	private NewUserGuideStep mNowStep;
+	// Battles of the guide fought so far (0 before the first).
+	public int WarStepTmp;
 
 	public NewUserGuideStep mStep
 	{

@@ -83,4 +83,14 @@ public class TMainUIManger
 		aRightBtn.functionName = iRightFunc;
 		aRightBtn.gameObject.SetActive(true);
 	}
+
+	/// <summary>
+	/// The same top bar with the right button in look iRightLook: its picture is the sprite "RightBtn" + iRightLook
+	/// (0 the plain button).
+	/// </summary>
+	public void BackBtn(string iFunc, GameObject iTarget, string iTitle, string iRightFunc, GameObject iRightTarget, string iRightText, int iRightLook)
+	{
+		BackBtn(iFunc, iTarget, iTitle, iRightFunc, iRightTarget, iRightText);
+		mUI.GetComponent<UISprite>("RightBtn/Background").spriteName = "RightBtn" + iRightLook;
+	}
 }

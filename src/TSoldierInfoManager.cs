@@ -26,6 +26,7 @@ public class TSoldierInfoManager
 		yield return MGameSys.Self.StartCoroutine(GAltasManger.PlugBackAlta(aObj));
 		MGameSys.Self.Anchor2D.AddChild(aObj);
 		mUI.mOrinPos = aObj.transform.localPosition;
+		mUI.Init();
 		mUI.UnShow();
 	}
 }

@@ -5,4 +5,9 @@ public enum ePlayerDataKind : ushort
 {
 	Player = 1,
 	BuyPointPrice = 2,
+	// The friend help's lists: the strangers kept by GMsgFriend's rank players, the friends, and the last
+	// clear of the player's next stage.
+	Stranger = 3,
+	Friend = 5,
+	PassStage = 20,
 }

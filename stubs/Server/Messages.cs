@@ -71,12 +71,16 @@ namespace Server
 				return new TReply().Byte(2).ToArray();
 			});
 
-			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag.
+			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag. Reply: the kind, then its data
+			// (JSON): the player; the helpers of his strangers or friends; the last clears of his next stage.
 			iServer.On(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, (iSession, iBody) =>
 			{
 				ushort aKind = iBody.ReadUInt16();
 				var aReply = new TReply().Word(aKind);
 				if (aKind == (ushort)ePlayerDataKind.Player) aReply.Json(iServer.Player(iSession));
+				else if (aKind == (ushort)ePlayerDataKind.Stranger) aReply.Json(Friends.Strangers(iServer, iSession));
+				else if (aKind == (ushort)ePlayerDataKind.Friend) aReply.Json(Friends.FriendHelpers(iServer, iSession));
+				else if (aKind == (ushort)ePlayerDataKind.PassStage) aReply.Json(Friends.PassStage(iServer, iSession));
 				return aReply.ToArray();
 			});
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// The soldier detail list screen.
+/// </summary>
+public class MSoldierInfoListUI : MBaseUI
+{
+}

@@ -1,0 +1,162 @@
+using System;
+using System.Collections;
+using System.Linq;
+using Server;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class FriendHelpTests
+{
+	const string cAnchor = "UIRoot/Camera/Anchor/";
+
+	public FriendHelpTests(GameFixture iGame) { }
+
+	/// <summary>
+	/// A player past the guide at level iLV, next stage iNFID, whose fight team is soldier iSoldier.
+	/// </summary>
+	static TBaseType Player(uint iManID, ushort iLV, ushort iNFID, ushort iSoldier)
+	{
+		TBaseType aPlayer = Messages.NewPlayer(iManID);
+		GMark.Is(ref aPlayer.GameMark, 1, true);
+		aPlayer.LV = iLV;
+		aPlayer.NFID = iNFID;
+		aPlayer.ItemAy[0].ID = iSoldier;
+		aPlayer.ItemAy[0].Lv = 5;
+		return aPlayer;
+	}
+
+	// Runs the coroutine to its end.
+	static void Run(IEnumerator iRoutine)
+	{
+		bool aDone = false;
+		MGameSys.DoStartCoroutine(Then(iRoutine, () => aDone = true));
+		Assert.True(GameFixture.RunUntil(() => aDone));
+	}
+
+	static IEnumerator Then(IEnumerator iRoutine, Action iDone)
+	{
+		yield return MGameSys.DoStartCoroutine(iRoutine);
+		iDone();
+	}
+
+	static void Tap(string iPath)
+	{
+		GameObject aObj = GameObject.Find(cAnchor + iPath);
+		Assert.True(aObj != null, iPath);
+		GameFixture.Tap(aObj);
+	}
+
+	// The text under the friend help's list frame, without its colour marks.
+	static string Text(string iPath)
+	{
+		return System.Text.RegularExpressions.Regex.Replace(GameObject.Find(cAnchor + "SoldierHelp/Frame/" + iPath).GetComponent<TextMesh>().text, @"\[[0-9A-Fa-f]{6}\]|\[-\]", "");
+	}
+
+	// The first iCount rows of the helper list (row 0 is the template, the others its clones): name, title and points.
+	static System.Collections.Generic.List<(string mName, string mTitle, string mPoints)> Rows(int iCount)
+	{
+		return Enumerable.Range(0, iCount).Select(i => i == 0 ? "Frame2" : "Frame2" + i)
+			.Select(x => (Text(x + "/Word_PlayerName"), Text(x + "/Word_1"), Text(x + "/Word_2").Split(':').Last())).ToList();
+	}
+
+	// Taps the refresh button and runs until the replies have come (iDone) and the list is built again.
+	static void Refresh(Func<bool> iDone)
+	{
+		Tap("MainMenu/RightBtn");
+		Assert.True(GameFixture.RunUntil(() => iDone() && GameObject.Find(cAnchor + "Connecting") == null));
+		PlayerLoop.Run(0.1f);
+	}
+
+	[Fact]
+	public void HelpersComeFromTheServerAndTheChosenOneIsKeptForTheBattle()
+	{
+		using (var aServer = new GameServer())
+		{
+			TBaseType aMe = Player(7, 10, 10002, 1001);
+			aMe.NowFNum = 1;
+			aMe.FriendAy = new[] { new TBaseFriendDataType { ManID = 21, LastUT = DateTime.Now.AddHours(-12) } };
+			lock (aServer.mPlayers)
+			{
+				aServer.mPlayers["1u"] = aMe;
+				aServer.mPlayers["f"] = Player(21, 12, 10001, 1002);
+				aServer.mPlayers["s1"] = Player(31, 9, 10001, 1003);
+				aServer.mPlayers["s2"] = Player(32, 11, 10003, 1004);
+				aServer.mPlayers["s3"] = Player(33, 30, 10001, 1003);
+				aServer.mPlayers["s4"] = Player(34, 10, 10001, 1004);
+			}
+			GameFixture.EnterLobby(aServer);
+			// The rank players reply, until MGameSys.AddMsgProcs registers it.
+			GSocket.AddMsgProcs(GMsgFriend.cMsgNo, GMsgFriend.cGetRankPlayers, GMsgFriend.Rec_GetRankPlayers_Msg);
+
+			// The stage screen, as the main war menu opens it; its fight button opens the friend help for the next
+			// stage. Nothing is fetched yet: three passing soldiers fill the stranger rows, nobody cleared the stage.
+			Run(TSecondWarManager.Init());
+			TSecondWarManager.Self.mUI.gameObject.SetActive(true);
+			TMainUIManger.Self.mUI.RetrunBack(TSecondWarManager.Self.mUI.gameObject, "MainWarToSecondWar");
+			Tap("SecondWar/FightBtn");
+			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "MainMenu/RightBtn") != null));
+			Assert.Equal(10002, TSecondWarManager.Self.mUI.StageIndex);
+			Assert.Equal(new[] { "Passing soldier", "Passing soldier", "Passing soldier" }, Rows(3).Select(x => x.mName));
+			Assert.Null(GameObject.Find(cAnchor + "SoldierHelp/Frame/Frame23"));
+			Assert.Contains("Nobody has cleared", Text("Frame/Word"));
+
+			// Refresh: the friend comes (seen 12 hours ago: 15 points) and the last clear of stage 10002 (Player32).
+			Refresh(() => GManData.mFriendData.Count == 1);
+			Assert.Equal(("Player21", "Friend", "15"), Rows(4)[3]);
+			Assert.Contains("Player32", Text("Frame/Word"));
+
+			// Refresh again: the friends are all known, so the strangers come, those nearest the player's level first
+			// (10, 11, 9 of 10, 9, 11, 30), three at a time; the next refresh rotates on to the fourth.
+			Refresh(() => GManData.mStrangerData.Count == 4);
+			Assert.Equal(new[] { "Player34", "Player32", "Player31", "Player21" }, Rows(4).Select(x => x.mName));
+			Assert.All(Rows(3), x => Assert.Equal(("Stranger", "5"), (x.mTitle, x.mPoints)));
+			Refresh(() => MFriendHelpUI.sShowData.Take(3).Any(x => x.Friend.ManID == 33));
+			Assert.Contains("Player33", Rows(3).Select(x => x.mName));
+
+			// The last clear opens the team of the player who cleared it; back to the list.
+			Tap("SoldierHelp/Frame/Frame");
+			Assert.True(GameFixture.RunUntil(() => TPassStageManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPassStageManager.Self.mUI));
+			Assert.Contains("Player32", TPassStageManager.Self.mUI.GetComponent<TextMesh>("Player0/Name").text);
+			Tap("MainMenu/BackBtn");
+			Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TFriendHelpManager.Self.mUI && GameObject.Find(cAnchor + "MainMenu/RightBtn") != null));
+
+			// A YY war stage's helpers, from its table, cost money.
+			TFriendHelpManager.Self.mUI.SetYYHelp(TFileYYWar.Self.FindWar(30001).HMT, 300);
+			TMainUIManger.Self.mUI.RetrunBack(TFriendHelpManager.Self.mUI.gameObject, "SecondWarToFriendHelp");
+			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "MainMenu/BackBtn") != null));
+			Assert.Equal("Reinforcement", Rows(1)[0].mTitle);
+			Assert.Equal((TUITextManager.Self.GetUIText(TFileMonster.Self.mMonster.FindData(1003).NameID), "300"), (Rows(1)[0].mName, Rows(1)[0].mPoints));
+
+			// Back to the stage screen, whose fight button opens the list again.
+			Tap("MainMenu/BackBtn");
+			Assert.True(TSecondWarManager.Self.mUI.gameObject.activeSelf && TMainUIManger.Self.mUI.mNowUI == TSecondWarManager.Self.mUI);
+			Tap("SecondWar/FightBtn");
+			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "MainMenu/RightBtn") != null));
+
+			// A helper row shows his soldier with the choose button, which takes him to the war confirm: the helper
+			// kept for the battle (without the war confirm in the build, the friend help stops at its door).
+			Assert.Equal("Player21", Rows(4)[3].mName);
+			Tap("SoldierHelp/Frame/Frame23");
+			Assert.Equal(3, MFriendHelpUI.sFriendSelectedIdx);
+			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "SoldierInfo/Owner")?.GetComponent<TextMesh>().text == "Player21"));
+			UIButtonMessage aChoose = TSoldierInfoManager.Self.mUI.GetComponent<UIButtonMessage>("ThreeButton/ChooseBtn");
+			Assert.Equal(("SoldierHelp", "FriendHelpToWarConfirm"), (aChoose.target.name, aChoose.functionName));
+			if (TWarConfirmManager.Self != null)
+			{
+				Tap("SoldierInfo/ThreeButton/ChooseBtn");
+				Assert.True(GameFixture.RunUntil(() => GManData.mHelpFriendSoldier.Friend.ManID == 21));
+			}
+			else
+				Tap("SoldierInfo/ThreeButton/CloseBtn");
+
+			Run(TFriendHelpManager.Free());
+			Run(TSecondWarManager.Free());
+			Run(TPassStageManager.Free());
+			GManData.mFriendData.Clear();
+			GManData.mStrangerData.Clear();
+			GSocket.Disconnect();
+			GameFixture.BackToLogin();
+		}
+	}
+}
