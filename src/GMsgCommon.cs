@@ -20,7 +20,8 @@ public static class GMsgCommon
 	}
 
 	/// <summary>
-	/// Player: the player record as JSON.
+	/// Player: the player record as JSON. MSG_ID_RECEIPT_PROC (after a web receipt check): the diamond total and
+	/// the diamonds bought in all (DWords), which set the VIP level; the purchase then finishes.
 	/// </summary>
 	public static void Rec_GetPlayerData_Msg(ref TNetMsg iMsg)
 	{
@@ -30,6 +31,12 @@ public static class GMsgCommon
 		{
 			case ePlayerDataKind.Player:
 				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
+				break;
+			case (ePlayerDataKind)eMsgIDS_WEB_GAME.MSG_ID_RECEIPT_PROC:
+				GManData.mPlayer.KeepData.Diamond = iMsg.GetMsgToDWord();
+				GManData.mPlayer.KeepData.AddDia = iMsg.GetMsgToDWord();
+				GManData.SetVIP();
+				TStoreKitManager.BuyFinish();
 				break;
 			default:
 				Debug.Log("Rec_GetPlayerData_Msg kind " + aKind);

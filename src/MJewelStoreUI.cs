@@ -220,9 +220,8 @@ public class MJewelStoreUI : MBaseUI
             "&hash=",
             e
         }));
+        XmlSaveLoad<TBuyCode>.SaveXML(TStoreKitManager.mPath, tBuyCode);
         WWW iWww = new WWW(url, ("uid=" + uid + "&serverno=" + serverno + "&flow=" + flow + "&signature=" + signature.Replace('+', '_') + "&message=" + originalJson + "&hash=" + e).ToByteArray());
-
-        GoogleIAB.consumeProduct(purchase.productId);
 
         yield return iWww;
         if (iWww.error != null && iWww.error != string.Empty)
@@ -264,6 +263,7 @@ public class MJewelStoreUI : MBaseUI
                 case "0":
                     {
                         Debug.Log("Suscess0");
+                        TStoreKitManager.ClearCode();
                         if (iNotify)
                         {
                             TConnectManager.Self.Close();
@@ -294,6 +294,7 @@ public class MJewelStoreUI : MBaseUI
                 case "2":
                     {
                         Debug.Log("2: 此訂單已存在");
+                        TStoreKitManager.ClearCode();
                         if (iNotify)
                         {
                             TConnectManager.Self.Close();

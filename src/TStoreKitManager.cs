@@ -17,7 +17,7 @@ public struct TBuyCode
 
 public static class TStoreKitManager
 {
-    private const string mPath = "BuyCode.xml";
+    public const string mPath = "BuyCode.xml";
     private static int mCount = 0;
     public static string mWWWStr = null;
 

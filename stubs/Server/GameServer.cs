@@ -21,7 +21,8 @@ namespace Server
 		public readonly int mWebPort;
 		public readonly Dictionary<string, TBaseType> mPlayers = new Dictionary<string, TBaseType>();
 		public readonly Dictionary<int, TOnMessage> mHandlers = new Dictionary<int, TOnMessage>();
-		// Jewel packs that a test's own call has marked paid (once each); any other purchase is unpaid.
+		// Jewel packs that a test's own call has marked paid (once each), through (6,3) or the receipt check; any
+		// other purchase is unpaid.
 		public readonly HashSet<byte> mPaidJewels = new HashSet<byte>();
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
 		// Told when a session's connection closes (Lobby: its player leaves his map).
@@ -53,6 +54,7 @@ namespace Server
 			AccountWeb.Add(this);
 			Lobby.Add(this);
 			Gifts.Add(this);
+			Receipt.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}

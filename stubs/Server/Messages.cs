@@ -71,12 +71,19 @@ namespace Server
 				return new TReply().Byte(2).ToArray();
 			});
 
-			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag.
+			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag. Reply the kind, then for Player
+			// the player (JSON); for a receipt (the web check has credited it) the diamond total and the diamonds
+			// bought in all (DWords).
 			iServer.On(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, (iSession, iBody) =>
 			{
 				ushort aKind = iBody.ReadUInt16();
 				var aReply = new TReply().Word(aKind);
 				if (aKind == (ushort)ePlayerDataKind.Player) aReply.Json(iServer.Player(iSession));
+				if (aKind == (ushort)eMsgIDS_WEB_GAME.MSG_ID_RECEIPT_PROC)
+				{
+					TBaseType aPlayer = iServer.Player(iSession);
+					aReply.DWord(aPlayer.KeepData.Diamond).DWord(aPlayer.KeepData.AddDia);
+				}
 				return aReply.ToArray();
 			});
 

@@ -1,4 +1,5 @@
-// Stand-in for Prime31's Google In-App Billing plug-in: no store; a purchase is unpaid unless a test has set sTestPaid.
+// Stand-in for Prime31's Google In-App Billing plug-in: no store; the SKUs asked for are on sale, and a purchase is
+// unpaid unless a test has set sTestPaid.
 using System;
 using System.Collections.Generic;
 
@@ -30,6 +31,11 @@ public static class GoogleIABManager
 
 	internal static void BillingSupported() { if (billingSupportedEvent != null) billingSupportedEvent(); }
 
+	internal static void QuerySucceeded(List<GooglePurchase> iPurchases, List<GoogleSkuInfo> iSkus)
+	{
+		if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(iPurchases, iSkus);
+	}
+
 	internal static void Purchased(GooglePurchase iPurchase)
 	{
 		if (purchaseCompleteAwaitingVerificationEvent != null)
@@ -58,12 +64,30 @@ public static class GoogleIAB
 	}
 
 	// The store answers on a later frame, as the plug-in's callbacks do.
-	public static void purchaseProduct(string sku)
+	static void Later(Action iAnswer)
 	{
-		new UnityEngine.GameObject("GoogleIABManager").AddComponent<GoogleIABAnswer>().mSku = sku;
+		new UnityEngine.GameObject("GoogleIABManager").AddComponent<GoogleIABAnswer>().mAnswer = iAnswer;
 	}
 
-	internal static void Answer(string sku)
+	// Every SKU asked for is on sale, titled "<sku> (Test)" and priced by its place in the list; the purchases
+	// not yet consumed come with them.
+	public static void queryInventory(string[] skus)
+	{
+		Later(() =>
+		{
+			var aSkus = new List<GoogleSkuInfo>();
+			for (int i = 0; i < skus.Length; i++)
+				aSkus.Add(new GoogleSkuInfo { productId = skus[i], title = skus[i] + " (Test)", price = (i + 1) + ".99" });
+			GoogleIABManager.QuerySucceeded(new List<GooglePurchase>(sOwned), aSkus);
+		});
+	}
+
+	public static void purchaseProduct(string sku)
+	{
+		Later(() => Answer(sku));
+	}
+
+	static void Answer(string sku)
 	{
 		if (!sTestPaid)
 		{
@@ -90,14 +114,14 @@ public static class GoogleIAB
 	}
 }
 
-// Gives a purchase's answer on the frame after it was asked for, then goes.
+// Gives the store's answer on the frame after it was asked for, then goes.
 class GoogleIABAnswer : UnityEngine.MonoBehaviour
 {
-	internal string mSku;
+	internal Action mAnswer;
 
 	void Update()
 	{
 		Destroy(gameObject);
-		GoogleIAB.Answer(mSku);
+		mAnswer();
 	}
 }
