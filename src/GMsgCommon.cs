@@ -31,6 +31,12 @@ public static class GMsgCommon
 			case ePlayerDataKind.Player:
 				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
 				break;
+			// A byte count, then the boss-war attempts used, one byte a fight mark (TFileWarDataC.WarFightMark - 1).
+			case ePlayerDataKind.LubuFightNumber:
+				GManData.mLubuFightNumber = new byte[iMsg.GetMsgToByte()];
+				for (int i = 0; i < GManData.mLubuFightNumber.Length; i++)
+					GManData.mLubuFightNumber[i] = iMsg.GetMsgToByte();
+				break;
 			default:
 				Debug.Log("Rec_GetPlayerData_Msg kind " + aKind);
 				break;

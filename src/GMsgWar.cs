@@ -13,6 +13,8 @@ public static class GMsgWar
 
 	public static string mLeftName;
 	public static string mRightName;
+	// The battle to come is a boss war (the battle-kind menu sets it).
+	public static bool mIsLubuWar;
 
 	/// <summary>
 	/// Asks to enter the siege stage iNPID; iAutoWithFriend asks for the automatic siege with the ally, which

@@ -7,7 +7,7 @@ using UnityEngine;
 /// buttons, and the prompts shown when the soldier or equipment store is full.
 /// The menu buttons open the lobby's screens (StoreBtn the store hub, PVPBtn the PVP screen, KachaBtn the gacha
 /// lobby, STABtn the energy items, SoldierBtn the soldier menu: SoldierMenu/SoldierListBtn and ToolListBtn) and
-/// are hidden while a screen is up; its back button brings them back (ToGame).
+/// are hidden while a screen is up; its back button brings them back (ToGame). WarBtn opens the battle-kind menu.
 /// </summary>
 public class MMainUI : MBaseUI
 {
@@ -59,6 +59,7 @@ public class MMainUI : MBaseUI
 			mWordAy[i] = GetComponent<TextMesh>(cMenuBtnAy[i] + "/Word");
 		HideBar();
 
+		SetBtn("WarBtn", "WarBtnEvent");
 		SetBtn("StoreBtn", "StoreBtnEvent");
 		SetBtn("PVPBtn", "PVPBtnEvent");
 		SetBtn("KachaBtn", "KachaBtnEvent");
@@ -94,6 +95,18 @@ public class MMainUI : MBaseUI
 		yield return MGameSys.DoStartCoroutine(iInit);
 		SwitchAllBtn(false);
 		iEntry();
+	}
+
+	private void WarBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(InitWar(), () => TWarKindManager.Self.mUI.ToWarKind()));
+	}
+
+	// The battle-kind menu, and the stage list that its entries other than the boss war open (they find it loaded).
+	private IEnumerator InitWar()
+	{
+		yield return MGameSys.DoStartCoroutine(TMainWarUIManager.Init());
+		yield return MGameSys.DoStartCoroutine(TWarKindManager.Init());
 	}
 
 	private void StoreBtnEvent()

@@ -5,4 +5,6 @@ public enum ePlayerDataKind : ushort
 {
 	Player = 1,
 	BuyPointPrice = 2,
+	// The boss-war attempts used (GManData.mLubuFightNumber).
+	LubuFightNumber = 40,
 }

@@ -1,12 +1,17 @@
 // Stand-in for the game's server: the handlers of the client's messages, each answering in the layout that
 // the client's Rec_ handler reads.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Server
 {
 	public static class Messages
 	{
+		// The boss-war attempts used, by account: one count a fight mark (TFileWarDataC.WarFightMark - 1), as
+		// many as the boss-war table's marks; an account not here has used none. The boss-war battles count them.
+		public static readonly Dictionary<string, byte[]> sLubuFightAy = new Dictionary<string, byte[]>();
+		const int cLubuMarkNum = 2;
 		// Store prices the client does not compute: resetting a war prize box, clearing the stage cooldown.
 		const int cResetPrizeBoxDia = 10, cClearStageCDDia = 10;
 		// Refusal reasons of (6,1) that the client's Rec_StoreBuy_Msg shows: not enough diamonds, no more
@@ -77,6 +82,13 @@ namespace Server
 				ushort aKind = iBody.ReadUInt16();
 				var aReply = new TReply().Word(aKind);
 				if (aKind == (ushort)ePlayerDataKind.Player) aReply.Json(iServer.Player(iSession));
+				else if (aKind == (ushort)ePlayerDataKind.LubuFightNumber)
+				{
+					byte[] aUsedAy;
+					lock (sLubuFightAy)
+						if (!sLubuFightAy.TryGetValue(iSession.mAccount, out aUsedAy)) aUsedAy = new byte[cLubuMarkNum];
+					aReply.Byte((byte)aUsedAy.Length).Bytes(aUsedAy);
+				}
 				return aReply.ToArray();
 			});
 

@@ -1,0 +1,160 @@
+using System.Linq;
+using Server;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class WarTests
+{
+	const string cAnchor = "UIRoot/Camera/Anchor/";
+
+	public WarTests(GameFixture iGame) { }
+
+	static void Tap(string iPath) { GameFixture.Tap(GameObject.Find(cAnchor + iPath)); }
+
+	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
+
+	// The entries shown on a screen (its active MItem buttons), in place order.
+	static MItem[] Items(MBaseUI iUI) { return iUI.GetComponentsInChildren<MItem>().OrderBy(i => i.mIdx).ToArray(); }
+
+	// Enters the lobby with iPlayer and opens the battle-kind menu from the main menu.
+	static void OpenWarKind(GameServer iServer, TBaseType iPlayer)
+	{
+		lock (iServer.mPlayers) iServer.mPlayers["1u"] = iPlayer;
+		GameFixture.EnterLobby(iServer);
+		Tap("MainMenu/WarBtn");
+		Assert.True(GameFixture.RunUntil(() => TWarKindManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TWarKindManager.Self.mUI));
+		Assert.Null(GameObject.Find(cAnchor + "MainMenu/WarBtn"));
+	}
+
+	static void Leave()
+	{
+		MGameSys.Self.StartCoroutine(TWarKindManager.Free());
+		MGameSys.Self.StartCoroutine(TMainWarUIManager.Free());
+		MGameSys.Self.StartCoroutine(TLubuWarManager.Free());
+		MGameSys.Self.StartCoroutine(TWarPrizeDetailManager.Free());
+		MGameSys.Self.StartCoroutine(TWarPrizeEndManager.Free());
+		GSocket.Disconnect();
+		GameFixture.BackToLogin();
+	}
+
+	[Fact]
+	public void EachBattleKindListsItsStagesAndAStagePickedIsTheWarToCome()
+	{
+		using (var aServer = new GameServer())
+		{
+			OpenWarKind(aServer, Messages.NewPlayer(7));
+			MWarKindUI aMenu = TWarKindManager.Self.mUI;
+			Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Items(aMenu).Select(i => i.mIdx));
+			Assert.Contains(Text(201101), Items(aMenu)[3].GetComponent<TextMesh>("Word_Title").text);
+
+			// The menu entry, its list, the stages of that kind in the war tables and the names of the last.
+			var aKindAy = new (int mIdx, eWarState mState, int[] mIDAy, int[] mNameAy)[]
+			{
+				(1, eWarState.Normal, new[] { 10001, 10002, 10003, 10004 }, new[] { 430001, 431004 }),
+				(2, eWarState.Specil, new[] { 10101 }, new[] { 430002, 431101 }),
+				(3, eWarState.YY, new[] { 30001, 30002, 30003 }, new[] { 432001, 432103 }),
+				(4, eWarState.EliteNormal, new[] { 20001 }, new[] { 430003, 431201 }),
+			};
+			MMainWarUI aList = TMainWarUIManager.Self.mUI;
+			foreach (var aKind in aKindAy)
+			{
+				GameFixture.Tap(Items(aMenu)[aKind.mIdx].gameObject);
+				Assert.True(aList.gameObject.activeSelf && !aMenu.gameObject.activeSelf);
+				Assert.Equal(aList, TMainUIManger.Self.mUI.mNowUI);
+				Assert.Equal(aKind.mState, aList.mNowState);
+				Assert.Equal(aKind.mIDAy, Items(aList).Select(i => i.mID));
+				Assert.Equal(Text(aKind.mNameAy[0]) + " " + Text(aKind.mNameAy[1]), Items(aList).Last().GetComponent<TextMesh>("Word").text);
+
+				GameFixture.Tap(Items(aList).Last().gameObject);
+				Assert.Equal(aKind.mIDAy.Last(), TFileWar.sNowWarID);
+				Tap("MainMenu/BackBtn");
+				Assert.True(aMenu.gameObject.activeSelf && !aList.gameObject.activeSelf);
+			}
+			Assert.False(GMsgWar.mIsLubuWar);
+
+			Tap("MainMenu/BackBtn");
+			Assert.False(aMenu.gameObject.activeSelf);
+			Assert.NotNull(GameObject.Find(cAnchor + "MainMenu/WarBtn"));
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void BossWarDetailShowsTheAttemptsUsedAndRefusesWhenNoneAreLeft()
+	{
+		using (var aServer = new GameServer())
+		{
+			// Mark 1 (Outer Camp, 3 attempts) used once; mark 2 (Lu Bu's Tent, 1 attempt) used up.
+			lock (Messages.sLubuFightAy) Messages.sLubuFightAy["1u"] = new byte[] { 1, 1 };
+			GManData.mLubuFightNumber = null;
+			OpenWarKind(aServer, Messages.NewPlayer(7));
+			GameFixture.Tap(Items(TWarKindManager.Self.mUI)[0].gameObject);
+			Assert.True(GameFixture.RunUntil(() => TLubuWarManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TLubuWarManager.Self.mUI));
+			Assert.True(GameFixture.RunUntil(() => GManData.mLubuFightNumber != null));
+			Assert.Equal(new byte[] { 1, 1 }, GManData.mLubuFightNumber);
+			Assert.True(GMsgWar.mIsLubuWar);
+
+			Assert.Equal(Text(434001), GameObject.Find(cAnchor + "MapWarSelect/CityFrame/City0").GetComponent<TextMesh>("Word").text);
+			Tap("MapWarSelect/CityFrame/City0");
+			Tap("MapWarSelect/DistrictFrame/District0");
+			Assert.Equal(50001, TFileWar.sNowWarID);
+			Assert.Contains(Text(434101), GameObject.Find(cAnchor + "MapWarDetail/TitleFrame/Word_Title").GetComponent<TextMesh>().text);
+			Assert.Equal(Text(201091) + "  1/3", GameObject.Find(cAnchor + "MapWarDetail/OkBtn/Word").GetComponent<TextMesh>().text);
+			Tap("MapWarDetail/OkBtn");
+			Assert.False(MInfoBox.Self.gameObject.activeSelf);
+
+			Tap("MapWarSelect/DistrictFrame/District1");
+			Assert.Equal(50002, TFileWar.sNowWarID);
+			Assert.Equal(2, TLubuWarManager.Self.mUI.StageIndex);
+			Assert.Equal(Text(201091) + "  1/1", GameObject.Find(cAnchor + "MapWarDetail/OkBtn/Word").GetComponent<TextMesh>().text);
+			Tap("MapWarDetail/OkBtn");
+			Assert.True(MInfoBox.Self.gameObject.activeSelf);
+			Assert.Equal(Text(200130), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
+			Tap("SystemFrame/OkBtn");
+
+			Tap("MainMenu/BackBtn");
+			Assert.False(TLubuWarManager.Self.mUI.gameObject.activeSelf || TCityManager.Self.mUI.gameObject.activeSelf);
+			Assert.Equal(TWarKindManager.Self.mUI, TMainUIManger.Self.mUI.mNowUI);
+			lock (Messages.sLubuFightAy) Messages.sLubuFightAy.Remove("1u");
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void PrizeBoxClaimedShowsAndCreditsItsPrize()
+	{
+		using (var aServer = new GameServer())
+		{
+			TBaseType aPlayer = Messages.NewPlayer(7);
+			aPlayer.PushMapTBoxMark = new byte[] { 1 };
+			OpenWarKind(aServer, aPlayer);
+			GameFixture.Tap(Items(TWarKindManager.Self.mUI)[1].gameObject);
+			Tap("MainWar/PrizeBtn");
+			Assert.True(GameFixture.RunUntil(() => TWarPrizeDetailManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TWarPrizeDetailManager.Self.mUI));
+			Assert.Equal("PrizeBox_1", GameObject.Find(cAnchor + "WarPrizeDetail/Box1/Pic").GetComponent<UISprite>().spriteName);
+			int aMoney = GManData.mPlayer.Money, aSilver = GManData.mPlayer.SMoney;
+			uint aDiamond = GManData.mPlayer.KeepData.Diamond;
+
+			Tap("WarPrizeDetail/Box1");
+			Assert.True(GameFixture.RunUntil(() => TWarPrizeEndManager.Self.mUI.gameObject.activeSelf));
+			TextMesh Label(string iName) => GameObject.Find(cAnchor + "WarPrizeEnd/" + iName).GetComponent<TextMesh>();
+			Assert.Equal("500", Label("Word_Gold_Num").text);
+			Assert.Equal("50", Label("Word_Silver_Num").text);
+			Assert.Contains("]1[", Label("Word_Num_6").text);
+			Assert.Contains("]1[", Label("Word_Num_1").text);
+			Assert.Contains("]0[", Label("Word_Num_2").text);
+			Assert.Equal(aMoney + 500, GManData.mPlayer.Money);
+			Assert.Equal(aSilver + 50, GManData.mPlayer.SMoney);
+			Assert.Equal(aDiamond + 1, GManData.mPlayer.KeepData.Diamond);
+			Assert.Equal(1, GManData.mPlayer.MtarialAy[0]);
+			Assert.Equal("PrizeBox_0", GameObject.Find(cAnchor + "WarPrizeDetail/Box1/Pic").GetComponent<UISprite>().spriteName);
+
+			Tap("WarPrizeEnd/OkBtn");
+			Assert.False(TWarPrizeEndManager.Self.mUI.gameObject.activeSelf);
+			Tap("MainMenu/BackBtn");
+			Assert.NotNull(GameObject.Find(cAnchor + "MainMenu/WarBtn"));
+			Leave();
+		}
+	}
+}
