@@ -8,8 +8,8 @@ using System;
 public class MMyCardConsole : MonoBehaviour
 {
     protected const string cMyCardAndrdoidClass = "tw.com.mycard.paymentsdk.unity.MyCardSDK";
-    protected const string cMyCardGetAuthCodeUrl = "http://192.168.168.65/Charge_MCSDK_Auth.aspx";
-    protected const string cMyCardGetTreadResUrl = "http://192.168.168.65/Charge_MCSDK_Payment.aspx";
+    protected static readonly string cMyCardGetAuthCodeUrl = CSystem.Setting("MyCardAuthURL");
+    protected static readonly string cMyCardGetTreadResUrl = CSystem.Setting("MyCardPayURL");
 
     protected static AndroidJavaClass mMyCardSDK = null;
     protected static bool mIsSendMode = false;

@@ -14,8 +14,8 @@ public class MMyCardPayMgr : MMyCardConsole
     private static bool mSandBoxMode;
     #endregion
 
-    static string sMycardAuth = "http://203.0.113.10/Charge_MCSDK_Auth.aspx";
-    static string sMycardPay = "http://203.0.113.10/Charge_MCSDK_Payment.aspx";
+    static string sMycardAuth = CSystem.Setting("MyCardAuthURL");
+    static string sMycardPay = CSystem.Setting("MyCardPayURL");
 
     // Use this for initialization
     void Start ()

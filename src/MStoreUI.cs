@@ -2,8 +2,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The store hub: JewelStoreBtn opens the jewel store (diamond packs), SecretStoreBtn the secret store; both
-/// come back through ToStore. The back button returns to the lobby.
+/// The store hub: JewelStoreBtn opens the jewel store (diamond packs), SecretStoreBtn the secret store, MyCardBtn and
+/// TaobaoBtn the price lists paid through MyCard and Alipay (TMyCardBuyManager), BuyPointBtn the prepaid card-point
+/// screen; all come back through ToStore. The back button returns to the lobby.
 /// </summary>
 public class MStoreUI : MBaseUI
 {
@@ -13,6 +14,9 @@ public class MStoreUI : MBaseUI
 	{
 		SetBtn("JewelStoreBtn", "JewelStoreBtnEvent");
 		SetBtn("SecretStoreBtn", "SecretStoreBtnEvent");
+		SetBtn("MyCardBtn", "MyCardBtnEvent");
+		SetBtn("TaobaoBtn", "TaobaoBtnEvent");
+		SetBtn("BuyPointBtn", "BuyPointBtnEvent");
 	}
 
 	public override void ShowFinish()
@@ -22,7 +26,7 @@ public class MStoreUI : MBaseUI
 	}
 
 	/// <summary>
-	/// Back from the jewel or secret store (MMainUI.RetrunBack sends it).
+	/// Back from the screens opened here (MMainUI.RetrunBack sends it).
 	/// </summary>
 	public void ToStore()
 	{
@@ -57,5 +61,38 @@ public class MStoreUI : MBaseUI
 		yield return MGameSys.DoStartCoroutine(TSecretStoreManager.Init());
 		gameObject.SetActive(false);
 		TSecretStoreManager.Self.mUI.Show();
+	}
+
+	private void MyCardBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(StoreToMyCardBuy(false));
+	}
+
+	private void TaobaoBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(StoreToMyCardBuy(true));
+	}
+
+	// The price list paid through MyCard, or through Alipay (iTaobao).
+	private IEnumerator StoreToMyCardBuy(bool iTaobao)
+	{
+		yield return MGameSys.DoStartCoroutine(TMyCardBuyManager.Init());
+		gameObject.SetActive(false);
+		if (iTaobao)
+			TMyCardBuyManager.Self.mUI.ToTaobaoList();
+		else
+			TMyCardBuyManager.Self.mUI.ToMyCardList();
+	}
+
+	private void BuyPointBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(StoreToBuyPoint());
+	}
+
+	private IEnumerator StoreToBuyPoint()
+	{
+		yield return MGameSys.DoStartCoroutine(TBuyPointManager.Init());
+		gameObject.SetActive(false);
+		TBuyPointManager.Self.mUI.StoreToBuyPoint();
 	}
 }

@@ -20,7 +20,7 @@ public class MTstoreManager : MonoBehaviour
     private string appID = "YOUR_TSTORE_APP_ID";
 
     //遊戲後端網址
-    private string MoneyURL = "http://pay.gameserver.example/TStore/TStorePay.aspx";
+    private string MoneyURL = CSystem.Setting("TStorePayURL");
 
     //app啟動時進行初始化操作
     void Start()

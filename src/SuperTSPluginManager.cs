@@ -16,7 +16,7 @@ public class SuperTSPluginManager : MonoBehaviour
 	#endif
 	}
 
-	public void FragmentPayResultCallBack(string iBack)
+	public virtual void FragmentPayResultCallBack(string iBack)
 	{
 		string[] tStrs = iBack.Split('|');
 		if(string.Equals(tStrs[0],"9000"))

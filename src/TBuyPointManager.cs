@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The prepaid card-point screen (MyCard cards turned into diamonds), built from the MyCard package.
+/// The prepaid card-point screen (Dragon and MyCard cards turned into diamonds), built from the MyCard package, with
+/// the two kinds' card tables.
 /// </summary>
 public class TBuyPointManager
 {
@@ -14,6 +15,8 @@ public class TBuyPointManager
 		if (Self != null) yield break;
 
 		Self = new TBuyPointManager();
+		yield return MGameSys.Self.StartCoroutine(TDragonCardManager.Init());
+		yield return MGameSys.Self.StartCoroutine(TMyCardManager.Init());
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.MyCard, Self.FinishData));
 	}
 
@@ -37,5 +40,7 @@ public class TBuyPointManager
 
 		Object.Destroy(Self.mUI.gameObject);
 		Self = null;
+		yield return MGameSys.Self.StartCoroutine(TDragonCardManager.Free());
+		yield return MGameSys.Self.StartCoroutine(TMyCardManager.Free());
 	}
 }

@@ -2,8 +2,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The store hub, built from the Store package's Store prefab; the jewel store and the secret store open from
-/// it and return to it.
+/// The store hub, built from the Store package's Store prefab; the jewel store, the secret store, the MyCard and
+/// Alipay price lists and the card-point screen open from it and return to it. It starts the payment consoles the
+/// price lists pay through: the MyCard SDK's (MMyCardPayMgr) and the SuperTS plug-in's for Alipay (MSTSPluginConsole).
 /// </summary>
 public class TStoreManager
 {
@@ -29,6 +30,11 @@ public class TStoreManager
 		mUI.mOrinPos = aObj.transform.localPosition;
 		mUI.Init();
 		mUI.UnShow();
+		// The objects are named as the SDKs' answers address them.
+		if (MMyCardPayMgr.Self == null)
+			new GameObject("MyCardPayMgr").AddComponent<MMyCardPayMgr>();
+		if (MSTSPluginConsole.Self == null)
+			new GameObject("SuperTSPlugin").AddComponent<MSTSPluginConsole>();
 	}
 
 	public static IEnumerator Free()

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Android Java bridge: there is no Java VM, so calls do nothing and return default values.
+// Stand-in for Unity's Android Java bridge: there is no Java VM. A call goes to the vendor stand-in of its Java class
+// ([JavaClass], JavaClass.cs); a call that none stands for does nothing and returns the default value.
 using System;
 
 namespace UnityEngine
@@ -12,14 +13,15 @@ namespace UnityEngine
 			mClassName = iClassName;
 		}
 
-		public void Call(string methodName, params object[] args) { }
+		public void Call(string methodName, params object[] args) { JavaClass.Call(mClassName, methodName, args); }
 
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
-			return default(ReturnType);
+			object aRet = JavaClass.Call(mClassName, methodName, args);
+			return aRet is ReturnType ? (ReturnType)aRet : default(ReturnType);
 		}
 
-		public void CallStatic(string methodName, params object[] args) { }
+		public void CallStatic(string methodName, params object[] args) { JavaClass.Call(mClassName, methodName, args); }
 
 		// A Java object field (e.g. UnityPlayer.currentActivity) comes back as a blank object, so chained calls work.
 		public FieldType GetStatic<FieldType>(string fieldName)

@@ -92,7 +92,8 @@ namespace UnityEngine
 				return aPath;
 			}
 		}
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		// The game is built for Android: the player stands in for the Android player.
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get; private set; }
 
