@@ -55,6 +55,7 @@ namespace Server
 			Lobby.Add(this);
 			Gifts.Add(this);
 			Receipt.Add(this);
+			PayWeb.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
