@@ -367,7 +367,7 @@ public class MJewelStoreUI : MBaseUI
         if (TBuyPointManager.Self == null)
         {
             TConnectManager.Self.Open(true, 1);
-            yield return MGameSys.DoStartCoroutine(TMyCardManager.Init());
+            yield return MGameSys.DoStartCoroutine(TBuyPointManager.Init());
             TConnectManager.Self.Open(false, 1);
         }
 
