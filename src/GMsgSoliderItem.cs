@@ -7,12 +7,15 @@ using UnityEngine;
 /// the reply carries the result (byte: 1 saved, 2 refused) and the kind (byte).
 /// ChangePVPTeam (3, 2) picks the attack team used: the request carries the team index (byte, 0-2); the reply
 /// carries the result (byte: 1 done, 2 refused) and the team index (byte).
+/// ChangeTeam (3, 3) makes a team the fight team (FightTeamIDX): the request carries the team index (byte, 0-4);
+/// the reply carries the result (byte: 1 done, 2 refused) and the team index (byte).
 /// </summary>
 public static class GMsgSoliderItem
 {
 	public const byte cMsgNo = 3;
 	public const byte cPVPTeamBuild = 1;
 	public const byte cChangePVPTeam = 2;
+	public const byte cChangeTeam = 3;
 
 	// PVPTeamBuild kind of the defence team; 5, 7 and 8 are the attack teams 1 to 3.
 	private const byte cDefenceTeam = 6;
@@ -77,5 +80,69 @@ public static class GMsgSoliderItem
 			return;
 		}
 		TPVPTeamBuildManager.Self.mUI.ChangePVPTeamShowIdxData();
+	}
+
+	public static void Send_ChangeTeam_Msg(byte iIdx)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushByte(iIdx);
+		GSocket.SendMsg(cMsgNo, cChangeTeam);
+	}
+
+	/// <summary>
+	/// The team shown on the war confirm becomes the fight team. When the war confirm's start or clear button
+	/// asked for the change (mIsGoWar), the stage entry it held back follows: a round sweep (BuyNormalWarClear,
+	/// BuyNormalWarClearRound rounds), the auto-clear battle (PvEAutoClearStage) or the plain start; else the
+	/// player stays in the lobby, whose avatar becomes the new leader.
+	/// </summary>
+	public static void Rec_ChangeTeam_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		byte aResult = iMsg.GetMsgToByte();
+		byte aIdx = iMsg.GetMsgToByte();
+		if (aResult != 1)
+		{
+			Debug.Log("Rec_ChangeTeam_Msg refused, team " + aIdx);
+			return;
+		}
+		MWarConfirmUI aUI = TWarConfirmManager.Self.mUI;
+		aUI.ChangeTeamShowIdxData();
+		if (!aUI.mIsGoWar)
+		{
+			MGameSys.DoStartCoroutine(MNpcManager.Self.ChangeTeam());
+			return;
+		}
+		aUI.mIsGoWar = false;
+
+		int aWarID = TFileWar.sNowWarID;
+		bool aYY = aWarID >= 30000 && aWarID < 40000;
+		if (PuzzleConst.BuyNormalWarClear)
+		{
+			if (PuzzleConst.BuyNormalWarClearRound > 1)
+				GMsgWar.Send_IntoNormalWarAuto_Msg(aWarID, PuzzleConst.BuyNormalWarClearRound);
+			else if (aYY)
+				GMsgWar.Send_IntoYYWar_Msg(aWarID, true);
+			else
+				GMsgWar.Send_IntoNormalWar_Msg(aWarID, true);
+		}
+		else if (PuzzleConst.PvEAutoClearStage != 0)
+		{
+			if (aYY)
+				GMsgWar.Send_IntoYYWar_Msg(aWarID, false);
+			else
+				GMsgWar.Send_IntoNormalWar_Msg(aWarID, false);
+		}
+		else if (MMapChanSys.Self.mMode == ePuzzleMode.SiegePvE)
+			GMsgWar.Send_IntoSiegeWar_Msg(GManData.mPlayer.NPID, false);
+		else if (MMapChanSys.Self.mMode == ePuzzleMode.PvE)
+		{
+			if (aYY)
+				GMsgWar.Send_IntoYYWar_Msg(aWarID, false);
+			else if (aWarID >= 50000 && aWarID < 60000)
+				GMsgWar.Send_IntoLubuWar_Msg(aWarID, false);
+			else
+				GMsgWar.Send_IntoNormalWar_Msg(aWarID, false);
+		}
 	}
 }

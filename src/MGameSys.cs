@@ -90,6 +90,11 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, GMsgPVP.Rec_GuildBoss_Msg);
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cPVPTeamBuild, GMsgSoliderItem.Rec_PVPTeamBuild_Msg);
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangePVPTeam, GMsgSoliderItem.Rec_ChangePVPTeam_Msg);
+		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangeTeam, GMsgSoliderItem.Rec_ChangeTeam_Msg);
+		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoNormalWar, GMsgWar.Rec_IntoWar_Msg);
+		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoYYWar, GMsgWar.Rec_IntoWar_Msg);
+		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoLubuWar, GMsgWar.Rec_IntoWar_Msg);
+		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoNormalWarAuto, GMsgWar.Rec_IntoWar_Msg);
 		GSocket.AddMsgProcs(GMsgGiftBouns.cMsgNo, GMsgGiftBouns.cActivityGift, GMsgGiftBouns.Rec_ActivityGift_Msg);
 		GSocket.AddMsgProcs(GMsgGiftBouns.cMsgNo, GMsgGiftBouns.cEvaluate, GMsgGiftBouns.Rec_Evaluate_Msg);
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cEnterMap, GMsgLobby.Rec_EnterMap_Msg);
@@ -122,7 +127,7 @@ public class MGameSys : MonoBehaviour
 		yield return StartCoroutine(MLoadUI.Self.ChangeLoadPic());
 		LoadingIsOpen(true);
 		yield return StartCoroutine(MLoadUI.Self.StartLoad(AllLoadFinish,
-			TDataManger.Init(), TDefineParmMgr.Init(), TFileMonster.Init(), TFileSkill.Init(), TEquip.Init(),
+			TDataManger.Init(), TDefineParmMgr.Init(), TFileMonster.Init(), TFileSkill.Init(), TAwakeSkill.Init(), TArtMonsterPic.Init(), TEquip.Init(),
 			TWeaponRefineData.Init(), TFileFormation.Init(), TFileMMos.Init(), TFileDMMon.Init(), TFaceTimeData.Init(), TFacceEmotionStrData.Init(),
 			TPlayerStateAddData.Init(), TMonsterHistoryData.Init(), TFileWar.Init(), TFileYYWar.Init(), TFilePushWar.Init(),
 			TFileMBonusTime.Init(), TFileBonus.Init(), TFileRoomFogInfo.Init(), TPlotTalk.Init(), TMovie.Init(),

@@ -33,6 +33,8 @@ public class MMainUI : MBaseUI
 	public bool mIsWeapChange;
 	// The energy button opens the energy items only while this is set (the war confirm clears it while it is up).
 	public bool mIsSTABtn = true;
+	// The team build screen is up (the war confirm clears it while it is up).
+	public bool mIsTeamBuild;
 
 	private TextMesh mTitle;
 	private UIButtonMessage mBackBtn;

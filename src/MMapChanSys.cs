@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The scene switcher on the game's root: which scene the game is in (mScene) and which kind of fight the
-/// lobby leads to (mMode).
+/// The scene switcher on the game's root: which scene the game is in (mScene), which kind of fight the lobby
+/// leads to (mMode) and which tutorial battle the coming battle is (mTeachTable).
 /// </summary>
 public class MMapChanSys : MonoBehaviour
 {
@@ -11,6 +11,7 @@ public class MMapChanSys : MonoBehaviour
 
 	public EScene mScene = EScene.Zero;
 	public ePuzzleMode mMode = ePuzzleMode.Normal;
+	public ePuzzleTeachTable mTeachTable = ePuzzleTeachTable.None;
 	private bool mLobbyFinished;
 
 	void Awake()
@@ -45,5 +46,20 @@ public class MMapChanSys : MonoBehaviour
 		if (mLobbyFinished) return;
 		mLobbyFinished = true;
 		MGameSys.DoStartCoroutine(TActivityGiftTime.ShowAwardPage());
+	}
+
+	/// <summary>
+	/// Leaves the lobby for the battle of GMsgWar.mData: the war confirm closes, the main menu goes with the lobby
+	/// map and its people (the lobby is built again on the way back), and the battle controller Puzzle is made
+	/// with the stage's waves.
+	/// </summary>
+	public IEnumerator ToGame()
+	{
+		mScene = EScene.ToGame;
+		if (TWarConfirmManager.Self != null)
+			TWarConfirmManager.Self.mUI.ToGameProcess();
+		yield return StartCoroutine(TMainUIManger.Free());
+		gameObject.AddChild(new GameObject("Puzzle").AddComponent<Puzzle>().gameObject);
+		mScene = EScene.Game;
 	}
 }

@@ -10,11 +10,16 @@ public class MNewUserGuide
 		PlayerName_Step_2,
 		SelectMainSoldier,
 		SelectMainSoldier_2,
+		Lobby_WaitToBattleStep_3,
+		Lobby_WaitToBattleStep_7,
 	}
 
 	public static MNewUserGuide Self = new MNewUserGuide();
 
 	private NewUserGuideStep mNowStep;
+
+	// Which tutorial battle comes next: 0 the first (stage 9001), else the second (9002).
+	public int WarStepTmp;
 
 	public NewUserGuideStep mStep
 	{

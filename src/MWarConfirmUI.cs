@@ -803,7 +803,7 @@ public class MWarConfirmUI : MBaseUI
 	/// </summary>
 	public void AddRoundBtnEvent()
 	{
-		mClearRound +=1;
+		if(mClearRound < 255) mClearRound +=1;
 		if(mClearRound >=255)
 		{
 			mClearRound = 255;
@@ -1014,7 +1014,7 @@ public class MWarConfirmUI : MBaseUI
 		TFileMissonBonusTimeC aMissionFile = TFileMBonusTime.Self.mData.FindData (TFileWar.sNowWarID);
 		if(GManData.mPlayer.ClearStageAy == null)
 			return false;
-		if(aMissionFile.Group > GManData.mPlayer.ClearStageAy.Length+1)
+		if(aMissionFile.Group > GManData.mPlayer.ClearStageAy.Length)
 			return false;
 		if(aMissionFile.Group == 0 || aMissionFile.GroupLv == 0)
 			return false;

@@ -14,6 +14,24 @@ public static class PuzzleConst
 	public static float ClearStageTime;
 
 	/// <summary>
+	/// The stage auto-cleared by the coming battle, which plays itself (0 = none): set by the war confirm's
+	/// auto-clear of a passed main-story or event stage, cleared by its start button.
+	/// </summary>
+	public static int PvEAutoClearStage;
+
+	/// <summary>
+	/// A round sweep waits for the team change to finish; BuyNormalWarClearRound keeps its round count.
+	/// </summary>
+	public static bool BuyNormalWarClear;
+	public static byte BuyNormalWarClearRound;
+
+	/// <summary>
+	/// Whether the stage-clear cooldown was bought for the coming sweep; the war confirm clears it each time it
+	/// lays out its buttons.
+	/// </summary>
+	public static bool VipBuyClearStage;
+
+	/// <summary>
 	/// Siege PvE: the coming battle is the automatic stage push (no ally), which plays itself.
 	/// </summary>
 	public static bool SiegePvEAuto;

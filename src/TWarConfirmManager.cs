@@ -18,6 +18,7 @@ public class TWarConfirmManager
         // Self is set before the load so a second Init during the download returns early instead
         // of loading the bundle twice.
         yield return MGameSys.Self.StartCoroutine( GAssetDLoad.LoadAsset( CBundle.WarConfirm, Self.WarConfirmFinishData ) );
+        yield return MGameSys.Self.StartCoroutine( TSoldierPicManager.Init() );
 
     }
 
