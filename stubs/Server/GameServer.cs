@@ -56,6 +56,7 @@ namespace Server
 			Gifts.Add(this);
 			Receipt.Add(this);
 			PayWeb.Add(this);
+			War.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
