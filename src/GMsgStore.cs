@@ -486,15 +486,13 @@ public class GMsgStore
         }
         else if(iKind == 4)
         {
-            // Kinds 4 and 7 reserve 11 slots in both stores, matching the sEggX11 result arrays
-            // read in the reply.
-            if((GManData.mNowItemNum + 11) > GManData.mMaxItemNum)
+            if((GManData.mNowItemNum + 1) > GManData.mMaxItemNum)
             {
                 TMainUIManger.Self.mUI.ShowSoldierBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                 return;
             }
 
-            if((GManData.mNowEItemNum + 11) > GManData.mMaxEItemNum)
+            if((GManData.mNowEItemNum + 1) > GManData.mMaxEItemNum)
             {
                 TMainUIManger.Self.mUI.ShowToolBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                 return;
@@ -502,13 +500,13 @@ public class GMsgStore
         }
         else if(iKind == 5)
         {
-            if ((GManData.mNowItemNum + 10) > GManData.mMaxItemNum)
+            if ((GManData.mNowItemNum + 11) > GManData.mMaxItemNum)
             {
                 TMainUIManger.Self.mUI.ShowSoldierBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                 return;
             }
 
-            if ((GManData.mNowEItemNum + 10) > GManData.mMaxEItemNum)
+            if ((GManData.mNowEItemNum + 11) > GManData.mMaxEItemNum)
             {
                 TMainUIManger.Self.mUI.ShowToolBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                 return;
@@ -524,13 +522,7 @@ public class GMsgStore
         }
         else if(iKind == 7)
         {
-            if ((GManData.mNowItemNum + 11) > GManData.mMaxItemNum)
-            {
-                TMainUIManger.Self.mUI.ShowSoldierBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
-                return;
-            }
-
-            if ((GManData.mNowEItemNum + 11) > GManData.mMaxEItemNum)
+            if ((GManData.mNowEItemNum + 10) > GManData.mMaxEItemNum)
             {
                 TMainUIManger.Self.mUI.ShowToolBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                 return;
@@ -538,7 +530,7 @@ public class GMsgStore
         }
         else if(iKind == 8)
         {
-            if ((GManData.mNowItemNum + 10) > GManData.mMaxItemNum)
+            if ((GManData.mNowItemNum + 11) > GManData.mMaxItemNum)
             {
                 TMainUIManger.Self.mUI.ShowSoldierBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                 return;
@@ -546,7 +538,7 @@ public class GMsgStore
         }
         else if(iKind == 9)
         {
-            if ((GManData.mNowItemNum + 10) > GManData.mMaxItemNum)
+            if ((GManData.mNowItemNum + 1) > GManData.mMaxItemNum)
             {
                 TMainUIManger.Self.mUI.ShowSoldierBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                 return;
@@ -578,13 +570,13 @@ public class GMsgStore
             }
             else
             {
-                if ((GManData.mNowItemNum + 11) > GManData.mMaxItemNum)
+                if ((GManData.mNowItemNum + 10) > GManData.mMaxItemNum)
                 {
                     TMainUIManger.Self.mUI.ShowSoldierBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                     return;
                 }
 
-                if ((GManData.mNowEItemNum + 11) > GManData.mMaxEItemNum)
+                if ((GManData.mNowEItemNum + 10) > GManData.mMaxEItemNum)
                 {
                     TMainUIManger.Self.mUI.ShowToolBox(TKachaLobbyManager.Self.mUI.OnMsgBoxOk);
                     return;
@@ -915,6 +907,7 @@ public class GMsgStore
                         break;
                     default:
                         Debug.Log("錯誤訊息:" + lResult + lKind);
+                        TKachaLobbyManager.Self.mUI.OnMsgBoxOk();
                         break;
                 }
 

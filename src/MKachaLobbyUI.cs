@@ -1,32 +1,63 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The gacha lobby: one draw button per capsule kind that the server answers (KachaBtn_1, KachaBtn_2, ...), and
-/// the last draw's cards, one line each (Result/Item0, Item1, ...: the card's name and its class in stars).
-/// A draw locks the buttons until its cards are shown or a message about it is closed (OnMsgBoxOk).
+/// The gacha lobby: one draw button per capsule kind, KachaBtn_1 ... KachaBtn_9 always and KachaBtn_11 ... for the
+/// card packages open in this build (TCardPackage: package n is capsule kind 10 + n), with the words of the
+/// capsules' contents (TKachaContentManager: Content for kinds 1 to 7, KachaBtn_k/Content for the others); and
+/// the last draw's cards, one line each (Result/Item0, Item1, ...: the card's name and its class in stars), which
+/// join the player's soldiers or equipment. A draw locks the buttons until its cards are shown or a message about
+/// it is closed (OnMsgBoxOk).
 /// </summary>
 public class MKachaLobbyUI : MBaseUI
 {
 	private const int cTitleTextID = 10180;
-	// The capsule kinds of GMsgStore.Send_CapsuleToy_Msg that Rec_CapsuleToy_Msg answers.
-	private static readonly byte[] cKindAy = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 11, 12, 13 };
+	// Capsule kinds 1 to cFixedKindNum are always sold; card package n (1 to cPackNum) is kind cPackKind + n.
+	private const int cFixedKindNum = 9, cPackKind = 10, cPackNum = 20;
 
 	private bool mIsDrawing;
 	private int mLineNum;
 
 	public void Init()
 	{
-		foreach (byte aKind in cKindAy)
+		TKachaContent aContent = TKachaContentManager.Self.mData[0];
+		for (int aKind = 1; aKind <= cFixedKindNum; aKind++)
+			SetKachaBtn(aKind);
+		SetContent("Content", aContent.IDForTop7);
+		SetContent("KachaBtn_8/Content", aContent.IDFor8);
+		SetContent("KachaBtn_9/Content", aContent.IDFor9);
+		for (int aPack = 1; aPack <= cPackNum; aPack++)
 		{
-			SetBtn("KachaBtn_" + aKind, "KachaBtnEvent").AddComponent<MItem>().mID = aKind;
+			if (TCardPackage.Self.GetCardPackage(DefineCenter.sDefineKind, aPack) == 0)
+				continue;
+			SetKachaBtn(cPackKind + aPack);
+			SetContent("KachaBtn_" + (cPackKind + aPack) + "/Content", (int)typeof(TKachaContent).GetField("IDForPack_" + aPack).GetValue(aContent));
 		}
 	}
 
+	private void SetKachaBtn(int iKind)
+	{
+		SetBtn("KachaBtn_" + iKind, "KachaBtnEvent").AddComponent<MItem>().mID = iKind;
+	}
+
+	private void SetContent(string iPath, int iTextID)
+	{
+		GetComponent<TextMesh>(iPath).text = iTextID == 0 ? string.Empty : TUITextManager.Self.GetUIText(iTextID);
+	}
+
+	/// <summary>
+	/// The draws check the room left in the soldier and equipment stores: their counts are taken from the player
+	/// record.
+	/// </summary>
 	public override void ShowFinish()
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;
 		TMainUIManger.Self.BackBtn("KachaLobbyToMain", gameObject, TUITextManager.Self.GetUIText(cTitleTextID));
+		GManData.mNowItemNum = GManData.mPlayer.ItemAy == null ? 0 : GManData.mPlayer.ItemAy.Length;
+		GManData.mMaxItemNum = GManData.mPlayer.MaxBoxNum;
+		GManData.mNowEItemNum = GManData.mPlayer.EItemAy == null ? 0 : GManData.mPlayer.EItemAy.Length;
+		GManData.mMaxEItemNum = GManData.mPlayer.MaxEBoxNum;
 	}
 
 	private void KachaBtnEvent(GameObject iObj)
@@ -56,13 +87,19 @@ public class MKachaLobbyUI : MBaseUI
 	}
 
 	/// <summary>
-	/// Shows the soldiers drawn (iItemID: their monster ids; iClass: their classes).
+	/// Shows the soldiers drawn (iItemID: their monster ids; iClass: their classes) and adds them to the soldiers.
 	/// </summary>
 	public IEnumerator PlayTurnEgg10Anim(ushort[] iNewXP, ushort[] iOldXP, byte[] iTeam, byte[] iClass, ushort[] iItemID, byte[] iKind)
 	{
+		List<TSaveItem> aItemList = new List<TSaveItem>(GManData.mPlayer.ItemAy ?? new TSaveItem[0]);
 		string[] aLineAy = new string[iItemID.Length];
 		for (int i = 0; i < aLineAy.Length; i++)
+		{
+			aItemList.Add(new TSaveItem(true) { ID = iItemID[i] });
 			aLineAy[i] = SoldierName(iItemID[i]) + Stars(iClass[i]);
+		}
+		GManData.mPlayer.ItemAy = aItemList.ToArray();
+		GManData.mNowItemNum += iItemID.Length;
 		return ShowResult(aLineAy);
 	}
 
@@ -72,13 +109,19 @@ public class MKachaLobbyUI : MBaseUI
 	}
 
 	/// <summary>
-	/// Shows the weapons drawn (iOldXP: their equipment ids; iClass: their classes).
+	/// Shows the weapons drawn (iOldXP: their equipment ids; iClass: their classes) and adds them to the equipment.
 	/// </summary>
 	public IEnumerator PlayTurnEggWeapon10Anim(ushort[] iOldXP, byte[] iClass)
 	{
+		List<TSaveEItem> aEItemList = new List<TSaveEItem>(GManData.mPlayer.EItemAy ?? new TSaveEItem[0]);
 		string[] aLineAy = new string[iOldXP.Length];
 		for (int i = 0; i < aLineAy.Length; i++)
+		{
+			aEItemList.Add(new TSaveEItem { ID = iOldXP[i] });
 			aLineAy[i] = EquipName(iOldXP[i]) + Stars(iClass[i]);
+		}
+		GManData.mPlayer.EItemAy = aEItemList.ToArray();
+		GManData.mNowEItemNum += iOldXP.Length;
 		return ShowResult(aLineAy);
 	}
 
@@ -88,8 +131,8 @@ public class MKachaLobbyUI : MBaseUI
 		for (int i = 0; i < Mathf.Max(iLineAy.Length, mLineNum); i++)
 			GetComponent<TextMesh>("Result/Item" + i).text = i < iLineAy.Length ? iLineAy[i] : string.Empty;
 		mLineNum = iLineAy.Length;
-		yield return null;
 		mIsDrawing = false;
+		yield break;
 	}
 
 	private static string Stars(byte iClass)

@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The gacha lobby, built from the KachaLobby package.
+/// The gacha lobby, built from the KachaLobby package once its tables (the capsules' contents and the card packages
+/// of this build) are loaded.
 /// </summary>
 public class TKachaLobbyManager
 {
@@ -14,6 +15,8 @@ public class TKachaLobbyManager
 		if (Self != null) yield break;
 
 		Self = new TKachaLobbyManager();
+		yield return MGameSys.Self.StartCoroutine(TKachaContentManager.Init());
+		yield return MGameSys.Self.StartCoroutine(TCardPackage.Init());
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.KachaLobby, Self.FinishData));
 	}
 
@@ -37,5 +40,7 @@ public class TKachaLobbyManager
 
 		Object.Destroy(Self.mUI.gameObject);
 		Self = null;
+		yield return MGameSys.Self.StartCoroutine(TKachaContentManager.Free());
+		yield return MGameSys.Self.StartCoroutine(TCardPackage.Free());
 	}
 }

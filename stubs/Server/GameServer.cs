@@ -53,6 +53,7 @@ namespace Server
 			AccountWeb.Add(this);
 			Lobby.Add(this);
 			Gifts.Add(this);
+			Gacha.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
