@@ -21,10 +21,12 @@ public static class GMsgCommon
 	}
 
 	/// <summary>
-	/// Player: the player record as JSON. Stranger, Friend: the helpers (JSON TFMonsterInfoData list: the player
-	/// and the leader of his fight team) of GMsgFriend's rank players or of the friends; the friend help is
-	/// built anew. PassStage: the teams of the last players who cleared the player's next stage (NFID), the
-	/// latest first (JSON TClearMLookData; TeamDataAy null when nobody has).
+	/// Player: the player record as JSON. MSG_ID_RECEIPT_PROC (after a web receipt check): the diamond total and
+	/// the diamonds bought in all (DWords), which set the VIP level; the purchase then finishes. Stranger, Friend:
+	/// the helpers (JSON TFMonsterInfoData list: the player and the leader of his fight team) of GMsgFriend's rank
+	/// players or of the friends; the friend help is built anew. PassStage: the teams of the last players who
+	/// cleared the player's next stage (NFID), the latest first (JSON TClearMLookData; TeamDataAy null when
+	/// nobody has).
 	/// </summary>
 	public static void Rec_GetPlayerData_Msg(ref TNetMsg iMsg)
 	{
@@ -45,6 +47,18 @@ public static class GMsgCommon
 				break;
 			case ePlayerDataKind.PassStage:
 				GManData.mPassStagePlayerData = iMsg.GetMsgToJsonType<TClearMLookData>(true);
+				break;
+			case (ePlayerDataKind)eMsgIDS_WEB_GAME.MSG_ID_RECEIPT_PROC:
+				GManData.mPlayer.KeepData.Diamond = iMsg.GetMsgToDWord();
+				GManData.mPlayer.KeepData.AddDia = iMsg.GetMsgToDWord();
+				GManData.SetVIP();
+				TStoreKitManager.BuyFinish();
+				break;
+			// A byte count, then the boss-war attempts used, one byte a fight mark (TFileWarDataC.WarFightMark - 1).
+			case ePlayerDataKind.LubuFightNumber:
+				GManData.mLubuFightNumber = new byte[iMsg.GetMsgToByte()];
+				for (int i = 0; i < GManData.mLubuFightNumber.Length; i++)
+					GManData.mLubuFightNumber[i] = iMsg.GetMsgToByte();
 				break;
 			default:
 				Debug.Log("Rec_GetPlayerData_Msg kind " + aKind);

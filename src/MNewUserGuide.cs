@@ -10,16 +10,18 @@ public class MNewUserGuide
 		PlayerName_Step_2,
 		SelectMainSoldier,
 		SelectMainSoldier_2,
-		// The first battle: the friend help chose its helper; its list is up for the first or a later battle.
 		Lobby_WaitToBattleStep_3,
+		// The friend help's list is up for the guide's first or a later battle.
 		Lobby_WaitToBattleStep_5_1,
 		Lobby_WaitToBattleStep_5_2,
+		Lobby_WaitToBattleStep_7,
 	}
 
 	public static MNewUserGuide Self = new MNewUserGuide();
 
 	private NewUserGuideStep mNowStep;
-	// Battles of the guide fought so far (0 before the first).
+
+	// Which tutorial battle comes next: 0 the first (stage 9001), else the second (9002).
 	public int WarStepTmp;
 
 	public NewUserGuideStep mStep

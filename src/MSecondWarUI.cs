@@ -1,66 +1,24 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
-/// The second war (stage) screen, as far as the friend help comes from and goes back to it: the player's next
-/// stage (NFID) under its main war's name, and the fight button that opens the friend help for that stage.
+/// The friend help's side of the stage picked on the main war screen: which stage's last clear it shows, and the
+/// way back to the stage list.
 /// </summary>
 public class MSecondWarUI : MBaseUI
 {
-	// The stage the friend help is for (its war id), whose last clear the friend help shows; 0 while none is.
-	public int StageIndex;
-
-	private TextMesh mStageName;
-
-	public void Init()
+	/// <summary>
+	/// The stage picked (TFileWar.sNowWarID) when it is the player's next stage (NFID), the one whose last clear the
+	/// server sends (GetPlayerData PassStage); 0 for any other stage, whose last clear is not known.
+	/// </summary>
+	public int StageIndex
 	{
-		mStageName = GetComponent<TextMesh>("FightBtn/Word");
-		TDynamicTextManager.Self.AddFont(mStageName);
-		SetBtn("FightBtn", "FightBtnEvent");
+		get { return TFileWar.sNowWarID == GManData.mPlayer.NFID ? TFileWar.sNowWarID : 0; }
 	}
 
 	/// <summary>
-	/// The screen, opened by the main war menu.
+	/// Back from the friend help: the stage list it was opened from.
 	/// </summary>
-	public void MainWarToSecondWar()
-	{
-		ShowStage();
-	}
-
 	public void FreindHelpToSecondWar()
 	{
-		ShowStage();
-	}
-
-	private void ShowStage()
-	{
-		TFileWarDataC aWar = TFileWar.Self.FindWar(GManData.mPlayer.NFID);
-		mStageName.text = TUITextManager.Self.GetUIText(aWar.SWNID);
-		TMainUIManger.Self.mUI.mNowUI = this;
-		Show();
-		TMainUIManger.Self.BackBtn("SecondWarToLobby", gameObject, TUITextManager.Self.GetUIText(aWar.MWNID));
-	}
-
-	private void SecondWarToLobby()
-	{
-		TMainUIManger.Self.mUI.ToLobby();
-	}
-
-	private void FightBtnEvent()
-	{
-		StageIndex = GManData.mPlayer.NFID;
-		TFileWar.sNowWarID = StageIndex;
-		MGameSys.DoStartCoroutine(OpenFriendHelp());
-	}
-
-	private IEnumerator OpenFriendHelp()
-	{
-		TConnectManager.Self.Open(true, 1);
-		yield return MGameSys.DoStartCoroutine(TFriendHelpManager.Init());
-		TConnectManager.Self.Close();
-		TFriendHelpManager.Self.mUI.SetFriendHelp();
-		TFriendHelpManager.Self.mUI.gameObject.SetActive(true);
-		UnShow();
-		TMainUIManger.Self.mUI.RetrunBack(TFriendHelpManager.Self.mUI.gameObject, "SecondWarToFriendHelp");
+		gameObject.SetActive(false);
+		TMainWarUIManager.Self.mUI.Show();
 	}
 }

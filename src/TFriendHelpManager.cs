@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The friend help (the helper picked before a battle), built from the SoldierHelp package, with what it needs:
-/// the soldier pictures of its rows, and the screens it leads to (the soldier info of a helper, the war confirm).
+/// the soldier pictures of its rows, the stage side it goes back to, and the screens it leads to (the soldier info
+/// of a helper, the war confirm).
 /// </summary>
 public class TFriendHelpManager
 {
@@ -18,6 +19,7 @@ public class TFriendHelpManager
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.SoldierHelp, Self.FinishData));
 		yield return MGameSys.Self.StartCoroutine(TArtMonsterPic.Init());
 		yield return MGameSys.Self.StartCoroutine(TSoldierPicManager.Init());
+		yield return MGameSys.Self.StartCoroutine(TSecondWarManager.Init());
 		yield return MGameSys.Self.StartCoroutine(TSoldierInfoManager.Init());
 		yield return MGameSys.Self.StartCoroutine(TWarConfirmManager.Init());
 	}

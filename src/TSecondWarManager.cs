@@ -2,7 +2,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The second war (stage) screen, built from the SecondWar package.
+/// The second war (the stage picked) as the friend help sees it. The stages are listed and picked on the main war
+/// screen (TMainWarUIManager), so this one shows nothing of its own: it is the friend help's way back to that list,
+/// and tells which stage's last clear the friend help shows.
 /// </summary>
 public class TSecondWarManager
 {
@@ -11,23 +13,13 @@ public class TSecondWarManager
 
 	public static IEnumerator Init()
 	{
+		yield return true;
 		if (Self != null) yield break;
 
 		Self = new TSecondWarManager();
-		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.SecondWar, Self.FinishData));
-	}
-
-	private IEnumerator FinishData(UnityEngine.Object[] iBundle)
-	{
-		yield return true;
-		GameObject aObj = iBundle.Build("SecondWar", "SecondWar");
-		GAssetDLoad.FreeBundle(CBundle.SecondWar);
-		mUI = aObj.AddComponent<MSecondWarUI>();
-		yield return MGameSys.Self.StartCoroutine(GAltasManger.PlugBackAlta(aObj));
-		MGameSys.Self.Anchor2D.AddChild(aObj);
-		mUI.mOrinPos = aObj.transform.localPosition;
-		mUI.Init();
-		mUI.UnShow();
+		Self.mUI = new GameObject("SecondWar").AddComponent<MSecondWarUI>();
+		MGameSys.Self.Anchor2D.AddChild(Self.mUI.gameObject);
+		Self.mUI.gameObject.SetActive(false);
 	}
 
 	public static IEnumerator Free()

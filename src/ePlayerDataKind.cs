@@ -10,4 +10,6 @@ public enum ePlayerDataKind : ushort
 	Stranger = 3,
 	Friend = 5,
 	PassStage = 20,
+	// The boss-war attempts used (GManData.mLubuFightNumber).
+	LubuFightNumber = 40,
 }

@@ -60,6 +60,16 @@ public class FriendHelpTests
 			.Select(x => (Text(x + "/Word_PlayerName"), Text(x + "/Word_1"), Text(x + "/Word_2").Split(':').Last())).ToList();
 	}
 
+	// Opens the battle-kind menu's entry iKind and picks stage iID from its list: the friend help comes.
+	static void OpenStage(int iKind, int iID)
+	{
+		Tap("MainMenu/WarBtn");
+		Assert.True(GameFixture.RunUntil(() => TWarKindManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TWarKindManager.Self.mUI));
+		GameFixture.Tap(TWarKindManager.Self.mUI.GetComponentsInChildren<MItem>().Single(x => x.mIdx == iKind).gameObject);
+		GameFixture.Tap(TMainWarUIManager.Self.mUI.GetComponentsInChildren<MItem>().Single(x => x.mID == iID).gameObject);
+		Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TFriendHelpManager.Self.mUI && GameObject.Find(cAnchor + "MainMenu/BackBtn") != null));
+	}
+
 	// Taps the refresh button and runs until the replies have come (iDone) and the list is built again.
 	static void Refresh(Func<bool> iDone)
 	{
@@ -86,16 +96,14 @@ public class FriendHelpTests
 				aServer.mPlayers["s4"] = Player(34, 10, 10001, 1004);
 			}
 			GameFixture.EnterLobby(aServer);
-			// The rank players reply, until MGameSys.AddMsgProcs registers it.
+			// The rank players reply, until MGameSys.AddMsgProcs registers it; the friend help, loaded before the
+			// stage list hands over to it.
 			GSocket.AddMsgProcs(GMsgFriend.cMsgNo, GMsgFriend.cGetRankPlayers, GMsgFriend.Rec_GetRankPlayers_Msg);
+			Run(TFriendHelpManager.Init());
 
-			// The stage screen, as the main war menu opens it; its fight button opens the friend help for the next
-			// stage. Nothing is fetched yet: three passing soldiers fill the stranger rows, nobody cleared the stage.
-			Run(TSecondWarManager.Init());
-			TSecondWarManager.Self.mUI.gameObject.SetActive(true);
-			TMainUIManger.Self.mUI.RetrunBack(TSecondWarManager.Self.mUI.gameObject, "MainWarToSecondWar");
-			Tap("SecondWar/FightBtn");
-			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "MainMenu/RightBtn") != null));
+			// The player's next stage, picked from the main story's list: nothing is fetched yet, so three passing
+			// soldiers fill the stranger rows, and nobody has cleared the stage.
+			OpenStage(1, 10002);
 			Assert.Equal(10002, TSecondWarManager.Self.mUI.StageIndex);
 			Assert.Equal(new[] { "Passing soldier", "Passing soldier", "Passing soldier" }, Rows(3).Select(x => x.mName));
 			Assert.Null(GameObject.Find(cAnchor + "SoldierHelp/Frame/Frame23"));
@@ -121,38 +129,35 @@ public class FriendHelpTests
 			Tap("MainMenu/BackBtn");
 			Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TFriendHelpManager.Self.mUI && GameObject.Find(cAnchor + "MainMenu/RightBtn") != null));
 
-			// A YY war stage's helpers, from its table, cost money.
-			TFriendHelpManager.Self.mUI.SetYYHelp(TFileYYWar.Self.FindWar(30001).HMT, 300);
-			TMainUIManger.Self.mUI.RetrunBack(TFriendHelpManager.Self.mUI.gameObject, "SecondWarToFriendHelp");
-			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "MainMenu/BackBtn") != null));
-			Assert.Equal("Reinforcement", Rows(1)[0].mTitle);
-			Assert.Equal((TUITextManager.Self.GetUIText(TFileMonster.Self.mMonster.FindData(1003).NameID), "300"), (Rows(1)[0].mName, Rows(1)[0].mPoints));
-
-			// Back to the stage screen, whose fight button opens the list again.
-			Tap("MainMenu/BackBtn");
-			Assert.True(TSecondWarManager.Self.mUI.gameObject.activeSelf && TMainUIManger.Self.mUI.mNowUI == TSecondWarManager.Self.mUI);
-			Tap("SecondWar/FightBtn");
-			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "MainMenu/RightBtn") != null));
-
 			// A helper row shows his soldier with the choose button, which takes him to the war confirm: the helper
-			// kept for the battle (without the war confirm in the build, the friend help stops at its door).
+			// kept for the battle. The war confirm's back button returns to the list, the list's to the stages.
 			Assert.Equal("Player21", Rows(4)[3].mName);
 			Tap("SoldierHelp/Frame/Frame23");
 			Assert.Equal(3, MFriendHelpUI.sFriendSelectedIdx);
 			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "SoldierInfo/Owner")?.GetComponent<TextMesh>().text == "Player21"));
-			UIButtonMessage aChoose = TSoldierInfoManager.Self.mUI.GetComponent<UIButtonMessage>("ThreeButton/ChooseBtn");
-			Assert.Equal(("SoldierHelp", "FriendHelpToWarConfirm"), (aChoose.target.name, aChoose.functionName));
-			if (TWarConfirmManager.Self != null)
-			{
-				Tap("SoldierInfo/ThreeButton/ChooseBtn");
-				Assert.True(GameFixture.RunUntil(() => GManData.mHelpFriendSoldier.Friend.ManID == 21));
-			}
-			else
-				Tap("SoldierInfo/ThreeButton/CloseBtn");
+			Tap("SoldierInfo/ThreeButton/ChooseBtn");
+			Assert.True(GameFixture.RunUntil(() => GManData.mHelpFriendSoldier.Friend.ManID == 21 && TMainUIManger.Self.mUI.mNowUI == TWarConfirmManager.Self.mUI
+				&& GameObject.Find(cAnchor + "MainMenu/BackBtn") != null));
+			Tap("MainMenu/BackBtn");
+			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "MainMenu/RightBtn") != null));
+			Tap("MainMenu/BackBtn");
+			Assert.True(TMainWarUIManager.Self.mUI.gameObject.activeSelf && TMainUIManger.Self.mUI.mNowUI == TMainWarUIManager.Self.mUI);
+			Tap("MainMenu/BackBtn");
+			Tap("MainMenu/BackBtn");
+			Assert.Null(TMainUIManger.Self.mUI.mNowUI);
+
+			// A hero (YY) stage's helpers come from its table and cost money.
+			OpenStage(3, 30001);
+			Assert.Equal(("Reinforcement", "0"), (Rows(1)[0].mTitle, Rows(1)[0].mPoints));
+			Assert.Equal(TUITextManager.Self.GetUIText(TFileMonster.Self.mMonster.FindData(1003).NameID), Rows(1)[0].mName);
+			Assert.Null(GameObject.Find(cAnchor + "MainMenu/RightBtn"));
 
 			Run(TFriendHelpManager.Free());
 			Run(TSecondWarManager.Free());
 			Run(TPassStageManager.Free());
+			Run(TWarConfirmManager.Free());
+			Run(TWarKindManager.Free());
+			Run(TMainWarUIManager.Free());
 			GManData.mFriendData.Clear();
 			GManData.mStrangerData.Clear();
 			GSocket.Disconnect();
