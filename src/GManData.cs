@@ -122,6 +122,15 @@ public static class GManData
 		mPlayer.BEC = (byte)Clamp(mPlayer.BEC + iNum, 0, byte.MaxValue);
 	}
 
+	/// <summary>The counts of the soldier and equipment stores, from the player record just received.</summary>
+	public static void SetBoxNum()
+	{
+		mNowItemNum = mPlayer.ItemAy == null ? 0 : mPlayer.ItemAy.Length;
+		mMaxItemNum = mPlayer.MaxBoxNum;
+		mNowEItemNum = mPlayer.EItemAy == null ? 0 : mPlayer.EItemAy.Length;
+		mMaxEItemNum = mPlayer.MaxEBoxNum;
+	}
+
 	/// <summary>Adds iNum soldier slots and counts one slot purchase today (BuyBoxNum).</summary>
 	public static void AddKeepDataBox(int iNum)
 	{

@@ -31,6 +31,7 @@ public static class GMsgCommon
 		{
 			case ePlayerDataKind.Player:
 				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
+				GManData.SetBoxNum();
 				break;
 			case (ePlayerDataKind)eMsgIDS_WEB_GAME.MSG_ID_RECEIPT_PROC:
 				GManData.mPlayer.KeepData.Diamond = iMsg.GetMsgToDWord();

@@ -53,6 +53,7 @@ public static class GMsgCreatePlayer
 			return;
 		}
 		GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
+		GManData.SetBoxNum();
 		TCreatPlayerManager.Self.mSortInfoUI.bCreatePlayerSuccess = true;
 		TCreatPlayerManager.Self.mSortInfoUI.CreatRoleSucess();
 		MGameSys.DoStartCoroutine(MMapChanSys.Self.LoginToLobby());

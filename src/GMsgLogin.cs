@@ -42,6 +42,7 @@ public static class GMsgLogin
 		{
 			case 1:
 				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
+				GManData.SetBoxNum();
 				GManData.mSeverTime = iMsg.GetMsgToJsonType<TDateTime>(true);
 				GManData.mLogitAward = iMsg.GetMsgToByte();
 				MWelcomeUI.mSystemBulletinAy = iMsg.GetMsgToJsonType<string[]>(true);

@@ -54,10 +54,6 @@ public class MKachaLobbyUI : MBaseUI
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;
 		TMainUIManger.Self.BackBtn("KachaLobbyToMain", gameObject, TUITextManager.Self.GetUIText(cTitleTextID));
-		GManData.mNowItemNum = GManData.mPlayer.ItemAy == null ? 0 : GManData.mPlayer.ItemAy.Length;
-		GManData.mMaxItemNum = GManData.mPlayer.MaxBoxNum;
-		GManData.mNowEItemNum = GManData.mPlayer.EItemAy == null ? 0 : GManData.mPlayer.EItemAy.Length;
-		GManData.mMaxEItemNum = GManData.mPlayer.MaxEBoxNum;
 	}
 
 	private void KachaBtnEvent(GameObject iObj)

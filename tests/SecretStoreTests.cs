@@ -57,14 +57,14 @@ public class SecretStoreTests
 			Tap("SecretStore/SLatticeBtn");
 			Assert.Equal(Text(200043), Message());
 			Assert.Equal(20u, ServerDiamond(aServer));
-			Assert.Equal(5, GManData.mPlayer.MaxBoxNum);
+			Assert.Equal(55, GManData.mPlayer.MaxBoxNum);
 			Assert.Equal("20", Price("SLatticeBtn"));
 
 			Tap("SecretStore/ELatticeBtn");
 			Assert.Equal(Text(200043), Message());
 			Assert.Equal(10u, GManData.mPlayer.KeepData.Diamond);
 			Assert.Equal(10u, ServerDiamond(aServer));
-			Assert.Equal(5, GManData.mPlayer.MaxEBoxNum);
+			Assert.Equal(55, GManData.mPlayer.MaxEBoxNum);
 
 			Tap("SecretStore/ELatticeBtn");
 			Assert.Equal(Text(200044), Message());

@@ -20,6 +20,8 @@ namespace Server
 		// A revive in battle; the money and silver of a war prize box, times its id.
 		const uint cReviveDia = 5;
 		const int cPrizeMoney = 500, cPrizeSilver = 50;
+		// The room of a new player's soldier and equipment stores.
+		const ushort cStartBox = 50;
 		// The soldier ids of the lords a new player chooses from, by player kind.
 		static readonly ushort[] cLordAy = { 9, 1, 5, 10028 };
 		const string cBulletin = "Welcome to the game server stand-in.", cNews = "News of the game server stand-in.";
@@ -255,6 +257,8 @@ namespace Server
 			aPlayer.Energy = 30;
 			aPlayer.MaxEnergy = 30;
 			aPlayer.Money = 5000;
+			aPlayer.MaxBoxNum = cStartBox;
+			aPlayer.MaxEBoxNum = cStartBox;
 			aPlayer.GameMark = new byte[125];
 			SetLord(ref aPlayer, 0);
 			aPlayer.KeepData.Diamond = 50;
