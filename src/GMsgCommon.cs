@@ -36,6 +36,7 @@ public static class GMsgCommon
 		{
 			case ePlayerDataKind.Player:
 				GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
+				GManData.SetBoxNum();
 				break;
 			case ePlayerDataKind.Stranger:
 				GManData.mStrangerData = iMsg.GetMsgToJsonType<List<TFMonsterInfoData>>(true);
