@@ -77,6 +77,7 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCheckName, GMsgCreatePlayer.Rec_CheckName_Msg);
 		GSocket.AddMsgProcs(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCreatePlayer, GMsgCreatePlayer.Rec_CreatePlayer_Msg);
 		GSocket.AddMsgProcs(GMsgFriend.cMsgNo, GMsgFriend.cCheckEntertainCode, GMsgFriend.Rec_CheckEntertainCode_Msg);
+		GSocket.AddMsgProcs(GMsgFriend.cMsgNo, GMsgFriend.cGetRankPlayers, GMsgFriend.Rec_GetRankPlayers_Msg);
 		GSocket.AddMsgProcs(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, GMsgCommon.Rec_GetPlayerData_Msg);
 		GSocket.AddMsgProcs(6, 1, GMsgStore.Rec_StoreBuy_Msg);
 		GSocket.AddMsgProcs(6, 2, GMsgStore.Rec_CapsuleToy_Msg);

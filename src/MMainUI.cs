@@ -109,6 +109,7 @@ public class MMainUI : MBaseUI
 	{
 		yield return MGameSys.DoStartCoroutine(TMainWarUIManager.Init());
 		yield return MGameSys.DoStartCoroutine(TWarKindManager.Init());
+		yield return MGameSys.DoStartCoroutine(TFriendHelpManager.Init());
 	}
 
 	private void StoreBtnEvent()

@@ -96,8 +96,8 @@ public class MMainWarUI : MBaseUI
 	}
 
 	/// <summary>
-	/// The stage picked goes on to the friend-help screen (hero stages with their own helpers, HMT), when it is
-	/// loaded, as the boss war's detail panel does.
+	/// The stage picked goes on to the friend-help screen (hero stages with their own helpers, HMT; the others
+	/// with friends and strangers), when it is loaded, as the boss war's detail panel does.
 	/// </summary>
 	private void StageEvent(GameObject iObj)
 	{
@@ -111,6 +111,8 @@ public class MMainWarUI : MBaseUI
 			TFileYYWarDataC aData = TFileYYWar.Self.FindWar(TFileWar.sNowWarID);
 			TFriendHelpManager.Self.mUI.SetYYHelp(aData.HMT, aData.RLM);
 		}
+		else
+			TFriendHelpManager.Self.mUI.SetFriendHelp();
 		UnShow();
 		TMainUIManger.Self.mUI.RetrunBack(TFriendHelpManager.Self.mUI.gameObject, "SecondWarToFriendHelp");
 	}

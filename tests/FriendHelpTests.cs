@@ -98,7 +98,6 @@ public class FriendHelpTests
 			GameFixture.EnterLobby(aServer);
 			// The rank players reply, until MGameSys.AddMsgProcs registers it; the friend help, loaded before the
 			// stage list hands over to it.
-			GSocket.AddMsgProcs(GMsgFriend.cMsgNo, GMsgFriend.cGetRankPlayers, GMsgFriend.Rec_GetRankPlayers_Msg);
 			Run(TFriendHelpManager.Init());
 
 			// The player's next stage, picked from the main story's list: nothing is fetched yet, so three passing

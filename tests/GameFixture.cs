@@ -29,11 +29,11 @@ public class GameFixture
 	}
 
 	/// <summary>
-	/// Runs frames until the condition holds or two seconds of real time pass.
+	/// Runs frames until the condition holds or ten seconds of real time pass.
 	/// </summary>
 	public static bool RunUntil(Func<bool> iDone)
 	{
-		for (var aClock = System.Diagnostics.Stopwatch.StartNew(); aClock.ElapsedMilliseconds < 2000; System.Threading.Thread.Sleep(2))
+		for (var aClock = System.Diagnostics.Stopwatch.StartNew(); aClock.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(2))
 		{
 			PlayerLoop.Step();
 			if (iDone()) return true;

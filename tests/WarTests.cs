@@ -34,6 +34,8 @@ public class WarTests
 		MGameSys.Self.StartCoroutine(TLubuWarManager.Free());
 		MGameSys.Self.StartCoroutine(TWarPrizeDetailManager.Free());
 		MGameSys.Self.StartCoroutine(TWarPrizeEndManager.Free());
+		MGameSys.Self.StartCoroutine(TFriendHelpManager.Free());
+		MGameSys.Self.StartCoroutine(TWarConfirmManager.Free());
 		GSocket.Disconnect();
 		GameFixture.BackToLogin();
 	}
@@ -68,6 +70,9 @@ public class WarTests
 
 				GameFixture.Tap(Items(aList).Last().gameObject);
 				Assert.Equal(aKind.mIDAy.Last(), TFileWar.sNowWarID);
+				Assert.True(GameFixture.RunUntil(() => TFriendHelpManager.Self.mUI.gameObject.activeSelf && GameObject.Find(cAnchor + "MainMenu/BackBtn") != null));
+				Tap("MainMenu/BackBtn");
+				Assert.True(GameFixture.RunUntil(() => aList.gameObject.activeSelf));
 				Tap("MainMenu/BackBtn");
 				Assert.True(aMenu.gameObject.activeSelf && !aList.gameObject.activeSelf);
 			}
@@ -101,8 +106,6 @@ public class WarTests
 			Assert.Equal(50001, TFileWar.sNowWarID);
 			Assert.Contains(Text(434101), GameObject.Find(cAnchor + "MapWarDetail/TitleFrame/Word_Title").GetComponent<TextMesh>().text);
 			Assert.Equal(Text(201091) + "  1/3", GameObject.Find(cAnchor + "MapWarDetail/OkBtn/Word").GetComponent<TextMesh>().text);
-			Tap("MapWarDetail/OkBtn");
-			Assert.False(MInfoBox.Self.gameObject.activeSelf);
 
 			Tap("MapWarSelect/DistrictFrame/District1");
 			Assert.Equal(50002, TFileWar.sNowWarID);
@@ -113,9 +116,11 @@ public class WarTests
 			Assert.Equal(Text(200130), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
 			Tap("SystemFrame/OkBtn");
 
-			Tap("MainMenu/BackBtn");
+			Tap("MapWarSelect/DistrictFrame/District0");
+			Tap("MapWarDetail/OkBtn");
+			Assert.False(MInfoBox.Self.gameObject.activeSelf);
+			Assert.True(TFriendHelpManager.Self.mUI.gameObject.activeSelf);
 			Assert.False(TLubuWarManager.Self.mUI.gameObject.activeSelf || TCityManager.Self.mUI.gameObject.activeSelf);
-			Assert.Equal(TWarKindManager.Self.mUI, TMainUIManger.Self.mUI.mNowUI);
 			lock (Messages.sLubuFightAy) Messages.sLubuFightAy.Remove("1u");
 			Leave();
 		}
