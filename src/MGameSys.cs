@@ -103,6 +103,8 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cPlayerMove, GMsgLobby.Rec_PlayerMove_Msg);
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cStatusIcon, GMsgLobby.Rec_StatusIcon_Msg);
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cChangeSoldier, GMsgLobby.Rec_ChangeSoldier_Msg);
+		GSocket.AddMsgProcs(GMsgGuild.cMsgNo, GMsgGuild.cGuildBuild, GMsgGuild.Rec_GuildBuild_Msg);
+		GSocket.AddMsgProcs(GMsgGuild.cMsgNo, GMsgGuild.cGuildData, GMsgGuild.Rec_GuildData_Msg);
 	}
 
 	private void LinkFail()

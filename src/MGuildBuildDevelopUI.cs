@@ -246,7 +246,7 @@ public class MGuildBuildDevelopUI : MBaseUI
             MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(201057), TUITextManager.Self.GetUIText(200156));
             return;
         }
-        if (GManData.GuildData.Granary < GetBuildingUpgradeNeedGranary()) //公會倉庫是否足夠
+        if (GManData.GuildData.Granary < TGuildUpgradeManager.Self.GetData(GManData.GetGuildBuildingLv(mBuildingKind)).BuildUpgradeGranary) //公會倉庫是否足夠
         {
             MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(201020), TUITextManager.Self.GetUIText(200156));
             return;

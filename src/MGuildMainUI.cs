@@ -1,8 +1,16 @@
+using System.Collections;
+
 /// <summary>
-/// The guild main screen over the guild map.
+/// The guild main screen over the guild map. BuildBtn opens the guild building menu once the guild's data have
+/// come from the server.
 /// </summary>
 public class MGuildMainUI : MBaseUI
 {
+	public void Init()
+	{
+		SetBtn("BuildBtn", "BuildBtnEvent");
+	}
+
 	/// <summary>
 	/// The guild map is entered: the guild main screen is shown.
 	/// </summary>
@@ -10,5 +18,20 @@ public class MGuildMainUI : MBaseUI
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;
 		Show();
+	}
+
+	private void BuildBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(ToGuildBuildMenu());
+	}
+
+	private IEnumerator ToGuildBuildMenu()
+	{
+		yield return MGameSys.DoStartCoroutine(TGuildBuildMenuManager.Init());
+		GMsgGuild.Send_GuildData_Msg();
+		while (GMsgGuild.sWaitGuildData)
+			yield return null;
+		UnShow();
+		TGuildBuildMenuManager.Self.mUI.ToGuildBuildMenu();
 	}
 }

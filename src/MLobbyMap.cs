@@ -12,6 +12,8 @@ public class MLobbyMap : MonoBehaviour
 	public static eMap sNowMapState = eMap.Normal;
 
 	public GameObject mMapObj;
+	// The guild buildings' models on the guild map, by eBuildingKind.
+	private GameObject[] mBuildingAy = new GameObject[5];
 
 	void Awake()
 	{
@@ -36,12 +38,39 @@ public class MLobbyMap : MonoBehaviour
 		BundleInfoType aBundle = new BundleInfoType("Map" + iMap);
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(aBundle, FinishData));
 		GAssetDLoad.FreeBundle(aBundle);
+		if (iMap == eMap.Guild)
+		{
+			for (eBuildingKind aKind = eBuildingKind.Weapon; aKind <= eBuildingKind.Wine; aKind++)
+				yield return StartCoroutine(BuildGuildBuildings(aKind));
+		}
 
 		GMsgLobby.Send_EnterMap_Msg(iMap);
 		while (GMsgLobby.sWaitPlayers)
 			yield return null;
 		if (MNpcManager.Self != null)
 			yield return MNpcManager.Self.StartCoroutine(MNpcManager.Self.ChangeNpc());
+	}
+
+	/// <summary>
+	/// The guild map's model of a guild building at its level, in place of the one shown before: the model of the
+	/// level's package (none at level 0) under the map's spot for it (Building/kind).
+	/// </summary>
+	public IEnumerator BuildGuildBuildings(eBuildingKind iKind)
+	{
+		if (sNowMapState != eMap.Guild || mMapObj == null)
+			yield break;
+		if (mBuildingAy[(int)iKind] != null)
+			Destroy(mBuildingAy[(int)iKind]);
+		mBuildingAy[(int)iKind] = null;
+		string aName = GManData.GetGuildBuildingBundleName(iKind);
+		if (aName == string.Empty)
+			yield break;
+		yield return StartCoroutine(PuzzleConst.LoadRoom(aName));
+		if (PuzzleConst.mBundleRoom == null)
+			yield break;
+		mBuildingAy[(int)iKind] = GBuild.BuildGameObject(PuzzleConst.mBundleRoom);
+		PuzzleConst.mBundleRoom = null;
+		mMapObj.FindChild("Building/" + iKind).gameObject.AddChild(mBuildingAy[(int)iKind]);
 	}
 
 	private IEnumerator FinishData(Object[] iBundle)

@@ -1,8 +1,32 @@
+using System.Collections;
+using UnityEngine;
+
 /// <summary>
 /// Fight constants.
 /// </summary>
 public static class PuzzleConst
 {
+	/// <summary>
+	/// The model LoadRoom loaded last (the package's prefab of its name); the caller builds it and clears this.
+	/// </summary>
+	public static GameObject mBundleRoom;
+
+	/// <summary>
+	/// Loads the model package iBundle into mBundleRoom (left as it was when the package is missing).
+	/// </summary>
+	public static IEnumerator LoadRoom(string iBundle)
+	{
+		BundleInfoType aInfo = new BundleInfoType(iBundle);
+		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(aInfo, iAssets => KeepRoom(iAssets, iBundle)));
+		GAssetDLoad.FreeBundle(aInfo);
+	}
+
+	private static IEnumerator KeepRoom(Object[] iAssets, string iName)
+	{
+		mBundleRoom = iAssets.Load(iName, typeof(GameObject)) as GameObject;
+		yield break;
+	}
+
 	/// <summary>
 	/// Stat multiplier of a locked equipment item.
 	/// </summary>

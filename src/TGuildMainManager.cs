@@ -26,6 +26,7 @@ public class TGuildMainManager
 		yield return MGameSys.Self.StartCoroutine(GAltasManger.PlugBackAlta(aObj));
 		MGameSys.Self.Anchor2D.AddChild(aObj);
 		mUI.mOrinPos = aObj.transform.localPosition;
+		mUI.Init();
 		mUI.UnShow();
 	}
 
@@ -36,5 +37,7 @@ public class TGuildMainManager
 
 		Object.Destroy(Self.mUI.gameObject);
 		Self = null;
+		// The building menu opened from it goes with it.
+		yield return MGameSys.Self.StartCoroutine(TGuildBuildMenuManager.Free());
 	}
 }

@@ -1,6 +1,7 @@
 /// <summary>
 /// What a message box shows: its kind (which buttons), the button, title and content texts, the button
-/// callbacks and the look switches.
+/// callbacks and the look switches (a box built without the last ones has the usual look: black frame behind,
+/// content centred).
 /// </summary>
 public struct TInfoBoxData
 {
@@ -18,7 +19,7 @@ public struct TInfoBoxData
 	public TOnEvent MiddleEvent;
 
 	public TInfoBoxData(eBoxType iBoxType, string iOkText, string iCancelText, string iTitleText, string iContentText,
-		TOnEvent iOkEvent, TOnEvent iCancelEvent, bool iIsTitle, bool iIsBlack, bool iIsTextMiddle,
+		TOnEvent iOkEvent, TOnEvent iCancelEvent, bool iIsTitle, bool iIsBlack = true, bool iIsTextMiddle = true,
 		string iMiddleText = "", TOnEvent iMiddleEvent = null)
 	{
 		BoxType = iBoxType;

@@ -24,6 +24,8 @@ namespace Server
 		// Jewel packs that a test's own call has marked paid (once each), through (6,3) or the receipt check; any
 		// other purchase is unpaid.
 		public readonly HashSet<byte> mPaidJewels = new HashSet<byte>();
+		// The guild of the stand-in (Guild), which tests may set up.
+		public readonly Guild mGuild = new Guild();
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
 		// Told when a session's connection closes (Lobby: its player leaves his map).
 		public event Action<TSession> Closed;
@@ -58,6 +60,7 @@ namespace Server
 			PayWeb.Add(this);
 			War.Add(this);
 			Gacha.Add(this);
+			Guild.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
