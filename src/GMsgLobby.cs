@@ -6,7 +6,8 @@ using UnityEngine;
 /// The server's pushes about the others on the client's map: PlayerIn (15, 2) one came (JSON TPlayerData);
 /// PlayerOut (15, 3) one left (DWord id); PlayerMove (15, 4) one walks (DWord id, JSON float[3] position,
 /// byte floor); StatusIcon (15, 5) one's status light (DWord id, byte status, 0 none); ChangeSoldier (15, 6)
-/// one shows another leader (JSON TPlayerData).
+/// one shows another leader (JSON TPlayerData); Weather (15, 7) the system's weather (byte, eWeatherParticle, 0
+/// none), sent before the EnterMap reply.
 /// </summary>
 public static class GMsgLobby
 {
@@ -17,6 +18,7 @@ public static class GMsgLobby
 	public const byte cPlayerMove = 4;
 	public const byte cStatusIcon = 5;
 	public const byte cChangeSoldier = 6;
+	public const byte cWeather = 7;
 
 	// An enter-map request waits for its player list (MLobbyMap.ChangeMap builds the NPCs after it).
 	public static bool sWaitPlayers;
@@ -97,5 +99,16 @@ public static class GMsgLobby
 	private static void Forget(uint iID)
 	{
 		GPlayersData.mPlayerAy.RemoveAll(x => x.MainID == iID);
+	}
+
+	/// <summary>
+	/// At lobby entry the weather shows once its effects are loaded (MParticle.Finish); on a later map it
+	/// changes at once.
+	/// </summary>
+	public static void Rec_Weather_Msg(ref TNetMsg iMsg)
+	{
+		MParticle.mWeather = iMsg.GetMsgToByte();
+		if (TParticleMgr.Self != null)
+			TParticleMgr.Self.mParticleUI.TextSetParticle((eWeatherParticle)MParticle.mWeather);
 	}
 }

@@ -146,11 +146,11 @@ public class MCameraColor : MonoBehaviour
 	/// </summary>
 	public void EnabledColor3Grading()
 	{
-		if (MGameSys.Self.mCamera.GetComponent<Color3Grading>())
+		if (MGameSys.Self.mCamera3D.GetComponent<Color3Grading>())
 		{
 			mColor3Grading = null;
-			MGameSys.Self.mCamera.GetComponent<Color3Grading>().LutTexture = null;
-			MGameSys.Self.mCamera.GetComponent<Color3Grading>().enabled = false;
+			MGameSys.Self.mCamera3D.GetComponent<Color3Grading>().LutTexture = null;
+			MGameSys.Self.mCamera3D.GetComponent<Color3Grading>().enabled = false;
 		}
 	}
 	

@@ -9,6 +9,9 @@ public class MCutsceneUI : MonoBehaviour
 {
 	private const float cPlayTime = 2f;
 
+	// The scene in play, with its camera (child "Camera"), which the colour grading acts on in the castle map.
+	public GameObject mActiveCRObj;
+
 	private TCutsceneType mType;
 	private float mTimeLeft;
 	private bool mActive;
@@ -17,6 +20,11 @@ public class MCutsceneUI : MonoBehaviour
 	public void Play(TCutsceneType iType)
 	{
 		mType = iType;
+		if (mActiveCRObj != null)
+			Destroy(mActiveCRObj);
+		mActiveCRObj = new GameObject(iType.ToString());
+		gameObject.AddChild(mActiveCRObj);
+		mActiveCRObj.AddChild(new GameObject("Camera").AddComponent<Camera>().gameObject);
 		mTimeLeft = cPlayTime;
 		mActive = true;
 		mStop = false;

@@ -103,6 +103,7 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cPlayerMove, GMsgLobby.Rec_PlayerMove_Msg);
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cStatusIcon, GMsgLobby.Rec_StatusIcon_Msg);
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cChangeSoldier, GMsgLobby.Rec_ChangeSoldier_Msg);
+		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cWeather, GMsgLobby.Rec_Weather_Msg);
 	}
 
 	private void LinkFail()

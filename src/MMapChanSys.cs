@@ -30,6 +30,8 @@ public class MMapChanSys : MonoBehaviour
 		yield return StartCoroutine(TCreatPlayerManager.Free());
 		yield return StartCoroutine(TMainUIManger.Init());
 		yield return StartCoroutine(MNpcManager.Init());
+		yield return StartCoroutine(TCameraColorMgr.Init());
+		yield return StartCoroutine(TParticleMgr.Init());
 		mScene = EScene.Lobby;
 		mLobbyFinished = false;
 		yield return StartCoroutine(TWelcomeManager.Init());

@@ -45,4 +45,9 @@ public static class PuzzleConst
 	/// Lowest player level for the automatic stage push.
 	/// </summary>
 	public const int LvAutoSinglePvE = 20;
+
+	/// <summary>
+	/// Whether the lobby shows the server's weather (TParticleMgr), from the setting WeatherOpen.
+	/// </summary>
+	public static bool IsWeatherOpen = CSystem.Setting("WeatherOpen") == "true";
 }

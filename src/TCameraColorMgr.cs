@@ -11,7 +11,7 @@ public class TCameraColorMgr
 
 	#region Work
 	/// <summary>
-	/// Creates the singleton only once; its UI field stays null until something assigns it.
+	/// Creates the singleton only once, with the grading object that holds the LUTs of CBundle.CameraColor.
 	/// </summary>
 	public static IEnumerator Init()
 	{
@@ -21,6 +21,28 @@ public class TCameraColorMgr
 			yield break;
 		
 		Self = new TCameraColorMgr();
+		
+		Self.mCameraColorUI = new GameObject("CameraColorMgr").AddComponent<MCameraColor>();
+		
+		yield return MGameSys.Self.StartCoroutine( GAssetDLoad.LoadAsset(CBundle.CameraColor,
+					new GAssetDLoad.TOnAssetBundle(Self.FinishData)
+					) );
+	}
+
+	/// <summary>
+	/// The package's prefab lists its LUTs TB005_W0..W4 in filter order (the blank prefab holds no list:
+	/// it is given them here), then the grading object is built from it.
+	/// </summary>
+	private IEnumerator FinishData(Object[] iBundle)
+	{
+		TCameraColor aColor = ((GameObject)iBundle.Load("CameraColor", typeof(GameObject))).GetComponent<TCameraColor>();
+		aColor.CameraColorAy = new TCameraColor.TCameraColorData[(int)eCameraColor.CC_Count - 1];
+		for (int i = 0; i < aColor.CameraColorAy.Length; i++)
+		{
+			aColor.CameraColorAy[i] = new TCameraColor.TCameraColorData();
+			aColor.CameraColorAy[i].mColor = (Texture2D)iBundle.Load("TB005_W" + i, typeof(Texture2D));
+		}
+		yield return MGameSys.Self.StartCoroutine(mCameraColorUI.Finish(iBundle));
 	}
 
 	/// <summary>

@@ -30,8 +30,24 @@ public class TParticleMgr
 		// Finish runs as the bundle callback, so the particle holder does not exist until this
 		// load completes.
 		yield return MGameSys.Self.StartCoroutine( GAssetDLoad.LoadAsset(CBundle.WParticle,
-					new GAssetDLoad.TOnAssetBundle(Self.mParticleUI.Finish)
+					new GAssetDLoad.TOnAssetBundle(Self.FinishData)
 					) );			
+	}
+
+	/// <summary>
+	/// The package's prefab lists one effect a weather, each named after it (WP_Rain...), in weather order (the
+	/// blank prefab holds no list: it is given them here), then the weather object is built from it.
+	/// </summary>
+	private IEnumerator FinishData(Object[] iBundle)
+	{
+		TParticle aParticle = ((GameObject)iBundle.Load("WeatherParticle", typeof(GameObject))).GetComponent<TParticle>();
+		aParticle.ParticleAy = new TParticle.TParticleData[(int)eWeatherParticle.WP_RedEnvelope];
+		for (int i = 0; i < aParticle.ParticleAy.Length; i++)
+		{
+			aParticle.ParticleAy[i] = new TParticle.TParticleData();
+			aParticle.ParticleAy[i].mParticle = (GameObject)iBundle.Load(((eWeatherParticle)(i + 1)).ToString(), typeof(GameObject));
+		}
+		yield return MGameSys.Self.StartCoroutine(mParticleUI.Finish(iBundle));
 	}
 
 	public static IEnumerator Free()

@@ -13,6 +13,11 @@ public class TTextMeshTouch : MonoBehaviour
 	/// Unity creates MonoBehaviours itself, so this constructor is not run for components added in
 	/// the normal way, and the camera passed here is not used by TouchTextMesh.
 	/// </summary>
+	// Components are made without arguments; the fields keep their defaults.
+	public TTextMeshTouch()
+	{
+	}
+
 	public TTextMeshTouch(Camera iCamera)
 	{
 		mCamera = iCamera;

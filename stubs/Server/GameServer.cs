@@ -24,6 +24,8 @@ namespace Server
 		// Jewel packs that a test's own call has marked paid (once each), through (6,3) or the receipt check; any
 		// other purchase is unpaid.
 		public readonly HashSet<byte> mPaidJewels = new HashSet<byte>();
+		// The system's weather (eWeatherParticle, 0 none) that the lobby tells each player entering a map.
+		public byte mWeather;
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
 		// Told when a session's connection closes (Lobby: its player leaves his map).
 		public event Action<TSession> Closed;

@@ -15,7 +15,8 @@ namespace Server
 			var aMaps = new Dictionary<TSession, byte>();
 
 			// GMsgLobby.Send_EnterMap_Msg: byte map. Reply: the players on that map, the sender too (JSON
-			// TPlayerData[]). Those on the map he leaves are told he left, those on the new one that he came.
+			// TPlayerData[]), after the system's weather (Weather: byte). Those on the map he leaves are told he
+			// left, those on the new one that he came.
 			iServer.On(GMsgLobby.cMsgNo, GMsgLobby.cEnterMap, (iSession, iBody) =>
 			{
 				byte aMap = iBody.ReadByte();
@@ -32,6 +33,7 @@ namespace Server
 						aHere.Add(Presence(iServer.Player(aPair.Key)));
 					}
 				}
+				iServer.Push(iSession, GMsgLobby.cMsgNo, GMsgLobby.cWeather, new[] { iServer.mWeather });
 				return new TReply().Json(aHere).ToArray();
 			});
 
