@@ -106,6 +106,7 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cChangeSoldier, GMsgLobby.Rec_ChangeSoldier_Msg);
 		GSocket.AddMsgProcs(GMsgGuild.cMsgNo, GMsgGuild.cGuildBuild, GMsgGuild.Rec_GuildBuild_Msg);
 		GSocket.AddMsgProcs(GMsgGuild.cMsgNo, GMsgGuild.cGuildData, GMsgGuild.Rec_GuildData_Msg);
+		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cWeather, GMsgLobby.Rec_Weather_Msg);
 	}
 
 	private void LinkFail()

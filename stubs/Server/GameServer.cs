@@ -26,6 +26,8 @@ namespace Server
 		public readonly HashSet<byte> mPaidJewels = new HashSet<byte>();
 		// The guild of the stand-in (Guild), which tests may set up.
 		public readonly Guild mGuild = new Guild();
+		// The system's weather (eWeatherParticle, 0 none) that the lobby tells each player entering a map.
+		public byte mWeather;
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
 		// Told when a session's connection closes (Lobby: its player leaves his map).
 		public event Action<TSession> Closed;
