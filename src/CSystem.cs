@@ -28,6 +28,8 @@ public static class CSystem
 	public static string AcountSignUpURL = Setting("AcountSignUpURL");
 	public static string AcountSigninURL = Setting("AcountSigninURL");
 	public static string AcountResetURL = Setting("AcountResetURL");
+	// The folder of the server's download list (UpdataVer.xml) and bundle archives.
+	public static string sUpdateURL = Setting("UpdateURL");
 	// The game servers' port; their addresses come from the server table (TFileSever).
 	public static int sGamePort = int.Parse(Setting("GamePort"));
 	// The login map's look (TLoginMapType): its lords and cut-scenes.

@@ -1,10 +1,13 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Loads content packages. A package is an asset bundle shipped with the program; a loaded one is kept until
-/// it is freed, so a second load of the same package reuses it.
+/// Loads content packages. A package is an asset bundle shipped with the program, or its downloaded copy in the
+/// cache (CSystem.cSavePath/sSavePath/<name>), which comes first; a loaded one is kept until it is freed, so a
+/// second load of the same package reuses it.
 /// </summary>
 public static class GAssetDLoad
 {
@@ -28,7 +31,8 @@ public static class GAssetDLoad
 		if (!sLoaded.TryGetValue(iInfo.Name, out aBundle))
 		{
 			Progress = 0f;
-			aBundle = AssetBundle.CreateFromFile(iInfo.Name);
+			string aCached = CachePath + iInfo.Name;
+			aBundle = AssetBundle.CreateFromFile(Directory.Exists(aCached) ? aCached : iInfo.Name);
 			yield return null;
 			if (aBundle == null)
 				yield break;
@@ -37,6 +41,46 @@ public static class GAssetDLoad
 		}
 		Progress = 1f;
 		yield return MGameSys.Self.StartCoroutine(iOnFinish(aBundle.LoadAll()));
+	}
+
+	/// <summary>
+	/// The folder of the downloaded bundles (the one GCheckVer empties on a new client version).
+	/// </summary>
+	public static string CachePath
+	{
+		get { return CSystem.cSavePath + "/" + sSavePath + "/"; }
+	}
+
+	/// <summary>
+	/// Unpacks a downloaded archive of iRow's bundle into its cache folder, replacing what was there: a ".zip"
+	/// (DN) with UnZipClass, any other with SevenZipTool. A broken archive leaves no folder and throws.
+	/// </summary>
+	public static void Unpack(TNGUI_BundleDataType iRow, byte[] iArchive)
+	{
+		string aFolder = CachePath + iRow.BN;
+		if (Directory.Exists(aFolder))
+			Directory.Delete(aFolder, true);
+		try
+		{
+			if (iRow.DN.EndsWith(".zip"))
+			{
+				Directory.CreateDirectory(aFolder);
+				string aFile = CachePath + iRow.DN;
+				File.WriteAllBytes(aFile, iArchive);
+				try { new UnZipClass().UnZipFile(aFile, aFolder + "/"); }
+				finally { File.Delete(aFile); }
+			}
+			else
+			{
+				SevenZipTool.DeCompression(ref iArchive, aFolder);
+			}
+		}
+		catch (Exception)
+		{
+			if (Directory.Exists(aFolder))
+				Directory.Delete(aFolder, true);
+			throw;
+		}
 	}
 
 	public static void FreeBundle(BundleInfoType iInfo)

@@ -115,6 +115,7 @@ public class MGameSys : MonoBehaviour
 	{
 		GMachineSys.Init();
 		GCheckVer.Init();
+		GSundayPutTalk.Check();
 		new GameObject("TFBConsole").AddComponent<TFBConsole>().InitSet();
 		new GameObject("UniWebView").AddComponent<MWebViewConsole>();
 		yield return StartCoroutine(TUITextManager.Init());
@@ -126,6 +127,8 @@ public class MGameSys : MonoBehaviour
 		MLoadUI.Self.SetFlower(Resources.Load("Loading/Flower") as GameObject);
 		yield return StartCoroutine(MLoadUI.Self.ChangeLoadPic());
 		LoadingIsOpen(true);
+		yield return StartCoroutine(TFTPUIMgr.Init());
+		yield return StartCoroutine(TFTPUIMgr.Self.CheckUpdate());
 		yield return StartCoroutine(MLoadUI.Self.StartLoad(AllLoadFinish,
 			TDataManger.Init(), TDefineParmMgr.Init(), TFileMonster.Init(), TFileSkill.Init(), TAwakeSkill.Init(), TArtMonsterPic.Init(), TEquip.Init(),
 			TWeaponRefineData.Init(), TFileFormation.Init(), TFileMMos.Init(), TFileDMMon.Init(), TFaceTimeData.Init(), TFacceEmotionStrData.Init(),

@@ -413,12 +413,11 @@ public class MLoadUI : MonoBehaviour
 
     public bool PercentVisible
     {
-        // The percent text is always activated whatever the value. The info UI is toggled only on
-        // first download or when sNODecompress is set.
+        // The info UI is toggled only on first download or when sNODecompress is set.
         set
         {
             mDownloadFlag = value;
-            mPercentText.gameObject.SetActive(true); 
+            mPercentText.gameObject.SetActive(value); 
             if (TFTPUIMgr.Self != null 
                 && TFTPUIMgr.Self.mLoadInfoUI != null)
             {
@@ -602,6 +601,7 @@ public class MLoadUI : MonoBehaviour
             {
                 return;
             }
+            mCloseEvtID = (int)iKind;
             switch( iKind)
             {
                 case eLoadAnimState.None:

@@ -25,6 +25,8 @@ namespace Server
 		// other purchase is unpaid.
 		public readonly HashSet<byte> mPaidJewels = new HashSet<byte>();
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
+		// Binary pages (the bundle archives), looked up before mPages.
+		public readonly Dictionary<string, Func<HttpListenerRequest, byte[]>> mFiles = new Dictionary<string, Func<HttpListenerRequest, byte[]>>();
 		// Told when a session's connection closes (Lobby: its player leaves his map).
 		public event Action<TSession> Closed;
 		readonly TcpListener mListener;
@@ -58,6 +60,7 @@ namespace Server
 			PayWeb.Add(this);
 			War.Add(this);
 			Gacha.Add(this);
+			Downloads.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
@@ -166,9 +169,11 @@ namespace Server
 				{
 					HttpListenerContext aContext = mWeb.GetContext();
 					Func<HttpListenerRequest, string> aPage;
-					string aText = mPages.TryGetValue(aContext.Request.Url.AbsolutePath, out aPage) ? aPage(aContext.Request) : null;
-					aContext.Response.StatusCode = aText == null ? 404 : 200;
-					byte[] aBytes = Encoding.UTF8.GetBytes(aText ?? "Not Found");
+					Func<HttpListenerRequest, byte[]> aFile;
+					byte[] aData = mFiles.TryGetValue(aContext.Request.Url.AbsolutePath, out aFile) ? aFile(aContext.Request) : null;
+					string aText = aData == null && mPages.TryGetValue(aContext.Request.Url.AbsolutePath, out aPage) ? aPage(aContext.Request) : null;
+					aContext.Response.StatusCode = aText == null && aData == null ? 404 : 200;
+					byte[] aBytes = aData ?? Encoding.UTF8.GetBytes(aText ?? "Not Found");
 					aContext.Response.OutputStream.Write(aBytes, 0, aBytes.Length);
 					aContext.Response.Close();
 				}
