@@ -62,9 +62,9 @@ public static class GAssetDLoad
 			Directory.Delete(aFolder, true);
 		try
 		{
+			Directory.CreateDirectory(aFolder);
 			if (iRow.DN.EndsWith(".zip"))
 			{
-				Directory.CreateDirectory(aFolder);
 				string aFile = CachePath + iRow.DN;
 				File.WriteAllBytes(aFile, iArchive);
 				try { new UnZipClass().UnZipFile(aFile, aFolder + "/"); }
