@@ -29,6 +29,8 @@ namespace Server
 		// The system's weather (eWeatherParticle, 0 none) that the lobby tells each player entering a map.
 		public byte mWeather;
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
+		// Binary pages (the bundle archives), looked up before mPages.
+		public readonly Dictionary<string, Func<HttpListenerRequest, byte[]>> mFiles = new Dictionary<string, Func<HttpListenerRequest, byte[]>>();
 		// Told when a session's connection closes (Lobby: its player leaves his map).
 		public event Action<TSession> Closed;
 		readonly TcpListener mListener;
@@ -64,6 +66,7 @@ namespace Server
 			Gacha.Add(this);
 			Friends.Add(this);
 			Guild.Add(this);
+			Downloads.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
@@ -172,9 +175,11 @@ namespace Server
 				{
 					HttpListenerContext aContext = mWeb.GetContext();
 					Func<HttpListenerRequest, string> aPage;
-					string aText = mPages.TryGetValue(aContext.Request.Url.AbsolutePath, out aPage) ? aPage(aContext.Request) : null;
-					aContext.Response.StatusCode = aText == null ? 404 : 200;
-					byte[] aBytes = Encoding.UTF8.GetBytes(aText ?? "Not Found");
+					Func<HttpListenerRequest, byte[]> aFile;
+					byte[] aData = mFiles.TryGetValue(aContext.Request.Url.AbsolutePath, out aFile) ? aFile(aContext.Request) : null;
+					string aText = aData == null && mPages.TryGetValue(aContext.Request.Url.AbsolutePath, out aPage) ? aPage(aContext.Request) : null;
+					aContext.Response.StatusCode = aText == null && aData == null ? 404 : 200;
+					byte[] aBytes = aData ?? Encoding.UTF8.GetBytes(aText ?? "Not Found");
 					aContext.Response.OutputStream.Write(aBytes, 0, aBytes.Length);
 					aContext.Response.Close();
 				}
