@@ -47,6 +47,7 @@ public class GameFixture
 	/// </summary>
 	public static void EnterLobby(Server.GameServer iServer)
 	{
+		if (TLoginManager.Self == null) BackToLogin();
 		CSystem.sGamePort = iServer.mPort;
 		GSocket.Disconnect();
 		TFileWeb.Self.mDataAy[13].EN = "http://127.0.0.1:" + iServer.mWebPort + "/bulletin";

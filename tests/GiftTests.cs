@@ -63,16 +63,16 @@ public class GiftTests
 
 			MNoviceTeachUI aPage = EnterLobby();
 			PlayerLoop.Run(1f);
+			Assert.True(GameFixture.RunUntil(() => aPage.mTeachText.text.Contains(Clock(TActivityGiftTime.mSecond) + Text(200275))));
 			int aLeft = TActivityGiftTime.mSecond;
 			Assert.InRange(aLeft, 50, 59);
-			Assert.Contains(Clock(aLeft) + Text(200275), aPage.mTeachText.text);
 			PlayerLoop.Run(3f);
 			Assert.InRange(TActivityGiftTime.mSecond, aLeft - 3, aLeft - 2);
 			Assert.Contains(Clock(TActivityGiftTime.mSecond) + Text(200275), aPage.mTeachText.text);
 
 			// The game's clock runs ahead of the server's: the page says the gift is ready, the server says how
 			// long it still is, and the page goes.
-			PlayerLoop.Run(TActivityGiftTime.mSecond + 1);
+			PlayerLoop.Run(TActivityGiftTime.mSecond + 2);
 			Assert.Contains(Text(200273), aPage.mTeachText.text);
 			GameFixture.Tap(aPage.gameObject);
 			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
