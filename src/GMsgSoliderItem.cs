@@ -9,6 +9,11 @@ using UnityEngine;
 /// carries the result (byte: 1 done, 2 refused) and the team index (byte).
 /// ChangeTeam (3, 3) makes a team the fight team (FightTeamIDX): the request carries the team index (byte, 0-4);
 /// the reply carries the result (byte: 1 done, 2 refused) and the team index (byte).
+/// ItemEquip (3, 4) puts equipment on a soldier or takes it off: the request carries the soldier (word, ItemAy
+/// index), the kind (byte: 1 put on, 2 take off, 3 put on the sub-weapon, 4 take off the sub-weapon), the slot
+/// (byte: 0 weapon, 1 armour, 2 item, 3 sub-weapon) and the equipment put on (word, EItemAy index plus one; a
+/// take-off's is not read); the reply carries the result (byte: 1 done, 2 refused) and the request's soldier,
+/// kind, slot and equipment.
 /// </summary>
 public static class GMsgSoliderItem
 {
@@ -16,6 +21,10 @@ public static class GMsgSoliderItem
 	public const byte cPVPTeamBuild = 1;
 	public const byte cChangePVPTeam = 2;
 	public const byte cChangeTeam = 3;
+	public const byte cItemEquip = 4;
+
+	// ItemEquip kinds.
+	public const byte cPutOn = 1, cTakeOff = 2, cPutOnSub = 3, cTakeOffSub = 4;
 
 	// PVPTeamBuild kind of the defence team; 5, 7 and 8 are the attack teams 1 to 3.
 	private const byte cDefenceTeam = 6;
@@ -144,5 +153,52 @@ public static class GMsgSoliderItem
 			else
 				GMsgWar.Send_IntoNormalWar_Msg(aWarID, false);
 		}
+	}
+
+	public static void Send_ItemEquip_Msg(ushort iItemIdx, byte iKind, byte iSlot, ushort iEItemNo)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushWord(iItemIdx);
+		TPacket.PushByte(iKind);
+		TPacket.PushByte(iSlot);
+		TPacket.PushWord(iEItemNo);
+		GSocket.SendMsg(cMsgNo, cItemEquip);
+	}
+
+	/// <summary>
+	/// A take-off is counted by the soldier's equipment screen, which clears the slots after its last reply
+	/// (SetDataChangeFinish). Equipment put on goes into the soldier's slot (the one it replaces is no longer
+	/// worn) and the tool list goes back to the soldier.
+	/// </summary>
+	public static void Rec_ItemEquip_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		byte aResult = iMsg.GetMsgToByte();
+		ushort aItemIdx = iMsg.GetMsgToWord();
+		byte aKind = iMsg.GetMsgToByte();
+		byte aSlot = iMsg.GetMsgToByte();
+		ushort aEItemNo = iMsg.GetMsgToWord();
+		if (aResult != 1)
+		{
+			Debug.Log("Rec_ItemEquip_Msg refused, soldier " + aItemIdx + " kind " + aKind);
+			return;
+		}
+		if (aKind == cTakeOff || aKind == cTakeOffSub)
+		{
+			TSoldierToolManager.Self.mUI.SetDataChangeFinish();
+			return;
+		}
+
+		TSaveItem aItem = GManData.mPlayer.ItemAy[aItemIdx];
+		ushort aOld = aKind == cPutOnSub ? aItem.Equip2 : aItem.EquipAy[aSlot];
+		if (aOld != 0)
+			GMark.Is(ref GManData.mPlayer.EItemAy[aOld - 1].Mark, (int)EitemMark.Equipped, false);
+		GMark.Is(ref GManData.mPlayer.EItemAy[aEItemNo - 1].Mark, (int)EitemMark.Equipped, true);
+		if (aKind == cPutOnSub)
+			GManData.mPlayer.ItemAy[aItemIdx].Equip2 = aEItemNo;
+		else
+			GManData.mPlayer.ItemAy[aItemIdx].EquipAy[aSlot] = aEItemNo;
+		TToolListManager.Self.mUI.EquipFinish(aItemIdx);
 	}
 }

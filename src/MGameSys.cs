@@ -66,6 +66,9 @@ public class MGameSys : MonoBehaviour
 	void Update()
 	{
 		GSocket.Update();
+		// The card pictures' flashing labels ("+n", "@bonus").
+		if (TSoldierPicManager.Self != null)
+			TSoldierPicManager.Self.Update();
 	}
 
 	/// <summary>
@@ -91,6 +94,7 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cPVPTeamBuild, GMsgSoliderItem.Rec_PVPTeamBuild_Msg);
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangePVPTeam, GMsgSoliderItem.Rec_ChangePVPTeam_Msg);
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangeTeam, GMsgSoliderItem.Rec_ChangeTeam_Msg);
+		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cItemEquip, GMsgSoliderItem.Rec_ItemEquip_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoNormalWar, GMsgWar.Rec_IntoWar_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoYYWar, GMsgWar.Rec_IntoWar_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoLubuWar, GMsgWar.Rec_IntoWar_Msg);
@@ -129,7 +133,7 @@ public class MGameSys : MonoBehaviour
 		yield return StartCoroutine(MLoadUI.Self.StartLoad(AllLoadFinish,
 			TDataManger.Init(), TDefineParmMgr.Init(), TFileMonster.Init(), TFileSkill.Init(), TAwakeSkill.Init(), TArtMonsterPic.Init(), TEquip.Init(),
 			TWeaponRefineData.Init(), TFileFormation.Init(), TFileMMos.Init(), TFileDMMon.Init(), TFaceTimeData.Init(), TFacceEmotionStrData.Init(),
-			TPlayerStateAddData.Init(), TMonsterHistoryData.Init(), TFileWar.Init(), TFileYYWar.Init(), TFilePushWar.Init(),
+			TPlayerStateAddData.Init(), TMonsterHistoryData.Init(), TMaterialSourceManager.Init(), TFileWar.Init(), TFileYYWar.Init(), TFilePushWar.Init(),
 			TFileMBonusTime.Init(), TFileBonus.Init(), TFileRoomFogInfo.Init(), TPlotTalk.Init(), TMovie.Init(),
 			TFileSever.Init(), TFileWeb.Init()));
 	}

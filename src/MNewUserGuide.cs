@@ -12,6 +12,9 @@ public class MNewUserGuide
 		SelectMainSoldier_2,
 		Lobby_WaitToBattleStep_3,
 		Lobby_WaitToBattleStep_7,
+		// The soldier's equipment screen shown, then left for the tool list.
+		Lobby_Step_Run2_7,
+		Lobby_Step_Run2_8,
 	}
 
 	public static MNewUserGuide Self = new MNewUserGuide();

@@ -488,9 +488,9 @@ public class MSoldierTool : MBaseUI
 
 	private void ResetEvent()
 	{
-		int i = 0;
+		int i = -1;
 		// The same NumStack-then-ID lookup as ChangeToolEvent. It stores the index
-		// SetDataChangeFinish will later clear. If nothing matches, i stays 0.
+		// SetDataChangeFinish will later clear. If nothing matches, nothing is sent.
 		for (int aidx = 0; aidx < GManData.mPlayer.ItemAy.Length; aidx++)
 		{
 			if (mSoldierData.NumStack == GManData.mPlayer.ItemAy[aidx].NumStack)
@@ -507,6 +507,7 @@ public class MSoldierTool : MBaseUI
 				}
 			}
 		}
+		if (i < 0) return;
 
 		// One unequip request goes out per occupied slot, and mSendCount records how many replies
 		// SetDataChangeFinish must wait for. With nothing equipped no request is sent and the

@@ -72,8 +72,8 @@ public class TEquip
 
 		TWeaponRefineStatusAdd aAddData = TWeaponRefineData.Self.mWeaponRefineData.FindData(iItem.AddLv);
 		// TotalBonus is 0-based while PKind starts at 1, hence the -1. With PKind 3, it reads
-		// TotalBonus[2].
-		if ((int)aEquipData.PKind <= aAddData.TotalBonus.Length)
+		// TotalBonus[2]; PKind 0 has no refine bonus.
+		if (aEquipData.PKind > 0 && (int)aEquipData.PKind <= aAddData.TotalBonus.Length)
 		{
 			aParameter[(int)aEquipData.PKind] += aAddData.TotalBonus[(int)aEquipData.PKind - 1];
 		}

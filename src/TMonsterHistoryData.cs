@@ -42,6 +42,12 @@ public class TMonsterHistoryData
 
     public string FindHistory(int iID)
     {
-        return mHistory.FindData(iID).Chinese;
+        TMonsterHistory aHistory = mHistory.FindData(iID);
+        switch (CSystem.cLanguage)
+        {
+            case "EN": return aHistory.English;
+            case "SC": return aHistory.SimplifiedChinese;
+            default: return aHistory.Chinese;
+        }
     }
 }

@@ -14,6 +14,8 @@ public class TSoldierListManager
 		if (Self != null) yield break;
 
 		Self = new TSoldierListManager();
+		// The cards are drawn as the list is built.
+		yield return MGameSys.Self.StartCoroutine(TSoldierPicManager.Init());
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.SoldierList, Self.FinishData));
 	}
 

@@ -402,6 +402,7 @@ public class TSoldierPicManager
 		if(lObj == null)
 		{
 			Debug.Log("LoadPicFinishData Error:" + mTempPicName);
+			yield break;
 		}
 		//只取Atlas需要
 		mTempAltas = lObj.GetComponent<UIAtlas>();
@@ -755,7 +756,7 @@ public class TSoldierPicManager
 					lLVLabel.text = "MAX";
 				}
 			}
-			lLVLabel.color= new Color(255 ,255 ,000);
+			lLVLabel.color= new Color(1f ,1f ,0f);
 			
 			// 位置要推前
 			Extension.LocalPostion(lLVLabel,new Vector3(-7.690384f, -31.19086f, -76.11169f));
@@ -770,7 +771,7 @@ public class TSoldierPicManager
 				lStrenth.alpha = 0;//新加入預設是1 我要一轉回來的初始設定是0 不然是用動畫去跑的所以會有跳動的情形
 				//@加成
 				
-				lBonus.color = new Color(0, 191, 255);
+				lBonus.color = new Color(0f, 191f / 255f, 1f);
 				lBonus.text = "@" + iBonus.ToString()  ;
 				mBonusList.Add(lBonus);
 				lBonus.alpha = 0;

@@ -40,7 +40,7 @@ public class TSoulListManager
 
 		TSoulListManager.Self.mUI.RemoveParent();
 		GAltasManger.FreeAltasBundle(TSoulListManager.Self.mUI.gameObject);
-		GAssetDLoad.FreeBundle(CBundle.SoldierList);
+		if (TSoldierListManager.Self == null) GAssetDLoad.FreeBundle(CBundle.SoldierList);
 		TSoulListManager.Self.mUI.Free();
 		TSoulListManager.Self = null;
 		yield break;

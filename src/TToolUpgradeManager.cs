@@ -34,7 +34,7 @@ public class TToolUpgradeManager
 
 		Extension.RemoveParent(TToolUpgradeManager.Self.mUI);
 		GAltasManger.FreeAltasBundle(TToolUpgradeManager.Self.mUI.gameObject);
-		GAssetDLoad.FreeBundle(CBundle.PowerMix);
+		GAssetDLoad.FreeBundle(CBundle.PowerMixPro);
 
 		TToolUpgradeManager.Self.mUI.Free();
 		TToolUpgradeManager.Self = null;
