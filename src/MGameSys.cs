@@ -133,7 +133,7 @@ public class MGameSys : MonoBehaviour
 		yield return StartCoroutine(MLoadUI.Self.StartLoad(AllLoadFinish,
 			TDataManger.Init(), TDefineParmMgr.Init(), TFileMonster.Init(), TFileSkill.Init(), TAwakeSkill.Init(), TArtMonsterPic.Init(), TEquip.Init(),
 			TWeaponRefineData.Init(), TFileFormation.Init(), TFileMMos.Init(), TFileDMMon.Init(), TFaceTimeData.Init(), TFacceEmotionStrData.Init(),
-			TPlayerStateAddData.Init(), TMonsterHistoryData.Init(), TMaterialSourceManager.Init(), TFileWar.Init(), TFileYYWar.Init(), TFilePushWar.Init(),
+			TPlayerStateAddData.Init(), TMonsterHistoryData.Init(), TFileWar.Init(), TFileYYWar.Init(), TFilePushWar.Init(),
 			TFileMBonusTime.Init(), TFileBonus.Init(), TFileRoomFogInfo.Init(), TPlotTalk.Init(), TMovie.Init(),
 			TFileSever.Init(), TFileWeb.Init()));
 	}

@@ -6,7 +6,7 @@ using UnityEngine;
 /// popups, the mask laid over the menu while the award page is up, the PVP button and the words of the menu
 /// buttons, and the prompts shown when the soldier or equipment store is full.
 /// The menu buttons open the lobby's screens (StoreBtn the store hub, PVPBtn the PVP screen, KachaBtn the gacha
-/// lobby, STABtn the energy items, SoldierBtn the soldier menu: SoldierMenu/SoldierListBtn and ToolListBtn) and
+/// lobby, STABtn the energy items, SoldierBtn the soldier menu: SoldierMenu/SoldierListBtn, ToolListBtn, SoulListBtn and ToolUpgradeBtn) and
 /// are hidden while a screen is up; its back button brings them back (ToGame). WarBtn opens the battle-kind menu.
 /// </summary>
 public class MMainUI : MBaseUI
@@ -69,6 +69,8 @@ public class MMainUI : MBaseUI
 		SetBtn("SoldierBtn", "SoldierBtnEvent");
 		SetBtn("SoldierMenu/SoldierListBtn", "SoldierListBtnEvent");
 		SetBtn("SoldierMenu/ToolListBtn", "ToolListBtnEvent");
+		SetBtn("SoldierMenu/SoulListBtn", "SoulListBtnEvent");
+		SetBtn("SoldierMenu/ToolUpgradeBtn", "ToolUpgradeBtnEvent");
 		mSoldierMenu = FindChild("SoldierMenu").gameObject;
 		mSoldierMenu.SetActive(false);
 	}
@@ -168,6 +170,24 @@ public class MMainUI : MBaseUI
 		{
 			mSoldierMenu.SetActive(false);
 			TToolListManager.Self.mUI.SoldierMenuToToolList();
+		}));
+	}
+
+	private void SoulListBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(TSoulListManager.Init(), () =>
+		{
+			mSoldierMenu.SetActive(false);
+			TSoulListManager.Self.mUI.SoldierMenuToSoulList();
+		}));
+	}
+
+	private void ToolUpgradeBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(TToolUpgradeManager.Init(), () =>
+		{
+			mSoldierMenu.SetActive(false);
+			TToolUpgradeManager.Self.mUI.SoldierMenuToToolUpgrade();
 		}));
 	}
 

@@ -21,6 +21,8 @@ public class MSoldierListUI : MBaseUI
 	private TextMesh mCosNum;
 	// ItemAy index of the soldier in each cell shown.
 	private List<int> mShowAy = new List<int>();
+	// Cells made buttons so far (Soldier0 up to this).
+	private int mCellBtnNum;
 
 	public void Init()
 	{
@@ -76,6 +78,12 @@ public class MSoldierListUI : MBaseUI
 		{
 			GameObject aCell = FindChild("Content/Soldier" + i).gameObject;
 			aCell.SetActive(i < mShowAy.Count);
+			if (i >= mCellBtnNum)
+			{
+				SetBtn("Content/" + aCell.name, "SoldierEvent");
+				aCell.AddComponent<MItem>();
+				mCellBtnNum = i + 1;
+			}
 			if (i < mShowAy.Count)
 				yield return MGameSys.DoStartCoroutine(DrawCell(aCell, mShowAy[i]));
 		}
@@ -94,11 +102,6 @@ public class MSoldierListUI : MBaseUI
 	private IEnumerator DrawCell(GameObject iCell, int iIdx)
 	{
 		TSaveItem aItem = GManData.mPlayer.ItemAy[iIdx];
-		if (iCell.GetComponent<MItem>() == null)
-		{
-			SetBtn("Content/" + iCell.name, "SoldierEvent");
-			iCell.AddComponent<MItem>();
-		}
 		iCell.GetComponent<MItem>().mIdx = iIdx;
 		yield return MGameSys.DoStartCoroutine(TSoldierPicManager.Self.SetMonterPic(iCell, aItem.ID, true, true, aItem.Lv,
 			GManData.GetWeaponID(iIdx), GManData.GetSubWeaponID(iIdx), aItem.FWP, aItem.EMK, aItem.Mark, aItem.Mark2,

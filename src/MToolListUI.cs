@@ -26,6 +26,8 @@ public class MToolListUI : MBaseUI
 	private int mTab;
 	// EItemAy index of the equipment on each line shown.
 	private List<int> mShowAy = new List<int>();
+	// Lines made buttons so far (Item0 up to this).
+	private int mLineBtnNum;
 
 	public void Init()
 	{
@@ -83,10 +85,11 @@ public class MToolListUI : MBaseUI
 		for (int i = 0; i < GManData.mMaxEItemNum; i++)
 		{
 			TextMesh aLine = GetComponent<TextMesh>("Content/Item" + i);
-			if (aLine.GetComponent<MItem>() == null)
+			if (i >= mLineBtnNum)
 			{
 				SetBtn("Content/Item" + i, "ToolEvent");
 				aLine.gameObject.AddComponent<MItem>();
+				mLineBtnNum = i + 1;
 			}
 			aLine.GetComponent<MItem>().mIdx = i < mShowAy.Count ? mShowAy[i] : -1;
 			aLine.text = i < mShowAy.Count ? EquipName(aItemAy[mShowAy[i]].ID) : string.Empty;

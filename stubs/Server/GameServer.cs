@@ -58,6 +58,7 @@ namespace Server
 			PayWeb.Add(this);
 			War.Add(this);
 			Gacha.Add(this);
+			Soldiers.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
