@@ -67,6 +67,7 @@ namespace Server
 			Friends.Add(this);
 			Guild.Add(this);
 			Downloads.Add(this);
+			Soldiers.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
