@@ -2,6 +2,7 @@ using System.IO;
 using Server;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class CreationTests
@@ -11,16 +12,6 @@ public class CreationTests
 	public CreationTests(GameFixture iGame) { }
 
 	static void Tap(string iPath) { GameFixture.Tap(GameObject.Find(cAnchor + iPath)); }
-
-	static string Message()
-	{
-		if (!MInfoBox.Self.gameObject.activeSelf) return null;
-		string aText = GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text;
-		Tap("SystemFrame/OkBtn");
-		return aText;
-	}
-
-	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
 
 	/// <summary>
 	/// A touch on the lord, as the player's touch command makes it.

@@ -18,6 +18,8 @@ public class GameFixture
 	public GameFixture()
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mDataPath);
+		// No download server answers the shared boot, whatever runs on this machine: the start goes on as it is.
+		CSystem.sUpdateURL = "http://127.0.0.1:1/";
 		new GameObject("GameSys").AddComponent<MGameSys>();
 		for (int i = 0; i < 3000 && (TServerManager.Self == null || TServerManager.Self.mUI == null); i++)
 		{
@@ -28,12 +30,27 @@ public class GameFixture
 		PlayerLoop.Run(1f);
 	}
 
+	public const string cAnchor = "UIRoot/Camera/Anchor/";
+
 	/// <summary>
-	/// Runs frames until the condition holds or ten seconds of real time pass.
+	/// The text of the message box once it is up; the box is then closed.
 	/// </summary>
-	public static bool RunUntil(Func<bool> iDone)
+	public static string Message()
 	{
-		for (var aClock = System.Diagnostics.Stopwatch.StartNew(); aClock.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(2))
+		Assert.True(RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+		string aText = GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text;
+		Tap(GameObject.Find(cAnchor + "SystemFrame/OkBtn"));
+		return aText;
+	}
+
+	public static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
+
+	/// <summary>
+	/// Runs frames until the condition holds or the time given (ten seconds of real time) passes.
+	/// </summary>
+	public static bool RunUntil(Func<bool> iDone, int iMilliseconds = 10000)
+	{
+		for (var aClock = System.Diagnostics.Stopwatch.StartNew(); aClock.ElapsedMilliseconds < iMilliseconds; System.Threading.Thread.Sleep(2))
 		{
 			PlayerLoop.Step();
 			if (iDone()) return true;

@@ -2,6 +2,7 @@ using System;
 using Server;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class GiftTests
@@ -9,16 +10,6 @@ public class GiftTests
 	const string cAnchor = "UIRoot/Camera/Anchor/";
 
 	public GiftTests(GameFixture iGame) { }
-
-	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
-
-	static string Message()
-	{
-		if (!MInfoBox.Self.gameObject.activeSelf) return null;
-		string aText = GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text;
-		GameFixture.Tap(GameObject.Find(cAnchor + "SystemFrame/OkBtn"));
-		return aText;
-	}
 
 	// The page's clock, as MNoviceTeachUI writes it.
 	static string Clock(int iSecond) { return string.Format("00:{0:00}:{1:00}", iSecond / 60, iSecond % 60); }

@@ -2,6 +2,7 @@ using System.Linq;
 using Server;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class JewelStoreTests
@@ -9,16 +10,6 @@ public class JewelStoreTests
 	const string cAnchor = "UIRoot/Camera/Anchor/";
 
 	public JewelStoreTests(GameFixture iGame) { }
-
-	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
-
-	static string Message()
-	{
-		if (!MInfoBox.Self.gameObject.activeSelf) return null;
-		string aText = GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text;
-		GameFixture.Tap(GameObject.Find(cAnchor + "SystemFrame/OkBtn"));
-		return aText;
-	}
 
 	/// <summary>
 	/// Player iPlayer enters the lobby and opens the store hub, then its jewel store, which is built from Google's

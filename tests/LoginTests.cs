@@ -1,6 +1,7 @@
 using Server;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class LoginTests
@@ -32,16 +33,6 @@ public class LoginTests
 	static void Type(string iPath, string iText) { GameObject.Find(cAnchor + iPath).GetComponent<UIInput>().text = iText; }
 
 	static bool Shown(string iPath) { GameObject aObj = GameObject.Find(cAnchor + iPath); return aObj != null && aObj.activeInHierarchy; }
-
-	static string Message()
-	{
-		if (!MInfoBox.Self.gameObject.activeSelf) return null;
-		string aText = GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text;
-		Tap("SystemFrame/OkBtn");
-		return aText;
-	}
-
-	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
 
 	/// <summary>
 	/// Title, Switch account, New or Old, then the game's own account with the account and password typed.

@@ -55,14 +55,14 @@ public class NetTests
 
 			byte[] aReply = GameServer.Frame(7, 3, new byte[] { 0x21, 0x43 });
 			aStream.Write(aReply, 0, 4);
-			GameFixture.RunUntil(() => false);
+			GameFixture.RunUntil(() => false, 500);
 			Assert.Equal(0, aCalls);
 			aStream.Write(aReply, 4, aReply.Length - 4);
 			Assert.True(GameFixture.RunUntil(() => aCalls == 1));
 			Assert.Equal(0x4321, aValue);
 
 			aStream.Write(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, 0, 8);
-			GameFixture.RunUntil(() => false);
+			GameFixture.RunUntil(() => false, 500);
 			aStream.Write(aReply, 0, aReply.Length);
 			Assert.True(GameFixture.RunUntil(() => aCalls == 2));
 		}

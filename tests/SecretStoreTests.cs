@@ -1,6 +1,7 @@
 using Server;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class SecretStoreTests
@@ -11,19 +12,9 @@ public class SecretStoreTests
 
 	static void Tap(string iPath) { GameFixture.Tap(GameObject.Find(cAnchor + iPath)); }
 
-	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
-
 	static string Price(string iBtn) { return GameObject.Find(cAnchor + "SecretStore/" + iBtn + "/Price").GetComponent<TextMesh>().text; }
 
 	// The reply's message once it shows, which is then closed.
-	static string Message()
-	{
-		Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
-		string aText = GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text;
-		Tap("SystemFrame/OkBtn");
-		return aText;
-	}
-
 	static uint ServerDiamond(GameServer iServer) { lock (iServer.mPlayers) return iServer.mPlayers["1u"].KeepData.Diamond; }
 
 	[Fact]

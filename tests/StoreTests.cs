@@ -1,6 +1,7 @@
 using Server;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class StoreTests
@@ -20,19 +21,6 @@ public class StoreTests
 		GMsgCommon.Send_GetPlayerData_Msg((ushort)ePlayerDataKind.Player);
 		Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ManID != 0));
 	}
-
-	/// <summary>
-	/// The text of the message box shown, which is then closed; null when none is up.
-	/// </summary>
-	static string Message()
-	{
-		if (!MInfoBox.Self.gameObject.activeSelf) return null;
-		string aText = GameObject.Find("UIRoot/Camera/Anchor/SystemFrame/Content").GetComponent<TextMesh>().text;
-		GameFixture.Tap(GameObject.Find("UIRoot/Camera/Anchor/SystemFrame/OkBtn"));
-		return aText;
-	}
-
-	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
 
 	[Fact]
 	public void EnergyBoughtWithDiamondsUntilTheDailyLimit()

@@ -3,6 +3,7 @@ using System.Collections;
 using Server;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class WarConfirmTests
@@ -11,8 +12,6 @@ public class WarConfirmTests
 
 	public WarConfirmTests(GameFixture iGame) { }
 
-	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
-
 	static void Tap(string iPath) { GameFixture.Tap(GameObject.Find(cConfirm + iPath)); }
 
 	static string Label(string iPath) { return GameObject.Find(cConfirm + iPath).GetComponent<TextMesh>().text; }
@@ -20,14 +19,6 @@ public class WarConfirmTests
 	/// <summary>
 	/// The message box's text once it is up, closed with its OK button.
 	/// </summary>
-	static string Message()
-	{
-		Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
-		string aText = GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text;
-		GameFixture.Tap(GameObject.Find(cAnchor + "SystemFrame/OkBtn"));
-		return aText;
-	}
-
 	/// <summary>
 	/// The lord (soldier 1) leads team 0; Shadow General (soldier 2, 1004 at level 50 with 10 bonus points, so
 	/// his leader skill is awakened) leads team 1. The tutorial is done, the main story reached 10003, stage
