@@ -15,6 +15,11 @@ using UnityEngine;
 /// then for a battle the stage and its waves (TMissonResultType, JSON), for a sweep each round's result
 /// (TMissonResultSave[], JSON: money, experience and the soldiers won) and the cooldown it starts (word,
 /// seconds); or 2 and the reason (byte: 1 not enough energy, 2 the stage's plays are used up).
+/// WarFight (4, 7) has the server resolve a wave of the battle (the board is not part of the project): the stage
+/// (int), the wave (byte, from 0) and the team's fight power (int); reply 1, the outcome (byte: 1 won, 2 the team
+/// fell) and the combos made (byte).
+/// WarEnd (4, 8) ends the battle: the stage (int) and whether it was won (byte, 1 = won); reply 1. A won stage
+/// advances the progress as TFileWar.Clearance (a siege stage, SpecilClearance) says, on both sides.
 /// </summary>
 public static class GMsgWar
 {
@@ -25,6 +30,11 @@ public static class GMsgWar
 	public const byte cIntoYYWar = 4;
 	public const byte cIntoLubuWar = 5;
 	public const byte cIntoNormalWarAuto = 6;
+	public const byte cWarFight = 7;
+	public const byte cWarEnd = 8;
+
+	// Outcomes of a wave (WarFight's reply; mWaveResult 0 = waiting for it).
+	public const byte cWaveWon = 1, cWaveLost = 2;
 
 	// Refusals of the stage entries.
 	public const byte cNoEnergy = 1, cNoPlay = 2;
@@ -37,6 +47,10 @@ public static class GMsgWar
 	public static string mRightName;
 	public static TMissonResultType mData;
 	public static bool mIsLubuWar;
+	// The last wave's outcome and combos, and whether the battle end was answered.
+	public static byte mWaveResult;
+	public static int mWaveCombo;
+	public static bool mWarEnded;
 
 	/// <summary>
 	/// Asks to enter the siege stage iNPID; iAutoWithFriend asks for the automatic siege with the ally, which
@@ -148,5 +162,51 @@ public static class GMsgWar
 		int i = 0;
 		while (!aUI.Find("Team" + i).gameObject.activeSelf) i++;
 		return i;
+	}
+
+	public static void Send_WarFight_Msg(int iWarID, byte iWave, int iFightPower)
+	{
+		GSocket.Clear();
+		TPacket.PushInt(iWarID);
+		TPacket.PushByte(iWave);
+		TPacket.PushInt(iFightPower);
+		GSocket.SendMsg(cMsgNo, cWarFight);
+	}
+
+	/// <summary>
+	/// A wave's outcome and combos, which the battle (Puzzle) waits for.
+	/// </summary>
+	public static void Rec_WarFight_Msg(ref TNetMsg iMsg)
+	{
+		iMsg.GetMsgToByte();
+		byte aResult = iMsg.GetMsgToByte();
+		mWaveCombo = iMsg.GetMsgToByte();
+		mWaveResult = aResult;
+	}
+
+	public static void Send_WarEnd_Msg(int iWarID, bool iWin)
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		TPacket.PushInt(iWarID);
+		TPacket.PushByte((byte)(iWin ? 1 : 0));
+		GSocket.SendMsg(cMsgNo, cWarEnd);
+	}
+
+	/// <summary>
+	/// The battle end was taken: a won stage advances the progress (a siege stage along the push maps).
+	/// </summary>
+	public static void Rec_WarEnd_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		iMsg.GetMsgToByte();
+		if (Puzzle.Self != null && Puzzle.Self.mIsWin)
+		{
+			if (MMapChanSys.Self.mMode == ePuzzleMode.SiegePvE)
+				TFileWar.Self.SpecilClearance();
+			else
+				TFileWar.Self.Clearance();
+		}
+		mWarEnded = true;
 	}
 }

@@ -89,6 +89,7 @@ public class MBossAnimation : MonoBehaviour
 
 
         yield return StartCoroutine( Play() );
+        Time.timeScale = 1;
     }
 	
 	private IEnumerator BuildUI()
@@ -241,8 +242,8 @@ public class MBossAnimation : MonoBehaviour
 	
 	private void SkipEvent()
 	{	
-		// Time.timeScale is global and affects every scaled timer and animation. This class never
-		// sets it back.
+		// Time.timeScale is global and affects every scaled timer and animation. Build sets it
+		// back when the cut-in ends.
 		Time.timeScale = 3;
 	}
 }

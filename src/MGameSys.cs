@@ -18,6 +18,7 @@ public class MGameSys : MonoBehaviour
 	public int mMemoryLevel = 1;
 	public bool IsFacebookAccount;
 	public TTimeEvent mTimeEvent = new TTimeEvent();
+	public MMusic mMusic;
 
 	public static Coroutine DoStartCoroutine(IEnumerator iRoutine)
 	{
@@ -55,6 +56,7 @@ public class MGameSys : MonoBehaviour
 
 		new GameObject().AddComponent<MMessageBox>();
 		gameObject.AddComponent<MMapChanSys>().mScene = EScene.Login;
+		mMusic = gameObject.AddComponent<MMusic>();
 
 		GSocket.Initialization();
 		GSocket.sOnConnect = GSocket.HandleAfterLink;
@@ -95,6 +97,8 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoYYWar, GMsgWar.Rec_IntoWar_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoLubuWar, GMsgWar.Rec_IntoWar_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoNormalWarAuto, GMsgWar.Rec_IntoWar_Msg);
+		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cWarFight, GMsgWar.Rec_WarFight_Msg);
+		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cWarEnd, GMsgWar.Rec_WarEnd_Msg);
 		GSocket.AddMsgProcs(GMsgGiftBouns.cMsgNo, GMsgGiftBouns.cActivityGift, GMsgGiftBouns.Rec_ActivityGift_Msg);
 		GSocket.AddMsgProcs(GMsgGiftBouns.cMsgNo, GMsgGiftBouns.cEvaluate, GMsgGiftBouns.Rec_Evaluate_Msg);
 		GSocket.AddMsgProcs(GMsgLobby.cMsgNo, GMsgLobby.cEnterMap, GMsgLobby.Rec_EnterMap_Msg);

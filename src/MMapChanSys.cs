@@ -62,4 +62,16 @@ public class MMapChanSys : MonoBehaviour
 		gameObject.AddChild(new GameObject("Puzzle").AddComponent<Puzzle>().gameObject);
 		mScene = EScene.Game;
 	}
+
+	/// <summary>
+	/// Leaves the battle for the lobby: the battle scene goes and the main menu comes again.
+	/// </summary>
+	public IEnumerator ToLobby()
+	{
+		mScene = EScene.ToLobby;
+		if (Puzzle.Self != null)
+			Destroy(Puzzle.Self.gameObject);
+		yield return StartCoroutine(TMainUIManger.Init());
+		mScene = EScene.Lobby;
+	}
 }

@@ -398,6 +398,8 @@ public class MPlotPlayer : MonoBehaviour
             aPID = TFileWar.Self.FindWar(TFileWar.sNowWarID).PID;
         else if (TFileWar.sNowWarID >= 30000 && TFileWar.sNowWarID < 40000)
             aPID = TFileYYWar.Self.FindWar(TFileWar.sNowWarID).PID;
+        else if (GManData.mPlayer.NFID == TFileWar.sNowWarID)
+            aPID = TFileWar.Self.FindWar(TFileWar.sNowWarID).PID;
 
         yield return StartCoroutine(TPlotFile.Init(aPID));
         mNowPlot = TPlotFile.Self.GetPlot();

@@ -45,4 +45,9 @@ public static class PuzzleConst
 	/// Lowest player level for the automatic stage push.
 	/// </summary>
 	public const int LvAutoSinglePvE = 20;
+
+	/// <summary>
+	/// Most combos the combo counter (TotalCombo) shows.
+	/// </summary>
+	public const int MaxCombo = 99;
 }

@@ -123,6 +123,15 @@ public class SangoAvatar : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Seconds clip iAnim lasts at its speed.
+	/// </summary>
+	public float GetAnimTime(eSangoAnim iAnim)
+	{
+		AnimationState aState = oRole.animation[GetAnimStr(iAnim)];
+		return aState.length / aState.speed;
+	}
+
+	/// <summary>
 	/// The name of iAnim's clip on the model.
 	/// </summary>
 	public string GetAnimStr(eSangoAnim iAnim)

@@ -57,6 +57,7 @@ namespace Server
 			Receipt.Add(this);
 			PayWeb.Add(this);
 			War.Add(this);
+			Battle.Add(this);
 			Gacha.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();

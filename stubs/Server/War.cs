@@ -145,7 +145,7 @@ namespace Server
 		/// <summary>
 		/// A table of Bundles/iName/iName.xml (an XmlSerializer array of the client's row struct) by its key.
 		/// </summary>
-		static Dictionary<int, T> Table<T>(string iName, Func<T, int> iKey)
+		internal static Dictionary<int, T> Table<T>(string iName, Func<T, int> iKey)
 		{
 			var aTable = new Dictionary<int, T>();
 			using (var aFile = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "Bundles", iName, iName + ".xml")))
