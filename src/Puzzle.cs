@@ -136,9 +136,11 @@ public class Puzzle : MonoBehaviour
 					yield return StartCoroutine(mCombo.SetComboHint(GMsgWar.mWaveCombo));
 					break;
 				}
+				// Revived, the team fights the wave again; else the battle is lost.
 				yield return StartCoroutine(AskRevive());
-				if (mIsDead)
-					mIsWin = false;
+				mIsWin = !mIsDead;
+				if (!mIsWin)
+					break;
 			}
 		}
 		yield return StartCoroutine(MBattleStage.Free());
