@@ -48,7 +48,7 @@ public class Puzzle : MonoBehaviour
 	public bool mIsWin;
 
 	private bool mIsDead;
-	private bool mReviveAnswered, mIsReviving;
+	private bool mReviveAnswered, mIsReviving, mIsAsking;
 
 	void Awake()
 	{
@@ -169,10 +169,12 @@ public class Puzzle : MonoBehaviour
 	private IEnumerator AskRevive()
 	{
 		mReviveAnswered = false;
+		mIsAsking = true;
 		MInfoBox.Self.ShowBox(new TInfoBoxData(eBoxType.TwoBtn, TUITextManager.Self.GetUIText(cReviveBtnTextID),
 			TUITextManager.Self.GetUIText(cGiveUpBtnTextID), string.Empty, TUITextManager.Self.GetUIText(cReviveTextID),
 			new TOnEvent(Revive), new TOnEvent(GiveUp), true, true, true));
 		while (!mReviveAnswered) yield return null;
+		mIsAsking = false;
 		// The revive's reply stands the team up, or shows why it cannot; that box is closed before the battle goes on.
 		while (mIsReviving && mIsDead && !MInfoBox.Self.gameObject.activeSelf) yield return null;
 		while (MInfoBox.Self.gameObject.activeSelf) yield return null;
@@ -227,6 +229,8 @@ public class Puzzle : MonoBehaviour
 		MGameSys.DoStartCoroutine(MClearMission.Free());
 		MGameSys.DoStartCoroutine(MGameOverAnim.Free());
 		if (mUI != null) Destroy(mUI);
+		// A revive prompt still up goes with the battle.
+		if (mIsAsking) MInfoBox.Self.gameObject.SetActive(false);
 	}
 
 	/// <summary>
