@@ -74,4 +74,9 @@ public static class PuzzleConst
 	/// Whether the lobby shows the server's weather (TParticleMgr), from the setting WeatherOpen.
 	/// </summary>
 	public static bool IsWeatherOpen = CSystem.Setting("WeatherOpen") == "true";
+
+	/// <summary>
+	/// Most combos the combo counter (TotalCombo) shows.
+	/// </summary>
+	public const int MaxCombo = 99;
 }

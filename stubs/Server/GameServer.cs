@@ -63,6 +63,7 @@ namespace Server
 			Receipt.Add(this);
 			PayWeb.Add(this);
 			War.Add(this);
+			Battle.Add(this);
 			Gacha.Add(this);
 			Friends.Add(this);
 			Guild.Add(this);
