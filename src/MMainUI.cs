@@ -6,7 +6,7 @@ using UnityEngine;
 /// popups, the mask laid over the menu while the award page is up, the PVP button and the words of the menu
 /// buttons, and the prompts shown when the soldier or equipment store is full.
 /// The menu buttons open the lobby's screens (StoreBtn the store hub, PVPBtn the PVP screen, KachaBtn the gacha
-/// lobby, STABtn the energy items, SoldierBtn the soldier menu: SoldierMenu/SoldierListBtn, ToolListBtn, SoulListBtn and ToolUpgradeBtn) and
+/// lobby, STABtn the energy items, SoldierBtn the soldier menu: SoldierMenu/SoldierListBtn, ToolListBtn, SoulListBtn, ToolUpgradeBtn and PVPTeamBuildBtn) and
 /// are hidden while a screen is up; its back button brings them back (ToGame). WarBtn opens the battle-kind menu.
 /// </summary>
 public class MMainUI : MBaseUI
@@ -71,6 +71,7 @@ public class MMainUI : MBaseUI
 		SetBtn("SoldierMenu/ToolListBtn", "ToolListBtnEvent");
 		SetBtn("SoldierMenu/SoulListBtn", "SoulListBtnEvent");
 		SetBtn("SoldierMenu/ToolUpgradeBtn", "ToolUpgradeBtnEvent");
+		SetBtn("SoldierMenu/PVPTeamBuildBtn", "PVPTeamBuildBtnEvent");
 		mSoldierMenu = FindChild("SoldierMenu").gameObject;
 		mSoldierMenu.SetActive(false);
 	}
@@ -189,6 +190,16 @@ public class MMainUI : MBaseUI
 		{
 			mSoldierMenu.SetActive(false);
 			TToolUpgradeManager.Self.mUI.SoldierMenuToToolUpgrade();
+		}));
+	}
+
+	private void PVPTeamBuildBtnEvent()
+	{
+		MGameSys.DoStartCoroutine(OpenScreen(TPVPTeamBuildManager.Init(), () =>
+		{
+			mSoldierMenu.SetActive(false);
+			TPVPTeamBuildManager.Self.mUI.gameObject.SetActive(true);
+			TPVPTeamBuildManager.Self.mUI.SoldierMenuToPVPTeamBuild();
 		}));
 	}
 

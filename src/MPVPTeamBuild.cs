@@ -1496,9 +1496,14 @@ public class MPVPTeamBuild : MBaseUI
     void ChangeToMonster()
     {
         // A negative mItemIdx means the list returned with no monster, so the selected slot is
-        // emptied.
+        // emptied; an attack team's leader slot (0) is kept.
         if (mItemIdx < 0)
         {
+            if (mState == ePVPTeam.PVPTeam && mSelectIdx == 0)
+            {
+                SoldierListToPVPTeamBuild();
+                return;
+            }
             if (mState == ePVPTeam.PVPTeam)
             {
                 mTempPVPTeamAy[mNowShowTeamIdx].DataAy[mSelectIdx] = 0;
@@ -1586,9 +1591,8 @@ public class MPVPTeamBuild : MBaseUI
     /// </summary>
     public void ChangeDBTeamData()
     {
-        // This stores a reference to the same array, not a copy, so later in-place edits to
-        // DBattleTeam also show through mTempDBTeam.
-        mTempDBTeam = GManData.mPlayer.DBattleTeam;
+        // A copy, kept for ResetDBTeamData's roll back.
+        mTempDBTeam = (ushort[])GManData.mPlayer.DBattleTeam.Clone();
     }
 
     /// <summary>
@@ -1621,11 +1625,10 @@ public class MPVPTeamBuild : MBaseUI
                     break;
                 }
             }
-            // After this assignment the temporary teams share the player arrays. Edits made later
-            // write straight into player data until Init builds new copies.
-            mTempPVPTeamAy[0].DataAy = GManData.mPlayer.PvPTeam;
-            mTempPVPTeamAy[1].DataAy = GManData.mPlayer.PvPTeam2;
-            mTempPVPTeamAy[2].DataAy = GManData.mPlayer.PvPTeam3;
+            // The temporary teams become copies of the player arrays again.
+            mTempPVPTeamAy[0].DataAy = (ushort[])GManData.mPlayer.PvPTeam.Clone();
+            mTempPVPTeamAy[1].DataAy = (ushort[])GManData.mPlayer.PvPTeam2.Clone();
+            mTempPVPTeamAy[2].DataAy = (ushort[])GManData.mPlayer.PvPTeam3.Clone();
         }
     }
 
@@ -1639,7 +1642,7 @@ public class MPVPTeamBuild : MBaseUI
     /// </summary>
     public void ResetDBTeamData()
     {
-        GManData.mPlayer.DBattleTeam = mTempDBTeam;
+        GManData.mPlayer.DBattleTeam = (ushort[])mTempDBTeam.Clone();
     }
 
     /// <summary>

@@ -68,6 +68,7 @@ namespace Server
 			Guild.Add(this);
 			Downloads.Add(this);
 			Soldiers.Add(this);
+			PVP.Add(this);
 			new Thread(Accept) { IsBackground = true }.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
