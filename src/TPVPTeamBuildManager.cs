@@ -14,6 +14,7 @@ public class TPVPTeamBuildManager
 		if (Self != null) yield break;
 
 		Self = new TPVPTeamBuildManager();
+		yield return MGameSys.Self.StartCoroutine(TSoldierPicManager.Init());
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.PVPTeamBuild_2, Self.FinishData));
 	}
 

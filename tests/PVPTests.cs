@@ -116,4 +116,32 @@ public class PVPTests
 			Leave();
 		}
 	}
+
+	[Fact]
+	public void TheGuildBossTeamIsEditedAndTheScreenGoesBackToTheBoss()
+	{
+		using (var aServer = new GameServer())
+		{
+			OpenTeamBuild(aServer);
+			TMainUIManger.Self.mUI.ToLobby();
+			// The guild's boss entry (the guild's chairman): the boss map and its screen.
+			GManData.GuildData.Member = new[] { new TMemberType { mManID = (int)GManData.mPlayer.ManID, mPost = 1 } };
+			GMsgPVP.Send_GuildBoss_Msg(2);
+			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self != null && MGuildBossUI.Self.gameObject.activeSelf));
+			PlayerLoop.Run(0.5f);
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("TeamBuildBth").gameObject);
+			Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TPVPTeamBuildManager.Self.mUI));
+			PlayerLoop.Run(0.5f);
+			MPVPTeamBuild aUI = TPVPTeamBuildManager.Self.mUI;
+			PickTeam(aUI, 0, 1);
+			Back();
+			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam[1] == 2));
+			Assert.False(aUI.gameObject.activeSelf);
+			Assert.True(MGuildBossUI.Self.gameObject.activeSelf);
+			GSocket.Disconnect();
+			MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
+			GameFixture.BackToLogin();
+			GManData.GuildData = default(TGangDataType);
+		}
+	}
 }

@@ -1,11 +1,45 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
-// player's record.
+// player's record, and the guild boss (GMsgPVP.GuildBoss), one boss for all players of the server.
+using System.Collections.Generic;
+
 namespace Server
 {
 	public static class PVP
 	{
 		// Slots of an attack team and of the defence team.
 		const int cAttackSlots = 5, cDefenceSlots = 10;
+		// The guild boss: its monster (a lord of the monster table), HP, level and weapon, the seconds its fight
+		// lasts, and the damage of one attack for each soldier of the attack team used.
+		const ushort cBossID = 1, cBossWeapon = 0;
+		const uint cBossHP = 100000, cBossSec = 1800, cSoldierDamage = 1000;
+		const byte cBossLV = 30;
+
+		/// <summary>
+		/// The guild boss of a server: its state (TGuildBossTime.eBossStatus), HP and each player's damage.
+		/// </summary>
+		class TBoss
+		{
+			public byte mStatus;
+			public uint mHP = cBossHP;
+			public readonly Dictionary<uint, uint> mDamage = new Dictionary<uint, uint>();
+			public readonly Dictionary<uint, string> mNames = new Dictionary<uint, string>();
+			public readonly List<uint> mOnMap = new List<uint>();
+
+			// The state part of the replies (see GMsgPVP), for iPlayer.
+			public TReply State(TReply iReply, TBaseType iPlayer)
+			{
+				var aRank = new List<uint>(mDamage.Keys);
+				aRank.Sort((a, b) => mDamage[b].CompareTo(mDamage[a]));
+				var aTop = new List<MGuildBossUI.TInjureRankData>();
+				for (int i = 0; i < aRank.Count && i < 5; i++)
+					aTop.Add(new MGuildBossUI.TInjureRankData(i + 1, mNames[aRank[i]], mDamage[aRank[i]]));
+				uint aOwn;
+				mDamage.TryGetValue(iPlayer.ManID, out aOwn);
+				return iReply.Byte(mStatus).DWord(mStatus == 1 ? cBossSec : 0).Word(cBossID).DWord(mHP).DWord(cBossHP)
+					.Byte(cBossLV).Word(cBossWeapon).Byte((byte)(aRank.IndexOf(iPlayer.ManID) + 1)).DWord(aOwn)
+					.Json(aTop.ToArray()).Json(mOnMap.ToArray());
+			}
+		}
 
 		public static void Add(GameServer iServer)
 		{
@@ -47,6 +81,50 @@ namespace Server
 				aPlayer.PvPTeamIDX = aIdx;
 				iServer.Save(iSession, aPlayer);
 				return new TReply().Byte(1).Byte(aIdx).ToArray();
+			});
+
+			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave, 4 replay and
+			// 8 screen shown (the state again), 7 start (the client offers it to the chairman, post 1; the boss's HP is
+			// full again), 1 attack (while the boss fights: each soldier of the player's attack team hits cSoldierDamage;
+			// at HP 0 the fight ends). Replies: see GMsgPVP.
+			TBoss aBoss = new TBoss();
+			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, (iSession, iBody) =>
+			{
+				byte aKind = iBody.ReadByte();
+				TBaseType aPlayer = iServer.Player(iSession);
+				TReply aReply = new TReply().Byte(aKind);
+				lock (aBoss)
+				{
+					aBoss.mNames[aPlayer.ManID] = (string)aPlayer.Name;
+					switch (aKind)
+					{
+						case 1:
+							if (aBoss.mStatus != 1 || aBoss.mHP == 0) return aReply.Byte(0).ToArray();
+							ushort[] aTeam = aPlayer.PvPTeamIDX == 1 ? aPlayer.PvPTeam2 : aPlayer.PvPTeamIDX == 2 ? aPlayer.PvPTeam3 : aPlayer.PvPTeam;
+							uint aHit = 0;
+							foreach (ushort aSlot in aTeam ?? new ushort[0])
+								if (aSlot != 0) aHit += cSoldierDamage;
+							aHit = System.Math.Min(aHit, aBoss.mHP);
+							aBoss.mHP -= aHit;
+							uint aSum;
+							aBoss.mDamage.TryGetValue(aPlayer.ManID, out aSum);
+							aBoss.mDamage[aPlayer.ManID] = aSum + aHit;
+							if (aBoss.mHP == 0) aBoss.mStatus = 2;
+							return aBoss.State(aReply.Byte(1).DWord(aHit), aPlayer).ToArray();
+						case 3:
+							aBoss.mOnMap.Remove(aPlayer.ManID);
+							return aReply.ToArray();
+						case 7:
+							aBoss.mStatus = 1;
+							aBoss.mHP = cBossHP;
+							aBoss.mDamage.Clear();
+							break;
+						case 2:
+							if (!aBoss.mOnMap.Contains(aPlayer.ManID)) aBoss.mOnMap.Add(aPlayer.ManID);
+							break;
+					}
+					return aBoss.State(aReply, aPlayer).ToArray();
+				}
 			});
 		}
 	}
