@@ -5,7 +5,7 @@ using UnityEngine;
 /// the screens that start a fight set them. mData is the coming battle's stage and monster waves; mIsLubuWar is
 /// set by the battle-kind menu when the stages shown are the boss (Lubu) war's.
 /// IntoSiegeWar (4, 1) enters the siege stage: the request carries the stage (word, NPID) and the automatic
-/// siege with the ally flag (byte, 1 = on).
+/// siege with the ally flag (byte, 1 = on); its reply (Rec_IntoSiegeWar_Msg) is Rec_IntoWar_Msg's for a battle.
 /// QuickRaid (4, 2) raids the current siege stage at once: the request has no body.
 /// IntoNormalWar (4, 3), IntoYYWar (4, 4) and IntoLubuWar (4, 5) enter a stage of the normal war table, the hero
 /// (YY) table and the boss war: the request carries the stage (int) and the sweep flag (byte, 1 = clear it at
@@ -50,6 +50,27 @@ public static class GMsgWar
 		TPacket.PushWord(iNPID);
 		TPacket.PushByte((byte)(iAutoWithFriend ? 1 : 0));
 		GSocket.SendMsg(cMsgNo, cIntoSiegeWar);
+	}
+
+	/// <summary>
+	/// The siege stage's battle (the layout of Rec_IntoWar_Msg's battle): the team screen that sent it (the ally
+	/// select's) closes, then the battle begins; a refusal is told.
+	/// </summary>
+	public static void Rec_IntoSiegeWar_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		if (iMsg.GetMsgToByte() != 1)
+		{
+			byte aReason = iMsg.GetMsgToByte();
+			MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(aReason == cNoEnergy ? cNoEnergyTextID : cNoPlayTextID), TUITextManager.Self.GetUIText(cNoticeTextID));
+			return;
+		}
+		iMsg.GetMsgToByte();
+		GManData.mPlayer.Energy = iMsg.GetMsgToWord();
+		mData = iMsg.GetMsgToJsonType<TMissonResultType>(true);
+		if (TPVPTeamBuildManager.Self != null && TMainUIManger.Self.mUI.mNowUI == TPVPTeamBuildManager.Self.mUI)
+			TPVPTeamBuildManager.Self.mUI.ToGameProcess();
+		MGameSys.DoStartCoroutine(MMapChanSys.Self.ToGame());
 	}
 
 	public static void Send_QuickRaid_Msg()

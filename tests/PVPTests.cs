@@ -36,8 +36,9 @@ public class PVPTests
 	static MPVPTeamBuild ReopenTeamBuild()
 	{
 		Tap(cMenu + "SoldierMenu/PVPTeamBuildBtn");
-		Assert.True(GameFixture.RunUntil(() => TPVPTeamBuildManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPVPTeamBuildManager.Self.mUI));
-		PlayerLoop.Run(0.5f);
+		Assert.True(GameFixture.RunUntil(() => TPVPTeamBuildManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPVPTeamBuildManager.Self.mUI
+			&& GameObject.Find(cMenu + "Title")?.GetComponent<TextMesh>().text == TUITextManager.Self.GetUIText(10230)));
+		PlayerLoop.Run(0.3f);
 		return TPVPTeamBuildManager.Self.mUI;
 	}
 
@@ -103,8 +104,8 @@ public class PVPTests
 		using (var aServer = new GameServer())
 		{
 			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
-			// Soldier 6 is not in the store: refused, the team screen rolls the team back.
-			PickTeam(aUI, 5);
+			// The lord twice: refused, the team screen rolls the team back.
+			PickTeam(aUI, 0, 0);
 			Back();
 			PlayerLoop.Run(0.5f);
 			Assert.Equal(new ushort[] { 1, 0, 0, 0, 0 }, GManData.mPlayer.PvPTeam);
@@ -140,8 +141,103 @@ public class PVPTests
 			Assert.True(MGuildBossUI.Self.gameObject.activeSelf);
 			GSocket.Disconnect();
 			MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
+			MGameSys.Self.StartCoroutine(TGuildBossManager.Free());
 			GameFixture.BackToLogin();
 			GManData.GuildData = default(TGangDataType);
+		}
+	}
+
+	// The ally select's entry (its screen is not in the build): siege stage 40001, ally 0 chosen with the lord
+	// in front.
+	static MPVPTeamBuild OpenSiege(GameServer iServer, int iAllies)
+	{
+		OpenTeamBuild(iServer);
+		TMainUIManger.Self.mUI.ToLobby();
+		MMapChanSys.Self.mMode = ePuzzleMode.SiegePvE;
+		GManData.mPlayer.NPID = 40001;
+		MFriendSelect.sPVPShowData.Clear();
+		for (int i = 0; i < iAllies; i++)
+		{
+			var aAlly = new TFriendPVPTeamInfoData(true);
+			aAlly.FMonsterAy[0] = new TFMonsterData(1004, 30, 0, 0, 0, 0, 4, 3, 3);
+			MFriendSelect.sPVPShowData.Add(aAlly);
+		}
+		MFriendSelect.sFriendSelectedIdx = iAllies - 1;
+		MPVPTeamBuild aUI = TPVPTeamBuildManager.Self.mUI;
+		aUI.gameObject.SetActive(true);
+		aUI.FriendSelectToPVPTeamBuild();
+		Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == aUI && aUI.FindChild("mStartAutoWarBtn").gameObject.activeSelf));
+		return aUI;
+	}
+
+	static void LeaveSiege()
+	{
+		if (Puzzle.Self != null) UnityEngine.Object.Destroy(Puzzle.Self.gameObject);
+		MMapChanSys.Self.mMode = ePuzzleMode.Normal;
+		MFriendSelect.sFriendSelectedIdx = -1;
+		MFriendSelect.sPVPShowData.Clear();
+		MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
+		GSocket.Disconnect();
+		GameFixture.BackToLogin();
+	}
+
+	[Fact]
+	public void ASiegeWithAnAllyStartsTheStagesBattle()
+	{
+		using (var aServer = new GameServer())
+		{
+			MPVPTeamBuild aUI = OpenSiege(aServer, 1);
+			GameFixture.Tap(aUI.FindChild("OkBtn").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
+			Assert.False(PuzzleConst.SiegePvEAuto);
+			Assert.Equal(40001, GMsgWar.mData.ID);
+			Assert.Equal(6001, GMsgWar.mData.DataAy[0].DataAy[0].ID);
+			Assert.Equal(1004, GMsgWar.mData.DataAy[2].DataAy[0].ID);
+			LeaveSiege();
+		}
+	}
+
+	[Fact]
+	public void TheAutoSiegeNeedsAPassedStageAndThreeDiamondsAWaveAndTheAutoPushALevel()
+	{
+		using (var aServer = new GameServer())
+		{
+			MPVPTeamBuild aUI = OpenSiege(aServer, 1);
+			GameObject aAuto = aUI.FindChild("mStartAutoWarBtn").gameObject;
+			GManData.mPlayer.NPID2 = 40001;
+			GameFixture.Tap(aAuto);
+			Assert.Equal(TUITextManager.Self.GetUIText(200438), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			// Stage 40001 has two waves: 6 diamonds.
+			GManData.mPlayer.NPID2 = 40002;
+			GManData.mPlayer.KeepData.Diamond = 5;
+			GameFixture.Tap(aAuto);
+			Assert.Equal(string.Format(TUITextManager.Self.GetUIText(200437), 6), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			GManData.mPlayer.KeepData.Diamond = 6;
+			GameFixture.Tap(aAuto);
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
+			Assert.True(PuzzleConst.SiegePvEAutoWithFriend);
+			LeaveSiege();
+		}
+	}
+
+	[Fact]
+	public void TheAutoPushWithNoAllyNeedsThePlayersLevel()
+	{
+		using (var aServer = new GameServer())
+		{
+			MPVPTeamBuild aUI = OpenSiege(aServer, 0);
+			GameObject aAuto = aUI.FindChild("mStartAutoWarBtn").gameObject;
+			GManData.mPlayer.LV = (ushort)(PuzzleConst.LvAutoSinglePvE - 1);
+			GameFixture.Tap(aAuto);
+			Assert.True(MInfoBox.Self.gameObject.activeSelf);
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			GManData.mPlayer.LV = (ushort)PuzzleConst.LvAutoSinglePvE;
+			GameFixture.Tap(aAuto);
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
+			Assert.True(PuzzleConst.SiegePvEAuto);
+			LeaveSiege();
 		}
 	}
 }

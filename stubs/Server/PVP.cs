@@ -1,6 +1,10 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
-// player's record, and the guild boss (GMsgPVP.GuildBoss), one boss for all players of the server.
+// player's record, the guild boss (GMsgPVP.GuildBoss), one boss for all players of the server, and the siege
+// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles).
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace Server
 {
@@ -13,6 +17,9 @@ namespace Server
 		const ushort cBossID = 1, cBossWeapon = 0;
 		const uint cBossHP = 100000, cBossSec = 1800, cSoldierDamage = 1000;
 		const byte cBossLV = 30;
+		// The siege stage table, and the waves of a battle and monsters of a wave (as War's).
+		const string cSiegeTable = "SangoGemPushMapWarC";
+		const int cMaxWave = 10, cMaxWaveMonster = 5;
 
 		/// <summary>
 		/// The guild boss of a server: its state (TGuildBossTime.eBossStatus), HP and each player's damage.
@@ -45,8 +52,8 @@ namespace Server
 		{
 			// GMsgSoliderItem.Send_PVPTeamBuild_Msg: byte kind (5, 7, 8 = attack team 1, 2, 3; 6 = defence team),
 			// byte slot count, word each slot (ItemAy index plus one, 0 = empty). The team is saved when its slots
-			// are as many as the team's and name his soldiers (an attack team with its leader slot filled): reply 1,
-			// kind; else 2, kind.
+			// are as many as the team's and name his soldiers, each once (an attack team with its leader slot
+			// filled): reply 1, kind; else 2, kind.
 			iServer.On(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cPVPTeamBuild, (iSession, iBody) =>
 			{
 				byte aKind = iBody.ReadByte();
@@ -58,7 +65,8 @@ namespace Server
 				bool aOk = (aKind == 5 || aKind == 6 || aKind == 7 || aKind == 8) && aTeam.Length == aLength
 					&& (aKind == 6 || aTeam[0] != 0);
 				for (int i = 0; aOk && i < aTeam.Length; i++)
-					aOk = aTeam[i] <= aPlayer.ItemAy.Length && (aTeam[i] == 0 || aPlayer.ItemAy[aTeam[i] - 1].ID != 0);
+					aOk = aTeam[i] <= aPlayer.ItemAy.Length && (aTeam[i] == 0 || aPlayer.ItemAy[aTeam[i] - 1].ID != 0
+						&& System.Array.IndexOf(aTeam, aTeam[i]) == i);
 				if (!aOk) return new TReply().Byte(2).Byte(aKind).ToArray();
 				switch (aKind)
 				{
@@ -125,6 +133,35 @@ namespace Server
 					}
 					return aBoss.State(aReply, aPlayer).ToArray();
 				}
+			});
+
+			// GMsgWar.Send_IntoSiegeWar_Msg: word stage (NPID, a row of SangoGemPushMapWarC), byte automatic siege
+			// with the ally. Reply (Rec_IntoSiegeWar_Msg, the layout of Rec_IntoWar_Msg's battle): 1, 0 rounds,
+			// the energy (word), the stage's waves (JSON TMissonResultType: one wave a foot-soldier group of WAAy
+			// up to its first 0, then the boss); 2, GMsgWar.cNoPlay for a stage not in the table.
+			var aSieges = new Dictionary<int, TFilePushMapWarC>();
+			using (var aFile = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "Bundles", cSiegeTable, cSiegeTable + ".xml")))
+				foreach (TFilePushMapWarC aRow in (TFilePushMapWarC[])new XmlSerializer(typeof(TFilePushMapWarC[])).Deserialize(aFile))
+					aSieges[aRow.ID] = aRow;
+			iServer.On(GMsgWar.cMsgNo, GMsgWar.cIntoSiegeWar, (iSession, iBody) =>
+			{
+				ushort aNPID = iBody.ReadUInt16();
+				iBody.ReadByte();
+				TBaseType aPlayer = iServer.Player(iSession);
+				TFilePushMapWarC aStage;
+				if (!aSieges.TryGetValue(aNPID, out aStage)) return new TReply().Byte(2).Byte(GMsgWar.cNoPlay).ToArray();
+				var aData = new TMissonResultType { ID = aNPID, DataAy = new TMRMonsterType2[cMaxWave] };
+				for (int i = 0; i < cMaxWave; i++)
+					aData.DataAy[i].DataAy = new TMRMonsterType[cMaxWaveMonster];
+				int aWave = 0;
+				for (; aWave < aStage.WAAy.Length && aStage.WAAy[aWave] != 0; aWave++)
+				{
+					aData.DataAy[aWave].MK = 1;
+					aData.DataAy[aWave].DataAy[0].ID = aStage.WAAy[aWave];
+				}
+				aData.DataAy[aWave].MK = 1;
+				aData.DataAy[aWave].DataAy[0].ID = aStage.Boss;
+				return new TReply().Byte(1).Byte(0).Word(aPlayer.Energy).Json(aData).ToArray();
 			});
 		}
 	}
