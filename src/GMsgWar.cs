@@ -6,7 +6,8 @@ using UnityEngine;
 /// set by the battle-kind menu when the stages shown are the boss (Lubu) war's.
 /// IntoSiegeWar (4, 1) enters the siege stage: the request carries the stage (word, NPID) and the automatic
 /// siege with the ally flag (byte, 1 = on); its reply (Rec_IntoSiegeWar_Msg) is Rec_IntoWar_Msg's for a battle.
-/// QuickRaid (4, 2) raids the current siege stage at once: the request has no body.
+/// QuickRaid (4, 2) raids the current siege stage at once: the request has no body; the reply carries 1 and the
+/// result (TMissonResultSave, JSON), or 2 and the reason (byte).
 /// IntoNormalWar (4, 3), IntoYYWar (4, 4) and IntoLubuWar (4, 5) enter a stage of the normal war table, the hero
 /// (YY) table and the boss war: the request carries the stage (int) and the sweep flag (byte, 1 = clear it at
 /// once, one round, instead of a battle). IntoNormalWarAuto (4, 6) sweeps a stage several times: the stage (int)
@@ -78,6 +79,31 @@ public static class GMsgWar
 		TConnectManager.Self.Open();
 		GSocket.Clear();
 		GSocket.SendMsg(cMsgNo, cQuickRaid);
+	}
+
+	/// <summary>
+	/// The quick raid's result: the money, experience and soldiers won are the player's, and a notice tells them
+	/// (the sweep's text, one round); a refusal is told.
+	/// </summary>
+	public static void Rec_QuickRaid_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		if (iMsg.GetMsgToByte() != 1)
+		{
+			iMsg.GetMsgToByte();
+			MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(cNoPlayTextID), TUITextManager.Self.GetUIText(cNoticeTextID));
+			return;
+		}
+		TMissonResultSave aResult = iMsg.GetMsgToJsonType<TMissonResultSave>(true);
+		GManData.AddMoney(aResult.MN);
+		GManData.mPlayer.EXP += (uint)aResult.EXP;
+		foreach (TMissonResultItem aItem in aResult.ITAy)
+		{
+			System.Array.Resize(ref GManData.mPlayer.ItemAy, GManData.mPlayer.ItemAy.Length + 1);
+			GManData.mPlayer.ItemAy[GManData.mPlayer.ItemAy.Length - 1] = new TSaveItem(true) { ID = aItem.ID, Lv = aItem.LV };
+			GManData.mNowItemNum++;
+		}
+		MInfoBox.Self.ShowMessage(string.Format(TUITextManager.Self.GetUIText(cSweepTextID), 1, aResult.MN, aResult.EXP, aResult.ITAy.Length), TUITextManager.Self.GetUIText(cNoticeTextID));
 	}
 
 	public static void Send_IntoNormalWar_Msg(int iWarID, bool iAuto) { SendInto(cIntoNormalWar, iWarID, (byte)(iAuto ? 1 : 0)); }

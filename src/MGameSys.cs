@@ -97,6 +97,7 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangeTeam, GMsgSoliderItem.Rec_ChangeTeam_Msg);
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cItemEquip, GMsgSoliderItem.Rec_ItemEquip_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoSiegeWar, GMsgWar.Rec_IntoSiegeWar_Msg);
+		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cQuickRaid, GMsgWar.Rec_QuickRaid_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoNormalWar, GMsgWar.Rec_IntoWar_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoYYWar, GMsgWar.Rec_IntoWar_Msg);
 		GSocket.AddMsgProcs(GMsgWar.cMsgNo, GMsgWar.cIntoLubuWar, GMsgWar.Rec_IntoWar_Msg);

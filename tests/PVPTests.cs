@@ -155,6 +155,12 @@ public class PVPTests
 		TMainUIManger.Self.mUI.ToLobby();
 		MMapChanSys.Self.mMode = ePuzzleMode.SiegePvE;
 		GManData.mPlayer.NPID = 40001;
+		lock (iServer.mPlayers)
+		{
+			TBaseType aSaved = iServer.mPlayers["1u"];
+			aSaved.NPID = 40001;
+			iServer.mPlayers["1u"] = aSaved;
+		}
 		MFriendSelect.sPVPShowData.Clear();
 		for (int i = 0; i < iAllies; i++)
 		{
@@ -237,6 +243,25 @@ public class PVPTests
 			GameFixture.Tap(aAuto);
 			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
 			Assert.True(PuzzleConst.SiegePvEAuto);
+			LeaveSiege();
+		}
+	}
+
+	[Fact]
+	public void AQuickRaidPaysTheSiegeStagesWavesAtOnce()
+	{
+		using (var aServer = new GameServer())
+		{
+			MPVPTeamBuild aUI = OpenSiege(aServer, 1);
+			int aMoney = GManData.mPlayer.Money;
+			GameFixture.Tap(aUI.FindChild("QuickRaidBtn").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Assert.True(GManData.mPlayer.Money > aMoney);
+			Assert.Equal(Saved(aServer).Money, GManData.mPlayer.Money);
+			Assert.Equal(Saved(aServer).ItemAy.Length, GManData.mPlayer.ItemAy.Length);
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			Assert.Equal(EScene.Lobby, MMapChanSys.Self.mScene);
+			TMainUIManger.Self.mUI.ToLobby();
 			LeaveSiege();
 		}
 	}

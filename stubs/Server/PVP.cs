@@ -1,10 +1,7 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
 // player's record, the guild boss (GMsgPVP.GuildBoss), one boss for all players of the server, and the siege
 // stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles).
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Xml.Serialization;
 
 namespace Server
 {
@@ -139,10 +136,8 @@ namespace Server
 			// with the ally. Reply (Rec_IntoSiegeWar_Msg, the layout of Rec_IntoWar_Msg's battle): 1, 0 rounds,
 			// the energy (word), the stage's waves (JSON TMissonResultType: one wave a foot-soldier group of WAAy
 			// up to its first 0, then the boss); 2, GMsgWar.cNoPlay for a stage not in the table.
-			var aSieges = new Dictionary<int, TFilePushMapWarC>();
-			using (var aFile = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "Bundles", cSiegeTable, cSiegeTable + ".xml")))
-				foreach (TFilePushMapWarC aRow in (TFilePushMapWarC[])new XmlSerializer(typeof(TFilePushMapWarC[])).Deserialize(aFile))
-					aSieges[aRow.ID] = aRow;
+			Dictionary<int, TFilePushMapWarC> aSieges = War.Table<TFilePushMapWarC>(cSiegeTable, x => x.ID);
+			Dictionary<int, TFileDMMonsterDataC> aGroups = War.Table<TFileDMMonsterDataC>("SangoGemDMMonsterC", x => x.ID);
 			iServer.On(GMsgWar.cMsgNo, GMsgWar.cIntoSiegeWar, (iSession, iBody) =>
 			{
 				ushort aNPID = iBody.ReadUInt16();
@@ -162,6 +157,28 @@ namespace Server
 				aData.DataAy[aWave].MK = 1;
 				aData.DataAy[aWave].DataAy[0].ID = aStage.Boss;
 				return new TReply().Byte(1).Byte(0).Word(aPlayer.Energy).Json(aData).ToArray();
+			});
+
+			// GMsgWar.Send_QuickRaid_Msg: no body. The player's siege stage (NPID) is cleared at once: he gets what its
+			// waves' monsters give (War.Reward: money, experience, each group's soldier card). Reply
+			// (Rec_QuickRaid_Msg): 1, the result (JSON TMissonResultSave); 2, GMsgWar.cNoPlay for a stage not in the
+			// table.
+			iServer.On(GMsgWar.cMsgNo, GMsgWar.cQuickRaid, (iSession, iBody) =>
+			{
+				TBaseType aPlayer = iServer.Player(iSession);
+				TFilePushMapWarC aStage;
+				if (!aSieges.TryGetValue(aPlayer.NPID, out aStage)) return new TReply().Byte(2).Byte(GMsgWar.cNoPlay).ToArray();
+				int aWaveNum = System.Array.IndexOf(aStage.WAAy, (ushort)0);
+				TMissonResultSave aResult = War.Reward(aStage.ID, aWaveNum < 0 ? aStage.WAAy.Length : aWaveNum, aStage.WAAy, aGroups);
+				aPlayer.Money += aResult.MN;
+				aPlayer.EXP += (uint)aResult.EXP;
+				foreach (TMissonResultItem aItem in aResult.ITAy)
+				{
+					System.Array.Resize(ref aPlayer.ItemAy, aPlayer.ItemAy.Length + 1);
+					aPlayer.ItemAy[aPlayer.ItemAy.Length - 1] = new TSaveItem(true) { ID = aItem.ID, Lv = aItem.LV };
+				}
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Json(aResult).ToArray();
 			});
 		}
 	}

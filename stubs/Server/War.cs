@@ -123,7 +123,7 @@ namespace Server
 		/// One round of a sweep: the money and experience of the waves' monsters, and each group's soldier card
 		/// (its first monster's IID at level ILV).
 		/// </summary>
-		static TMissonResultSave Reward(int iWarID, int iWaveNum, ushort[] iWaveAy, Dictionary<int, TFileDMMonsterDataC> iGroups)
+		internal static TMissonResultSave Reward(int iWarID, int iWaveNum, ushort[] iWaveAy, Dictionary<int, TFileDMMonsterDataC> iGroups)
 		{
 			var aResult = new TMissonResultSave { WID = iWarID };
 			var aItemAy = new List<TMissonResultItem>();
@@ -145,7 +145,7 @@ namespace Server
 		/// <summary>
 		/// A table of Bundles/iName/iName.xml (an XmlSerializer array of the client's row struct) by its key.
 		/// </summary>
-		static Dictionary<int, T> Table<T>(string iName, Func<T, int> iKey)
+		internal static Dictionary<int, T> Table<T>(string iName, Func<T, int> iKey)
 		{
 			var aTable = new Dictionary<int, T>();
 			using (var aFile = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "Bundles", iName, iName + ".xml")))
