@@ -118,18 +118,51 @@ public class PVPTests
 		}
 	}
 
+	// The guild's boss entry (its screen is not in the build), as the guild's chairman: the boss map and its screen.
+	static void OpenGuildBoss(GameServer iServer)
+	{
+		OpenTeamBuild(iServer);
+		TMainUIManger.Self.mUI.ToLobby();
+		GManData.GuildData.Member = new[] { new TMemberType { mManID = (int)GManData.mPlayer.ManID, mPost = 1 } };
+		GMsgPVP.Send_GuildBoss_Msg(2);
+		Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self != null && MGuildBossUI.Self.gameObject.activeSelf));
+		PlayerLoop.Run(0.5f);
+	}
+
+	static void LeaveGuildBoss()
+	{
+		GSocket.Disconnect();
+		MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
+		MGameSys.Self.StartCoroutine(TGuildBossManager.Free());
+		GameFixture.BackToLogin();
+		GManData.GuildData = default(TGangDataType);
+	}
+
+	[Fact]
+	public void TheChairmanStartsTheGuildBossAndAnAttackHitsItAndRanksThePlayer()
+	{
+		using (var aServer = new GameServer())
+		{
+			OpenGuildBoss(aServer);
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("StartBth").gameObject);
+			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.Start));
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
+			// One soldier in the attack team: 1000 damage.
+			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == 1000));
+			Assert.Equal(99000u, MGuildBossUI.mBossData.HP);
+			Assert.Equal(1, MGuildBossUI.mNowRank);
+			Assert.Equal(1000u, MGuildBossUI.mInjureRankData[0].AtkValue);
+			Assert.False(TGuildBossTime.IsCDTimeZero);
+			LeaveGuildBoss();
+		}
+	}
+
 	[Fact]
 	public void TheGuildBossTeamIsEditedAndTheScreenGoesBackToTheBoss()
 	{
 		using (var aServer = new GameServer())
 		{
-			OpenTeamBuild(aServer);
-			TMainUIManger.Self.mUI.ToLobby();
-			// The guild's boss entry (the guild's chairman): the boss map and its screen.
-			GManData.GuildData.Member = new[] { new TMemberType { mManID = (int)GManData.mPlayer.ManID, mPost = 1 } };
-			GMsgPVP.Send_GuildBoss_Msg(2);
-			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self != null && MGuildBossUI.Self.gameObject.activeSelf));
-			PlayerLoop.Run(0.5f);
+			OpenGuildBoss(aServer);
 			GameFixture.Tap(MGuildBossUI.Self.FindChild("TeamBuildBth").gameObject);
 			Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TPVPTeamBuildManager.Self.mUI));
 			PlayerLoop.Run(0.5f);
@@ -139,11 +172,7 @@ public class PVPTests
 			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam[1] == 2));
 			Assert.False(aUI.gameObject.activeSelf);
 			Assert.True(MGuildBossUI.Self.gameObject.activeSelf);
-			GSocket.Disconnect();
-			MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
-			MGameSys.Self.StartCoroutine(TGuildBossManager.Free());
-			GameFixture.BackToLogin();
-			GManData.GuildData = default(TGangDataType);
+			LeaveGuildBoss();
 		}
 	}
 
