@@ -139,7 +139,7 @@ public class PVPTests
 	}
 
 	[Fact]
-	public void TheChairmanStartsTheGuildBossAndAnAttackHitsItAndRanksThePlayer()
+	public void TheChairmanStartsTheGuildBossAnAttackHitsItAndRanksThePlayerAndTheCooldownIsBought()
 	{
 		using (var aServer = new GameServer())
 		{
@@ -153,6 +153,13 @@ public class PVPTests
 			Assert.Equal(1, MGuildBossUI.mNowRank);
 			Assert.Equal(1000u, MGuildBossUI.mInjureRankData[0].AtkValue);
 			Assert.False(TGuildBossTime.IsCDTimeZero);
+			// During the cooldown an attack is bought (store kind 9: 5 diamonds below VIP 3).
+			uint aDiamond = GManData.mPlayer.KeepData.Diamond;
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
+			if (MInfoBox.Self.gameObject.activeSelf) Tap(cAnchor + "SystemFrame/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == 2000));
+			Assert.Equal(aDiamond - 5, GManData.mPlayer.KeepData.Diamond);
+			Assert.Equal(98000u, MGuildBossUI.mBossData.HP);
 			LeaveGuildBoss();
 		}
 	}
