@@ -301,4 +301,30 @@ public class PVPTests
 			LeaveSiege();
 		}
 	}
+
+	[Fact]
+	public void TheCrossServerPVPScreenShowsTheOtherPlayersAsRivals()
+	{
+		using (var aServer = new GameServer())
+		{
+			TBaseType aRival = Messages.NewPlayer(8);
+			aRival.Name = "Rival8";
+			aRival.LV = 12;
+			lock (aServer.mPlayers) aServer.mPlayers["2u"] = aRival;
+			OpenTeamBuild(aServer);
+			TMainUIManger.Self.mUI.ToLobby();
+			// The PVP screen's cross-server entry (that screen is not in the build).
+			GMsgPVP.Send_CrossServerPVP_Msg(1, 0, false, 0);
+			Assert.True(GameFixture.RunUntil(() => TCrossServerPVPManager.Self?.mUI != null && TCrossServerPVPManager.Self.mUI.FindChild("PlayerChoose/Frame").gameObject.activeSelf));
+			PlayerLoop.Run(0.5f);
+			Assert.True(GMsgPVP.mDSPVPIsOpen);
+			Assert.Equal("Rival8", MCrossServerPVPUI.mRivalDataAy[0].Name);
+			Assert.Equal(string.Empty, MCrossServerPVPUI.mRivalDataAy[1].Name);
+			GSocket.Disconnect();
+			MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
+			MGameSys.Self.StartCoroutine(TCrossServerPVPManager.Free());
+			GMsgPVP.mDSPVPIsOpen = false;
+			GameFixture.BackToLogin();
+		}
+	}
 }

@@ -14,6 +14,9 @@ namespace Server
 		const ushort cBossID = 1, cBossWeapon = 0;
 		const uint cBossHP = 100000, cBossSec = 1800, cSoldierDamage = 1000;
 		const byte cBossLV = 30;
+		// The cross-server rule of the day (MCrossServerPVPUI.GetRuleContent, 101-109) and the rivals shown.
+		const byte cRule = 101;
+		const int cMaxRivals = 5;
 		// The siege stage table, and the waves of a battle and monsters of a wave (as War's).
 		const string cSiegeTable = "SangoGemPushMapWarC";
 		const int cMaxWave = 10, cMaxWaveMonster = 5;
@@ -179,6 +182,31 @@ namespace Server
 				}
 				iServer.Save(iSession, aPlayer);
 				return new TReply().Byte(1).Json(aResult).ToArray();
+			});
+
+			// GMsgPVP.Send_CrossServerPVP_Msg: byte kind, byte rival row, byte fight, byte history row. Kind 1 (enter):
+			// open 1, rule cRule, winnings 0, cool-down 0, the player's DSPVP (JSON), the rivals (JSON TRivalData[]:
+			// the other players, at most cMaxRivals, each with his attack team's leader); kind 2 (leave): the kind
+			// alone. The fight (6), the replay (4) and the ranking are not answered yet.
+			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cCrossServerPVP, (iSession, iBody) =>
+			{
+				byte aKind = iBody.ReadByte();
+				TBaseType aPlayer = iServer.Player(iSession);
+				TReply aReply = new TReply().Byte(aKind);
+				if (aKind != 1) return aReply.ToArray();
+				var aRivals = new List<TRivalData>();
+				lock (iServer.mPlayers)
+					foreach (TBaseType aOther in iServer.mPlayers.Values)
+					{
+						if (aOther.ManID == aPlayer.ManID || aRivals.Count == cMaxRivals) continue;
+						var aRival = new TRivalData { Rank = aOther.DSPVP.PVPOrder, LV = aOther.LV, MainID = aOther.ManID, Name = (string)aOther.Name, GuildName = "" };
+						if (aOther.PvPTeam != null && aOther.PvPTeam[0] != 0) aRival.MData = aOther.ItemAy[aOther.PvPTeam[0] - 1];
+						aRivals.Add(aRival);
+					}
+				// A player who never fought has no combos yet: small, middle and big are 0.
+				TDSPVPType aDSPVP = aPlayer.DSPVP;
+				if (aDSPVP.Combo == null) aDSPVP.Combo = new ushort[3];
+				return aReply.Byte(1).Byte(cRule).Int(0).DWord(0).Json(aDSPVP).Json(aRivals.ToArray()).ToArray();
 			});
 		}
 	}
