@@ -123,7 +123,7 @@ namespace Server
 		/// One round of a sweep: the money and experience of the waves' monsters, and each group's soldier card
 		/// (its first monster's IID at level ILV).
 		/// </summary>
-		static TMissonResultSave Reward(int iWarID, int iWaveNum, ushort[] iWaveAy, Dictionary<int, TFileDMMonsterDataC> iGroups)
+		internal static TMissonResultSave Reward(int iWarID, int iWaveNum, ushort[] iWaveAy, Dictionary<int, TFileDMMonsterDataC> iGroups)
 		{
 			var aResult = new TMissonResultSave { WID = iWarID };
 			var aItemAy = new List<TMissonResultItem>();

@@ -1,0 +1,213 @@
+// Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
+// player's record, the guild boss (GMsgPVP.GuildBoss), one boss for all players of the server, and the siege
+// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles).
+using System.Collections.Generic;
+
+namespace Server
+{
+	public static class PVP
+	{
+		// Slots of an attack team and of the defence team.
+		const int cAttackSlots = 5, cDefenceSlots = 10;
+		// The guild boss: its monster (a lord of the monster table), HP, level and weapon, the seconds its fight
+		// lasts, and the damage of one attack for each soldier of the attack team used.
+		const ushort cBossID = 1, cBossWeapon = 0;
+		const uint cBossHP = 100000, cBossSec = 1800, cSoldierDamage = 1000;
+		const byte cBossLV = 30;
+		// The cross-server rule of the day (MCrossServerPVPUI.GetRuleContent, 101-109) and the rivals shown.
+		const byte cRule = 101;
+		const int cMaxRivals = 5;
+		// The siege stage table, and the waves of a battle and monsters of a wave (as War's).
+		const string cSiegeTable = "SangoGemPushMapWarC";
+		const int cMaxWave = 10, cMaxWaveMonster = 5;
+
+		/// <summary>
+		/// The guild boss of a server: its state (TGuildBossTime.eBossStatus), HP and each player's damage.
+		/// </summary>
+		class TBoss
+		{
+			public byte mStatus;
+			public uint mHP = cBossHP;
+			public readonly Dictionary<uint, uint> mDamage = new Dictionary<uint, uint>();
+			public readonly Dictionary<uint, string> mNames = new Dictionary<uint, string>();
+			public readonly List<uint> mOnMap = new List<uint>();
+
+			// The state part of the replies (see GMsgPVP), for iPlayer.
+			public TReply State(TReply iReply, TBaseType iPlayer)
+			{
+				var aRank = new List<uint>(mDamage.Keys);
+				aRank.Sort((a, b) => mDamage[b].CompareTo(mDamage[a]));
+				var aTop = new List<MGuildBossUI.TInjureRankData>();
+				for (int i = 0; i < aRank.Count && i < 5; i++)
+					aTop.Add(new MGuildBossUI.TInjureRankData(i + 1, mNames[aRank[i]], mDamage[aRank[i]]));
+				uint aOwn;
+				mDamage.TryGetValue(iPlayer.ManID, out aOwn);
+				return iReply.Byte(mStatus).DWord(mStatus == 1 ? cBossSec : 0).Word(cBossID).DWord(mHP).DWord(cBossHP)
+					.Byte(cBossLV).Word(cBossWeapon).Byte((byte)(aRank.IndexOf(iPlayer.ManID) + 1)).DWord(aOwn)
+					.Json(aTop.ToArray()).Json(mOnMap.ToArray());
+			}
+		}
+
+		public static void Add(GameServer iServer)
+		{
+			// GMsgSoliderItem.Send_PVPTeamBuild_Msg: byte kind (5, 7, 8 = attack team 1, 2, 3; 6 = defence team),
+			// byte slot count, word each slot (ItemAy index plus one, 0 = empty). The team is saved when its slots
+			// are as many as the team's and name his soldiers, each once (an attack team with its leader slot
+			// filled): reply 1, kind; else 2, kind.
+			iServer.On(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cPVPTeamBuild, (iSession, iBody) =>
+			{
+				byte aKind = iBody.ReadByte();
+				ushort[] aTeam = new ushort[iBody.ReadByte()];
+				for (int i = 0; i < aTeam.Length; i++)
+					aTeam[i] = iBody.ReadUInt16();
+				TBaseType aPlayer = iServer.Player(iSession);
+				int aLength = aKind == 6 ? cDefenceSlots : cAttackSlots;
+				bool aOk = (aKind == 5 || aKind == 6 || aKind == 7 || aKind == 8) && aTeam.Length == aLength
+					&& (aKind == 6 || aTeam[0] != 0);
+				for (int i = 0; aOk && i < aTeam.Length; i++)
+					aOk = aTeam[i] <= aPlayer.ItemAy.Length && (aTeam[i] == 0 || aPlayer.ItemAy[aTeam[i] - 1].ID != 0
+						&& System.Array.IndexOf(aTeam, aTeam[i]) == i);
+				if (!aOk) return new TReply().Byte(2).Byte(aKind).ToArray();
+				switch (aKind)
+				{
+					case 5: aPlayer.PvPTeam = aTeam; break;
+					case 7: aPlayer.PvPTeam2 = aTeam; break;
+					case 8: aPlayer.PvPTeam3 = aTeam; break;
+					default: aPlayer.DBattleTeam = aTeam; break;
+				}
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Byte(aKind).ToArray();
+			});
+
+			// GMsgSoliderItem.Send_ChangePVPTeam_Msg: byte team (0-2). Reply 1, team (it becomes his attack team,
+			// PvPTeamIDX), or 2, team for another number.
+			iServer.On(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangePVPTeam, (iSession, iBody) =>
+			{
+				byte aIdx = iBody.ReadByte();
+				if (aIdx > 2) return new TReply().Byte(2).Byte(aIdx).ToArray();
+				TBaseType aPlayer = iServer.Player(iSession);
+				aPlayer.PvPTeamIDX = aIdx;
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Byte(aIdx).ToArray();
+			});
+
+			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave, 4 replay and
+			// 8 screen shown (the state again), 7 start (the client offers it to the chairman, post 1; the boss's HP is
+			// full again), 1 attack (while the boss fights: each soldier of the player's attack team hits cSoldierDamage;
+			// at HP 0 the fight ends). Replies: see GMsgPVP.
+			TBoss aBoss = new TBoss();
+			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, (iSession, iBody) =>
+			{
+				byte aKind = iBody.ReadByte();
+				TBaseType aPlayer = iServer.Player(iSession);
+				TReply aReply = new TReply().Byte(aKind);
+				lock (aBoss)
+				{
+					aBoss.mNames[aPlayer.ManID] = (string)aPlayer.Name;
+					switch (aKind)
+					{
+						case 1:
+							if (aBoss.mStatus != 1 || aBoss.mHP == 0) return aReply.Byte(0).ToArray();
+							ushort[] aTeam = aPlayer.PvPTeamIDX == 1 ? aPlayer.PvPTeam2 : aPlayer.PvPTeamIDX == 2 ? aPlayer.PvPTeam3 : aPlayer.PvPTeam;
+							uint aHit = 0;
+							foreach (ushort aSlot in aTeam ?? new ushort[0])
+								if (aSlot != 0) aHit += cSoldierDamage;
+							aHit = System.Math.Min(aHit, aBoss.mHP);
+							aBoss.mHP -= aHit;
+							uint aSum;
+							aBoss.mDamage.TryGetValue(aPlayer.ManID, out aSum);
+							aBoss.mDamage[aPlayer.ManID] = aSum + aHit;
+							if (aBoss.mHP == 0) aBoss.mStatus = 2;
+							return aBoss.State(aReply.Byte(1).DWord(aHit), aPlayer).ToArray();
+						case 3:
+							aBoss.mOnMap.Remove(aPlayer.ManID);
+							return aReply.ToArray();
+						case 7:
+							aBoss.mStatus = 1;
+							aBoss.mHP = cBossHP;
+							aBoss.mDamage.Clear();
+							break;
+						case 2:
+							if (!aBoss.mOnMap.Contains(aPlayer.ManID)) aBoss.mOnMap.Add(aPlayer.ManID);
+							break;
+					}
+					return aBoss.State(aReply, aPlayer).ToArray();
+				}
+			});
+
+			// GMsgWar.Send_IntoSiegeWar_Msg: word stage (NPID, a row of SangoGemPushMapWarC), byte automatic siege
+			// with the ally. Reply (Rec_IntoSiegeWar_Msg, the layout of Rec_IntoWar_Msg's battle): 1, 0 rounds,
+			// the energy (word), the stage's waves (JSON TMissonResultType: one wave a foot-soldier group of WAAy
+			// up to its first 0, then the boss); 2, GMsgWar.cNoPlay for a stage not in the table.
+			Dictionary<int, TFilePushMapWarC> aSieges = War.Table<TFilePushMapWarC>(cSiegeTable, x => x.ID);
+			Dictionary<int, TFileDMMonsterDataC> aGroups = War.Table<TFileDMMonsterDataC>("SangoGemDMMonsterC", x => x.ID);
+			iServer.On(GMsgWar.cMsgNo, GMsgWar.cIntoSiegeWar, (iSession, iBody) =>
+			{
+				ushort aNPID = iBody.ReadUInt16();
+				iBody.ReadByte();
+				TBaseType aPlayer = iServer.Player(iSession);
+				TFilePushMapWarC aStage;
+				if (!aSieges.TryGetValue(aNPID, out aStage)) return new TReply().Byte(2).Byte(GMsgWar.cNoPlay).ToArray();
+				var aData = new TMissonResultType { ID = aNPID, DataAy = new TMRMonsterType2[cMaxWave] };
+				for (int i = 0; i < cMaxWave; i++)
+					aData.DataAy[i].DataAy = new TMRMonsterType[cMaxWaveMonster];
+				int aWave = 0;
+				for (; aWave < aStage.WAAy.Length && aStage.WAAy[aWave] != 0; aWave++)
+				{
+					aData.DataAy[aWave].MK = 1;
+					aData.DataAy[aWave].DataAy[0].ID = aStage.WAAy[aWave];
+				}
+				aData.DataAy[aWave].MK = 1;
+				aData.DataAy[aWave].DataAy[0].ID = aStage.Boss;
+				return new TReply().Byte(1).Byte(0).Word(aPlayer.Energy).Json(aData).ToArray();
+			});
+
+			// GMsgWar.Send_QuickRaid_Msg: no body. The player's siege stage (NPID) is cleared at once: he gets what its
+			// waves' monsters give (War.Reward: money, experience, each group's soldier card). Reply
+			// (Rec_QuickRaid_Msg): 1, the result (JSON TMissonResultSave); 2, GMsgWar.cNoPlay for a stage not in the
+			// table.
+			iServer.On(GMsgWar.cMsgNo, GMsgWar.cQuickRaid, (iSession, iBody) =>
+			{
+				TBaseType aPlayer = iServer.Player(iSession);
+				TFilePushMapWarC aStage;
+				if (!aSieges.TryGetValue(aPlayer.NPID, out aStage)) return new TReply().Byte(2).Byte(GMsgWar.cNoPlay).ToArray();
+				int aWaveNum = System.Array.IndexOf(aStage.WAAy, (ushort)0);
+				TMissonResultSave aResult = War.Reward(aStage.ID, aWaveNum < 0 ? aStage.WAAy.Length : aWaveNum, aStage.WAAy, aGroups);
+				aPlayer.Money += aResult.MN;
+				aPlayer.EXP += (uint)aResult.EXP;
+				foreach (TMissonResultItem aItem in aResult.ITAy)
+				{
+					System.Array.Resize(ref aPlayer.ItemAy, aPlayer.ItemAy.Length + 1);
+					aPlayer.ItemAy[aPlayer.ItemAy.Length - 1] = new TSaveItem(true) { ID = aItem.ID, Lv = aItem.LV };
+				}
+				iServer.Save(iSession, aPlayer);
+				return new TReply().Byte(1).Json(aResult).ToArray();
+			});
+
+			// GMsgPVP.Send_CrossServerPVP_Msg: byte kind, byte rival row, byte fight, byte history row. Kind 1 (enter):
+			// open 1, rule cRule, winnings 0, cool-down 0, the player's DSPVP (JSON), the rivals (JSON TRivalData[]:
+			// the other players, at most cMaxRivals, each with his attack team's leader); kind 2 (leave): the kind
+			// alone. The fight (6), the replay (4) and the ranking are not answered yet.
+			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cCrossServerPVP, (iSession, iBody) =>
+			{
+				byte aKind = iBody.ReadByte();
+				TBaseType aPlayer = iServer.Player(iSession);
+				TReply aReply = new TReply().Byte(aKind);
+				if (aKind != 1) return aReply.ToArray();
+				var aRivals = new List<TRivalData>();
+				lock (iServer.mPlayers)
+					foreach (TBaseType aOther in iServer.mPlayers.Values)
+					{
+						if (aOther.ManID == aPlayer.ManID || aRivals.Count == cMaxRivals) continue;
+						var aRival = new TRivalData { Rank = aOther.DSPVP.PVPOrder, LV = aOther.LV, MainID = aOther.ManID, Name = (string)aOther.Name, GuildName = "" };
+						if (aOther.PvPTeam != null && aOther.PvPTeam[0] != 0) aRival.MData = aOther.ItemAy[aOther.PvPTeam[0] - 1];
+						aRivals.Add(aRival);
+					}
+				// A player who never fought has no combos yet: small, middle and big are 0.
+				TDSPVPType aDSPVP = aPlayer.DSPVP;
+				if (aDSPVP.Combo == null) aDSPVP.Combo = new ushort[3];
+				return aReply.Byte(1).Byte(cRule).Int(0).DWord(0).Json(aDSPVP).Json(aRivals.ToArray()).ToArray();
+			});
+		}
+	}
+}
