@@ -261,7 +261,7 @@ public class Puzzle : MonoBehaviour
 	public static int CalcToolStats(TFileEquipDataC iEquip, TWeaponRefineStatusAdd iRefine, TSaveEItem iItem)
 	{
 		int aValue = iEquip.AValue;
-		if (iEquip.PKind <= iRefine.TotalBonus.Length)
+		if (iEquip.PKind > 0 && iEquip.PKind <= iRefine.TotalBonus.Length)
 			aValue += iRefine.TotalBonus[iEquip.PKind - 1];
 		if (GMark.Is(iItem.Mark, (int)EitemMark.Lock))
 			aValue = Mathf.FloorToInt(aValue * PuzzleConst.FlashCardTimes + 0.5f);
