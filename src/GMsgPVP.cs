@@ -9,7 +9,7 @@ using System.Collections.Generic;
 ///   Reply 1: byte open, byte rule, int winnings, dword cool-down seconds, JSON TDSPVPType, JSON TRivalData[].
 ///   Reply 2: nothing more. Reply 4: byte ePVPResult of the fight replayed.
 ///   Reply 6: byte result (0 lose, 1 win, 2 refused); unless refused: dword rank, JSON ushort[] combos,
-///   int winnings, dword cool-down seconds, JSON TRivalData[].
+///   int winnings, dword cool-down seconds, JSON TRivalData[], JSON TMissonResultType (the fight's battle).
 /// (9,2) guild boss. Request: byte kind: 1 attack, 2 enter, 3 leave, 4 replay (members again), 7 start the
 ///   boss (post 1), 8 screen shown. Reply 1: byte 0 refused, 1 the player's hit, 2 another member's hit;
 ///   unless refused: dword damage, then the state. Replies 2, 4, 7, 8: the state. Reply 3: nothing more.
@@ -99,11 +99,9 @@ public static class GMsgPVP
 				aHistory.RivalName = GMsgWar.mRightName;
 				aHistory.HisDateTime = GManData.mSeverTime;
 				MCrossServerPVPUI.AddHistoryDataList(aHistory);
+				GMsgWar.mData = iMsg.GetMsgToJsonType<TMissonResultType>(true);
 				if (aUI != null)
-				{
-					MGameSys.DoStartCoroutine(aUI.SetRivalInfo());
-					MGameSys.DoStartCoroutine(aUI.SetLeaderAnim(aFight == 1 ? eSangoAnim.Cheer : eSangoAnim.Die));
-				}
+					MGameSys.DoStartCoroutine(FightBattle(aUI, aFight == 1));
 				break;
 		}
 	}
@@ -122,6 +120,24 @@ public static class GMsgPVP
 			else
 				MCrossServerPVPUI.mRivalDataAy[i].Name = string.Empty;
 		}
+	}
+
+	/// <summary>
+	/// The fight's battle (stage 0, the rival's soldiers as waves; GManData.mPVPKind, set by FightToGame, has it
+	/// open with the VS intro), then back on the cross-server screen (ShowUI clears the fight flags) the leader
+	/// cheers or falls as the server decided.
+	/// </summary>
+	private static IEnumerator FightBattle(MCrossServerPVPUI iUI, bool iWin)
+	{
+		GManData.bIsPVPFight = true;
+		TFileWar.sNowWarID = 0;
+		iUI.UnShow();
+		yield return MGameSys.DoStartCoroutine(MMapChanSys.Self.ToGame());
+		while (MMapChanSys.Self.mScene != EScene.Lobby)
+			yield return null;
+		iUI.ToCrossServerPVP();
+		yield return MGameSys.DoStartCoroutine(iUI.SetRivalInfo());
+		yield return MGameSys.DoStartCoroutine(iUI.SetLeaderAnim(iWin ? eSangoAnim.Cheer : eSangoAnim.Die));
 	}
 
 	private static IEnumerator ToCrossServerPVP()

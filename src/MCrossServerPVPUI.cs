@@ -969,7 +969,7 @@ public class MCrossServerPVPUI : MBaseUI
 		
 		// The leader model is active from here until the animation ends, and every button handler
 		// returns early while it is active, so input is locked during the result animation.
-		yield return StartCoroutine(SetLeaderModel(aLeader.ID, GMark.Is(aLeader.Mark, (byte)1), aLeader.EquipAy[0]));
+		yield return StartCoroutine(SetLeaderModel(aLeader.ID, GMark.Is(aLeader.Mark, (byte)1), aLeader.EquipAy[0] == 0 ? (ushort)0 : GManData.mPlayer.EItemAy[aLeader.EquipAy[0]-1].ID));
 		
 		yield return StartCoroutine(mLeaderModel.PlayAnim(iAnim));
 		// Death holds for 2 seconds, any other animation for 1, before the model hides and the

@@ -327,4 +327,95 @@ public class PVPTests
 			GameFixture.BackToLogin();
 		}
 	}
+	// The cross-server screen, entered with one rival (player 8, level iRivalLV, his lord leading his attack team).
+	static MCrossServerPVPUI OpenCrossServer(GameServer iServer, ushort iRivalLV)
+	{
+		TBaseType aRival = Messages.NewPlayer(8);
+		aRival.Name = "Rival8";
+		aRival.LV = iRivalLV;
+		lock (iServer.mPlayers) iServer.mPlayers["2u"] = aRival;
+		OpenTeamBuild(iServer);
+		TMainUIManger.Self.mUI.ToLobby();
+		GMsgPVP.Send_CrossServerPVP_Msg(1, 0, false, 0);
+		Assert.True(GameFixture.RunUntil(() => TCrossServerPVPManager.Self?.mUI != null && TCrossServerPVPManager.Self.mUI.FindChild("PlayerChoose/Frame").gameObject.activeSelf));
+		PlayerLoop.Run(0.5f);
+		return TCrossServerPVPManager.Self.mUI;
+	}
+
+	static void LeaveCrossServer()
+	{
+		GSocket.Disconnect();
+		MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
+		MGameSys.Self.StartCoroutine(TCrossServerPVPManager.Free());
+		GMsgPVP.mDSPVPIsOpen = false;
+		TCrossServerPVPTime.mCDSecond = 0;
+		MCrossServerPVPUI.mHistoryDataList?.Clear();
+		GameFixture.BackToLogin();
+	}
+
+	[Fact]
+	public void ACrossServerFightPlaysTheBattleWithTheVSIntroThenTheCoolDownIsBoughtAndTheHistoryReplayed()
+	{
+		using (var aServer = new GameServer())
+		{
+			MCrossServerPVPUI aUI = OpenCrossServer(aServer, 1);
+			GameObject aFight = aUI.FindChild("PlayerChoose/Frame/PVPBtn").gameObject;
+			GameFixture.Tap(aFight);
+			Assert.True(GameFixture.RunUntil(() => MPVPVSAnim.Self != null));
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self.mUI.mNowUI == aUI, 60000));
+			Assert.Equal(0, GManData.mPVPKind);
+			Assert.Equal(1, GManData.mPlayer.DSPVP.CHN);
+			Assert.Equal(1, Saved(aServer).DSPVP.CHN);
+			Assert.Equal(ePVPResult.IWin, MCrossServerPVPUI.mHistoryDataList[MCrossServerPVPUI.mHistoryDataList.Count - 1].Result);
+			Assert.True(TCrossServerPVPTime.mCDSecond > 0);
+			// The leader cheers, then the model goes.
+			GameObject aLeader = aUI.GetComponentsInChildren<SangoAvatar>(true)[0].gameObject;
+			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
+			Assert.True(GameFixture.RunUntil(() => !aLeader.activeSelf, 20000));
+			// The cool-down is bought (store kind 12) after the confirm box.
+			uint aDiamond = GManData.mPlayer.KeepData.Diamond = 100;
+			lock (aServer.mPlayers) { TBaseType aSaved = aServer.mPlayers["1u"]; aSaved.KeepData.Diamond = 100; aServer.mPlayers["1u"] = aSaved; }
+			int aPrice = GManData.GetCrossServerPVPCDDiamond();
+			GameFixture.Tap(aFight);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			Assert.Equal(GameFixture.Text(200043), GameFixture.Message());
+			Assert.Equal(0, TCrossServerPVPTime.mCDSecond);
+			Assert.Equal(aDiamond - aPrice, Saved(aServer).KeepData.Diamond);
+			// The history row replays the fight: the leader cheers.
+			GameFixture.Tap(aUI.FindChild("History").gameObject);
+			Assert.Equal(6, GManData.mPVPKind);
+			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
+			GManData.mPVPKind = 0;
+			LeaveCrossServer();
+		}
+	}
+
+	[Fact]
+	public void WithNoChallengeLeftOneIsBoughtWithDiamonds()
+	{
+		using (var aServer = new GameServer())
+		{
+			MCrossServerPVPUI aUI = OpenCrossServer(aServer, 1);
+			GManData.mPlayer.DSPVP.CHN = TCrossServerPVPTime.cDayChallengeNum;
+			GManData.mPlayer.KeepData.Diamond = 100;
+			lock (aServer.mPlayers)
+			{
+				TBaseType aSaved = aServer.mPlayers["1u"];
+				aSaved.DSPVP.CHN = TCrossServerPVPTime.cDayChallengeNum;
+				aSaved.KeepData.Diamond = 100;
+				aServer.mPlayers["1u"] = aSaved;
+			}
+			aUI.SetChallengeNum();
+			GameFixture.Tap(aUI.FindChild("Info/ChallengeBtn_2").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			GameFixture.Message();
+			Assert.Equal(1, TCrossServerPVPTime.GetChallengeNum());
+			Assert.Equal(1, Saved(aServer).DSPVP.BCHN);
+			Assert.Equal(TCrossServerPVPTime.cDayChallengeNum - 1, Saved(aServer).DSPVP.CHN);
+			LeaveCrossServer();
+		}
+	}
 }
+

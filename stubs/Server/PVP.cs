@@ -17,6 +17,8 @@ namespace Server
 		// The cross-server rule of the day (MCrossServerPVPUI.GetRuleContent, 101-109) and the rivals shown.
 		const byte cRule = 101;
 		const int cMaxRivals = 5;
+		// The cool-down (seconds) after a cross-server fight.
+		const uint cFightCD = 300;
 		// The siege stage table, and the waves of a battle and monsters of a wave (as War's).
 		const string cSiegeTable = "SangoGemPushMapWarC";
 		const int cMaxWave = 10, cMaxWaveMonster = 5;
@@ -184,17 +186,27 @@ namespace Server
 				return new TReply().Byte(1).Json(aResult).ToArray();
 			});
 
-			// GMsgPVP.Send_CrossServerPVP_Msg: byte kind, byte rival row, byte fight, byte history row. Kind 1 (enter):
-			// open 1, rule cRule, winnings 0, cool-down 0, the player's DSPVP (JSON), the rivals (JSON TRivalData[]:
-			// the other players, at most cMaxRivals, each with his attack team's leader); kind 2 (leave): the kind
-			// alone. The fight (6), the replay (4) and the ranking are not answered yet.
+			// GMsgPVP.Send_CrossServerPVP_Msg: byte kind, byte rival row, byte fight, byte history row. The rivals (JSON
+			// TRivalData[]) are the other players, at most cMaxRivals, each with his attack team's leader. Kind 1
+			// (enter): open 1, rule cRule, winnings 0, cool-down 0, the player's DSPVP (JSON), the rivals; kind 2
+			// (leave): the kind alone. Kind 6 (fight rival row n, 1-based): refused (2) with no such rival or no
+			// challenge left today (DSPVP.CHN against TCrossServerPVPTime.cDayChallengeNum); else the player wins
+			// when his level is at least the rival's and then takes the rival's better rank (0 = unranked); the
+			// challenge is used, the fight kept for the history, the cool-down cFightCD starts; reply the result, the
+			// rank, the combos, winnings 0, the cool-down, the rivals, then the battle (JSON TMissonResultType, stage
+			// 0: a wave for each soldier of the rival's attack team). Kind 4 (replay history row n, 1 = newest): the
+			// fight's ePVPResult (byte).
+			Dictionary<uint, List<ePVPResult>> aHistory = new Dictionary<uint, List<ePVPResult>>();
 			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cCrossServerPVP, (iSession, iBody) =>
 			{
 				byte aKind = iBody.ReadByte();
+				byte aRow = iBody.ReadByte();
+				iBody.ReadByte();
+				byte aHisRow = iBody.ReadByte();
 				TBaseType aPlayer = iServer.Player(iSession);
 				TReply aReply = new TReply().Byte(aKind);
-				if (aKind != 1) return aReply.ToArray();
 				var aRivals = new List<TRivalData>();
+				var aRivalPlayers = new List<TBaseType>();
 				lock (iServer.mPlayers)
 					foreach (TBaseType aOther in iServer.mPlayers.Values)
 					{
@@ -202,11 +214,45 @@ namespace Server
 						var aRival = new TRivalData { Rank = aOther.DSPVP.PVPOrder, LV = aOther.LV, MainID = aOther.ManID, Name = (string)aOther.Name, GuildName = "" };
 						if (aOther.PvPTeam != null && aOther.PvPTeam[0] != 0) aRival.MData = aOther.ItemAy[aOther.PvPTeam[0] - 1];
 						aRivals.Add(aRival);
+						aRivalPlayers.Add(aOther);
 					}
 				// A player who never fought has no combos yet: small, middle and big are 0.
-				TDSPVPType aDSPVP = aPlayer.DSPVP;
-				if (aDSPVP.Combo == null) aDSPVP.Combo = new ushort[3];
-				return aReply.Byte(1).Byte(cRule).Int(0).DWord(0).Json(aDSPVP).Json(aRivals.ToArray()).ToArray();
+				if (aPlayer.DSPVP.Combo == null) aPlayer.DSPVP.Combo = new ushort[3];
+				List<ePVPResult> aPast;
+				lock (aHistory)
+					if (!aHistory.TryGetValue(aPlayer.ManID, out aPast)) aHistory[aPlayer.ManID] = aPast = new List<ePVPResult>();
+				switch (aKind)
+				{
+					case 1:
+						return aReply.Byte(1).Byte(cRule).Int(0).DWord(0).Json(aPlayer.DSPVP).Json(aRivals.ToArray()).ToArray();
+					case 4:
+						lock (aPast)
+							return aHisRow < 1 || aHisRow > aPast.Count ? aReply.Byte((byte)ePVPResult.IFailure).ToArray()
+								: aReply.Byte((byte)aPast[aPast.Count - aHisRow]).ToArray();
+					case 6:
+						if (aRow < 1 || aRow > aRivals.Count || aPlayer.DSPVP.CHN >= TCrossServerPVPTime.cDayChallengeNum)
+							return aReply.Byte(2).ToArray();
+						TBaseType aFoe = aRivalPlayers[aRow - 1];
+						bool aWin = aPlayer.LV >= aFoe.LV;
+						if (aWin && aFoe.DSPVP.PVPOrder != 0 && (aPlayer.DSPVP.PVPOrder == 0 || aFoe.DSPVP.PVPOrder < aPlayer.DSPVP.PVPOrder))
+							aPlayer.DSPVP.PVPOrder = aFoe.DSPVP.PVPOrder;
+						aPlayer.DSPVP.CHN++;
+						lock (aPast) aPast.Add(aWin ? ePVPResult.IWin : ePVPResult.IFailure);
+						iServer.Save(iSession, aPlayer);
+						var aBattle = new TMissonResultType { DataAy = new TMRMonsterType2[cMaxWave] };
+						for (int i = 0; i < cMaxWave; i++)
+							aBattle.DataAy[i].DataAy = new TMRMonsterType[cMaxWaveMonster];
+						int aWave = 0;
+						foreach (ushort aSlot in aFoe.PvPTeam ?? new ushort[0])
+							if (aSlot != 0)
+							{
+								aBattle.DataAy[aWave].MK = 1;
+								aBattle.DataAy[aWave++].DataAy[0].ID = aFoe.ItemAy[aSlot - 1].ID;
+							}
+						return aReply.Byte((byte)(aWin ? 1 : 0)).DWord(aPlayer.DSPVP.PVPOrder).Json(aPlayer.DSPVP.Combo).Int(0)
+							.DWord(cFightCD).Json(aRivals.ToArray()).Json(aBattle).ToArray();
+				}
+				return aReply.ToArray();
 			});
 		}
 	}
