@@ -932,7 +932,7 @@ public class MGuildBossUI : MBaseUI
 				mBossAniTime = 0f;
 				int openIndex = Random.Range(0, 4);
 				SetBossAnimation(mBossOpenAnimation[openIndex]);
-				if (openIndex == 0)
+				if (openIndex == 0 && mShake != null)
 				{
 					mShake.Play(1, 1.8f, 2f, 0.5f);
 				}

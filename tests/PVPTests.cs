@@ -165,6 +165,45 @@ public class PVPTests
 	}
 
 	[Fact]
+	public void TheBossFallsAtHPZeroWithItsDeathSequenceAndFireworks()
+	{
+		using (var aServer = new GameServer())
+		{
+			OpenGuildBoss(aServer);
+			// Five soldiers in the attack team: 5000 a hit, 20 hits for the boss's 100000 HP; diamonds buy the hits.
+			GManData.mPlayer.KeepData.Diamond = 1000;
+			lock (aServer.mPlayers)
+			{
+				TBaseType aSaved = aServer.mPlayers["1u"];
+				aSaved.ItemAy = new[] { aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0] };
+				aSaved.PvPTeam = new ushort[] { 1, 2, 3, 4, 5 };
+				aSaved.PvPTeamIDX = 0;
+				aSaved.KeepData.Diamond = 1000;
+				aServer.mPlayers["1u"] = aSaved;
+			}
+			QualitySettings.SetQualityLevel(1);
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("StartBth").gameObject);
+			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.Start));
+			for (uint i = 1; i <= 20; i++)
+			{
+				GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
+				if (MInfoBox.Self.gameObject.activeSelf) Tap(cAnchor + "SystemFrame/OkBtn");
+				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == i * 5000));
+			}
+			Assert.Equal(0u, MGuildBossUI.mBossData.HP);
+			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.End));
+			Assert.True(GameFixture.RunUntil(() => TGuildBossManager.Self.mFireWork.activeSelf, 30000));
+			Assert.Equal(10f, TGuildBossManager.Self.mFireWork.FindChild("FireWork").particleEmitter.maxEmission);
+			// A boss that fell takes no more attacks.
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
+			Assert.False(MInfoBox.Self.gameObject.activeSelf);
+			QualitySettings.SetQualityLevel(2);
+			TGuildBossTime.BossStatus = TGuildBossTime.eBossStatus.Wait;
+			LeaveGuildBoss();
+		}
+	}
+
+	[Fact]
 	public void TheGuildBossTeamIsEditedAndTheScreenGoesBackToTheBoss()
 	{
 		using (var aServer = new GameServer())
