@@ -82,6 +82,60 @@ public class PVPTests
 	}
 
 	[Fact]
+	public void ATeamCostingMoreThanTheLeadPowerShowsRed()
+	{
+		using (var aServer = new GameServer())
+		{
+			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
+			TextMesh aCost = aUI.FindChild("ListFrame/Word_TotalCost_Num").GetComponent<TextMesh>();
+			// The lord costs nothing; soldier 1004 costs 8.
+			GManData.mPlayer.ItemAy[1].ID = 1004;
+			GManData.mPlayer.LeadPower = 8;
+			PickTeam(aUI, 0, 1);
+			GameFixture.Tap(aUI.FindChild("PageBtn_1").gameObject);
+			Assert.Equal("8/8".ToHtmlColor("#FFFF99"), aCost.text);
+			GManData.mPlayer.LeadPower = 7;
+			GameFixture.Tap(aUI.FindChild("PageBtn_1").gameObject);
+			Assert.Equal("8/7".ToHtmlColor("#ff0000"), aCost.text);
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void ChangedAttackAndDefenceTeamsStayAfterAReload()
+	{
+		using (var aServer = new GameServer())
+		{
+			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
+			GameFixture.Tap(aUI.FindChild("PageBtn_2").gameObject);
+			PickTeam(aUI, 0, 1);
+			GameFixture.Tap(aUI.FindChild("PageBtn_4").gameObject);
+			PickTeam(aUI, 1);
+			Back();
+			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam2[1] == 2 && Saved(aServer).DBattleTeam[0] == 2));
+			Leave();
+			// The second login of the day: no daily award.
+			GSocket.Disconnect();
+			GMsgLogin.SetAccountPassword("1u", "u1");
+			TLoginManager.Self.mUI.LoginToSeverSelect();
+			Tap(cAnchor + "ServerSelect/Sever0");
+			UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
+			Assert.True(GameFixture.RunUntil(() => TWelcomeManager.Self?.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
+			Tap(cAnchor + "Welcome/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && GameObject.Find(cMenu + "SoldierBtn") != null));
+			Assert.Equal(new ushort[] { 1, 2, 0, 0, 0 }, GManData.mPlayer.PvPTeam2);
+			Assert.Equal(2, GManData.mPlayer.DBattleTeam[0]);
+			Tap(cMenu + "SoldierBtn");
+			aUI = ReopenTeamBuild();
+			GameFixture.Tap(aUI.FindChild("PageBtn_2").gameObject);
+			PlayerLoop.Run(0.3f);
+			// Team 2 shown again: the lord and the soldier, each with its cost label.
+			Assert.True(aUI.FindChild("Page1/Word_Cost_2").gameObject.activeSelf);
+			Leave();
+		}
+	}
+
+	[Fact]
 	public void LeavingWithAnEmptyAttackTeamIsRefused()
 	{
 		using (var aServer = new GameServer())
