@@ -253,6 +253,7 @@ public class PVPTests
 			Assert.False(MInfoBox.Self.gameObject.activeSelf);
 			QualitySettings.SetQualityLevel(2);
 			TGuildBossTime.BossStatus = TGuildBossTime.eBossStatus.Wait;
+			TGuildBossTime.mCDTime = 0;
 			LeaveGuildBoss();
 		}
 	}
