@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
 // player's record, the guild boss (GMsgPVP.GuildBoss), one boss for all players of the server, and the siege
-// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles).
+// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles), and the cross-server
+// PVP (GMsgPVP.CrossServerPVP) against the other players of the server.
 using System.Collections.Generic;
 
 namespace Server
