@@ -82,6 +82,60 @@ public class PVPTests
 	}
 
 	[Fact]
+	public void ATeamCostingMoreThanTheLeadPowerShowsRed()
+	{
+		using (var aServer = new GameServer())
+		{
+			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
+			TextMesh aCost = aUI.FindChild("ListFrame/Word_TotalCost_Num").GetComponent<TextMesh>();
+			// The lord costs nothing; soldier 1004 costs 8.
+			GManData.mPlayer.ItemAy[1].ID = 1004;
+			GManData.mPlayer.LeadPower = 8;
+			PickTeam(aUI, 0, 1);
+			GameFixture.Tap(aUI.FindChild("PageBtn_1").gameObject);
+			Assert.Equal("8/8".ToHtmlColor("#FFFF99"), aCost.text);
+			GManData.mPlayer.LeadPower = 7;
+			GameFixture.Tap(aUI.FindChild("PageBtn_1").gameObject);
+			Assert.Equal("8/7".ToHtmlColor("#ff0000"), aCost.text);
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void ChangedAttackAndDefenceTeamsStayAfterAReload()
+	{
+		using (var aServer = new GameServer())
+		{
+			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
+			GameFixture.Tap(aUI.FindChild("PageBtn_2").gameObject);
+			PickTeam(aUI, 0, 1);
+			GameFixture.Tap(aUI.FindChild("PageBtn_4").gameObject);
+			PickTeam(aUI, 1);
+			Back();
+			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam2[1] == 2 && Saved(aServer).DBattleTeam[0] == 2));
+			Leave();
+			// The second login of the day: no daily award.
+			GSocket.Disconnect();
+			GMsgLogin.SetAccountPassword("1u", "u1");
+			TLoginManager.Self.mUI.LoginToSeverSelect();
+			Tap(cAnchor + "ServerSelect/Sever0");
+			UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
+			Assert.True(GameFixture.RunUntil(() => TWelcomeManager.Self?.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
+			Tap(cAnchor + "Welcome/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && GameObject.Find(cMenu + "SoldierBtn") != null));
+			Assert.Equal(new ushort[] { 1, 2, 0, 0, 0 }, GManData.mPlayer.PvPTeam2);
+			Assert.Equal(2, GManData.mPlayer.DBattleTeam[0]);
+			Tap(cMenu + "SoldierBtn");
+			aUI = ReopenTeamBuild();
+			GameFixture.Tap(aUI.FindChild("PageBtn_2").gameObject);
+			PlayerLoop.Run(0.3f);
+			// Team 2 shown again: the lord and the soldier, each with its cost label.
+			Assert.True(aUI.FindChild("Page1/Word_Cost_2").gameObject.activeSelf);
+			Leave();
+		}
+	}
+
+	[Fact]
 	public void LeavingWithAnEmptyAttackTeamIsRefused()
 	{
 		using (var aServer = new GameServer())
@@ -160,6 +214,46 @@ public class PVPTests
 			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == 2000));
 			Assert.Equal(aDiamond - 5, GManData.mPlayer.KeepData.Diamond);
 			Assert.Equal(98000u, MGuildBossUI.mBossData.HP);
+			LeaveGuildBoss();
+		}
+	}
+
+	[Fact]
+	public void TheBossFallsAtHPZeroWithItsDeathSequenceAndFireworks()
+	{
+		using (var aServer = new GameServer())
+		{
+			OpenGuildBoss(aServer);
+			// Five soldiers in the attack team: 5000 a hit, 20 hits for the boss's 100000 HP; diamonds buy the hits.
+			GManData.mPlayer.KeepData.Diamond = 1000;
+			lock (aServer.mPlayers)
+			{
+				TBaseType aSaved = aServer.mPlayers["1u"];
+				aSaved.ItemAy = new[] { aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0] };
+				aSaved.PvPTeam = new ushort[] { 1, 2, 3, 4, 5 };
+				aSaved.PvPTeamIDX = 0;
+				aSaved.KeepData.Diamond = 1000;
+				aServer.mPlayers["1u"] = aSaved;
+			}
+			QualitySettings.SetQualityLevel(1);
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("StartBth").gameObject);
+			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.Start));
+			for (uint i = 1; i <= 20; i++)
+			{
+				GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
+				if (MInfoBox.Self.gameObject.activeSelf) Tap(cAnchor + "SystemFrame/OkBtn");
+				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == i * 5000));
+			}
+			Assert.Equal(0u, MGuildBossUI.mBossData.HP);
+			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.End));
+			Assert.True(GameFixture.RunUntil(() => TGuildBossManager.Self.mFireWork.activeSelf, 30000));
+			Assert.Equal(10f, TGuildBossManager.Self.mFireWork.FindChild("FireWork").particleEmitter.maxEmission);
+			// A boss that fell takes no more attacks.
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
+			Assert.False(MInfoBox.Self.gameObject.activeSelf);
+			QualitySettings.SetQualityLevel(2);
+			TGuildBossTime.BossStatus = TGuildBossTime.eBossStatus.Wait;
+			TGuildBossTime.mCDTime = 0;
 			LeaveGuildBoss();
 		}
 	}
@@ -327,4 +421,95 @@ public class PVPTests
 			GameFixture.BackToLogin();
 		}
 	}
+	// The cross-server screen, entered with one rival (player 8, level iRivalLV, his lord leading his attack team).
+	static MCrossServerPVPUI OpenCrossServer(GameServer iServer, ushort iRivalLV)
+	{
+		TBaseType aRival = Messages.NewPlayer(8);
+		aRival.Name = "Rival8";
+		aRival.LV = iRivalLV;
+		lock (iServer.mPlayers) iServer.mPlayers["2u"] = aRival;
+		OpenTeamBuild(iServer);
+		TMainUIManger.Self.mUI.ToLobby();
+		GMsgPVP.Send_CrossServerPVP_Msg(1, 0, false, 0);
+		Assert.True(GameFixture.RunUntil(() => TCrossServerPVPManager.Self?.mUI != null && TCrossServerPVPManager.Self.mUI.FindChild("PlayerChoose/Frame").gameObject.activeSelf));
+		PlayerLoop.Run(0.5f);
+		return TCrossServerPVPManager.Self.mUI;
+	}
+
+	static void LeaveCrossServer()
+	{
+		GSocket.Disconnect();
+		MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
+		MGameSys.Self.StartCoroutine(TCrossServerPVPManager.Free());
+		GMsgPVP.mDSPVPIsOpen = false;
+		TCrossServerPVPTime.mCDSecond = 0;
+		MCrossServerPVPUI.mHistoryDataList?.Clear();
+		GameFixture.BackToLogin();
+	}
+
+	[Fact]
+	public void ACrossServerFightPlaysTheBattleWithTheVSIntroThenTheCoolDownIsBoughtAndTheHistoryReplayed()
+	{
+		using (var aServer = new GameServer())
+		{
+			MCrossServerPVPUI aUI = OpenCrossServer(aServer, 1);
+			GameObject aFight = aUI.FindChild("PlayerChoose/Frame/PVPBtn").gameObject;
+			GameFixture.Tap(aFight);
+			Assert.True(GameFixture.RunUntil(() => MPVPVSAnim.Self != null));
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self.mUI.mNowUI == aUI, 60000));
+			Assert.Equal(0, GManData.mPVPKind);
+			Assert.Equal(1, GManData.mPlayer.DSPVP.CHN);
+			Assert.Equal(1, Saved(aServer).DSPVP.CHN);
+			Assert.Equal(ePVPResult.IWin, MCrossServerPVPUI.mHistoryDataList[MCrossServerPVPUI.mHistoryDataList.Count - 1].Result);
+			Assert.True(TCrossServerPVPTime.mCDSecond > 0);
+			// The leader cheers, then the model goes.
+			GameObject aLeader = aUI.GetComponentsInChildren<SangoAvatar>(true)[0].gameObject;
+			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
+			Assert.True(GameFixture.RunUntil(() => !aLeader.activeSelf, 20000));
+			// The cool-down is bought (store kind 12) after the confirm box.
+			uint aDiamond = GManData.mPlayer.KeepData.Diamond = 100;
+			lock (aServer.mPlayers) { TBaseType aSaved = aServer.mPlayers["1u"]; aSaved.KeepData.Diamond = 100; aServer.mPlayers["1u"] = aSaved; }
+			int aPrice = GManData.GetCrossServerPVPCDDiamond();
+			GameFixture.Tap(aFight);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			Assert.Equal(GameFixture.Text(200043), GameFixture.Message());
+			Assert.Equal(0, TCrossServerPVPTime.mCDSecond);
+			Assert.Equal(aDiamond - aPrice, Saved(aServer).KeepData.Diamond);
+			// The history row replays the fight: the leader cheers.
+			GameFixture.Tap(aUI.FindChild("History").gameObject);
+			Assert.Equal(6, GManData.mPVPKind);
+			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
+			GManData.mPVPKind = 0;
+			LeaveCrossServer();
+		}
+	}
+
+	[Fact]
+	public void WithNoChallengeLeftOneIsBoughtWithDiamonds()
+	{
+		using (var aServer = new GameServer())
+		{
+			MCrossServerPVPUI aUI = OpenCrossServer(aServer, 1);
+			GManData.mPlayer.DSPVP.CHN = TCrossServerPVPTime.cDayChallengeNum;
+			GManData.mPlayer.KeepData.Diamond = 100;
+			lock (aServer.mPlayers)
+			{
+				TBaseType aSaved = aServer.mPlayers["1u"];
+				aSaved.DSPVP.CHN = TCrossServerPVPTime.cDayChallengeNum;
+				aSaved.KeepData.Diamond = 100;
+				aServer.mPlayers["1u"] = aSaved;
+			}
+			aUI.SetChallengeNum();
+			GameFixture.Tap(aUI.FindChild("Info/ChallengeBtn_2").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			GameFixture.Message();
+			Assert.Equal(1, TCrossServerPVPTime.GetChallengeNum());
+			Assert.Equal(1, Saved(aServer).DSPVP.BCHN);
+			Assert.Equal(TCrossServerPVPTime.cDayChallengeNum - 1, Saved(aServer).DSPVP.CHN);
+			LeaveCrossServer();
+		}
+	}
 }
+
