@@ -7,6 +7,8 @@ using UnityEngine;
 /// slot, it shows the cost a soldier picked may have (mCos). Opened from the soldier menu, its back button
 /// returns there. Its cells (Content/Soldier0, 1, ...) show the soldiers' cards, those of the element picked
 /// on the filter screen (FilterBtn) only, highest level first; a card tapped opens that soldier's equipment.
+/// Opened from the PVP team build to fill a slot, a card tapped is the soldier for it (back leaves the slot as
+/// it was); opened to fill the whole team, the cards tapped make the team, in that order, once OK is tapped.
 /// </summary>
 public class MSoldierListUI : MBaseUI
 {
@@ -23,12 +25,16 @@ public class MSoldierListUI : MBaseUI
 	private List<int> mShowAy = new List<int>();
 	// Cells made buttons so far (Soldier0 up to this).
 	private int mCellBtnNum;
+	// Opened from the PVP team build: for one slot, or (mTeamPick) for the whole team, picked in mPickAy.
+	private bool mForTeamBuild, mTeamPick;
+	private List<int> mPickAy = new List<int>();
 
 	public void Init()
 	{
 		mBoxNum = GetComponent<TextMesh>("BoxNum");
 		mCosNum = GetComponent<TextMesh>("CosNum");
 		SetBtn("FilterBtn", "FilterBtnEvent");
+		SetBtn("TeamOkBtn", "TeamOkBtnEvent").gameObject.SetActive(false);
 		UpdateBoxNum();
 		MGameSys.DoStartCoroutine(ReSetContent());
 	}
@@ -111,7 +117,64 @@ public class MSoldierListUI : MBaseUI
 	// A card tapped: its soldier's equipment screen (the tool list loaded, as the slots open it).
 	private void SoldierEvent(GameObject iObj)
 	{
-		MGameSys.DoStartCoroutine(OpenSoldierTool(iObj.GetComponent<MItem>().mIdx));
+		int aIdx = iObj.GetComponent<MItem>().mIdx;
+		if (mTeamPick)
+		{
+			if (!mPickAy.Contains(aIdx)) mPickAy.Add(aIdx);
+		}
+		else if (mForTeamBuild)
+		{
+			TPVPTeamBuildManager.Self.mUI.mItemIdx = aIdx;
+			ToPVPTeamBuild("ChangeToMonster");
+		}
+		else
+			MGameSys.DoStartCoroutine(OpenSoldierTool(aIdx));
+	}
+
+	public void PVPTeamBuildToSoldierList()
+	{
+		ShowForTeamBuild(false);
+	}
+
+	public void PVPTeamBuildToSoldierListForLeader()
+	{
+		ShowForTeamBuild(false);
+	}
+
+	public void PVPTeamBuildToSoldierListForTeam()
+	{
+		ShowForTeamBuild(true);
+	}
+
+	private void ShowForTeamBuild(bool iTeamPick)
+	{
+		mForTeamBuild = true;
+		mTeamPick = iTeamPick;
+		mPickAy.Clear();
+		FindChild("TeamOkBtn").gameObject.SetActive(iTeamPick);
+		Show();
+		TMainUIManger.Self.mUI.mNowUI = this;
+		TMainUIManger.Self.BackBtn("PVPTeamBuildBack", gameObject, TUITextManager.Self.GetUIText(cTitleTextID));
+	}
+
+	private void TeamOkBtnEvent()
+	{
+		TPVPTeamBuildManager.Self.mUI.ChangeTeamData(mPickAy.ToArray());
+		ToPVPTeamBuild("SoldierListToPVPTeamBuild");
+	}
+
+	private void PVPTeamBuildBack()
+	{
+		ToPVPTeamBuild("SoldierListToPVPTeamBuild");
+	}
+
+	private void ToPVPTeamBuild(string iFunc)
+	{
+		mForTeamBuild = mTeamPick = false;
+		FindChild("TeamOkBtn").gameObject.SetActive(false);
+		UnShow();
+		TPVPTeamBuildManager.Self.mUI.gameObject.SetActive(true);
+		TMainUIManger.Self.mUI.RetrunBack(TPVPTeamBuildManager.Self.mUI.gameObject, iFunc);
 	}
 
 	private IEnumerator OpenSoldierTool(int iIdx)

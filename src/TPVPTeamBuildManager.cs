@@ -15,6 +15,8 @@ public class TPVPTeamBuildManager
 
 		Self = new TPVPTeamBuildManager();
 		yield return MGameSys.Self.StartCoroutine(TSoldierPicManager.Init());
+		// The soldier list the team's slots open.
+		yield return MGameSys.Self.StartCoroutine(TSoldierListManager.Init());
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.PVPTeamBuild_2, Self.FinishData));
 	}
 

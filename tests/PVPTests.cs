@@ -42,12 +42,17 @@ public class PVPTests
 		return TPVPTeamBuildManager.Self.mUI;
 	}
 
-	// The soldier list's whole-team answer (zero-based soldiers) for the team shown, then back to the team screen.
+	// The team shown picked on the soldier list (the top bar's right button): the soldiers' cards tapped in order
+	// (zero-based soldiers), then OK, back to the team screen.
 	static void PickTeam(MPVPTeamBuild iUI, params int[] iIdxAy)
 	{
-		iUI.ChangeTeamData(iIdxAy);
-		iUI.SoldierListToPVPTeamBuild();
-		PlayerLoop.Run(0.3f);
+		Tap(cMenu + "RightBtn");
+		MSoldierListUI aList = TSoldierListManager.Self.mUI;
+		Assert.True(GameFixture.RunUntil(() => aList.gameObject.activeSelf));
+		foreach (int aIdx in iIdxAy)
+			GameFixture.Tap(System.Linq.Enumerable.First(aList.GetComponentsInChildren<MItem>(), x => x.mIdx == aIdx).gameObject);
+		GameFixture.Tap(aList.FindChild("TeamOkBtn").gameObject);
+		Assert.True(GameFixture.RunUntil(() => GameObject.Find(cMenu + "BackBtn") != null));
 	}
 
 	// The top bar's back button, to the soldier menu.
