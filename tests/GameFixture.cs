@@ -59,24 +59,60 @@ public class GameFixture
 	}
 
 	/// <summary>
-	/// Logs the account "1u" in from the server list of iServer, then closes the welcome page and the daily
-	/// award, as the player does.
+	/// What play earns, given to the server's player before he logs in (diamonds, soldiers, silver, levels).
 	/// </summary>
-	public static void EnterLobby(Server.GameServer iServer)
+	public delegate void TGive(ref TBaseType ioPlayer);
+
+	/// <summary>
+	/// Logs the account "1u" in from the server list of iServer, as the player does. An account with no player
+	/// yet makes one through the creation screens first (a name, the lord Liu Bei), goes back to the title, and the
+	/// server's player is then given iGive. The login closes the welcome page and the daily award.
+	/// </summary>
+	public static void EnterLobby(Server.GameServer iServer, TGive iGive = null)
 	{
 		if (TLoginManager.Self == null) BackToLogin();
 		CSystem.sGamePort = iServer.mPort;
 		GSocket.Disconnect();
 		TFileWeb.Self.mDataAy[13].EN = "http://127.0.0.1:" + iServer.mWebPort + "/bulletin";
 		GMsgLogin.SetAccountPassword("1u", "u1");
+		bool aNew;
+		lock (iServer.mPlayers) aNew = !iServer.mPlayers.ContainsKey("1u");
+		if (aNew) CreatePlayer();
+		if (iGive != null)
+			lock (iServer.mPlayers)
+			{
+				TBaseType aPlayer = iServer.mPlayers["1u"];
+				iGive(ref aPlayer);
+				iServer.mPlayers["1u"] = aPlayer;
+			}
 		TLoginManager.Self.mUI.LoginToSeverSelect();
-		Tap(GameObject.Find("UIRoot/Camera/Anchor/ServerSelect/Sever0"));
+		Tap(GameObject.Find(cAnchor + "ServerSelect/Sever0"));
 		UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
 		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
-		Tap(GameObject.Find("UIRoot/Camera/Anchor/Welcome/OkBtn"));
-		Assert.True(RunUntil(() => GameObject.Find("UIRoot/Camera/Anchor/DayAward") != null));
-		Tap(GameObject.Find("UIRoot/Camera/Anchor/DayAward/OkBtn"));
+		Tap(GameObject.Find(cAnchor + "Welcome/OkBtn"));
+		Assert.True(RunUntil(() => GameObject.Find(cAnchor + "DayAward") != null));
+		Tap(GameObject.Find(cAnchor + "DayAward/OkBtn"));
 		Assert.True(RunUntil(() => TLoginAwardManager.Self == null));
+	}
+
+	/// <summary>
+	/// From the server list through the creation screens to the lobby, then back to the title.
+	/// </summary>
+	static void CreatePlayer()
+	{
+		TLoginManager.Self.mUI.LoginToSeverSelect();
+		Tap(GameObject.Find(cAnchor + "ServerSelect/Sever0"));
+		Assert.True(RunUntil(() => TCreatPlayerManager.Self != null && TCreatPlayerManager.Self.mSortInfoUI != null && TCreatPlayerManager.Self.mPlayerNameUI.gameObject.activeSelf));
+		TCreatPlayerManager.Self.mPlayerNameUI.mInPutName.text = "Hero";
+		Tap(GameObject.Find(cAnchor + "PlayerName/OkBtn"));
+		Assert.True(RunUntil(() => TCreatPlayerManager.Self.mSelectBtnUI.bCreatePlayer));
+		Input.Touch(GameObject.Find("GameSys/LoginMap/Npc9"));
+		PlayerLoop.Run(3f);
+		Tap(GameObject.Find(cAnchor + "SortInfo/OkBtn"));
+		if (MInfoBox.Self.gameObject.activeSelf) Tap(GameObject.Find(cAnchor + "SystemFrame/CancelBtn"));
+		Assert.True(RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
+		GSocket.Disconnect();
+		BackToLogin();
 	}
 
 	/// <summary>

@@ -12,6 +12,8 @@ namespace Server
 		const int cEvenCombo = 5;
 		// The main-story and event kinds of the war table (TFileWarDataC.WKD).
 		const byte cMainStory = 1, cEvent = 7;
+		// The tutorial battles the client builds itself (MWarConfirmUI), and the GameMark bit their end sets.
+		const int cFirstTutorial = 9001, cLastTutorial = 9002, cTutorialMark = 1;
 
 		public static void Add(GameServer iServer)
 		{
@@ -35,7 +37,7 @@ namespace Server
 				return new TReply().Byte(1).Byte(GMsgWar.cWaveWon).Byte((byte)aCombo).ToArray();
 			});
 
-			// WarEnd: int stage, byte won. Reply 1. A won stage: its group reaches its level, a limited stage
+			// WarEnd: int stage, byte won. Reply 1. A tutorial battle's end marks the tutorial played. A won stage: its group reaches its level, a limited stage
 			// (20000-39999) counts the play, an event stage moves SFID on, the main story's frontier NFID moves on,
 			// a siege stage (40001 and up) moves NPID along the normal push maps.
 			iServer.On(GMsgWar.cMsgNo, GMsgWar.cWarEnd, (iSession, iBody) =>
@@ -43,7 +45,8 @@ namespace Server
 				int aWarID = iBody.ReadInt32();
 				bool aWin = iBody.ReadByte() == 1;
 				TBaseType aPlayer = iServer.Player(iSession);
-				if (aWin && aWarID > 40000 && aPushMaps.ContainsKey(aPlayer.NPID))
+				if (aWarID >= cFirstTutorial && aWarID <= cLastTutorial) GMark.Is(ref aPlayer.GameMark, cTutorialMark, true);
+				else if (aWin && aWarID > 40000 && aPushMaps.ContainsKey(aPlayer.NPID))
 				{
 					int aNext = aPushMaps[aPlayer.NPID].NID;
 					if (!aPushMaps.ContainsKey(aNext) || aPushMaps[aNext].Kind == (byte)E_PushMapKind.Normal)

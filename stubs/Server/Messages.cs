@@ -24,6 +24,15 @@ namespace Server
 		const ushort cStartBox = 50;
 		// The soldier ids of the lords a new player chooses from, by player kind.
 		static readonly ushort[] cLordAy = { 9, 1, 5, 10028 };
+		// A new player's fight teams (the war confirm's tabs), attack team slots and defence team slots (MPVPTeamBuild),
+		// and the lead power his teams' cost may reach (the defence team's half as much again).
+		const int cFightTeamNum = 5, cPvPTeamSlots = 5, cDefenceSlots = 10;
+		const ushort cStartLeadPower = 15;
+		// The energy item kinds (UGEAy, kinds from 1) a player holds counts of.
+		const int cEnergyItemKinds = 3;
+		// The first stage of the main story (NFID) and of the siege push maps (NPID).
+		const ushort cFirstStage = 10001, cFirstSiege = 40001;
+		static readonly Dictionary<int, TFileMissonBonusTimeC> sMissions = War.Table<TFileMissonBonusTimeC>("SangoGemMBonusTimeC", x => x.MID);
 		const string cBulletin = "Welcome to the game server stand-in.", cNews = "News of the game server stand-in.";
 		public static void Add(GameServer iServer)
 		{
@@ -178,13 +187,27 @@ namespace Server
 
 		/// <summary>
 		/// The player's only soldier is the lord of iKind (the login map's lords, MSelectBtnUI's role order), who
-		/// leads his fight team and PVP team.
+		/// leads the first of his fight teams, his three PVP attack teams and his defence team.
 		/// </summary>
 		static void SetLord(ref TBaseType ioPlayer, byte iKind)
 		{
 			ioPlayer.ItemAy = new[] { new TSaveItem(true) { ID = cLordAy[iKind] } };
-			ioPlayer.PvPTeam = new ushort[] { 1, 0, 0, 0, 0 };
-			ioPlayer.TeamDataAy = new[] { new TTeamDataType2(ioPlayer.PvPTeam) };
+			ioPlayer.TeamDataAy = new TTeamDataType2[cFightTeamNum];
+			for (int i = 0; i < cFightTeamNum; i++) ioPlayer.TeamDataAy[i] = new TTeamDataType2(LedBy(i == 0, cPvPTeamSlots));
+			ioPlayer.PvPTeam = LedBy(true, cPvPTeamSlots);
+			ioPlayer.PvPTeam2 = LedBy(true, cPvPTeamSlots);
+			ioPlayer.PvPTeam3 = LedBy(true, cPvPTeamSlots);
+			ioPlayer.DBattleTeam = LedBy(true, cDefenceSlots);
+		}
+
+		/// <summary>
+		/// A team of iSlots slots, the first holding the first soldier (item index plus one) when iLord.
+		/// </summary>
+		static ushort[] LedBy(bool iLord, int iSlots)
+		{
+			ushort[] aTeam = new ushort[iSlots];
+			aTeam[0] = (ushort)(iLord ? 1 : 0);
+			return aTeam;
 		}
 
 		static bool NameTaken(GameServer iServer, string iName)
@@ -262,7 +285,18 @@ namespace Server
 			aPlayer.Money = 5000;
 			aPlayer.MaxBoxNum = cStartBox;
 			aPlayer.MaxEBoxNum = cStartBox;
+			// GameMark bit 1 stays unset until the tutorial battle ends (Battle): the war confirm plays it first.
 			aPlayer.GameMark = new byte[125];
+			aPlayer.LeadPower = cStartLeadPower;
+			aPlayer.UGEAy = new byte[cEnergyItemKinds];
+			aPlayer.NFID = cFirstStage;
+			aPlayer.NPID = cFirstSiege;
+			// A clear level for each stage group and a play count for each limited stage, none played yet.
+			int aGroups = 0, aLimited = 0;
+			foreach (TFileMissonBonusTimeC aRow in sMissions.Values) { aGroups = Math.Max(aGroups, aRow.Group); aLimited = Math.Max(aLimited, aRow.UseIDX); }
+			aPlayer.ClearStageAy = new byte[aGroups];
+			aPlayer.BPSAy = new TBonusPlaySaveData[aLimited];
+			foreach (TFileMissonBonusTimeC aRow in sMissions.Values) if (aRow.UseIDX > 0) aPlayer.BPSAy[aRow.UseIDX - 1].WID = aRow.MID;
 			SetLord(ref aPlayer, 0);
 			aPlayer.KeepData.Diamond = 50;
 			// All eight timed login gifts wait, the first at once.
