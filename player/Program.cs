@@ -82,41 +82,48 @@ static class Program
 		return iGo != null && iGo.activeInHierarchy;
 	}
 
-	// A path from a scene root ("Root/Child/Leaf"), walking the children by name (never creating one), or else a
-	// unique object name; active objects are preferred. Prints the error and returns null when none matches.
+	// A path from a scene root ("Root/Child/Leaf"), walking the children by name (never creating one), or else an
+	// object name anywhere; "PATH#N" takes the N-th active match in hierarchy order. Without #N a path prefers its
+	// first active match and a name must be unique among the active objects. Prints the error and returns null when none matches.
 	static GameObject Find(string iPath, bool iReport = true)
 	{
-		string[] aNames = iPath.Split('/');
-		foreach (bool aActiveOnly in new[] { true, false })
-			foreach (GameObject aRoot in PlayerLoop.Roots())
-			{
-				Transform aNode = aRoot.name == aNames[0] ? aRoot.transform : null;
-				for (int i = 1; i < aNames.Length && aNode != null; i++) aNode = Child(aNode, aNames[i], aActiveOnly);
-				if (aNode != null && (!aActiveOnly || aNode.gameObject.activeInHierarchy)) return aNode.gameObject;
-			}
-		var aActive = new List<GameObject>();
-		GameObject aInactive = null;
-		foreach (GameObject aRoot in PlayerLoop.Roots())
-			foreach (Transform aT in aRoot.GetComponentsInChildren<Transform>(true))
-				if (aT.name == iPath) { if (aT.gameObject.activeInHierarchy) aActive.Add(aT.gameObject); else aInactive ??= aT.gameObject; }
-		if (aActive.Count > 1) Say("error: ambiguous " + iPath);
-		else if (aActive.Count == 1) return aActive[0];
-		else if (aInactive != null) return aInactive;
+		int aCut = iPath.LastIndexOf('#'), aNth;
+		if (aCut <= 0 || !int.TryParse(iPath.Substring(aCut + 1), NumberStyles.None, CultureInfo.InvariantCulture, out aNth) || aNth < 1) aNth = 0;
+		else iPath = iPath.Substring(0, aCut);
+		List<GameObject> aHits = Hits(iPath, aNth > 0, out bool aByName), aActive = aHits.FindAll(x => x.activeInHierarchy);
+		if (aNth > 0 && aNth <= aActive.Count) return aActive[aNth - 1];
+		if (aNth > 0) { if (iReport) Say("error: not found " + iPath + "#" + aNth + " (" + aActive.Count + " active)"); }
+		else if (aByName && aActive.Count > 1) Say("error: ambiguous " + iPath);
+		else if (aHits.Count > 0) return aActive.Count > 0 ? aActive[0] : aHits[0];
 		else if (iReport) Say("error: not found " + iPath);
 		return null;
 	}
 
-	static Transform Child(Transform iNode, string iName, bool iActiveOnly)
+	// The objects that a path names, in hierarchy order: those at the path from a scene root (any child of the name at
+	// each step), or else, and always for a bare name when iAnywhere, the objects of that name anywhere (oByName).
+	static List<GameObject> Hits(string iPath, bool iAnywhere, out bool oByName)
 	{
-		for (int i = 0; i < iNode.childCount; i++)
+		string[] aNames = iPath.Split('/');
+		var aNodes = new List<Transform>();
+		if (aNames.Length > 1 || !iAnywhere)
 		{
-			Transform aChild = iNode.GetChild(i);
-			if (aChild.name == iName && (!iActiveOnly || aChild.gameObject.activeInHierarchy)) return aChild;
+			foreach (GameObject aRoot in PlayerLoop.Roots()) if (aRoot.name == aNames[0]) aNodes.Add(aRoot.transform);
+			for (int i = 1; i < aNames.Length; i++)
+			{
+				var aNext = new List<Transform>();
+				foreach (Transform aNode in aNodes)
+					for (int c = 0; c < aNode.childCount; c++) if (aNode.GetChild(c).name == aNames[i]) aNext.Add(aNode.GetChild(c));
+				aNodes = aNext;
+			}
 		}
-		return null;
+		if (oByName = aNodes.Count == 0)
+			foreach (GameObject aRoot in PlayerLoop.Roots())
+				foreach (Transform aT in aRoot.GetComponentsInChildren<Transform>(true)) if (aT.name == iPath) aNodes.Add(aT);
+		return aNodes.ConvertAll(x => x.gameObject);
 	}
 
-	// The "screen": each active object that shows text, a slider's value or a sprite, with its path, then the immediate-mode GUI.
+	// The "screen": each active object that shows text, a slider's value or a sprite, with its path (and #N when several
+	// active objects share it), then the immediate-mode GUI.
 	static void Dump()
 	{
 		foreach (GameObject aRoot in PlayerLoop.Roots())
@@ -131,7 +138,9 @@ static class Program
 				if (string.IsNullOrEmpty(aShow) || (aC is Behaviour && !((Behaviour)aC).enabled)) continue;
 				if (!aLines.TryGetValue(aC.gameObject, out StringBuilder aSb))
 				{
-					aLines[aC.gameObject] = aSb = new StringBuilder(PathOf(aC.transform));
+					string aPath = PathOf(aC.transform);
+					List<GameObject> aSame = Hits(aPath, true, out _).FindAll(x => x.activeInHierarchy); // numbered as PATH#N finds them
+					aLines[aC.gameObject] = aSb = new StringBuilder(aSame.Count > 1 ? aPath + "#" + (aSame.IndexOf(aC.gameObject) + 1) : aPath);
 					aOrder.Add(aC.gameObject);
 				}
 				aSb.Append(' ').Append(aShow.Replace("\n", "\\n"));
