@@ -9,7 +9,7 @@ public class TableTests
 	[Fact]
 	public void LoadersFillTheirTablesFromTheBundles()
 	{
-		Assert.Equal(6, TFileMonster.Self.mMonster.Count);
+		Assert.Equal(11, TFileMonster.Self.mMonster.Count);
 		Assert.Equal(5, TEquip.Self.mData.Count);
 		Assert.Equal(4, TWeaponRefineData.Self.mWeaponRefineData.Count);
 		Assert.Equal(4, TDataManger.Self.mNGUIDataAy.Count);
