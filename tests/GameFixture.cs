@@ -66,7 +66,8 @@ public class GameFixture
 	/// <summary>
 	/// Logs the account "1u" in from the server list of iServer, as the player does. An account with no player
 	/// yet makes one through the creation screens first (a name, the lord Liu Bei), goes back to the title, and the
-	/// server's player is then given iGive. The login closes the welcome page and the daily award.
+	/// server's player is then given iGive. The login closes the welcome page and, on the first login of a day, the daily
+	/// award; a later login (after a battle, say) reads what play has changed.
 	/// </summary>
 	public static void EnterLobby(Server.GameServer iServer, TGive iGive = null)
 	{
@@ -90,6 +91,7 @@ public class GameFixture
 		UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
 		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
 		Tap(GameObject.Find(cAnchor + "Welcome/OkBtn"));
+		if (GManData.mLogitAward == 0) return;
 		Assert.True(RunUntil(() => GameObject.Find(cAnchor + "DayAward") != null));
 		Tap(GameObject.Find(cAnchor + "DayAward/OkBtn"));
 		Assert.True(RunUntil(() => TLoginAwardManager.Self == null));
