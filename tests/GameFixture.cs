@@ -88,6 +88,14 @@ public class GameFixture
 			}
 		TLoginManager.Self.mUI.LoginToSeverSelect();
 		Tap(GameObject.Find(cAnchor + "ServerSelect/Sever0"));
+		CloseWelcome();
+	}
+
+	/// <summary>
+	/// Closes the welcome page with its bulletins and, when the login earned it, the daily award, as the player does.
+	/// </summary>
+	static void CloseWelcome()
+	{
 		UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
 		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
 		Tap(GameObject.Find(cAnchor + "Welcome/OkBtn"));
@@ -113,6 +121,8 @@ public class GameFixture
 		Tap(GameObject.Find(cAnchor + "SortInfo/OkBtn"));
 		if (MInfoBox.Self.gameObject.activeSelf) Tap(GameObject.Find(cAnchor + "SystemFrame/CancelBtn"));
 		Assert.True(RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
+		// The bulletins an earlier login of this run brought are shown in this lobby too.
+		if (MWelcomeUI.mSystemBulletinAy != null) CloseWelcome();
 		GSocket.Disconnect();
 		BackToLogin();
 	}
