@@ -179,6 +179,7 @@ public class MCityUI : MBaseUI
         // Nothing happens if the friend-help screen has not been loaded.
         if (TFriendHelpManager.Self != null)
         {
+            MMapChanSys.Self.mMode = ePuzzleMode.PvE;
             TFriendHelpManager.Self.mUI.gameObject.SetActive(true);
             TFriendHelpManager.Self.mUI.SetLubuHelp();
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// The stage list of the battle kind picked in the battle-kind menu (mNowState): the main story (TFileWar rows of
 /// kind WK_Normal), the special stages (kind WK_Event), the hero stages (TFileYYWar) or the elite stages (TFileWar
 /// rows 20000-29999), one entry a stage with its area and stage names, in table order. A stage picked becomes
-/// TFileWar.sNowWarID and the friend-help screen follows. PrizeBtn opens the war prize boxes. The back button
+/// TFileWar.sNowWarID, the lobby's fight a stage (PvE), and the friend-help screen follows. PrizeBtn opens the war prize boxes. The back button
 /// returns to the menu.
 /// </summary>
 public class MMainWarUI : MBaseUI
@@ -102,6 +102,7 @@ public class MMainWarUI : MBaseUI
 	private void StageEvent(GameObject iObj)
 	{
 		TFileWar.sNowWarID = iObj.GetComponent<MItem>().mID;
+		MMapChanSys.Self.mMode = ePuzzleMode.PvE;
 		if (TFriendHelpManager.Self == null)
 			return;
 

@@ -66,7 +66,7 @@ public class MMapChanSys : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves the battle for the lobby: the battle scene goes and the main menu comes again.
+	/// Leaves the battle for the lobby: the battle scene goes and the main menu comes again, with no fight chosen.
 	/// </summary>
 	public IEnumerator ToLobby()
 	{
@@ -74,6 +74,7 @@ public class MMapChanSys : MonoBehaviour
 		if (Puzzle.Self != null)
 			Destroy(Puzzle.Self.gameObject);
 		yield return StartCoroutine(TMainUIManger.Init());
+		mMode = ePuzzleMode.Normal;
 		mScene = EScene.Lobby;
 	}
 }

@@ -93,7 +93,7 @@ public class Puzzle : MonoBehaviour
 	IEnumerator Start()
 	{
 		BuildUI();
-		int aWarID = TFileWar.sNowWarID;
+		int aWarID = mData.ID;
 		TMovieData aMovie = TMovie.Self.mMovieData.FindData(aWarID);
 		yield return StartCoroutine(PlayMovie(aMovie.Before, aMovie.BeforeSound));
 		yield return StartCoroutine(MPlotPlayer.Init());

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Server;
 using UnityEngine;
@@ -17,27 +18,12 @@ public class WarTests
 	// The entries shown on a screen (its active MItem buttons), in place order.
 	static MItem[] Items(MBaseUI iUI) { return iUI.GetComponentsInChildren<MItem>().OrderBy(i => i.mIdx).ToArray(); }
 
-	// Enters the lobby with iPlayer and opens the battle-kind menu from the main menu.
-	static void OpenWarKind(GameServer iServer, TBaseType iPlayer)
+	// A new player (given iGive) enters the lobby and opens the battle-kind menu from the main menu.
+	static void OpenWarKind(GameServer iServer, GameFixture.TGive iGive = null)
 	{
-		lock (iServer.mPlayers) iServer.mPlayers["1u"] = iPlayer;
-		GameFixture.EnterLobby(iServer);
-		Tap("MainMenu/WarBtn");
-		Assert.True(GameFixture.RunUntil(() => TWarKindManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TWarKindManager.Self.mUI));
+		Walk.Enter(iServer, iGive);
+		Walk.OpenKind();
 		Assert.Null(GameObject.Find(cAnchor + "MainMenu/WarBtn"));
-	}
-
-	static void Leave()
-	{
-		MGameSys.Self.StartCoroutine(TWarKindManager.Free());
-		MGameSys.Self.StartCoroutine(TMainWarUIManager.Free());
-		MGameSys.Self.StartCoroutine(TLubuWarManager.Free());
-		MGameSys.Self.StartCoroutine(TWarPrizeDetailManager.Free());
-		MGameSys.Self.StartCoroutine(TWarPrizeEndManager.Free());
-		MGameSys.Self.StartCoroutine(TFriendHelpManager.Free());
-		MGameSys.Self.StartCoroutine(TWarConfirmManager.Free());
-		GSocket.Disconnect();
-		GameFixture.BackToLogin();
 	}
 
 	[Fact]
@@ -45,10 +31,10 @@ public class WarTests
 	{
 		using (var aServer = new GameServer())
 		{
-			OpenWarKind(aServer, Messages.NewPlayer(7));
+			OpenWarKind(aServer);
 			MWarKindUI aMenu = TWarKindManager.Self.mUI;
-			Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Items(aMenu).Select(i => i.mIdx));
-			Assert.Contains(Text(201101), Items(aMenu)[3].GetComponent<TextMesh>("Word_Title").text);
+			Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Enumerable.Range(0, 5).Select(i => Walk.Kind(i).GetComponent<MItem>().mIdx));
+			Assert.Contains(Text(201101), Walk.Kind(3).GetComponent<TextMesh>("Word_Title").text);
 
 			// The menu entry, its list, the stages of that kind in the war tables and the names of the last.
 			var aKindAy = new (int mIdx, eWarState mState, int[] mIDAy, int[] mNameAy)[]
@@ -61,7 +47,7 @@ public class WarTests
 			MMainWarUI aList = TMainWarUIManager.Self.mUI;
 			foreach (var aKind in aKindAy)
 			{
-				GameFixture.Tap(Items(aMenu)[aKind.mIdx].gameObject);
+				GameFixture.Tap(Walk.Kind(aKind.mIdx));
 				Assert.True(aList.gameObject.activeSelf && !aMenu.gameObject.activeSelf);
 				Assert.Equal(aList, TMainUIManger.Self.mUI.mNowUI);
 				Assert.Equal(aKind.mState, aList.mNowState);
@@ -81,7 +67,7 @@ public class WarTests
 			Tap("MainMenu/BackBtn");
 			Assert.False(aMenu.gameObject.activeSelf);
 			Assert.NotNull(GameObject.Find(cAnchor + "MainMenu/WarBtn"));
-			Leave();
+			Walk.Leave();
 		}
 	}
 
@@ -93,8 +79,8 @@ public class WarTests
 			// Mark 1 (Outer Camp, 3 attempts) used once; mark 2 (Lu Bu's Tent, 1 attempt) used up.
 			lock (Messages.sLubuFightAy) Messages.sLubuFightAy["1u"] = new byte[] { 1, 1 };
 			GManData.mLubuFightNumber = null;
-			OpenWarKind(aServer, Messages.NewPlayer(7));
-			GameFixture.Tap(Items(TWarKindManager.Self.mUI)[0].gameObject);
+			OpenWarKind(aServer);
+			GameFixture.Tap(Walk.Kind(0));
 			Assert.True(GameFixture.RunUntil(() => TLubuWarManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TLubuWarManager.Self.mUI));
 			Assert.True(GameFixture.RunUntil(() => GManData.mLubuFightNumber != null));
 			Assert.Equal(new byte[] { 1, 1 }, GManData.mLubuFightNumber);
@@ -122,7 +108,7 @@ public class WarTests
 			Assert.True(TFriendHelpManager.Self.mUI.gameObject.activeSelf);
 			Assert.False(TLubuWarManager.Self.mUI.gameObject.activeSelf || TCityManager.Self.mUI.gameObject.activeSelf);
 			lock (Messages.sLubuFightAy) Messages.sLubuFightAy.Remove("1u");
-			Leave();
+			Walk.Leave();
 		}
 	}
 
@@ -131,10 +117,8 @@ public class WarTests
 	{
 		using (var aServer = new GameServer())
 		{
-			TBaseType aPlayer = Messages.NewPlayer(7);
-			aPlayer.PushMapTBoxMark = new byte[] { 1 };
-			OpenWarKind(aServer, aPlayer);
-			GameFixture.Tap(Items(TWarKindManager.Self.mUI)[1].gameObject);
+			OpenWarKind(aServer, (ref TBaseType p) => p.PushMapTBoxMark = new byte[] { 1 });
+			GameFixture.Tap(Walk.Kind(1));
 			Tap("MainWar/PrizeBtn");
 			Assert.True(GameFixture.RunUntil(() => TWarPrizeDetailManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TWarPrizeDetailManager.Self.mUI));
 			Assert.Equal("PrizeBox_1", GameObject.Find(cAnchor + "WarPrizeDetail/Box1/Pic").GetComponent<UISprite>().spriteName);
@@ -159,7 +143,133 @@ public class WarTests
 			Assert.False(TWarPrizeEndManager.Self.mUI.gameObject.activeSelf);
 			Tap("MainMenu/BackBtn");
 			Assert.NotNull(GameObject.Find(cAnchor + "MainMenu/WarBtn"));
-			Leave();
+			Walk.Leave();
 		}
+	}
+}
+
+/// <summary>
+/// The way from the lobby into a battle, as the player taps it: the main menu's WarBtn, the battle-kind menu, a stage,
+/// a helper, the war confirm's start.
+/// </summary>
+public static class Walk
+{
+	const string cAnchor = "UIRoot/Camera/Anchor/";
+
+	/// <summary>
+	/// A new player (given iGive) enters the lobby. The bulletins an earlier test's login left would have the creation's
+	/// stay in the lobby load a welcome page that outlives it (the fixture goes back to the title at once), so they go.
+	/// </summary>
+	public static void Enter(GameServer iServer, GameFixture.TGive iGive = null)
+	{
+		MWelcomeUI.mSystemBulletinAy = null;
+		GameFixture.EnterLobby(iServer, iGive);
+	}
+
+	public static GameObject Find(string iPath) { return GameObject.Find(cAnchor + iPath); }
+
+	public static void Tap(string iPath) { Assert.True(Find(iPath) != null, iPath); GameFixture.Tap(Find(iPath)); }
+
+	/// <summary>
+	/// Runs frames until the condition holds, for the several seconds of game time a battle's waves take.
+	/// </summary>
+	public static bool Until(Func<bool> iDone)
+	{
+		for (int i = 0; i < 5; i++)
+			if (GameFixture.RunUntil(iDone)) return true;
+		return false;
+	}
+
+	/// <summary>
+	/// The battle-kind menu's entry iN (from 0: the boss war, then the main story, special, hero and elite stages): the
+	/// N-th active object of its path, in hierarchy order, as the player host's PATH#N finds it.
+	/// </summary>
+	public static GameObject Kind(int iN)
+	{
+		Transform aFrame = Find("MapWarList/Frame").transform;
+		var aActive = Enumerable.Range(0, aFrame.childCount).Select(aFrame.GetChild).Where(x => x.gameObject.activeInHierarchy).ToList();
+		return aActive[iN].gameObject;
+	}
+
+	/// <summary>
+	/// From the lobby, WarBtn opens the battle-kind menu; its entry iKind (when not negative) is tapped.
+	/// </summary>
+	public static void OpenKind(int iKind = -1)
+	{
+		Tap("MainMenu/WarBtn");
+		Assert.True(GameFixture.RunUntil(() => TWarKindManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TWarKindManager.Self.mUI));
+		if (iKind >= 0) GameFixture.Tap(Kind(iKind));
+	}
+
+	/// <summary>
+	/// The stage iID of the list shown is tapped: the friend help comes with its helpers.
+	/// </summary>
+	public static void PickStage(int iID)
+	{
+		GameFixture.Tap(TMainWarUIManager.Self.mUI.GetComponentsInChildren<MItem>().Single(x => x.mID == iID).gameObject);
+		Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TFriendHelpManager.Self.mUI && Find("MainMenu/BackBtn") != null));
+	}
+
+	/// <summary>
+	/// The helper row iRow of the friend help is tapped and chosen: the war confirm comes.
+	/// </summary>
+	public static MWarConfirmUI PickHelper(string iRow = "Frame2")
+	{
+		Tap("SoldierHelp/Frame/" + iRow);
+		Assert.True(GameFixture.RunUntil(() => Find("SoldierInfo/ThreeButton/ChooseBtn") != null));
+		Tap("SoldierInfo/ThreeButton/ChooseBtn");
+		Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TWarConfirmManager.Self.mUI && Find("MainMenu/Title")?.GetComponent<TextMesh>().text == GameFixture.Text(10172)));
+		return TWarConfirmManager.Self.mUI;
+	}
+
+	/// <summary>
+	/// The main story's stage iID with the first helper, to the war confirm.
+	/// </summary>
+	public static MWarConfirmUI ToConfirm(int iID, int iKind = 1)
+	{
+		OpenKind(iKind);
+		PickStage(iID);
+		return PickHelper();
+	}
+
+	/// <summary>
+	/// The war confirm's start, until the battle scene is up.
+	/// </summary>
+	public static void Start()
+	{
+		Tap("WarConfirm/mOkBtn_2");
+		Assert.True(Until(() => MMapChanSys.Self.mScene == EScene.Game && Puzzle.Self != null));
+	}
+
+	/// <summary>
+	/// A new player's first start plays the tutorial battle (from stage 10002, which has no story); back in the lobby,
+	/// he logs in again and the client reads the tutorial's mark.
+	/// </summary>
+	public static void PlayTutorial(GameServer iServer)
+	{
+		ToConfirm(10002);
+		Start();
+		Assert.Equal(9001, Puzzle.Self.mData.ID);
+		Assert.True(Until(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self?.mUI != null && Puzzle.Self == null));
+		GameFixture.EnterLobby(iServer);
+		Assert.True(GMark.Is(GManData.mPlayer.GameMark, 1));
+	}
+
+	/// <summary>
+	/// Back to the login: the battle (if any) and the war screens go.
+	/// </summary>
+	public static void Leave()
+	{
+		if (Puzzle.Self != null) UnityEngine.Object.Destroy(Puzzle.Self.gameObject);
+		Assert.True(Until(() => Puzzle.Self == null));
+		MGameSys.Self.StartCoroutine(TWarKindManager.Free());
+		MGameSys.Self.StartCoroutine(TMainWarUIManager.Free());
+		MGameSys.Self.StartCoroutine(TLubuWarManager.Free());
+		MGameSys.Self.StartCoroutine(TWarPrizeDetailManager.Free());
+		MGameSys.Self.StartCoroutine(TWarPrizeEndManager.Free());
+		MGameSys.Self.StartCoroutine(TFriendHelpManager.Free());
+		MGameSys.Self.StartCoroutine(TWarConfirmManager.Free());
+		GSocket.Disconnect();
+		GameFixture.BackToLogin();
 	}
 }
