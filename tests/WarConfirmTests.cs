@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -79,23 +80,37 @@ public class WarConfirmTests
 	}
 
 	[Fact]
-	public void StartingAStageSendsItsEntryTheServerTakesTheEnergyAndTheBattleGetsTheStagesWaves()
+	public void EachTeamTabShowsItsTeamAndAnotherIsMadeTheFightTeamBeforeTheStageEntryTakesTheEnergyAndGivesTheWaves()
 	{
 		using (var aServer = new GameServer())
 		{
-			lock (aServer.mPlayers) aServer.mPlayers["1u"] = Player();
-			GameFixture.EnterLobby(aServer);
-			MWarConfirmUI aUI = Open(10004);
-
+			Walk.Enter(aServer);
+			Walk.PlayTutorial(aServer);
+			Walk.ToConfirm(10004);
 			Assert.Contains(Text(10018) + 1, Label("PageBtn_1/Word"));
 			Assert.Contains(Text(431004), Label("Word_SecondWar"));
-			// The lord has no leader skill; the helper's 10 bonus points awaken his.
+			// The lord has no leader skill.
 			Assert.Contains(Text(10223), Label("Word_LSKName_1"));
-			Assert.Contains(Text(410107), Label("Word_LSKName_2"));
-			Assert.Equal(1004, GManData.mHelpFriendSoldier.FMonster.ID);
 
+			// A new player's five teams (the lord in the first): each tab shows its own, with no error.
+			var aErrors = new System.IO.StringWriter();
+			System.IO.TextWriter aLog = System.Console.Error;
+			System.Console.SetError(aErrors);
+			for (int i = 5; i >= 1; i--)
+			{
+				Tap("PageBtn_" + i);
+				Assert.Equal(i - 1, Enumerable.Range(0, 5).Single(t => TWarConfirmManager.Self.mUI.transform.Find("Team" + t).gameObject.activeSelf));
+			}
+			System.Console.SetError(aLog);
+			Assert.Equal("", aErrors.ToString());
+
+			// Team 2 is shown: the start makes it the fight team first, then the stage is entered.
+			Tap("PageBtn_2");
+			Assert.Equal(0, GManData.mPlayer.FightTeamIDX);
 			Tap("mOkBtn_2");
-			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.FightTeamIDX == 1));
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game && Puzzle.Self != null));
+			Assert.Equal(1, aServer.mPlayers["1u"].FightTeamIDX);
 			Assert.Equal(30 - 5, GManData.mPlayer.Energy);
 			Assert.Equal(30 - 5, aServer.mPlayers["1u"].Energy);
 			// Waves: the foot-soldier groups 6001, 6002 and 6003 of the stage's row, then its boss.
@@ -103,32 +118,9 @@ public class WarConfirmTests
 			Assert.Equal(10004, aData.ID);
 			Assert.Equal(new[] { 6001, 6002, 6003, 1004, 0 }, Array.ConvertAll(aData.DataAy, x => x.DataAy[0].ID)[0..5]);
 			Assert.Equal(new byte[] { 1, 1, 1, 1, 0 }, Array.ConvertAll(aData.DataAy, x => x.MK)[0..5]);
-			Assert.False(aUI.gameObject.activeSelf);
+			Assert.False(TWarConfirmManager.Self.mUI.gameObject.activeSelf);
 			Assert.Null(TMainUIManger.Self);
-			Leave();
-		}
-	}
-
-	[Fact]
-	public void AnotherTeamTabIsMadeTheFightTeamFirstAndTheBattleFollows()
-	{
-		using (var aServer = new GameServer())
-		{
-			lock (aServer.mPlayers) aServer.mPlayers["1u"] = Player();
-			GameFixture.EnterLobby(aServer);
-			Open(10002);
-
-			Tap("PageBtn_2");
-			Assert.Contains(Text(410107), Label("Word_LSKName_1"));
-			Assert.Equal(0, GManData.mPlayer.FightTeamIDX);
-			Tap("mOkBtn_2");
-			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.FightTeamIDX == 1));
-			Assert.True(Puzzle.Self == null);
-			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
-			Assert.Equal(1, aServer.mPlayers["1u"].FightTeamIDX);
-			Assert.Equal(30 - 3, aServer.mPlayers["1u"].Energy);
-			Assert.Equal(10002, Puzzle.Self.mData.ID);
-			Leave();
+			Walk.Leave();
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using Server;
 using UnityEngine;
@@ -178,6 +179,22 @@ public static class Walk
 		for (int i = 0; i < 5; i++)
 			if (GameFixture.RunUntil(iDone)) return true;
 		return false;
+	}
+
+	/// <summary>
+	/// Runs the coroutine to its end.
+	/// </summary>
+	public static void Run(IEnumerator iRoutine)
+	{
+		bool aDone = false;
+		MGameSys.DoStartCoroutine(Then(iRoutine, () => aDone = true));
+		Assert.True(Until(() => aDone));
+	}
+
+	static IEnumerator Then(IEnumerator iRoutine, Action iDone)
+	{
+		yield return MGameSys.DoStartCoroutine(iRoutine);
+		iDone();
 	}
 
 	/// <summary>
