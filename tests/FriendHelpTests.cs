@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using Server;
 using UnityEngine;
@@ -26,20 +25,6 @@ public class FriendHelpTests
 		return aPlayer;
 	}
 
-	// Runs the coroutine to its end.
-	static void Run(IEnumerator iRoutine)
-	{
-		bool aDone = false;
-		MGameSys.DoStartCoroutine(Then(iRoutine, () => aDone = true));
-		Assert.True(GameFixture.RunUntil(() => aDone));
-	}
-
-	static IEnumerator Then(IEnumerator iRoutine, Action iDone)
-	{
-		yield return MGameSys.DoStartCoroutine(iRoutine);
-		iDone();
-	}
-
 	static void Tap(string iPath)
 	{
 		GameObject aObj = GameObject.Find(cAnchor + iPath);
@@ -63,11 +48,8 @@ public class FriendHelpTests
 	// Opens the battle-kind menu's entry iKind and picks stage iID from its list: the friend help comes.
 	static void OpenStage(int iKind, int iID)
 	{
-		Tap("MainMenu/WarBtn");
-		Assert.True(GameFixture.RunUntil(() => TWarKindManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TWarKindManager.Self.mUI));
-		GameFixture.Tap(TWarKindManager.Self.mUI.GetComponentsInChildren<MItem>().Single(x => x.mIdx == iKind).gameObject);
-		GameFixture.Tap(TMainWarUIManager.Self.mUI.GetComponentsInChildren<MItem>().Single(x => x.mID == iID).gameObject);
-		Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TFriendHelpManager.Self.mUI && GameObject.Find(cAnchor + "MainMenu/BackBtn") != null));
+		Walk.OpenKind(iKind);
+		Walk.PickStage(iID);
 	}
 
 	// Taps the refresh button and runs until the replies have come (iDone) and the list is built again.
@@ -83,32 +65,32 @@ public class FriendHelpTests
 	{
 		using (var aServer = new GameServer())
 		{
-			TBaseType aMe = Player(7, 10, 10002, 1001);
-			aMe.NowFNum = 1;
-			aMe.FriendAy = new[] { new TBaseFriendDataType { ManID = 21, LastUT = DateTime.Now.AddHours(-12) } };
 			lock (aServer.mPlayers)
 			{
-				aServer.mPlayers["1u"] = aMe;
 				aServer.mPlayers["f"] = Player(21, 12, 10001, 1002);
 				aServer.mPlayers["s1"] = Player(31, 9, 10001, 1003);
 				aServer.mPlayers["s2"] = Player(32, 11, 10003, 1004);
 				aServer.mPlayers["s3"] = Player(33, 30, 10001, 1003);
 				aServer.mPlayers["s4"] = Player(34, 10, 10001, 1004);
 			}
-			GameFixture.EnterLobby(aServer);
-			// The rank players reply, until MGameSys.AddMsgProcs registers it; the friend help, loaded before the
-			// stage list hands over to it.
-			Run(TFriendHelpManager.Init());
+			// A player at level 10 with one friend plays the tutorial battle.
+			Walk.Enter(aServer, (ref TBaseType p) =>
+			{
+				p.LV = 10;
+				p.NowFNum = 1;
+				p.FriendAy = new[] { new TBaseFriendDataType { ManID = 21, LastUT = DateTime.Now.AddHours(-12) } };
+			});
+			Walk.PlayTutorial(aServer);
 
 			// The player's next stage, picked from the main story's list: nothing is fetched yet, so three passing
 			// soldiers fill the stranger rows, and nobody has cleared the stage.
-			OpenStage(1, 10002);
-			Assert.Equal(10002, TSecondWarManager.Self.mUI.StageIndex);
+			OpenStage(1, 10001);
+			Assert.Equal(10001, TSecondWarManager.Self.mUI.StageIndex);
 			Assert.Equal(new[] { "Passing soldier", "Passing soldier", "Passing soldier" }, Rows(3).Select(x => x.mName));
 			Assert.Null(GameObject.Find(cAnchor + "SoldierHelp/Frame/Frame23"));
 			Assert.Contains("Nobody has cleared", Text("Frame/Word"));
 
-			// Refresh: the friend comes (seen 12 hours ago: 15 points) and the last clear of stage 10002 (Player32).
+			// Refresh: the friend comes (seen 12 hours ago: 15 points) and the last clear of stage 10001 (Player32).
 			Refresh(() => GManData.mFriendData.Count == 1);
 			Assert.Equal(("Player21", "Friend", "15"), Rows(4)[3]);
 			Assert.Contains("Player32", Text("Frame/Word"));
@@ -151,16 +133,11 @@ public class FriendHelpTests
 			Assert.Equal(TUITextManager.Self.GetUIText(TFileMonster.Self.mMonster.FindData(1003).NameID), Rows(1)[0].mName);
 			Assert.Null(GameObject.Find(cAnchor + "MainMenu/RightBtn"));
 
-			Run(TFriendHelpManager.Free());
-			Run(TSecondWarManager.Free());
-			Run(TPassStageManager.Free());
-			Run(TWarConfirmManager.Free());
-			Run(TWarKindManager.Free());
-			Run(TMainWarUIManager.Free());
+			Walk.Run(TSecondWarManager.Free());
+			Walk.Run(TPassStageManager.Free());
 			GManData.mFriendData.Clear();
 			GManData.mStrangerData.Clear();
-			GSocket.Disconnect();
-			GameFixture.BackToLogin();
+			Walk.Leave();
 		}
 	}
 }
