@@ -26,6 +26,7 @@ public class MMapChanSys : MonoBehaviour
 	public IEnumerator LoginToLobby()
 	{
 		mScene = EScene.ToLobby;
+		mMode = ePuzzleMode.Normal;
 		yield return StartCoroutine(TLoginManager.Free());
 		yield return StartCoroutine(TCreatPlayerManager.Free());
 		yield return StartCoroutine(TMainUIManger.Init());
@@ -71,6 +72,7 @@ public class MMapChanSys : MonoBehaviour
 	public IEnumerator ToLobby()
 	{
 		mScene = EScene.ToLobby;
+		mMode = ePuzzleMode.Normal;
 		if (Puzzle.Self != null)
 			Destroy(Puzzle.Self.gameObject);
 		yield return StartCoroutine(TMainUIManger.Init());

@@ -431,6 +431,7 @@ public class MPVPTeamBuild : MBaseUI
     public void FriendSelectToPVPTeamBuild()
     {
         mFromUI = eFromUI.FriendSelect;
+        MMapChanSys.Self.mMode = ePuzzleMode.SiegePvE;
         TMainUIManger.Self.mUI.mNowUI = this;
         TMainUIManger.Self.mUI.SwitchAllBtn(false);
         MGameSys.DoStartCoroutine(PVPShowUI());

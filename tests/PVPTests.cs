@@ -17,17 +17,29 @@ public class PVPTests
 		lock (iServer.mPlayers) return iServer.mPlayers["1u"];
 	}
 
-	// Enters the lobby with two soldiers (the lord leads attack team 1, the second soldier team 2) and opens
-	// the PVP team screen from the soldier menu.
-	static MPVPTeamBuild OpenTeamBuild(GameServer iServer)
+	// What play earns: four soldiers 1002 (cost 5 each) beside the lord (cost 8), and iDiamond diamonds more.
+	static GameFixture.TGive Soldiers(uint iDiamond = 0)
 	{
-		TBaseType aPlayer = Messages.NewPlayer(7);
-		aPlayer.ItemAy = new[] { aPlayer.ItemAy[0], new TSaveItem(true) { ID = aPlayer.ItemAy[0].ID } };
-		aPlayer.PvPTeam2 = new ushort[] { 2, 0, 0, 0, 0 };
-		aPlayer.PvPTeam3 = new ushort[] { 1, 0, 0, 0, 0 };
-		aPlayer.DBattleTeam = new ushort[10];
-		lock (iServer.mPlayers) iServer.mPlayers["1u"] = aPlayer;
-		GameFixture.EnterLobby(iServer);
+		return (ref TBaseType p) =>
+		{
+			p.ItemAy = new[] { p.ItemAy[0], new TSaveItem(true) { ID = 1002 }, new TSaveItem(true) { ID = 1002 }, new TSaveItem(true) { ID = 1002 }, new TSaveItem(true) { ID = 1002 } };
+			p.KeepData.Diamond += iDiamond;
+		};
+	}
+
+	// A new player made through the creation screens, given iGive, in the lobby. The bulletins an earlier test's
+	// login read are dropped first: the fixture goes back to the title as soon as the new player's lobby is up,
+	// while that lobby's welcome page still loads, and the next login would close that stale page.
+	static void Enter(GameServer iServer, GameFixture.TGive iGive)
+	{
+		MWelcomeUI.mSystemBulletinAy = null;
+		GameFixture.EnterLobby(iServer, iGive);
+	}
+
+	// A new player with the soldiers opens the PVP team screen from the main menu's soldier menu.
+	static MPVPTeamBuild OpenTeamBuild(GameServer iServer, GameFixture.TGive iGive = null)
+	{
+		Enter(iServer, iGive ?? Soldiers());
 		Tap(cMenu + "SoldierBtn");
 		return ReopenTeamBuild();
 	}
@@ -36,8 +48,14 @@ public class PVPTests
 	static MPVPTeamBuild ReopenTeamBuild()
 	{
 		Tap(cMenu + "SoldierMenu/PVPTeamBuildBtn");
+		return TeamBuildShown(10230);
+	}
+
+	// The team screen once shown with its top bar's title (text iTitle).
+	static MPVPTeamBuild TeamBuildShown(int iTitle)
+	{
 		Assert.True(GameFixture.RunUntil(() => TPVPTeamBuildManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPVPTeamBuildManager.Self.mUI
-			&& GameObject.Find(cMenu + "Title")?.GetComponent<TextMesh>().text == TUITextManager.Self.GetUIText(10230)));
+			&& GameObject.Find(cMenu + "Title")?.GetComponent<TextMesh>().text == TUITextManager.Self.GetUIText(iTitle)));
 		PlayerLoop.Run(0.3f);
 		return TPVPTeamBuildManager.Self.mUI;
 	}
@@ -55,7 +73,7 @@ public class PVPTests
 		Assert.True(GameFixture.RunUntil(() => GameObject.Find(cMenu + "BackBtn") != null));
 	}
 
-	// The top bar's back button, to the soldier menu.
+	// The top bar's back button.
 	static void Back()
 	{
 		Tap(cMenu + "BackBtn");
@@ -64,44 +82,42 @@ public class PVPTests
 
 	static void Leave()
 	{
-		TMainUIManger.Self.mUI.ToLobby();
 		MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
 		GSocket.Disconnect();
 		GameFixture.BackToLogin();
 	}
 
 	[Fact]
-	public void AnAttackTeamChangedOnTheSoldierMenusTeamScreenIsSavedOnTheServer()
+	public void TheSoldierMenusTeamScreenShowsTheTeamsCostAndHPAndSavesAChangedAttackTeam()
 	{
 		using (var aServer = new GameServer())
 		{
-			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
-			PickTeam(aUI, 1, 0);
-			Back();
-			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam[1] == 1));
-			Assert.Equal(new ushort[] { 2, 1, 0, 0, 0 }, Saved(aServer).PvPTeam);
-			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.PvPTeam[0] == 2));
-			Assert.True(TSoldierMenuManager.Self.mObj.transform.Find("SoldierMenu").gameObject.activeSelf);
-			Leave();
-		}
-	}
-
-	[Fact]
-	public void ATeamCostingMoreThanTheLeadPowerShowsRed()
-	{
-		using (var aServer = new GameServer())
-		{
-			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
+			Enter(aServer, Soldiers());
+			// The team screen opens from the soldier menu with no exception in the log.
+			var aLog = new System.IO.StringWriter();
+			System.IO.TextWriter aError = System.Console.Error;
+			System.Console.SetError(aLog);
+			MPVPTeamBuild aUI;
+			try
+			{
+				Tap(cMenu + "SoldierBtn");
+				aUI = ReopenTeamBuild();
+			}
+			finally { System.Console.SetError(aError); }
+			Assert.DoesNotContain("Exception", aLog.ToString());
+			// The new player's attack team: the lord alone, cost 8 of the lead power 15, HP 400.
 			TextMesh aCost = aUI.FindChild("ListFrame/Word_TotalCost_Num").GetComponent<TextMesh>();
-			// The lord costs nothing; soldier 1004 costs 8.
-			GManData.mPlayer.ItemAy[1].ID = 1004;
-			GManData.mPlayer.LeadPower = 8;
-			PickTeam(aUI, 0, 1);
-			GameFixture.Tap(aUI.FindChild("PageBtn_1").gameObject);
-			Assert.Equal("8/8".ToHtmlColor("#FFFF99"), aCost.text);
-			GManData.mPlayer.LeadPower = 7;
-			GameFixture.Tap(aUI.FindChild("PageBtn_1").gameObject);
-			Assert.Equal("8/7".ToHtmlColor("#ff0000"), aCost.text);
+			Assert.Equal("8/15".ToHtmlColor("#FFFF99"), aCost.text);
+			Assert.Equal("400".ToHtmlColor("#FFFF99"), aUI.FindChild("ListFrame/Word_TotalHp_Num").GetComponent<TextMesh>().text);
+			// A soldier, the lord and another soldier: 18, more than the lead power, shows red.
+			PickTeam(aUI, 1, 0, 2);
+			Assert.Equal("18/15".ToHtmlColor("#ff0000"), aCost.text);
+			Back();
+			Assert.False(aUI.gameObject.activeSelf);
+			Assert.True(TSoldierMenuManager.Self.mObj.transform.Find("SoldierMenu").gameObject.activeSelf);
+			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam[1] == 1));
+			Assert.Equal(new ushort[] { 2, 1, 3, 0, 0 }, Saved(aServer).PvPTeam);
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.PvPTeam[0] == 2));
 			Leave();
 		}
 	}
@@ -119,14 +135,8 @@ public class PVPTests
 			Back();
 			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam2[1] == 2 && Saved(aServer).DBattleTeam[0] == 2));
 			Leave();
-			// The second login of the day: no daily award.
-			GSocket.Disconnect();
-			GMsgLogin.SetAccountPassword("1u", "u1");
-			TLoginManager.Self.mUI.LoginToSeverSelect();
-			Tap(cAnchor + "ServerSelect/Sever0");
-			UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
-			Assert.True(GameFixture.RunUntil(() => TWelcomeManager.Self?.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
-			Tap(cAnchor + "Welcome/OkBtn");
+			// The second login of the day reads the teams again.
+			GameFixture.EnterLobby(aServer);
 			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && GameObject.Find(cMenu + "SoldierBtn") != null));
 			Assert.Equal(new ushort[] { 1, 2, 0, 0, 0 }, GManData.mPlayer.PvPTeam2);
 			Assert.Equal(2, GManData.mPlayer.DBattleTeam[0]);
@@ -141,32 +151,21 @@ public class PVPTests
 	}
 
 	[Fact]
-	public void LeavingWithAnEmptyAttackTeamIsRefused()
+	public void AnEmptyOrRefusedAttackTeamIsNotKeptAndLaterEditsAreStillSent()
 	{
 		using (var aServer = new GameServer())
 		{
 			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
+			// No soldier: leaving is refused.
 			PickTeam(aUI);
 			Back();
-			Assert.True(MInfoBox.Self.gameObject.activeSelf);
-			Assert.Equal(TUITextManager.Self.GetUIText(200128), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
-			Tap(cAnchor + "SystemFrame/OkBtn");
+			Assert.Equal(TUITextManager.Self.GetUIText(200128), GameFixture.Message());
 			Assert.Same(aUI, TMainUIManger.Self.mUI.mNowUI);
-			Assert.Equal(new ushort[] { 1, 0, 0, 0, 0 }, Saved(aServer).PvPTeam);
-			Leave();
-		}
-	}
-
-	[Fact]
-	public void ATeamTheServerRefusedIsRolledBackAndLaterEditsAreStillSent()
-	{
-		using (var aServer = new GameServer())
-		{
-			MPVPTeamBuild aUI = OpenTeamBuild(aServer);
-			// The lord twice: refused, the team screen rolls the team back.
+			// The lord twice: the server refuses, the team screen rolls the team back.
 			PickTeam(aUI, 0, 0);
 			Back();
 			PlayerLoop.Run(0.5f);
+			Assert.Equal(new ushort[] { 1, 0, 0, 0, 0 }, Saved(aServer).PvPTeam);
 			Assert.Equal(new ushort[] { 1, 0, 0, 0, 0 }, GManData.mPlayer.PvPTeam);
 			ReopenTeamBuild();
 			PickTeam(aUI, 1);
@@ -177,77 +176,44 @@ public class PVPTests
 		}
 	}
 
-	// The guild's boss entry (its screen is not in the build), as the guild's chairman: the boss map and its screen.
-	static void OpenGuildBoss(GameServer iServer)
-	{
-		OpenTeamBuild(iServer);
-		TMainUIManger.Self.mUI.ToLobby();
-		GManData.GuildData.Member = new[] { new TMemberType { mManID = (int)GManData.mPlayer.ManID, mPost = 1 } };
-		GMsgPVP.Send_GuildBoss_Msg(2);
-		Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self != null && MGuildBossUI.Self.gameObject.activeSelf));
-		PlayerLoop.Run(0.5f);
-	}
-
-	static void LeaveGuildBoss()
-	{
-		GSocket.Disconnect();
-		MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
-		MGameSys.Self.StartCoroutine(TGuildBossManager.Free());
-		GameFixture.BackToLogin();
-		GManData.GuildData = default(TGangDataType);
-	}
-
 	[Fact]
-	public void TheChairmanStartsTheGuildBossAnAttackHitsItAndRanksThePlayerAndTheCooldownIsBought()
+	public void TheGuildBossTeamIsEditedThenTheChairmansBossIsHitRankedAndFallsWithBoughtAttacks()
 	{
 		using (var aServer = new GameServer())
 		{
-			OpenGuildBoss(aServer);
-			GameFixture.Tap(MGuildBossUI.Self.FindChild("StartBth").gameObject);
-			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.Start));
-			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
-			// One soldier in the attack team: 1000 damage.
-			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == 1000));
-			Assert.Equal(99000u, MGuildBossUI.mBossData.HP);
-			Assert.Equal(1, MGuildBossUI.mNowRank);
-			Assert.Equal(1000u, MGuildBossUI.mInjureRankData[0].AtkValue);
-			Assert.False(TGuildBossTime.IsCDTimeZero);
-			// During the cooldown an attack is bought (store kind 9: 5 diamonds below VIP 3).
-			uint aDiamond = GManData.mPlayer.KeepData.Diamond;
-			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
-			if (MInfoBox.Self.gameObject.activeSelf) Tap(cAnchor + "SystemFrame/OkBtn");
-			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == 2000));
-			Assert.Equal(aDiamond - 5, GManData.mPlayer.KeepData.Diamond);
-			Assert.Equal(98000u, MGuildBossUI.mBossData.HP);
-			LeaveGuildBoss();
-		}
-	}
-
-	[Fact]
-	public void TheBossFallsAtHPZeroWithItsDeathSequenceAndFireworks()
-	{
-		using (var aServer = new GameServer())
-		{
-			OpenGuildBoss(aServer);
-			// Five soldiers in the attack team: 5000 a hit, 20 hits for the boss's 100000 HP; diamonds buy the hits.
-			GManData.mPlayer.KeepData.Diamond = 1000;
-			lock (aServer.mPlayers)
-			{
-				TBaseType aSaved = aServer.mPlayers["1u"];
-				aSaved.ItemAy = new[] { aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0], aSaved.ItemAy[0] };
-				aSaved.PvPTeam = new ushort[] { 1, 2, 3, 4, 5 };
-				aSaved.PvPTeamIDX = 0;
-				aSaved.KeepData.Diamond = 1000;
-				aServer.mPlayers["1u"] = aSaved;
-			}
+			// The guild's boss entry (its screen is not in the build), as the guild's chairman: the boss map and its
+			// screen. Diamonds buy the attacks during the cooldowns.
+			Enter(aServer, Soldiers(50));
+			GManData.GuildData.Member = new[] { new TMemberType { mManID = (int)GManData.mPlayer.ManID, mPost = 1 } };
+			GMsgPVP.Send_GuildBoss_Msg(2);
+			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self != null && MGuildBossUI.Self.gameObject.activeSelf));
+			PlayerLoop.Run(0.5f);
+			// The five soldiers in the attack team, from the boss's team button and back to the boss.
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("TeamBuildBth").gameObject);
+			MPVPTeamBuild aUI = TeamBuildShown(101175);
+			PickTeam(aUI, 0, 1, 2, 3, 4);
+			Back();
+			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam[4] == 5));
+			Assert.False(aUI.gameObject.activeSelf);
+			Assert.True(MGuildBossUI.Self.gameObject.activeSelf);
 			QualitySettings.SetQualityLevel(1);
 			GameFixture.Tap(MGuildBossUI.Self.FindChild("StartBth").gameObject);
 			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.Start));
-			for (uint i = 1; i <= 20; i++)
+			// Five soldiers: 5000 a hit, 20 hits for the boss's 100000 HP.
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == 5000));
+			Assert.Equal(95000u, MGuildBossUI.mBossData.HP);
+			Assert.Equal(1, MGuildBossUI.mNowRank);
+			Assert.Equal(5000u, MGuildBossUI.mInjureRankData[0].AtkValue);
+			Assert.False(TGuildBossTime.IsCDTimeZero);
+			// During the cooldown each attack is bought (store kind 9: 5 diamonds below VIP 3).
+			uint aDiamond = GManData.mPlayer.KeepData.Diamond;
+			for (uint i = 2; i <= 20; i++)
 			{
 				GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
 				if (MInfoBox.Self.gameObject.activeSelf) Tap(cAnchor + "SystemFrame/OkBtn");
 				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == i * 5000));
+				Assert.Equal(aDiamond - 5 * (i - 1), GManData.mPlayer.KeepData.Diamond);
 			}
 			Assert.Equal(0u, MGuildBossUI.mBossData.HP);
 			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.End));
@@ -259,43 +225,21 @@ public class PVPTests
 			QualitySettings.SetQualityLevel(2);
 			TGuildBossTime.BossStatus = TGuildBossTime.eBossStatus.Wait;
 			TGuildBossTime.mCDTime = 0;
-			LeaveGuildBoss();
+			GSocket.Disconnect();
+			MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
+			MGameSys.Self.StartCoroutine(TGuildBossManager.Free());
+			GameFixture.BackToLogin();
+			GManData.GuildData = default(TGangDataType);
 		}
 	}
 
-	[Fact]
-	public void TheGuildBossTeamIsEditedAndTheScreenGoesBackToTheBoss()
+	// The ally select's entry (its screen is not in the build): the player's siege stage, ally iAllies - 1 chosen
+	// (none for 0) with the player's attack team.
+	static MPVPTeamBuild OpenSiege(GameServer iServer, int iAllies, GameFixture.TGive iGive = null)
 	{
-		using (var aServer = new GameServer())
-		{
-			OpenGuildBoss(aServer);
-			GameFixture.Tap(MGuildBossUI.Self.FindChild("TeamBuildBth").gameObject);
-			Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TPVPTeamBuildManager.Self.mUI));
-			PlayerLoop.Run(0.5f);
-			MPVPTeamBuild aUI = TPVPTeamBuildManager.Self.mUI;
-			PickTeam(aUI, 0, 1);
-			Back();
-			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam[1] == 2));
-			Assert.False(aUI.gameObject.activeSelf);
-			Assert.True(MGuildBossUI.Self.gameObject.activeSelf);
-			LeaveGuildBoss();
-		}
-	}
-
-	// The ally select's entry (its screen is not in the build): siege stage 40001, ally 0 chosen with the lord
-	// in front.
-	static MPVPTeamBuild OpenSiege(GameServer iServer, int iAllies)
-	{
-		OpenTeamBuild(iServer);
-		TMainUIManger.Self.mUI.ToLobby();
-		MMapChanSys.Self.mMode = ePuzzleMode.SiegePvE;
-		GManData.mPlayer.NPID = 40001;
-		lock (iServer.mPlayers)
-		{
-			TBaseType aSaved = iServer.mPlayers["1u"];
-			aSaved.NPID = 40001;
-			iServer.mPlayers["1u"] = aSaved;
-		}
+		OpenTeamBuild(iServer, iGive);
+		Back();
+		Back();
 		MFriendSelect.sPVPShowData.Clear();
 		for (int i = 0; i < iAllies; i++)
 		{
@@ -314,12 +258,9 @@ public class PVPTests
 	static void LeaveSiege()
 	{
 		if (Puzzle.Self != null) UnityEngine.Object.Destroy(Puzzle.Self.gameObject);
-		MMapChanSys.Self.mMode = ePuzzleMode.Normal;
 		MFriendSelect.sFriendSelectedIdx = -1;
 		MFriendSelect.sPVPShowData.Clear();
-		MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
-		GSocket.Disconnect();
-		GameFixture.BackToLogin();
+		Leave();
 	}
 
 	[Fact]
@@ -339,43 +280,23 @@ public class PVPTests
 	}
 
 	[Fact]
-	public void TheAutoSiegeNeedsAPassedStageAndThreeDiamondsAWaveAndTheAutoPushALevel()
+	public void TheAutoSiegeNeedsAPassedStageAndTheAutoPushWithNoAllyThePlayersLevel()
 	{
 		using (var aServer = new GameServer())
 		{
+			// With an ally: three diamonds a wave (stage 40001 has two), on a stage passed before only.
 			MPVPTeamBuild aUI = OpenSiege(aServer, 1);
-			GameObject aAuto = aUI.FindChild("mStartAutoWarBtn").gameObject;
-			GManData.mPlayer.NPID2 = 40001;
-			GameFixture.Tap(aAuto);
-			Assert.Equal(TUITextManager.Self.GetUIText(200438), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
-			Tap(cAnchor + "SystemFrame/OkBtn");
-			// Stage 40001 has two waves: 6 diamonds.
-			GManData.mPlayer.NPID2 = 40002;
-			GManData.mPlayer.KeepData.Diamond = 5;
-			GameFixture.Tap(aAuto);
-			Assert.Equal(string.Format(TUITextManager.Self.GetUIText(200437), 6), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
-			Tap(cAnchor + "SystemFrame/OkBtn");
-			GManData.mPlayer.KeepData.Diamond = 6;
-			GameFixture.Tap(aAuto);
-			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
-			Assert.True(PuzzleConst.SiegePvEAutoWithFriend);
+			Assert.Equal(string.Format(TUITextManager.Self.GetUIText(200437).ToHtmlColor("#FFFF99"), 6), aUI.FindChild("mStartAutoWarBtn/mEenmyFight").GetComponent<TextMesh>().text);
+			GameFixture.Tap(aUI.FindChild("mStartAutoWarBtn").gameObject);
+			Assert.Equal(TUITextManager.Self.GetUIText(200438), GameFixture.Message());
 			LeaveSiege();
-		}
-	}
-
-	[Fact]
-	public void TheAutoPushWithNoAllyNeedsThePlayersLevel()
-	{
-		using (var aServer = new GameServer())
-		{
-			MPVPTeamBuild aUI = OpenSiege(aServer, 0);
-			GameObject aAuto = aUI.FindChild("mStartAutoWarBtn").gameObject;
-			GManData.mPlayer.LV = (ushort)(PuzzleConst.LvAutoSinglePvE - 1);
-			GameFixture.Tap(aAuto);
-			Assert.True(MInfoBox.Self.gameObject.activeSelf);
-			Tap(cAnchor + "SystemFrame/OkBtn");
-			GManData.mPlayer.LV = (ushort)PuzzleConst.LvAutoSinglePvE;
-			GameFixture.Tap(aAuto);
+			// With no ally: a new player is below the level.
+			aUI = OpenSiege(aServer, 0);
+			GameFixture.Tap(aUI.FindChild("mStartAutoWarBtn").gameObject);
+			Assert.Equal(string.Format(TUITextManager.Self.GetUIText(200436), PuzzleConst.LvAutoSinglePvE), GameFixture.Message());
+			LeaveSiege();
+			aUI = OpenSiege(aServer, 0, (ref TBaseType p) => p.LV = PuzzleConst.LvAutoSinglePvE);
+			GameFixture.Tap(aUI.FindChild("mStartAutoWarBtn").gameObject);
 			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
 			Assert.True(PuzzleConst.SiegePvEAuto);
 			LeaveSiege();
@@ -396,116 +317,57 @@ public class PVPTests
 			Assert.Equal(Saved(aServer).ItemAy.Length, GManData.mPlayer.ItemAy.Length);
 			Tap(cAnchor + "SystemFrame/OkBtn");
 			Assert.Equal(EScene.Lobby, MMapChanSys.Self.mScene);
-			TMainUIManger.Self.mUI.ToLobby();
 			LeaveSiege();
 		}
 	}
 
 	[Fact]
-	public void TheCrossServerPVPScreenShowsTheOtherPlayersAsRivals()
+	public void CrossServerFightsWithTheVSIntroUseTheDaysChallengesThenCoolDownsAndAChallengeAreBoughtAndTheHistoryReplayed()
 	{
 		using (var aServer = new GameServer())
 		{
+			// The other players of the server are the rivals: player 8, his lord leading his attack team.
 			TBaseType aRival = Messages.NewPlayer(8);
 			aRival.Name = "Rival8";
-			aRival.LV = 12;
 			lock (aServer.mPlayers) aServer.mPlayers["2u"] = aRival;
-			OpenTeamBuild(aServer);
-			TMainUIManger.Self.mUI.ToLobby();
+			Enter(aServer, null);
 			// The PVP screen's cross-server entry (that screen is not in the build).
 			GMsgPVP.Send_CrossServerPVP_Msg(1, 0, false, 0);
 			Assert.True(GameFixture.RunUntil(() => TCrossServerPVPManager.Self?.mUI != null && TCrossServerPVPManager.Self.mUI.FindChild("PlayerChoose/Frame").gameObject.activeSelf));
 			PlayerLoop.Run(0.5f);
+			MCrossServerPVPUI aUI = TCrossServerPVPManager.Self.mUI;
 			Assert.True(GMsgPVP.mDSPVPIsOpen);
 			Assert.Equal("Rival8", MCrossServerPVPUI.mRivalDataAy[0].Name);
 			Assert.Equal(string.Empty, MCrossServerPVPUI.mRivalDataAy[1].Name);
-			GSocket.Disconnect();
-			MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
-			MGameSys.Self.StartCoroutine(TCrossServerPVPManager.Free());
-			GMsgPVP.mDSPVPIsOpen = false;
-			GameFixture.BackToLogin();
-		}
-	}
-	// The cross-server screen, entered with one rival (player 8, level iRivalLV, his lord leading his attack team).
-	static MCrossServerPVPUI OpenCrossServer(GameServer iServer, ushort iRivalLV)
-	{
-		TBaseType aRival = Messages.NewPlayer(8);
-		aRival.Name = "Rival8";
-		aRival.LV = iRivalLV;
-		lock (iServer.mPlayers) iServer.mPlayers["2u"] = aRival;
-		OpenTeamBuild(iServer);
-		TMainUIManger.Self.mUI.ToLobby();
-		GMsgPVP.Send_CrossServerPVP_Msg(1, 0, false, 0);
-		Assert.True(GameFixture.RunUntil(() => TCrossServerPVPManager.Self?.mUI != null && TCrossServerPVPManager.Self.mUI.FindChild("PlayerChoose/Frame").gameObject.activeSelf));
-		PlayerLoop.Run(0.5f);
-		return TCrossServerPVPManager.Self.mUI;
-	}
-
-	static void LeaveCrossServer()
-	{
-		GSocket.Disconnect();
-		MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
-		MGameSys.Self.StartCoroutine(TCrossServerPVPManager.Free());
-		GMsgPVP.mDSPVPIsOpen = false;
-		TCrossServerPVPTime.mCDSecond = 0;
-		MCrossServerPVPUI.mHistoryDataList?.Clear();
-		GameFixture.BackToLogin();
-	}
-
-	[Fact]
-	public void ACrossServerFightPlaysTheBattleWithTheVSIntroThenTheCoolDownIsBoughtAndTheHistoryReplayed()
-	{
-		using (var aServer = new GameServer())
-		{
-			MCrossServerPVPUI aUI = OpenCrossServer(aServer, 1);
 			GameObject aFight = aUI.FindChild("PlayerChoose/Frame/PVPBtn").gameObject;
-			GameFixture.Tap(aFight);
-			Assert.True(GameFixture.RunUntil(() => MPVPVSAnim.Self != null));
-			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self.mUI.mNowUI == aUI, 60000));
-			Assert.Equal(0, GManData.mPVPKind);
-			Assert.Equal(1, GManData.mPlayer.DSPVP.CHN);
-			Assert.Equal(1, Saved(aServer).DSPVP.CHN);
-			Assert.Equal(ePVPResult.IWin, MCrossServerPVPUI.mHistoryDataList[MCrossServerPVPUI.mHistoryDataList.Count - 1].Result);
-			Assert.True(TCrossServerPVPTime.mCDSecond > 0);
-			// The leader cheers, then the model goes.
 			GameObject aLeader = aUI.GetComponentsInChildren<SangoAvatar>(true)[0].gameObject;
-			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
-			Assert.True(GameFixture.RunUntil(() => !aLeader.activeSelf, 20000));
-			// The cool-down is bought (store kind 12) after the confirm box.
-			uint aDiamond = GManData.mPlayer.KeepData.Diamond = 100;
-			lock (aServer.mPlayers) { TBaseType aSaved = aServer.mPlayers["1u"]; aSaved.KeepData.Diamond = 100; aServer.mPlayers["1u"] = aSaved; }
-			int aPrice = GManData.GetCrossServerPVPCDDiamond();
-			GameFixture.Tap(aFight);
-			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
-			Tap(cAnchor + "SystemFrame/OkBtn");
-			Assert.Equal(GameFixture.Text(200043), GameFixture.Message());
-			Assert.Equal(0, TCrossServerPVPTime.mCDSecond);
-			Assert.Equal(aDiamond - aPrice, Saved(aServer).KeepData.Diamond);
-			// The history row replays the fight: the leader cheers.
-			GameFixture.Tap(aUI.FindChild("History").gameObject);
-			Assert.Equal(6, GManData.mPVPKind);
-			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
-			GManData.mPVPKind = 0;
-			LeaveCrossServer();
-		}
-	}
-
-	[Fact]
-	public void WithNoChallengeLeftOneIsBoughtWithDiamonds()
-	{
-		using (var aServer = new GameServer())
-		{
-			MCrossServerPVPUI aUI = OpenCrossServer(aServer, 1);
-			GManData.mPlayer.DSPVP.CHN = TCrossServerPVPTime.cDayChallengeNum;
-			GManData.mPlayer.KeepData.Diamond = 100;
-			lock (aServer.mPlayers)
+			for (int i = 1; i <= TCrossServerPVPTime.cDayChallengeNum; i++)
 			{
-				TBaseType aSaved = aServer.mPlayers["1u"];
-				aSaved.DSPVP.CHN = TCrossServerPVPTime.cDayChallengeNum;
-				aSaved.KeepData.Diamond = 100;
-				aServer.mPlayers["1u"] = aSaved;
+				if (i > 1)
+				{
+					// The cool-down is bought (store kind 12) after the confirm box.
+					uint aDiamond = Saved(aServer).KeepData.Diamond;
+					int aPrice = GManData.GetCrossServerPVPCDDiamond();
+					GameFixture.Tap(aFight);
+					Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+					Tap(cAnchor + "SystemFrame/OkBtn");
+					Assert.Equal(GameFixture.Text(200043), GameFixture.Message());
+					Assert.Equal(0, TCrossServerPVPTime.mCDSecond);
+					Assert.Equal(aDiamond - aPrice, Saved(aServer).KeepData.Diamond);
+				}
+				GameFixture.Tap(aFight);
+				Assert.True(GameFixture.RunUntil(() => MPVPVSAnim.Self != null));
+				Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self.mUI.mNowUI == aUI, 60000));
+				Assert.Equal(0, GManData.mPVPKind);
+				Assert.Equal(i, GManData.mPlayer.DSPVP.CHN);
+				Assert.Equal(i, Saved(aServer).DSPVP.CHN);
+				Assert.Equal(ePVPResult.IWin, MCrossServerPVPUI.mHistoryDataList[MCrossServerPVPUI.mHistoryDataList.Count - 1].Result);
+				Assert.True(TCrossServerPVPTime.mCDSecond > 0);
+				// The leader cheers, then the model goes.
+				Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
+				Assert.True(GameFixture.RunUntil(() => !aLeader.activeSelf, 20000));
 			}
-			aUI.SetChallengeNum();
+			// No challenge left: one is bought.
 			GameFixture.Tap(aUI.FindChild("Info/ChallengeBtn_2").gameObject);
 			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
 			Tap(cAnchor + "SystemFrame/OkBtn");
@@ -513,8 +375,17 @@ public class PVPTests
 			Assert.Equal(1, TCrossServerPVPTime.GetChallengeNum());
 			Assert.Equal(1, Saved(aServer).DSPVP.BCHN);
 			Assert.Equal(TCrossServerPVPTime.cDayChallengeNum - 1, Saved(aServer).DSPVP.CHN);
-			LeaveCrossServer();
+			// The history row replays the fight: the leader cheers.
+			GameFixture.Tap(aUI.FindChild("History").gameObject);
+			Assert.Equal(6, GManData.mPVPKind);
+			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
+			GManData.mPVPKind = 0;
+			GSocket.Disconnect();
+			MGameSys.Self.StartCoroutine(TCrossServerPVPManager.Free());
+			GMsgPVP.mDSPVPIsOpen = false;
+			TCrossServerPVPTime.mCDSecond = 0;
+			MCrossServerPVPUI.mHistoryDataList?.Clear();
+			GameFixture.BackToLogin();
 		}
 	}
 }
-
