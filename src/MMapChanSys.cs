@@ -76,7 +76,6 @@ public class MMapChanSys : MonoBehaviour
 		if (Puzzle.Self != null)
 			Destroy(Puzzle.Self.gameObject);
 		yield return StartCoroutine(TMainUIManger.Init());
-		mMode = ePuzzleMode.Normal;
 		mScene = EScene.Lobby;
 	}
 }
