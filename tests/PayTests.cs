@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,10 +21,18 @@ public class PayTests
 	// Into the lobby of iServer, then the store hub from the menu.
 	static void EnterStore(GameServer iServer)
 	{
-		lock (iServer.mPlayers) iServer.mPlayers["1u"] = Messages.NewPlayer(7);
 		GameFixture.EnterLobby(iServer);
 		Tap("MainMenu/StoreBtn");
 		Assert.True(Now(() => TStoreManager.Self?.mUI));
+	}
+
+	// The iN-th active object at iPath (from the anchor) in hierarchy order, as the player host's PATH#N picks it.
+	static GameObject Nth(string iPath, int iN)
+	{
+		var aNodes = new List<Transform> { GameObject.Find("UIRoot").transform };
+		foreach (string aName in (cAnchor + iPath).Split('/').Skip(1))
+			aNodes = aNodes.SelectMany(x => Enumerable.Range(0, x.childCount).Select(x.GetChild)).Where(x => x.name == aName).ToList();
+		return aNodes.Select(x => x.gameObject).Where(x => x.activeInHierarchy).ElementAt(iN - 1);
 	}
 
 	static void LeaveStore()
@@ -77,14 +86,16 @@ public class PayTests
 			System.Console.SetError(aLog);
 			try
 			{
-				foreach (string aList in new[] { "MyCardBtn", "TaobaoBtn" })
+				// Row #3 of the MyCard list (after the info box) is its second pack; row #2 of Alipay's its first.
+				foreach (var (aList, aRow, aEnd) in new[] { ("MyCardBtn", 3, "MyCard Result = PayCancel"), ("TaobaoBtn", 2, "Other Error : 6001") })
 				{
 					Tap("Store/" + aList);
 					Assert.True(Now(() => TMyCardBuyManager.Self?.mUI));
-					// The first pack of the list.
-					GameFixture.Tap(TMyCardBuyManager.Self.mUI.GetComponentsInChildren<MItem>().First(x => x.mIdx == 0).gameObject);
-					string aEnd = aList == "MyCardBtn" ? "MyCard Result = PayCancel" : "Other Error : 6001";
+					GameFixture.Tap(Nth("JewelStore/Frame/Frame(Clone)", aRow));
 					Assert.True(GameFixture.RunUntil(() => aLog.ToString().Contains(aEnd)), aList);
+					PlayerLoop.Run(0.5f);
+					Assert.Null(GameObject.Find(cAnchor + "Connecting"));
+					Assert.False(MInfoBox.Self.gameObject.activeSelf);
 					Tap("MainMenu/BackBtn");
 					Assert.True(Now(() => TStoreManager.Self.mUI));
 				}
@@ -93,9 +104,8 @@ public class PayTests
 			{
 				System.Console.SetError(aError);
 			}
-			Assert.Contains("ProductName=60鑽石&Amount=50&", aLog.ToString());
+			Assert.Contains("ProductName=168鑽石&Amount=150&", aLog.ToString());
 			Assert.Contains("MyCard AuthCode = MC1", aLog.ToString());
-			Assert.False(MInfoBox.Self.gameObject.activeSelf);
 			MGameSys.Self.StartCoroutine(TMyCardBuyManager.Free());
 			LeaveStore();
 		}
