@@ -12,12 +12,11 @@ public class JewelStoreTests
 	public JewelStoreTests(GameFixture iGame) { }
 
 	/// <summary>
-	/// Player iPlayer enters the lobby and opens the store hub, then its jewel store, which is built from Google's
+	/// The player enters the lobby and opens the store hub, then its jewel store, which is built from Google's
 	/// answer to the SKU query. Returns its pack buttons, in pack order.
 	/// </summary>
-	static MItem[] OpenJewelStore(GameServer iServer, TBaseType iPlayer)
+	static MItem[] OpenJewelStore(GameServer iServer)
 	{
-		lock (iServer.mPlayers) iServer.mPlayers["1u"] = iPlayer;
 		GameFixture.EnterLobby(iServer);
 		GameFixture.Tap(GameObject.Find(cAnchor + "MainMenu/StoreBtn"));
 		Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "Store/JewelStoreBtn") != null));
@@ -43,18 +42,12 @@ public class JewelStoreTests
 	static bool Shown(Component iObj, string iPath) { return iObj.transform.Find(iPath).gameObject.activeInHierarchy; }
 
 	[Fact]
-	public void PacksComeFromTheSkuQueryAndBannersAndFirstRefillFollowThePlayersMarks()
+	public void PacksComeFromTheSkuQueryAndBannersAndFirstTopUpsGoOnceTheirPacksAreBought()
 	{
 		using (var aServer = new GameServer())
 		{
-			// The first small pack is bought (EverMark bit 2), the 150 banner's pack not (bit 6); the first refill
-			// of pack 5 is used (StoredMark bit 1).
-			TBaseType aPlayer = Messages.NewPlayer(7);
-			GMark.Is(ref aPlayer.KeepData.EverMark, 2, true);
-			GMark.Is(ref aPlayer.KeepData.StoredMark, 1, true);
-			MItem[] aPackAy = OpenJewelStore(aServer, aPlayer);
+			MItem[] aPackAy = OpenJewelStore(aServer);
 			MJewelStoreUI aUI = TJewelStoreManager.Self.mUI;
-
 			Assert.Equal(CSystem.productIdentifier.Length, aPackAy.Length);
 			for (int i = 0; i < aPackAy.Length; i++)
 			{
@@ -62,6 +55,26 @@ public class JewelStoreTests
 				Assert.Contains(CSystem.productIdentifier[i], aPackAy[i].transform.Find("Word_Jewel").GetComponent<TextMesh>().text);
 				Assert.Equal(Text(200146) + "$" + (i + 1) + ".99", aPackAy[i].transform.Find("Word_Prize").GetComponent<TextMesh>().text);
 			}
+			// A new player: both banners offer packs 1 and 2, packs 5 to 7 their first top-up.
+			Assert.True(Shown(aUI, "Frame/Frame_Banner") && Shown(aUI, "Frame/Frame_Banner2"));
+			Assert.Equal(new[] { false, false, true, true, true, true, true }, aPackAy.Select(x => x.gameObject.activeSelf));
+			Assert.Equal(new[] { false, false, false, false, true, true, true }, aPackAy.Select(x => Shown(x, "Word_Label_1")));
+
+			// The first banner's pack and pack 5 bought, paid: at the next login the first banner has gone with
+			// pack 5's first top-up.
+			string aURL = CSystem.WebServiceURL;
+			CSystem.WebServiceURL = "http://127.0.0.1:" + aServer.mWebPort + "/receipt";
+			GoogleIAB.sTestPaid = true;
+			aServer.mPaidJewels.UnionWith(new byte[] { 1, 5 });
+			GameFixture.Tap(aUI.transform.Find("Frame/Frame_Banner/OkBtn").gameObject);
+			Assert.Equal(Text(200043), Message());
+			GameFixture.Tap(aPackAy[4].gameObject);
+			Assert.Equal(Text(200043), Message());
+			GoogleIAB.sTestPaid = false;
+			CSystem.WebServiceURL = aURL;
+			Leave();
+			aPackAy = OpenJewelStore(aServer);
+			aUI = TJewelStoreManager.Self.mUI;
 			Assert.False(Shown(aUI, "Frame/Frame_Banner"));
 			Assert.True(Shown(aUI, "Frame/Frame_Banner2"));
 			Assert.Equal(string.Format(Text(200606), "2.99"), aUI.transform.Find("Frame/Frame_Banner2/OkBtn/Word").GetComponent<TextMesh>().text);
@@ -77,7 +90,7 @@ public class JewelStoreTests
 	{
 		using (var aServer = new GameServer())
 		{
-			MItem[] aPackAy = OpenJewelStore(aServer, Messages.NewPlayer(7));
+			MItem[] aPackAy = OpenJewelStore(aServer);
 			uint aDiamond = GManData.mPlayer.KeepData.Diamond;
 			string aURL = CSystem.WebServiceURL;
 			CSystem.WebServiceURL = "http://127.0.0.1:" + aServer.mWebPort + "/receipt";
@@ -113,7 +126,7 @@ public class JewelStoreTests
 	{
 		using (var aServer = new GameServer())
 		{
-			MItem[] aPackAy = OpenJewelStore(aServer, Messages.NewPlayer(7));
+			MItem[] aPackAy = OpenJewelStore(aServer);
 			uint aDiamond = GManData.mPlayer.KeepData.Diamond;
 			string aURL = CSystem.WebServiceURL;
 			CSystem.WebServiceURL = "http://127.0.0.1:" + aServer.mWebPort + "/receipt";

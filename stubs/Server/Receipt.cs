@@ -50,6 +50,10 @@ namespace Server
 					TBaseType aPlayer = iServer.mPlayers[aAccount];
 					aPlayer.KeepData.Diamond += cJewelAy[aKind - 1];
 					aPlayer.KeepData.AddDia += cJewelAy[aKind - 1];
+					// What MJewelStoreUI reads of it: the banners' packs (1, 2) bought (EverMark bits 2, 6), the first
+					// top-up of packs 5 to 7 made (StoredMark bits 1 to 3).
+					if (aKind <= 2) GMark.Is(ref aPlayer.KeepData.EverMark, aKind == 1 ? 2 : 6, true);
+					if (aKind >= 5) GMark.Is(ref aPlayer.KeepData.StoredMark, aKind - 4, true);
 					iServer.mPlayers[aAccount] = aPlayer;
 				}
 				return cPaid;
