@@ -19,7 +19,6 @@ public class MainMenuTests
 	{
 		using (var aServer = new GameServer())
 		{
-			lock (aServer.mPlayers) aServer.mPlayers["1u"] = Messages.NewPlayer(7);
 			GameFixture.EnterLobby(aServer);
 
 			// The taps that open each screen, and the screen; the soldier and tool lists open from the soldier menu.

@@ -18,22 +18,10 @@ public class VisualTests
 		void OnClick() { mClicks++; }
 	}
 
-	static void EnterLobby(GameServer iServer)
-	{
-		lock (iServer.mPlayers) iServer.mPlayers["1u"] = Messages.NewPlayer(7);
-		GameFixture.EnterLobby(iServer);
-	}
-
 	static void LeaveLobby()
 	{
 		GSocket.Disconnect();
 		GameFixture.BackToLogin();
-	}
-
-	static IEnumerator Then(IEnumerator iRoutine, Action iDone)
-	{
-		yield return iRoutine;
-		iDone();
 	}
 
 	[Fact]
@@ -41,7 +29,7 @@ public class VisualTests
 	{
 		using (var aServer = new GameServer())
 		{
-			EnterLobby(aServer);
+			GameFixture.EnterLobby(aServer);
 			Color3Grading aGrading = MGameSys.Self.mCamera3D.GetComponent<Color3Grading>();
 			TCameraColorMgr.Self.mCameraColorUI.TextSetCameraColor(eCameraColor.CC_W2);
 			Assert.True(aGrading.enabled);
@@ -59,15 +47,14 @@ public class VisualTests
 		using (var aServer = new GameServer())
 		{
 			aServer.mWeather = (byte)eWeatherParticle.WP_Rain;
-			EnterLobby(aServer);
+			GameFixture.EnterLobby(aServer);
 			Transform aRain = MGameSys.Self.mCamera3D.transform.Find("WP_Rain(Clone)");
 			Assert.NotNull(aRain);
 			Assert.Equal(new Vector3(0f, 0f, 2f), aRain.localPosition);
 
+			// Cleared by the next login, whose lobby map asks again.
 			aServer.mWeather = 0;
-			bool aDone = false;
-			MGameSys.DoStartCoroutine(Then(MLobbyMap.Self.ChangeMap(eMap.Normal), () => aDone = true));
-			Assert.True(GameFixture.RunUntil(() => aDone));
+			GameFixture.EnterLobby(aServer);
 			Assert.Null(MGameSys.Self.mCamera3D.transform.Find("WP_Rain(Clone)"));
 			Assert.Equal(0, MParticle.mWeather);
 			LeaveLobby();
