@@ -36,14 +36,8 @@ public class GachaTests
 	{
 		using (var aServer = new GameServer())
 		{
-			// One soldier held, room for twelve: a single and a ten-draw fill the box.
-			TBaseType aPlayer = Messages.NewPlayer(7);
-			aPlayer.KeepData.LoginGiftMark = 0;
-			aPlayer.Edicts = 20;
-			aPlayer.MaxBoxNum = 12;
-			aPlayer.MaxEBoxNum = 12;
-			lock (aServer.mPlayers) aServer.mPlayers["1u"] = aPlayer;
-			GameFixture.EnterLobby(aServer);
+			// Thirty-nine soldiers held (the lord and 38 given), room for fifty: a single and a ten-draw fill the box.
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => { p.Edicts = 20; p.ItemAy = Enumerable.Repeat(p.ItemAy[0], 39).ToArray(); });
 			Tap("MainMenu/KachaBtn");
 			Assert.True(GameFixture.RunUntil(() => TKachaLobbyManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TKachaLobbyManager.Self.mUI));
 			Assert.Equal(TUITextManager.Self.GetUIText(240112), GameObject.Find(cAnchor + "KachaLobby/KachaBtn_12/Content").GetComponent<TextMesh>().text);
@@ -52,13 +46,13 @@ public class GachaTests
 			Assert.True(GameFixture.RunUntil(() => Line(0) != string.Empty));
 			Assert.Equal(19, GManData.mPlayer.Edicts);
 			Assert.Equal(19, ServerPlayer(aServer).Edicts);
-			Assert.Equal(Card(ServerPlayer(aServer).ItemAy[1].ID), Line(0));
+			Assert.Equal(Card(ServerPlayer(aServer).ItemAy[39].ID), Line(0));
 
 			Tap("KachaLobby/KachaBtn_12");
 			Assert.True(GameFixture.RunUntil(() => Line(9) != string.Empty));
 			Assert.Equal(9, GManData.mPlayer.Edicts);
 			Assert.Equal(9, ServerPlayer(aServer).Edicts);
-			ushort[] aDrawnAy = ServerPlayer(aServer).ItemAy.Skip(2).Select(iItem => iItem.ID).ToArray();
+			ushort[] aDrawnAy = ServerPlayer(aServer).ItemAy.Skip(40).Select(iItem => iItem.ID).ToArray();
 			Assert.Equal(aDrawnAy.Select(Card), Enumerable.Range(0, 10).Select(Line));
 			Assert.Equal(ServerPlayer(aServer).ItemAy.Select(iItem => iItem.ID), GManData.mPlayer.ItemAy.Select(iItem => iItem.ID));
 

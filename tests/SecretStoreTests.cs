@@ -14,7 +14,6 @@ public class SecretStoreTests
 
 	static string Price(string iBtn) { return GameObject.Find(cAnchor + "SecretStore/" + iBtn + "/Price").GetComponent<TextMesh>().text; }
 
-	// The reply's message once it shows, which is then closed.
 	static uint ServerDiamond(GameServer iServer) { lock (iServer.mPlayers) return iServer.mPlayers["1u"].KeepData.Diamond; }
 
 	[Fact]
@@ -22,22 +21,18 @@ public class SecretStoreTests
 	{
 		using (var aServer = new GameServer())
 		{
-			// VIP 0 allows three refills a day, two are bought: one is left.
-			TBaseType aPlayer = Messages.NewPlayer(7);
-			aPlayer.KeepData.LoginGiftMark = 0;
-			aPlayer.KeepData.Diamond = 50;
-			aPlayer.BEC = 2;
-			aPlayer.Energy = 0;
-			lock (aServer.mPlayers) aServer.mPlayers["1u"] = aPlayer;
-			GameFixture.EnterLobby(aServer);
+			// VIP 0 allows three refills a day, at 10, 15 and 20 diamonds; the fourth is refused.
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.KeepData.Diamond = 75);
 			Tap("MainMenu/StoreBtn");
 			Assert.True(GameFixture.RunUntil(() => TStoreManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TStoreManager.Self.mUI));
 			Tap("Store/SecretStoreBtn");
 			Assert.True(GameFixture.RunUntil(() => TSecretStoreManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TSecretStoreManager.Self.mUI));
-			Assert.Equal("20", Price("EnergyBtn"));
-
-			Tap("SecretStore/EnergyBtn");
-			Assert.Equal(Text(200043), Message());
+			foreach (int aPrice in new[] { 10, 15, 20 })
+			{
+				Assert.Equal(aPrice.ToString(), Price("EnergyBtn"));
+				Tap("SecretStore/EnergyBtn");
+				Assert.Equal(Text(200043), Message());
+			}
 			Assert.Equal(30u, GManData.mPlayer.KeepData.Diamond);
 			Assert.Equal(30u, ServerDiamond(aServer));
 			Assert.Equal(GManData.mPlayer.MaxEnergy, GManData.mPlayer.Energy);
