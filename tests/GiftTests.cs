@@ -14,45 +14,41 @@ public class GiftTests
 	// The page's clock, as MNoviceTeachUI writes it.
 	static string Clock(int iSecond) { return string.Format("00:{0:00}:{1:00}", iSecond / 60, iSecond % 60); }
 
-	/// <summary>
-	/// Account 1u logs in through the server list (the client's server clock set to now) and the teacher page
-	/// comes down over the lobby; the welcome page, when one shows, is closed first.
-	/// </summary>
-	static MNoviceTeachUI EnterLobby()
+	// The teacher page of this login, down in its place over the menu, where its slide ends.
+	static MNoviceTeachUI Page()
 	{
-		MNoviceTeachUI aOld = TNoviceTeachManager.Self != null ? TNoviceTeachManager.Self.mUI : null;
-		// Down in its place over the menu, where the page's slide ends.
-		Func<bool> aPageDown = () => TNoviceTeachManager.Self != null && TNoviceTeachManager.Self.mUI != null &&
-			TNoviceTeachManager.Self.mUI != aOld && TNoviceTeachManager.Self.mUI.transform.localPosition.y == -280f;
-		GManData.mSeverTime = DateTime.Now;
-		GMsgLogin.SetAccountPassword("1u", "u1");
-		// Built again after a way back to the login (the server screen is in place once it has a parent).
-		Assert.True(GameFixture.RunUntil(() => TServerManager.Self.mUI.transform.parent != null));
-		TLoginManager.Self.mUI.LoginToSeverSelect();
-		GameFixture.Tap(GameObject.Find(cAnchor + "ServerSelect/Sever0"));
-		Assert.True(GameFixture.RunUntil(() => aPageDown() || GameObject.Find(cAnchor + "Welcome/OkBtn") != null));
-		if (!aPageDown()) GameFixture.Tap(GameObject.Find(cAnchor + "Welcome/OkBtn"));
-		Assert.True(GameFixture.RunUntil(aPageDown));
+		Assert.True(GameFixture.RunUntil(() => TNoviceTeachManager.Self?.mUI != null && TNoviceTeachManager.Self.mUI.transform.localPosition.y == -280f));
 		Assert.False(MMainUI.mWordAy[0].gameObject.activeSelf);
 		return TNoviceTeachManager.Self.mUI;
 	}
 
 	[Fact]
-	public void LoginGiftCountsDownTheServerSaysWhenItIsEarlyThenTheClaimPaysAndTheNextTierWaits()
+	public void LoginGiftsAreClaimedFromThePageWhichCountsDownToTheNextAndTheServerSaysWhenItIsEarly()
 	{
 		using (var aServer = new GameServer())
 		{
-			CSystem.sGamePort = aServer.mPort;
-			GSocket.Disconnect();
-			GSocket.SetIPPort("127.0.0.1", aServer.mPort);
-			// The first gift is claimed; the second, two minutes after it, has one minute to go.
-			TBaseType aPlayer = Messages.NewPlayer(7);
-			aPlayer.KeepData.LoginGiftMark = 0xFE;
-			DateTime aGiftTime = DateTime.Now.AddMinutes(-1);
-			aPlayer.LoginGiftTime = aGiftTime;
-			lock (aServer.mPlayers) aServer.mPlayers["1u"] = aPlayer;
+			// A new player's first gift is ready at once: a touch on the page's welcome shows it, the next claims it,
+			// and the second waits two minutes.
+			GameFixture.EnterLobby(aServer);
+			MNoviceTeachUI aPage = Page();
+			PlayerLoop.Run(1f);
+			GameFixture.Tap(aPage.gameObject);
+			Assert.Contains(Text(200273), aPage.mTeachText.text);
+			GameFixture.Tap(aPage.gameObject);
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.KeepData.LoginGiftMark == 0xFE));
+			Assert.Equal(MNoviceTeachUI.mLoginGift[1].LoginMin * 60, (int)TActivityGiftTime.mSecond);
 
-			MNoviceTeachUI aPage = EnterLobby();
+			// A minute later, at the next login, the second has one minute to go.
+			TBaseType aPlayer;
+			DateTime aGiftTime = DateTime.Now.AddMinutes(-1);
+			lock (aServer.mPlayers)
+			{
+				aPlayer = aServer.mPlayers["1u"];
+				aPlayer.LoginGiftTime = aGiftTime;
+				aServer.mPlayers["1u"] = aPlayer;
+			}
+			GameFixture.EnterLobby(aServer);
+			aPage = Page();
 			PlayerLoop.Run(1f);
 			Assert.True(GameFixture.RunUntil(() => aPage.mTeachText.text.Contains(Clock(TActivityGiftTime.mSecond) + Text(200275))));
 			int aLeft = TActivityGiftTime.mSecond;
@@ -81,16 +77,16 @@ public class GiftTests
 				aPlayer.LoginGiftTime = DateTime.Now.AddMinutes(-3);
 				aServer.mPlayers["1u"] = aPlayer;
 			}
-			GSocket.Disconnect();
-			GameFixture.BackToLogin();
-			aPage = EnterLobby();
+			GameFixture.EnterLobby(aServer);
+			aPage = Page();
 			PlayerLoop.Run(1f);
 			Assert.Contains(Text(200273), aPage.mTeachText.text);
 			GameFixture.Tap(aPage.gameObject);
 			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.KeepData.LoginGiftMark == 0xFC));
-			Assert.Equal(5000 + MNoviceTeachUI.mLoginGift[1].Money, GManData.mPlayer.Money);
-			Assert.Equal(50u + (uint)MNoviceTeachUI.mLoginGift[1].Diamond, GManData.mPlayer.KeepData.Diamond);
-			Assert.Equal(MNoviceTeachUI.mLoginGift[1].SMoney, GManData.mPlayer.SMoney);
+			TLoginGift[] aGiftAy = MNoviceTeachUI.mLoginGift;
+			Assert.Equal(5000 + aGiftAy[0].Money + aGiftAy[1].Money, GManData.mPlayer.Money);
+			Assert.Equal(50u + (uint)(aGiftAy[0].Diamond + aGiftAy[1].Diamond), GManData.mPlayer.KeepData.Diamond);
+			Assert.Equal(aGiftAy[0].SMoney + aGiftAy[1].SMoney, GManData.mPlayer.SMoney);
 			Assert.Equal(0xFC, aServer.mPlayers["1u"].KeepData.LoginGiftMark);
 			Assert.InRange(TActivityGiftTime.mSecond, MNoviceTeachUI.mLoginGift[2].LoginMin * 60 - 1, MNoviceTeachUI.mLoginGift[2].LoginMin * 60);
 			Assert.True(GameFixture.RunUntil(() => !aPage.gameObject.activeSelf));
