@@ -75,16 +75,25 @@ public class LoginTests
 	{
 		using (var aServer = new GameServer())
 		{
+			// The first account of this server (user u1, game account 1u) has made its player, last in yesterday.
+			GameFixture.EnterLobby(aServer);
+			GSocket.Disconnect();
+			GameFixture.BackToLogin();
+			TBaseType aPlayer;
+			lock (aServer.mPlayers)
+			{
+				aPlayer = aServer.mPlayers["1u"];
+				aPlayer.KeepData.LoginTime = System.DateTime.Now.AddDays(-1);
+				aServer.mPlayers["1u"] = aPlayer;
+			}
 			Reset(aServer);
-			TFileWeb.Self.mDataAy[13].EN = "http://127.0.0.1:" + aServer.mWebPort + "/bulletin";
 			OwnAccount("NewBtn", "IDSet", "carol", "pw");
-			lock (aServer.mPlayers) aServer.mPlayers["1u"] = Messages.NewPlayer(7);
 
 			Assert.Equal(Text(440001), GameObject.Find(cAnchor + "ServerSelect/Sever0/Word").GetComponent<TextMesh>().text);
 			Assert.Equal(1, TServerManager.Self.mUI.transform.childCount);
 			Tap("ServerSelect/Sever0");
 
-			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ManID == 7 && MMapChanSys.Self.mScene == EScene.Lobby));
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ManID == aPlayer.ManID && MMapChanSys.Self.mScene == EScene.Lobby));
 			Assert.Null(TLoginManager.Self);
 
 			UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
@@ -151,6 +160,7 @@ public class LoginTests
 			Tap("IDInput/ResetBtn");
 			Assert.True(MInfoBox.Self.gameObject.activeSelf);
 			Tap("SystemFrame/OkBtn");
+			Assert.Equal(Text(10303), Message());
 			Assert.Equal("0", new WWW(CSystem.AcountResetURL + ResetQuery("frank")).text);
 			Assert.Null(GameObject.Find(cAnchor + "Connecting"));
 		}
