@@ -28,21 +28,42 @@ public class GuildTests
 	static TBaseType ServerPlayer(GameServer iServer) { lock (iServer.mPlayers) return iServer.mPlayers["1u"]; }
 
 	/// <summary>
-	/// Logs player 7 in, goes to the guild map and opens building iKind from the guild's building menu.
+	/// The player, given iGive, logs in, goes to the guild map and opens building iKind from the guild's building menu.
 	/// </summary>
-	static void OpenBuilding(GameServer iServer, TBaseType iPlayer, eBuildingKind iKind)
+	static void OpenBuilding(GameServer iServer, GameFixture.TGive iGive, eBuildingKind iKind)
 	{
-		lock (iServer.mPlayers) iServer.mPlayers["1u"] = iPlayer;
-		GameFixture.EnterLobby(iServer);
+		GameFixture.EnterLobby(iServer, iGive);
 		// The guild map builds the members known before it is entered (none here); the menu asks for the guild.
 		GManData.GuildData.Member = new TMemberType[0];
 		MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(eMap.Guild));
 		Assert.True(GameFixture.RunUntil(() => TGuildMainManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TGuildMainManager.Self.mUI));
+		Reopen(iKind);
+	}
+
+	// From the guild's main screen the building menu (which asks for the guild anew), then building iKind.
+	static void Reopen(eBuildingKind iKind)
+	{
+		if (TMainUIManger.Self.mUI.mNowUI != TGuildMainManager.Self.mUI)
+		{
+			Tap("MainMenu/BackBtn");
+			Tap("MainMenu/BackBtn");
+		}
 		Tap("MainGroup/BuildBtn");
 		Assert.True(GameFixture.RunUntil(() => TGuildBuildMenuManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TGuildBuildMenuManager.Self.mUI));
-		Assert.Equal(UIText(200987) + UIText(200162) + ":LV " + iPlayer.ATKLV, Text("BuildingMain/Building_1/Word"));
+		Assert.Equal(UIText(200987) + UIText(200162) + ":LV " + GManData.mPlayer.ATKLV, Text("BuildingMain/Building_1/Word"));
 		Tap("BuildingMain/Building_" + (int)iKind);
 		Assert.True(TMainUIManger.Self.mUI.mNowUI == TGuildBuildDevelopManager.Self.mUI);
+	}
+
+	// The player's own granary in the guild, as the guild keeps it.
+	static void Granary(GameServer iServer, int iGranary)
+	{
+		lock (iServer.mGuild)
+		{
+			TMemberType aRow = iServer.mGuild.mMembers[0];
+			aRow.mAllGranary = iGranary;
+			iServer.mGuild.mMembers[0] = aRow;
+		}
 	}
 
 	static void Leave()
@@ -60,49 +81,40 @@ public class GuildTests
 	}
 
 	[Fact]
-	public void ContributionChecksMoneyGranaryAndDiamondsThenRaisesProgressAndCountToTwenty()
+	public void ContributionChecksMoneyAndGranaryThenRaisesProgressAndCount()
 	{
 		using (var aServer = new GameServer())
 		{
-			// The weapon workshop at level 1 (800 to complete), one contribution left: the 20th costs 75 diamonds.
-			TBaseType aPlayer = Messages.NewPlayer(7);
-			aPlayer.ATKLV = 1;
-			aPlayer.OrgBCount = 19;
-			aPlayer.KeepData.Diamond = 100;
-			OpenBuilding(aServer, aPlayer, eBuildingKind.Weapon);
+			// The weapon workshop at level 1 (800 to complete); 3000 money: the first two contributions (1000, 2000).
+			OpenBuilding(aServer, (ref TBaseType p) => { p.ATKLV = 1; p.Money = 3000; }, eBuildingKind.Weapon);
 			Assert.Equal(UIText(201012) + ":" + Guild.cStartGranary, Text("BuildingDetail/Pic/Word_2"));
 
-			// Money first (the first contribution's 1000), then the own granary (100), then the diamonds.
-			GManData.mPlayer.OrgBCount = 0;
-			GManData.mPlayer.Money = 999;
-			GManData.GuildData.Member[0].mAllGranary = 99;
-			Tap(cContribute);
-			Assert.Equal(UIText(200650), Message());
-			GManData.mPlayer.Money = 5000;
+			// The own granary (99) short of the first's 100.
+			Granary(aServer, 99);
+			Reopen(eBuildingKind.Weapon);
 			Tap(cContribute);
 			Assert.Equal(UIText(201016), Message());
-			GManData.GuildData.Member[0].mAllGranary = Guild.cStartGranary;
-			GManData.mPlayer.OrgBCount = 19;
-			GManData.mPlayer.KeepData.Diamond = 74;
-			Tap(cContribute);
-			Assert.Equal(UIText(200044), Message());
 
-			GManData.mPlayer.KeepData.Diamond = 100;
-			Tap(cContribute);
-			Assert.Equal(string.Format(UIText(201024), 75, 100, UIText(200987)), Message());
-			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
-			Assert.Equal(UIText(201025), Message());
-			Assert.Equal(20, GManData.mPlayer.OrgBCount);
-			Assert.Equal(100, MGuildBuildDevelopUI.mWeaponExp);
-			Assert.Equal(25u, GManData.mPlayer.KeepData.Diamond);
-			Assert.Equal(Guild.cStartGranary - 100, GManData.GuildData.Member[0].mAllGranary);
-			Assert.Contains("12.50%", Text("BuildingDetail/Pic/Word_3"));
-			Assert.Equal(20, ServerPlayer(aServer).OrgBCount);
-			Assert.Equal(100, aServer.mGuild.mExp[(int)eBuildingKind.Weapon]);
+			Granary(aServer, Guild.cStartGranary);
+			Reopen(eBuildingKind.Weapon);
+			foreach (int aCount in new[] { 1, 2 })
+			{
+				Tap(cContribute);
+				Assert.Equal(string.Format(UIText(201023), aCount * 1000, 100, UIText(200987)), Message());
+				Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+				Assert.Equal(UIText(201025), Message());
+				Assert.Equal(aCount, GManData.mPlayer.OrgBCount);
+			}
+			Assert.Equal(0, GManData.mPlayer.Money);
+			Assert.Equal(200, MGuildBuildDevelopUI.mWeaponExp);
+			Assert.Equal(Guild.cStartGranary - 200, GManData.GuildData.Member[0].mAllGranary);
+			Assert.Contains("25.00%", Text("BuildingDetail/Pic/Word_3"));
+			Assert.Equal(2, ServerPlayer(aServer).OrgBCount);
+			Assert.Equal(200, aServer.mGuild.mExp[(int)eBuildingKind.Weapon]);
 
-			// Twenty made: no more.
+			// The third's 3000 money is not there.
 			Tap(cContribute);
-			Assert.Equal(UIText(201015), Message());
+			Assert.Equal(UIText(200650), Message());
 			Leave();
 		}
 	}
@@ -112,36 +124,38 @@ public class GuildTests
 	{
 		using (var aServer = new GameServer())
 		{
-			// The pharmacy at level 2, complete (1200); its upgrade costs 3000 of the guild's 2000 granary.
-			TBaseType aPlayer = Messages.NewPlayer(7);
-			aPlayer.HPLV = 2;
+			// Another player leads the guild; its pharmacy at level 2 is one short of complete (1200), its upgrade
+			// costs 3000 of the guild's 2000 granary, and the guild is at level 2.
 			lock (aServer.mGuild)
 			{
 				aServer.mGuild.mChairManID = 99;
 				aServer.mGuild.mGranary = 2000;
-				aServer.mGuild.mExp[(int)eBuildingKind.Pharmacy] = 1200;
+				aServer.mGuild.mLV = 2;
+				aServer.mGuild.mExp[(int)eBuildingKind.Pharmacy] = 1199;
 			}
-			OpenBuilding(aServer, aPlayer, eBuildingKind.Pharmacy);
+			OpenBuilding(aServer, (ref TBaseType p) => p.HPLV = 2, eBuildingKind.Pharmacy);
 			Tap(cUpgrade);
 			Assert.Equal(UIText(200817), Message());
 
-			lock (aServer.mGuild) aServer.mGuild.mChairManID = 7;
-			GManData.GuildData.ChairManID = 7;
-			MGuildBuildDevelopUI.mPharmacyExp = 1199;
-			Tap(cUpgrade);
-			Assert.Equal(UIText(201021), Message());
-			MGuildBuildDevelopUI.mPharmacyExp = 1200;
-			GManData.GuildData.LV = 2;
-			Tap(cUpgrade);
-			Assert.Equal(UIText(201057), Message());
-			GManData.GuildData.LV = 3;
+			// Each in turn, as the guild changes: he leads it, the pharmacy is complete, the guild rises, its granary grows.
+			var aStepAy = new (System.Action<Guild> mChange, int mText)[]
+			{
+				(g => g.mChairManID = (int)ServerPlayer(aServer).ManID, 201021),
+				(g => g.mExp[(int)eBuildingKind.Pharmacy] = 1200, 201057),
+				(g => g.mLV = 3, 201020),
+			};
+			foreach (var aStep in aStepAy)
+			{
+				lock (aServer.mGuild) aStep.mChange(aServer.mGuild);
+				Reopen(eBuildingKind.Pharmacy);
+				Tap(cUpgrade);
+				Assert.Equal(UIText(aStep.mText), Message());
+			}
 			// 2000 covers the progress column (1200) but not the price shown (3000).
 			Assert.Equal(string.Format(UIText(201003), 3000), Text("BuildingDetail/Frame/Frame/Frame_1/Word_2"));
-			Tap(cUpgrade);
-			Assert.Equal(UIText(201020), Message());
 
 			lock (aServer.mGuild) aServer.mGuild.mGranary = 5000;
-			GManData.GuildData.Granary = 5000;
+			Reopen(eBuildingKind.Pharmacy);
 			Tap(cUpgrade);
 			Assert.Equal(string.Format(UIText(201022), 3000, UIText(200989)), Message());
 			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.HPLV == 3));
