@@ -89,7 +89,7 @@ public class GameFixture
 		TLoginManager.Self.mUI.LoginToSeverSelect();
 		Tap(GameObject.Find(cAnchor + "ServerSelect/Sever0"));
 		UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
-		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
+		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && TWelcomeManager.Self.mUI.transform.parent != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
 		Tap(GameObject.Find(cAnchor + "Welcome/OkBtn"));
 		if (GManData.mLogitAward == 0) return;
 		Assert.True(RunUntil(() => GameObject.Find(cAnchor + "DayAward") != null));
@@ -113,6 +113,8 @@ public class GameFixture
 		Tap(GameObject.Find(cAnchor + "SortInfo/OkBtn"));
 		if (MInfoBox.Self.gameObject.activeSelf) Tap(GameObject.Find(cAnchor + "SystemFrame/CancelBtn"));
 		Assert.True(RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
+		// The welcome page (the bulletins of an earlier login) is in before the way back frees it.
+		PlayerLoop.Run(1f);
 		GSocket.Disconnect();
 		BackToLogin();
 	}
