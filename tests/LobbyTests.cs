@@ -12,32 +12,31 @@ public class LobbyTests
 {
 	public LobbyTests(GameFixture iGame) { }
 
-	/// <summary>
-	/// A player whose soldiers (ItemAy) make up his fight team and his PVP team, in that order, on the siege
-	/// map 40001.
-	/// </summary>
-	static TBaseType Lord(uint iManID, params ushort[] iSoldiers)
-	{
-		TBaseType aPlayer = Messages.NewPlayer(iManID);
-		aPlayer.ItemAy = new TSaveItem[iSoldiers.Length];
-		ushort[] aTeam = new ushort[5];
-		for (int i = 0; i < iSoldiers.Length; i++)
-		{
-			aPlayer.ItemAy[i] = new TSaveItem(true) { ID = iSoldiers[i] };
-			aTeam[i] = (ushort)(i + 1);
-		}
-		aPlayer.TeamDataAy = new[] { new TTeamDataType2(aTeam) };
-		aPlayer.PvPTeam = aTeam;
-		aPlayer.NPID = 40001;
-		return aPlayer;
-	}
+	const string cMenu = "UIRoot/Camera/Anchor/MainMenu/";
+
+	static void Tap(string iPath) { GameFixture.Tap(GameObject.Find(iPath)); }
 
 	/// <summary>
-	/// Logs "1u" in on the server and runs until the lobby is entered.
+	/// The new player "Hero" (his lord, Liu Bei, leads his teams) enters the lobby; he has played for soldier 1002
+	/// and, through the soldier menu's team screen, made his PVP attack team of his lord and 1002.
 	/// </summary>
-	static void EnterLobby(GameServer iServer)
+	static void EnterWithPVPTeam(GameServer iServer)
 	{
-		GameFixture.EnterLobby(iServer);
+		GameFixture.EnterLobby(iServer, (ref TBaseType ioPlayer) => ioPlayer.ItemAy = new[] { ioPlayer.ItemAy[0], new TSaveItem(true) { ID = 1002 } });
+		Tap(cMenu + "SoldierBtn");
+		Tap(cMenu + "SoldierMenu/PVPTeamBuildBtn");
+		Assert.True(GameFixture.RunUntil(() => GameObject.Find(cMenu + "RightBtn") != null));
+		Tap(cMenu + "RightBtn");
+		MSoldierListUI aList = TSoldierListManager.Self.mUI;
+		Assert.True(GameFixture.RunUntil(() => aList.gameObject.activeSelf));
+		GameFixture.Tap(aList.FindChild("Content/Soldier0").gameObject);
+		GameFixture.Tap(aList.FindChild("Content/Soldier1").gameObject);
+		GameFixture.Tap(aList.FindChild("TeamOkBtn").gameObject);
+		Assert.True(GameFixture.RunUntil(() => GameObject.Find(cMenu + "BackBtn") != null));
+		Tap(cMenu + "BackBtn");
+		Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.PvPTeam[1] == 2));
+		Tap(cMenu + "BackBtn");
+		Assert.True(GameFixture.RunUntil(() => GameObject.Find(cMenu + "SoldierBtn") != null));
 	}
 
 	/// <summary>
@@ -69,6 +68,15 @@ public class LobbyTests
 
 	static string Name(GameObject iNpc) { return iNpc.GetComponent<TextMesh>("Name").text; }
 
+	// The names over the lobby's people on lord iID's model, in the order they were built.
+	static string[] Names(int iID)
+	{
+		var aNames = new System.Collections.Generic.List<string>();
+		foreach (Transform aChild in MNpcManager.Self.transform)
+			if (aChild.name == "Npc" + iID) aNames.Add(Name(aChild.gameObject));
+		return aNames.ToArray();
+	}
+
 	static void ChangeMap(eMap iMap)
 	{
 		bool aDone = false;
@@ -83,28 +91,22 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void LobbyShowsTheLeaderThenOneRoleASecondAndDropsAPlayerWhoLeaves()
+	public void LobbyShowsTheNewPlayersLeaderThenAnotherPlayerASecondLaterAndDropsHimWhenHeLeaves()
 	{
 		using (var aServer = new GameServer())
 		{
-			lock (aServer.mPlayers)
-			{
-				aServer.mPlayers["1u"] = Lord(7, 1001, 1002);
-				aServer.mPlayers["2u"] = Lord(8, 1003);
-			}
+			lock (aServer.mPlayers) aServer.mPlayers["2u"] = Messages.NewPlayer(8);
 			using (TcpClient aVisitor = Visitor(aServer, "2u"))
 			{
-				EnterLobby(aServer);
-				Assert.Equal("Player7", Name(Npc(1001)));
-				Assert.Null(Npc(1002));
+				GameFixture.EnterLobby(aServer);
+				// Both lead with Liu Bei; the new player's fight team is his lord alone.
+				Assert.Equal(new[] { "Hero" }, Names(9));
 				PlayerLoop.Run(1.5f);
-				Assert.Equal(TUITextManager.Self.GetUIText(401002), Name(Npc(1002)));
-				Assert.Null(Npc(1003));
-				PlayerLoop.Run(1.5f);
-				Assert.Equal("Player8", Name(Npc(1003)));
+				Assert.Equal(new[] { "Hero", "Player8" }, Names(9));
+				Assert.Empty(MNpcManager.Self.mNpcList);
 			}
-			Assert.True(GameFixture.RunUntil(() => Npc(1003) == null));
-			Assert.NotNull(Npc(1001));
+			Assert.True(GameFixture.RunUntil(() => Names(9).Length == 1));
+			Assert.Equal("Hero", Names(9)[0]);
 			LeaveLobby();
 		}
 	}
@@ -114,23 +116,22 @@ public class LobbyTests
 	{
 		using (var aServer = new GameServer())
 		{
-			lock (aServer.mPlayers) aServer.mPlayers["1u"] = Lord(7, 1001, 1002);
-			EnterLobby(aServer);
+			EnterWithPVPTeam(aServer);
 			MBossUI.mBossID = 9001;
 			GManData.GuildData.Member = new[] { new TMemberType { mManID = 9, mName = "Guildmate", mOnline = 1, mMData = new TFMonsterData { ID = 1003, EDataAy = new TFMonsterEquipData[3] } } };
 
-			// The siege lord of the map, the player's PVP leader at its gate, then its back row one a second.
+			// The siege lord of his first siege map, his PVP leader at its gate, then its back row one a second.
 			ChangeMap(eMap.Castle);
-			Assert.Equal(new[] { 1004, 1001 }, MNpcManager.Self.mNpcList.ConvertAll(x => x.mNPCID));
+			Assert.Equal(new[] { 1004, 9 }, MNpcManager.Self.mNpcList.ConvertAll(x => x.mNPCID));
 			Assert.Equal(new Vector3(2, 2, 2), Npc(1004).transform.localScale);
 			PlayerLoop.Run(1.5f);
-			Assert.Equal(new[] { 1004, 1001, 1002 }, MNpcManager.Self.mNpcList.ConvertAll(x => x.mNPCID));
+			Assert.Equal(new[] { 1004, 9, 1002 }, MNpcManager.Self.mNpcList.ConvertAll(x => x.mNPCID));
 
 			// The world boss, fifteen times as large, and the player's PVP leader.
 			ChangeMap(eMap.Boss);
 			Assert.Equal(9001, MNpcManager.Self.mBossAvatar.mNPCID);
 			Assert.Equal(new Vector3(15, 15, 15), MNpcManager.Self.mBossAvatar.transform.localScale);
-			Assert.Equal("Player7", Name(Npc(1001)));
+			Assert.Equal("Hero", Name(Npc(9)));
 			Assert.True(TBossManager.Self.mUI.gameObject.activeSelf);
 
 			// The player's leader, then the guild's online member.

@@ -19,14 +19,15 @@ public class SoldierTests
 		return aItem;
 	}
 
-	// Enters the lobby with the soldiers and equipment given, and opens the soldier list.
+	// Enters the lobby as a new player given the soldiers (after his lord) and the equipment, and opens the
+	// soldier list.
 	static void OpenSoldierList(GameServer iServer, TSaveItem[] iItemAy, TSaveEItem[] iEItemAy)
 	{
-		TBaseType aPlayer = Messages.NewPlayer(7);
-		aPlayer.ItemAy = iItemAy;
-		aPlayer.EItemAy = iEItemAy;
-		lock (iServer.mPlayers) iServer.mPlayers["1u"] = aPlayer;
-		GameFixture.EnterLobby(iServer);
+		GameFixture.EnterLobby(iServer, (ref TBaseType ioPlayer) =>
+		{
+			ioPlayer.ItemAy = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(ioPlayer.ItemAy, iItemAy));
+			ioPlayer.EItemAy = iEItemAy;
+		});
 		Tap(cMenu + "SoldierBtn");
 		Tap(cMenu + "SoldierMenu/SoldierListBtn");
 		Assert.True(GameFixture.RunUntil(() => TSoldierListManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TSoldierListManager.Self.mUI));
@@ -55,14 +56,33 @@ public class SoldierTests
 	}
 
 	[Fact]
+	public void ANewPlayersLordHasHisPictureOnTheListAndHisNameAndStatsOnHisCard()
+	{
+		using (var aServer = new GameServer())
+		{
+			OpenSoldierList(aServer, new TSaveItem[0], null);
+			Transform aCard = TSoldierListManager.Self.mUI.FindChild("Content/Soldier0/SoldierFrame_1");
+			Assert.True(aCard.FindChild("Soldier").gameObject.activeSelf);
+			Assert.Equal("Soldier9", aCard.GetComponent<UISprite>("Soldier").spriteName);
+			// Liu Bei at level 1: his base HP, heal and (wood) attack.
+			MSoldierTool aUI = OpenSoldier(0);
+			Assert.Equal(GameFixture.Text(13).ToHtmlColor("#FFFF99"), Text(aUI, "Frame/Word_Name"));
+			Assert.Equal("[FFFF99]400[-]", Text(aUI, "Frame/Word_TotalHp_Num"));
+			Assert.Equal("50", Text(aUI, "Frame/Word_Heart_Num"));
+			Assert.Equal("120", Text(aUI, "Frame/Word_Green_Num"));
+			Leave();
+		}
+	}
+
+	[Fact]
 	public void ASoldierOpenedFromTheListShowsItsCardSlotsTotalsAndSkills()
 	{
 		using (var aServer = new GameServer())
 		{
-			// Water soldier 1003 at level 1 with the fire sword 2004 and the armour 2002.
+			// Water soldier 1003 at level 1 with the fire sword 2004 and the armour 2002, after the lord.
 			OpenSoldierList(aServer, new[] { Soldier(1003, 1, 2) },
 				new[] { new TSaveEItem { ID = 2004, Mark = 1 }, new TSaveEItem { ID = 2002, Mark = 1 } });
-			MSoldierTool aUI = OpenSoldier(0);
+			MSoldierTool aUI = OpenSoldier(1);
 
 			Assert.Equal("Soldier1003", aUI.GetComponent<UISprite>("Soldier/SoldierFrame_1/Soldier").spriteName);
 			for (int i = 0; i < 4; i++) Assert.NotNull(aUI.FindChild("Tool" + i + "/SoldierFrame_1"));
@@ -86,7 +106,7 @@ public class SoldierTests
 			// The armour (slot 3) is worn; the swords 2004 (100) and 2001 (dark, 120) are free.
 			OpenSoldierList(aServer, new[] { Soldier(1003, 0, 3) },
 				new[] { new TSaveEItem { ID = 2004 }, new TSaveEItem { ID = 2001 }, new TSaveEItem { ID = 2002, Mark = 1 } });
-			MSoldierTool aUI = OpenSoldier(0);
+			MSoldierTool aUI = OpenSoldier(1);
 
 			GameFixture.Tap(aUI.FindChild("Tool0").gameObject);
 			MToolListUI aList = TToolListManager.Self.mUI;
@@ -95,17 +115,17 @@ public class SoldierTests
 			Assert.Equal("", Text(aList, "Content/Item2"));	// weapons only, the strongest first
 			GameFixture.Tap(aList.FindChild("Content/Item0").gameObject);
 			Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == aUI && Text(aUI, "Frame/Word_Dark_Num") == "120" && GameObject.Find(cMenu + "RightBtn") != null));
-			Assert.Equal(2, GManData.mPlayer.ItemAy[0].EquipAy[0]);
+			Assert.Equal(2, GManData.mPlayer.ItemAy[1].EquipAy[0]);
 			Assert.True(GMark.Is(GManData.mPlayer.EItemAy[1].Mark, 0));
-			lock (aServer.mPlayers) Assert.Equal(2, aServer.mPlayers["1u"].ItemAy[0].EquipAy[0]);
+			lock (aServer.mPlayers) Assert.Equal(2, aServer.mPlayers["1u"].ItemAy[1].EquipAy[0]);
 
 			// Two take-offs: the soldier is cleared after the second reply.
 			Tap(cMenu + "RightBtn");
-			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ItemAy[0].EquipAy[1] == 0 && Text(aUI, "Frame/Word_Dark_Num") == "0"));
-			Assert.Equal(0, GManData.mPlayer.ItemAy[0].EquipAy[0]);
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ItemAy[1].EquipAy[1] == 0 && Text(aUI, "Frame/Word_Dark_Num") == "0"));
+			Assert.Equal(0, GManData.mPlayer.ItemAy[1].EquipAy[0]);
 			Assert.Equal("[FFFF99]300[-]", Text(aUI, "Frame/Word_TotalHp_Num"));
 			Assert.False(GMark.Is(GManData.mPlayer.EItemAy[1].Mark, 0) || GMark.Is(GManData.mPlayer.EItemAy[2].Mark, 0));
-			lock (aServer.mPlayers) Assert.Equal(new ushort[3], aServer.mPlayers["1u"].ItemAy[0].EquipAy);
+			lock (aServer.mPlayers) Assert.Equal(new ushort[3], aServer.mPlayers["1u"].ItemAy[1].EquipAy);
 			Leave();
 		}
 	}
@@ -115,7 +135,7 @@ public class SoldierTests
 	{
 		using (var aServer = new GameServer())
 		{
-			OpenSoldierList(aServer, new[] { Soldier(9), Soldier(1001), Soldier(1003) }, new[] { new TSaveEItem { ID = 2004 } });
+			OpenSoldierList(aServer, new[] { Soldier(1001), Soldier(1003) }, new[] { new TSaveEItem { ID = 2004 } });
 			MSoldierListUI aList = TSoldierListManager.Self.mUI;
 			Assert.True(aList.FindChild("Content/Soldier2").gameObject.activeSelf);
 
@@ -160,8 +180,8 @@ public class SoldierTests
 			Assert.True(GameFixture.RunUntil(() => aPlus.alpha > 0.5f));
 			Assert.True(GameFixture.RunUntil(() => aAt.alpha > 0.5f));
 
-			// 9001 has no picture key: the blank card, no soldier picture.
-			Transform aBlank = TSoldierListManager.Self.mUI.FindChild("Content/Soldier1/SoldierFrame_1");
+			// 9001 (after the lord, both level 1) has no picture key: the blank card, no soldier picture.
+			Transform aBlank = TSoldierListManager.Self.mUI.FindChild("Content/Soldier2/SoldierFrame_1");
 			Assert.Equal("FrameSilver", aBlank.GetComponent<UISprite>("Frame").spriteName);
 			Assert.False(aBlank.FindChild("Soldier").gameObject.activeSelf);
 			Leave();
