@@ -88,6 +88,14 @@ public class GameFixture
 			}
 		TLoginManager.Self.mUI.LoginToSeverSelect();
 		Tap(GameObject.Find(cAnchor + "ServerSelect/Sever0"));
+		CloseWelcome();
+	}
+
+	/// <summary>
+	/// Closes the welcome page once it is in place, then the daily award when the login gave one.
+	/// </summary>
+	static void CloseWelcome()
+	{
 		UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
 		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && TWelcomeManager.Self.mUI.transform.parent != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
 		Tap(GameObject.Find(cAnchor + "Welcome/OkBtn"));
@@ -113,8 +121,8 @@ public class GameFixture
 		Tap(GameObject.Find(cAnchor + "SortInfo/OkBtn"));
 		if (MInfoBox.Self.gameObject.activeSelf) Tap(GameObject.Find(cAnchor + "SystemFrame/CancelBtn"));
 		Assert.True(RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
-		// The welcome page (the bulletins of an earlier login) is in before the way back frees it.
-		PlayerLoop.Run(1f);
+		// The bulletins of an earlier login come again over the new player's lobby: closed as the player does.
+		if (MWelcomeUI.mSystemBulletinAy != null) CloseWelcome();
 		GSocket.Disconnect();
 		BackToLogin();
 	}
