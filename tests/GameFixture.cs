@@ -92,12 +92,12 @@ public class GameFixture
 	}
 
 	/// <summary>
-	/// Closes the welcome page with its bulletins and, when the login earned it, the daily award, as the player does.
+	/// Closes the welcome page once it is in place, then the daily award when the login gave one.
 	/// </summary>
 	static void CloseWelcome()
 	{
 		UniWebView aPage = GameObject.Find("UniWebView").GetComponent<UniWebView>();
-		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
+		Assert.True(RunUntil(() => TWelcomeManager.Self != null && TWelcomeManager.Self.mUI != null && TWelcomeManager.Self.mUI.transform.parent != null && !MWelcomeUI.mIsWelcomeFinish && aPage.visible));
 		Tap(GameObject.Find(cAnchor + "Welcome/OkBtn"));
 		if (GManData.mLogitAward == 0) return;
 		Assert.True(RunUntil(() => GameObject.Find(cAnchor + "DayAward") != null));
@@ -121,7 +121,7 @@ public class GameFixture
 		Tap(GameObject.Find(cAnchor + "SortInfo/OkBtn"));
 		if (MInfoBox.Self.gameObject.activeSelf) Tap(GameObject.Find(cAnchor + "SystemFrame/CancelBtn"));
 		Assert.True(RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
-		// The bulletins an earlier login of this run brought are shown in this lobby too.
+		// The bulletins of an earlier login come again over the new player's lobby: closed as the player does.
 		if (MWelcomeUI.mSystemBulletinAy != null) CloseWelcome();
 		GSocket.Disconnect();
 		BackToLogin();
