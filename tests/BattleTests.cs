@@ -36,7 +36,7 @@ public class BattleTests
 	/// </summary>
 	static void StartBattle(GameServer iServer, bool iStrong, int iWarID)
 	{
-		Walk.Enter(iServer, iStrong ? (ref TBaseType p) => p.ItemAy[0].Lv = 50 : null);
+		GameFixture.EnterLobby(iServer, iStrong ? (ref TBaseType p) => p.ItemAy[0].Lv = 50 : null);
 		Walk.PlayTutorial(iServer);
 		Walk.ToConfirm(iWarID);
 		Walk.Start();

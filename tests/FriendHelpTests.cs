@@ -74,7 +74,7 @@ public class FriendHelpTests
 				aServer.mPlayers["s4"] = Player(34, 10, 10001, 1004);
 			}
 			// A player at level 10 with one friend plays the tutorial battle.
-			Walk.Enter(aServer, (ref TBaseType p) =>
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) =>
 			{
 				p.LV = 10;
 				p.NowFNum = 1;

@@ -27,19 +27,10 @@ public class PVPTests
 		};
 	}
 
-	// A new player made through the creation screens, given iGive, in the lobby. The bulletins an earlier test's
-	// login read are dropped first: the fixture goes back to the title as soon as the new player's lobby is up,
-	// while that lobby's welcome page still loads, and the next login would close that stale page.
-	static void Enter(GameServer iServer, GameFixture.TGive iGive)
-	{
-		MWelcomeUI.mSystemBulletinAy = null;
-		GameFixture.EnterLobby(iServer, iGive);
-	}
-
 	// A new player with the soldiers opens the PVP team screen from the main menu's soldier menu.
 	static MPVPTeamBuild OpenTeamBuild(GameServer iServer, GameFixture.TGive iGive = null)
 	{
-		Enter(iServer, iGive ?? Soldiers());
+		GameFixture.EnterLobby(iServer, iGive ?? Soldiers());
 		Tap(cMenu + "SoldierBtn");
 		return ReopenTeamBuild();
 	}
@@ -92,7 +83,7 @@ public class PVPTests
 	{
 		using (var aServer = new GameServer())
 		{
-			Enter(aServer, Soldiers());
+			GameFixture.EnterLobby(aServer, Soldiers());
 			// The team screen opens from the soldier menu with no exception in the log.
 			var aLog = new System.IO.StringWriter();
 			System.IO.TextWriter aError = System.Console.Error;
@@ -183,7 +174,7 @@ public class PVPTests
 		{
 			// The guild's boss entry (its screen is not in the build), as the guild's chairman: the boss map and its
 			// screen. Diamonds buy the attacks during the cooldowns.
-			Enter(aServer, Soldiers(50));
+			GameFixture.EnterLobby(aServer, Soldiers(50));
 			GManData.GuildData.Member = new[] { new TMemberType { mManID = (int)GManData.mPlayer.ManID, mPost = 1 } };
 			GMsgPVP.Send_GuildBoss_Msg(2);
 			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self != null && MGuildBossUI.Self.gameObject.activeSelf));
@@ -330,7 +321,7 @@ public class PVPTests
 			TBaseType aRival = Messages.NewPlayer(8);
 			aRival.Name = "Rival8";
 			lock (aServer.mPlayers) aServer.mPlayers["2u"] = aRival;
-			Enter(aServer, null);
+			GameFixture.EnterLobby(aServer);
 			// The PVP screen's cross-server entry (that screen is not in the build).
 			GMsgPVP.Send_CrossServerPVP_Msg(1, 0, false, 0);
 			Assert.True(GameFixture.RunUntil(() => TCrossServerPVPManager.Self?.mUI != null && TCrossServerPVPManager.Self.mUI.FindChild("PlayerChoose/Frame").gameObject.activeSelf));

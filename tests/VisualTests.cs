@@ -164,7 +164,7 @@ public class VisualTests
 		{
 			PlayerLoop.Step();
 			float t = Math.Min(i * PlayerLoop.cStep, 1.3f);
-			Assert.Equal((float)((Math.Pow(1.3, 0.1) - Math.Pow(t, 0.1)) * 100), aLast, 1);
+			Assert.Equal((float)((Math.Pow(1.3, 0.1) - Math.Pow(t, 0.1)) * 100), aLast, 0.05f);
 			Assert.True(aLast <= aPrev);
 			aPrev = aLast;
 		}

@@ -84,7 +84,7 @@ public class WarConfirmTests
 	{
 		using (var aServer = new GameServer())
 		{
-			Walk.Enter(aServer);
+			GameFixture.EnterLobby(aServer);
 			Walk.PlayTutorial(aServer);
 			Walk.ToConfirm(10004);
 			Assert.Contains(Text(10018) + 1, Label("PageBtn_1/Word"));

@@ -22,7 +22,7 @@ public class WarTests
 	// A new player (given iGive) enters the lobby and opens the battle-kind menu from the main menu.
 	static void OpenWarKind(GameServer iServer, GameFixture.TGive iGive = null)
 	{
-		Walk.Enter(iServer, iGive);
+		GameFixture.EnterLobby(iServer, iGive);
 		Walk.OpenKind();
 		Assert.Null(GameObject.Find(cAnchor + "MainMenu/WarBtn"));
 	}
@@ -156,16 +156,6 @@ public class WarTests
 public static class Walk
 {
 	const string cAnchor = "UIRoot/Camera/Anchor/";
-
-	/// <summary>
-	/// A new player (given iGive) enters the lobby. The bulletins an earlier test's login left would have the creation's
-	/// stay in the lobby load a welcome page that outlives it (the fixture goes back to the title at once), so they go.
-	/// </summary>
-	public static void Enter(GameServer iServer, GameFixture.TGive iGive = null)
-	{
-		MWelcomeUI.mSystemBulletinAy = null;
-		GameFixture.EnterLobby(iServer, iGive);
-	}
 
 	public static GameObject Find(string iPath) { return GameObject.Find(cAnchor + iPath); }
 
