@@ -118,11 +118,17 @@ public class WarTests
 	{
 		using (var aServer = new GameServer())
 		{
-			OpenWarKind(aServer, (ref TBaseType p) => p.PushMapTBoxMark = new byte[] { 1 });
+			OpenWarKind(aServer);
 			GameFixture.Tap(Walk.Kind(1));
 			Tap("MainWar/PrizeBtn");
 			Assert.True(GameFixture.RunUntil(() => TWarPrizeDetailManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TWarPrizeDetailManager.Self.mUI));
-			Assert.Equal("PrizeBox_1", GameObject.Find(cAnchor + "WarPrizeDetail/Box1/Pic").GetComponent<UISprite>().spriteName);
+			// A new player's boxes are empty: box 1 is filled for 10 diamonds.
+			Assert.Equal("PrizeBox_0", GameObject.Find(cAnchor + "WarPrizeDetail/Box1/Pic").GetComponent<UISprite>().spriteName);
+			Tap("WarPrizeDetail/Box1");
+			Assert.Equal(string.Format(Text(200077), 10), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
+			Tap("SystemFrame/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "WarPrizeDetail/Box1/Pic").GetComponent<UISprite>().spriteName == "PrizeBox_1"));
+			Assert.Equal(40u, GManData.mPlayer.KeepData.Diamond);
 			int aMoney = GManData.mPlayer.Money, aSilver = GManData.mPlayer.SMoney;
 			uint aDiamond = GManData.mPlayer.KeepData.Diamond;
 
