@@ -9,18 +9,7 @@ public class BattleTests
 {
 	const string cAnchor = "UIRoot/Camera/Anchor/";
 
-	/// <summary>
-	/// A welcome page still loading when an earlier test went back to the login is closed and freed once it is built
-	/// (the page of the web view too), so that the login below shows a page of its own.
-	/// </summary>
-	public BattleTests(GameFixture iGame)
-	{
-		if (TWelcomeManager.Self == null) return;
-		GameFixture.RunUntil(() => TWelcomeManager.Self.mUI != null);
-		MWebViewConsole.Self.OpenWebView(false);
-		MGameSys.Self.StartCoroutine(TWelcomeManager.Free());
-		Assert.True(GameFixture.RunUntil(() => TWelcomeManager.Self == null));
-	}
+	public BattleTests(GameFixture iGame) { }
 
 	static string Text(int iID) { return TUITextManager.Self.GetUIText(iID); }
 
