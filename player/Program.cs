@@ -122,8 +122,8 @@ static class Program
 		return aNodes.ConvertAll(x => x.gameObject);
 	}
 
-	// The "screen": each active object that shows text, a slider's value or a sprite, with its path (and #N when several
-	// active objects share it), then the immediate-mode GUI.
+	// The "screen": each active object that shows text, a slider's value, a sprite or a particle system (the weather at the
+	// lobby camera), with its path (and #N when several active objects share it), then the immediate-mode GUI.
 	static void Dump()
 	{
 		foreach (GameObject aRoot in PlayerLoop.Roots())
@@ -134,7 +134,7 @@ static class Program
 			foreach (Component aC in aRoot.GetComponentsInChildren<Component>(false))
 			{
 				string aShow = aC is UILabel ? ((UILabel)aC).text : aC is TextMesh ? ((TextMesh)aC).text
-					: aC is UIInput ? ((UIInput)aC).text : aC is UniWebView && ((UniWebView)aC).visible ? "web: " + ((UniWebView)aC).text : aC is UISlider ? "value=" + ((UISlider)aC).sliderValue.ToString("0.00", CultureInfo.InvariantCulture) : aC is UISprite && !string.IsNullOrEmpty(((UISprite)aC).spriteName) ? "sprite=" + ((UISprite)aC).spriteName : null;
+					: aC is UIInput ? ((UIInput)aC).text : aC is UniWebView && ((UniWebView)aC).visible ? "web: " + ((UniWebView)aC).text : aC is UISlider ? "value=" + ((UISlider)aC).sliderValue.ToString("0.00", CultureInfo.InvariantCulture) : aC is UISprite && !string.IsNullOrEmpty(((UISprite)aC).spriteName) ? "sprite=" + ((UISprite)aC).spriteName : aC is ParticleSystem ? "particle" : null;
 				if (string.IsNullOrEmpty(aShow) || (aC is Behaviour && !((Behaviour)aC).enabled)) continue;
 				if (!aLines.TryGetValue(aC.gameObject, out StringBuilder aSb))
 				{

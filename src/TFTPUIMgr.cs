@@ -8,8 +8,9 @@ using UnityEngine;
 /// <summary>
 /// The downloader and its size and file-count panel (LoadInfo package). At start it reads the server's list
 /// (TUpdataVer at CSystem.sUpdateURL); when the cache lacks a bundle of the bundle path table or holds an older
-/// version, the reminder asks now or later, and "now" downloads the archives, unpacks them into the cache and
-/// keeps the list there as the cache's version. A failure shows UpdateFail's message and asks again.
+/// version, the reminder asks now or later (unless the player asked not to be reminded), and "now" downloads the
+/// archives, unpacks them into the cache and keeps the list there as the cache's version. A failure shows
+/// UpdateFail's message and asks again.
 /// </summary>
 public class TFTPUIMgr
 {
@@ -60,17 +61,24 @@ public class TFTPUIMgr
 		}
 
 		List<TNGUI_BundleDataType> aNeed = Outdated(aServerVer);
-		while (aNeed.Count > 0 && !TReminderManager.IsNoMoreRemind())
+		while (aNeed.Count > 0)
 		{
-			yield return MGameSys.Self.StartCoroutine(TReminderManager.Init());
-			MDownloadReminderUI aUI = TReminderManager.Self.mUI;
-			while (!aUI.mDownload)
-				yield return null;
-			yield return MGameSys.Self.StartCoroutine(TReminderManager.Free());
-			if (!aUI.mDownloadOrNot)
-				yield break;
+			// A player who asked not to be reminded gets the data without the question, one try a start.
+			bool aAsk = !TReminderManager.IsNoMoreRemind();
+			if (aAsk)
+			{
+				yield return MGameSys.Self.StartCoroutine(TReminderManager.Init());
+				MDownloadReminderUI aUI = TReminderManager.Self.mUI;
+				while (!aUI.mDownload)
+					yield return null;
+				yield return MGameSys.Self.StartCoroutine(TReminderManager.Free());
+				if (!aUI.mDownloadOrNot)
+					yield break;
+			}
 
 			yield return MGameSys.Self.StartCoroutine(Download(aServerVer, aNeed));
+			if (!aAsk)
+				yield break;
 			aNeed = Outdated(aServerVer);
 		}
 	}
@@ -151,5 +159,6 @@ public class TFTPUIMgr
 	{
 		MLoadUI.Self.UpdateFail(iText);
 		MLoadUI.Self.Clear();
+		mLoadInfoUI.gameObject.SetActive(false);
 	}
 }

@@ -38,13 +38,6 @@ public class UnZipClass
 				
                 if (!String.IsNullOrEmpty(fileName))
                 {
-                    // A file entry whose compressed size is zero stops the whole extraction, not
-                    // just that entry, so every later entry is skipped.
-                    if (theEntry.CompressedSize == 0)
-                    {
-                        break;
-                    }
-					
 					//根據壓縮實體名稱創造第2個實體
                     using (FileStream streamWriter = File.Create(unZipFilePatah + fileName))
                     {

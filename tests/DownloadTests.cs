@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 using Xunit;
 
@@ -68,6 +69,19 @@ public class DownloadTests
 			Assert.True(GameFixture.RunUntil(() => aDone[0]));
 			Assert.False(Cached("SangoGemMonsterC"));
 
+			// The text table's zip holds an empty file first, stored as it is.
+			Func<System.Net.HttpListenerRequest, byte[]> aText = aServer.mFiles["/download/SangoGemUIText.zip"];
+			aServer.mFiles["/download/SangoGemUIText.zip"] = r =>
+			{
+				var aZip = new MemoryStream();
+				using (var aOut = new ZipOutputStream(aZip))
+				{
+					aOut.PutNextEntry(new ZipEntry("Empty.txt") { CompressionMethod = CompressionMethod.Stored, Size = 0, Crc = 0 });
+					using (var aIn = new ZipInputStream(new MemoryStream(aText(r))))
+						for (ZipEntry aEntry; (aEntry = aIn.GetNextEntry()) != null; aIn.CopyTo(aOut)) aOut.PutNextEntry(new ZipEntry(aEntry.Name));
+				}
+				return aZip.ToArray();
+			};
 			aDone = StartCheck();
 			Choose("LogginBtn");
 			var aShown = new HashSet<string>();
@@ -81,6 +95,7 @@ public class DownloadTests
 			foreach (string aBundle in new[] { "LoginMenu_4", "MainMenu_1", "SangoGemMonsterC", "SangoGemUIText" })
 				foreach (string aFile in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Bundles", aBundle)))
 					Assert.Equal(File.ReadAllBytes(aFile), File.ReadAllBytes(GAssetDLoad.CachePath + aBundle + "/" + Path.GetFileName(aFile)));
+			Assert.Empty(File.ReadAllBytes(GAssetDLoad.CachePath + "SangoGemUIText/Empty.txt"));
 			Assert.False(MLoadUI.Self.mPercentText.gameObject.activeSelf);
 
 			aDone = StartCheck();
@@ -112,7 +127,7 @@ public class DownloadTests
 	}
 
 	[Fact]
-	public void ANewerVersionClearsTheCacheABrokenArchiveShowsTheFailureAndIsRetried()
+	public void ANewerVersionClearsTheCacheABrokenArchiveFailsWithNoPanelLeftAndDontAskAgainDownloadsTheNextUnasked()
 	{
 		WithServer(aServer =>
 		{
@@ -121,8 +136,9 @@ public class DownloadTests
 			Assert.True(GameFixture.RunUntil(() => aDone[0]));
 			File.WriteAllText(GAssetDLoad.CachePath + "MainMenu_1/Old.txt", "x");
 
+			// Version 2 with a broken archive: the failure shows and the reminder asks again; Later leaves no panel.
 			var aMonster = aServer.mFiles["/download/SangoGemMonsterC.7z"];
-			aServer.mPages["/download/UpdataVer.xml"] = r => Server.Downloads.List(2);
+			aServer.mBasicVer = 2;
 			aServer.mFiles["/download/SangoGemMonsterC.7z"] = r => { byte[] a = aMonster(r); return a.AsSpan(0, a.Length / 2).ToArray(); };
 			aDone = StartCheck();
 			Choose("LogginBtn");
@@ -130,12 +146,24 @@ public class DownloadTests
 			Assert.Contains("UpdateFail", MLoadUI.Self.mPercentText.text);
 			Assert.False(File.Exists(GAssetDLoad.CachePath + "MainMenu_1/Old.txt"));
 			Assert.False(Cached("SangoGemMonsterC"));
+			Choose("IDBtn");
+			Assert.True(GameFixture.RunUntil(() => aDone[0]));
+			Assert.False(TFTPUIMgr.Self.mLoadInfoUI.gameObject.activeSelf);
 
+			// The archive mended, "don't ask again" ticked, now: downloaded. Version 3 then comes without the question.
 			aServer.mFiles["/download/SangoGemMonsterC.7z"] = aMonster;
+			aDone = StartCheck();
+			Choose("CheckBtn");
 			Choose("LogginBtn");
 			Assert.True(GameFixture.RunUntil(() => aDone[0]));
 			Assert.True(Cached("SangoGemMonsterC"));
-			Assert.Equal(2UL, XmlSaveLoad<TUpdataVer>.LoadXml(GAssetDLoad.CachePath + "UpdataVer.xml").BasicVer);
+			aServer.mBasicVer = 3;
+			aDone = StartCheck();
+			Assert.True(GameFixture.RunUntil(() => aDone[0] || TReminderManager.Self != null));
+			Assert.True(GameFixture.RunUntil(() => aDone[0]));
+			Assert.Null(TReminderManager.Self);
+			Assert.True(Cached("SangoGemMonsterC"));
+			Assert.Equal(3UL, XmlSaveLoad<TUpdataVer>.LoadXml(GAssetDLoad.CachePath + "UpdataVer.xml").BasicVer);
 		});
 	}
 

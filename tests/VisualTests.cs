@@ -51,6 +51,7 @@ public class VisualTests
 			Transform aRain = MGameSys.Self.mCamera3D.transform.Find("WP_Rain(Clone)");
 			Assert.NotNull(aRain);
 			Assert.Equal(new Vector3(0f, 0f, 2f), aRain.localPosition);
+			Assert.True(aRain.GetComponentsInChildren<ParticleSystem>()[0].isPlaying);
 
 			// Cleared by the next login, whose lobby map asks again.
 			aServer.mWeather = 0;

@@ -1,6 +1,6 @@
-// The server's download folder: the list of content versions (/download/UpdataVer.xml, a TUpdataVer) and an
-// archive of each bundle of the client's bundle path table (/download/<DN>), packed from the Bundles folder:
-// a ".zip" DN as a zip, any other with SevenZipTool.
+// The server's download folder: the list of content versions (/download/UpdataVer.xml, a TUpdataVer at the server's
+// basic version) and an archive of each bundle of the client's bundle path table (/download/<DN>), packed from the
+// Bundles folder: a ".zip" DN as a zip, any other with SevenZipTool.
 using System;
 using System.IO;
 using System.Xml.Serialization;
@@ -14,7 +14,7 @@ namespace Server
 
 		public static void Add(GameServer iServer)
 		{
-			iServer.mPages[cFolder + "UpdataVer.xml"] = r => List(1);
+			iServer.mPages[cFolder + "UpdataVer.xml"] = r => List(iServer.mBasicVer);
 			var aRows = (TNGUI_BundleDataType[])new XmlSerializer(typeof(TNGUI_BundleDataType[])).Deserialize(
 				File.OpenRead(Path.Combine(AppContext.BaseDirectory, "Bundles", "BundleData", "BundlePath_SangoGemC.xml")));
 			foreach (TNGUI_BundleDataType aRow in aRows)

@@ -26,8 +26,10 @@ namespace Server
 		public readonly HashSet<byte> mPaidJewels = new HashSet<byte>();
 		// The guild of the stand-in (Guild), which tests may set up.
 		public readonly Guild mGuild = new Guild();
-		// The system's weather (eWeatherParticle, 0 none) that the lobby tells each player entering a map.
+		// The system's weather (eWeatherParticle, 0 none) that the lobby tells each player entering a map, and the
+		// basic version of the content that the download folder serves (Downloads).
 		public byte mWeather;
+		public ulong mBasicVer = 1;
 		public readonly Dictionary<string, Func<HttpListenerRequest, string>> mPages = new Dictionary<string, Func<HttpListenerRequest, string>>();
 		// Binary pages (the bundle archives), looked up before mPages.
 		public readonly Dictionary<string, Func<HttpListenerRequest, byte[]>> mFiles = new Dictionary<string, Func<HttpListenerRequest, byte[]>>();
@@ -41,6 +43,8 @@ namespace Server
 			var aSettings = new XmlDocument();
 			aSettings.Load(Path.Combine(AppContext.BaseDirectory, "ServerSettings.xml"));
 			var aServer = new GameServer(int.Parse(aSettings.DocumentElement["Port"].InnerText), int.Parse(aSettings.DocumentElement["WebPort"].InnerText));
+			aServer.mBasicVer = ulong.Parse(aSettings.DocumentElement["BasicVer"].InnerText);
+			aServer.mWeather = byte.Parse(aSettings.DocumentElement["Weather"].InnerText);
 			System.Console.WriteLine("Game server on 127.0.0.1:" + aServer.mPort + ", web on 127.0.0.1:" + aServer.mWebPort);
 			Thread.Sleep(Timeout.Infinite);
 		}

@@ -77,6 +77,8 @@ namespace UnityEngine
 		{
 			var aList = new List<T>();
 			Collect(aList, iIncludeInactive);
+			// A blank placeholder of an effect, asked for its particle systems, holds the one its prefab would.
+			if (aList.Count == 0 && mBlank && typeof(T) == typeof(ParticleSystem)) aList.Add(AddComponent(typeof(T)) as T);
 			return aList.ToArray();
 		}
 
