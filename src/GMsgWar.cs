@@ -39,6 +39,8 @@ public static class GMsgWar
 
 	// Refusals of the stage entries.
 	public const byte cNoEnergy = 1, cNoPlay = 2;
+	// The GameMark bit of the tutorial played (MWarConfirmUI plays the tutorial battle while it is unset).
+	private const int cTutorialMark = 1;
 
 	// Texts: not enough energy, the plays used up, the sweep's result, the element the stage requires, notice.
 	private const int cNoEnergyTextID = 200591, cNoPlayTextID = 200590, cSweepTextID = 200592, cEleTextID = 200593;
@@ -241,13 +243,16 @@ public static class GMsgWar
 	}
 
 	/// <summary>
-	/// The battle end was taken: a won stage advances the progress (a siege stage along the push maps).
+	/// The battle end was taken: the tutorial battle marks the tutorial played (GameMark bit 1, as the server does),
+	/// a won stage advances the progress (a siege stage along the push maps).
 	/// </summary>
 	public static void Rec_WarEnd_Msg(ref TNetMsg iMsg)
 	{
 		TConnectManager.Self.Open(false);
 		iMsg.GetMsgToByte();
-		if (Puzzle.Self != null && Puzzle.Self.mIsWin)
+		if (MMapChanSys.Self.mTeachTable != ePuzzleTeachTable.None)
+			GMark.Is(ref GManData.mPlayer.GameMark, cTutorialMark, true);
+		else if (Puzzle.Self != null && Puzzle.Self.mIsWin)
 		{
 			if (MMapChanSys.Self.mMode == ePuzzleMode.SiegePvE)
 				TFileWar.Self.SpecilClearance();

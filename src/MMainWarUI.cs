@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The stage list of the battle kind picked in the battle-kind menu (mNowState): the main story (TFileWar rows of
 /// kind WK_Normal), the special stages (kind WK_Event), the hero stages (TFileYYWar) or the elite stages (TFileWar
-/// rows 20000-29999), one entry a stage with its area and stage names, in table order. A stage picked becomes
+/// rows 20000-29999), one entry a stage with its area and stage names, in table order; the main story up to the
+/// player's next stage (NFID). A stage picked becomes
 /// TFileWar.sNowWarID, the lobby's fight a stage (PvE), and the friend-help screen follows. PrizeBtn opens the war prize boxes. The back button
 /// returns to the menu.
 /// </summary>
@@ -54,7 +55,7 @@ public class MMainWarUI : MBaseUI
 		if (mNowState == eWarState.EliteNormal)
 			return iID >= 20000 && iID < 30000;
 		int aKind = mNowState == eWarState.Normal ? (int)E_WarKindID.WK_Normal : (int)E_WarKindID.WK_Event;
-		return iID < 20000 && TFileWar.Self.FindWar(iID).WKD == aKind;
+		return iID < 20000 && TFileWar.Self.FindWar(iID).WKD == aKind && (aKind != (int)E_WarKindID.WK_Normal || iID <= GManData.mPlayer.NFID);
 	}
 
 	// A clone of the entry template, a row below the last, for stage iID.

@@ -67,7 +67,8 @@ public class MMapChanSys : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves the battle for the lobby: the battle scene goes and the main menu comes again, with no fight chosen.
+	/// Leaves the battle for the lobby: the battle scene goes and the main menu and the lobby's people come again, with
+	/// no fight chosen.
 	/// </summary>
 	public IEnumerator ToLobby()
 	{
@@ -76,6 +77,7 @@ public class MMapChanSys : MonoBehaviour
 		if (Puzzle.Self != null)
 			Destroy(Puzzle.Self.gameObject);
 		yield return StartCoroutine(TMainUIManger.Init());
+		yield return StartCoroutine(MNpcManager.Init());
 		mScene = EScene.Lobby;
 	}
 }

@@ -23,11 +23,11 @@ public class BattleTests
 	/// A new player, his lord at level 50 when iStrong (power 1600; at level 1 he has 320), plays the tutorial battle;
 	/// then stage iWarID with the first helper starts.
 	/// </summary>
-	static void StartBattle(GameServer iServer, bool iStrong, int iWarID)
+	static void StartBattle(GameServer iServer, bool iStrong, int iWarID, int iKind = 1)
 	{
 		GameFixture.EnterLobby(iServer, iStrong ? (ref TBaseType p) => p.ItemAy[0].Lv = 50 : null);
 		Walk.PlayTutorial(iServer);
-		Walk.ToConfirm(iWarID);
+		Walk.ToConfirm(iWarID, iKind);
 		Walk.Start();
 	}
 
@@ -61,8 +61,11 @@ public class BattleTests
 			Assert.True(Until(() => MClearMission.Self != null && MGameSys.Self.mMusic.mEffName == "jin_003.mp3"));
 			Assert.Equal(10002, GManData.mPlayer.NFID);
 			Assert.Equal(10002, aServer.mPlayers["1u"].NFID);
-			Assert.True(Until(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self != null && Puzzle.Self == null));
+			Assert.True(Until(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self?.mUI != null && Puzzle.Self == null));
 			Assert.Equal(ePuzzleMode.Normal, MMapChanSys.Self.mMode);
+			// The main story's list now opens the next stage.
+			Walk.OpenKind(1);
+			Walk.PickStage(10002);
 			Walk.Leave();
 		}
 	}
@@ -89,7 +92,7 @@ public class BattleTests
 	{
 		using (var aServer = new GameServer())
 		{
-			StartBattle(aServer, true, 10004);
+			StartBattle(aServer, true, 10101, 2);
 			Assert.True(Until(() => MBossAnimation.Self != null && Find("Transitions/BossAnimation/AnimOne/WhiteFrame") != null));
 			GameFixture.Tap(Find("Transitions/BossAnimation/AnimOne/WhiteFrame"));
 			Assert.Equal(3f, Time.timeScale);
@@ -104,7 +107,7 @@ public class BattleTests
 	{
 		using (var aServer = new GameServer())
 		{
-			StartBattle(aServer, true, 10002);
+			StartBattle(aServer, true, 10101, 2);
 			Assert.True(Until(() => Puzzle.Self != null && Puzzle.Self.mCombo != null));
 			int[] aCombos = { 4, 5, 7, 9, 11, 12, 21 };
 			string[] aRanks = Array.ConvertAll(aCombos, n =>
@@ -120,23 +123,36 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void AFallenTeamIsOfferedARevivePaidInDiamondsAndGivingUpShowsTheGameOverBanner()
+	public void AFallenTeamIsOfferedARevivePaidInDiamondsGivingUpOrTooFewDiamondsEndInTheGameOverBanner()
 	{
 		using (var aServer = new GameServer())
 		{
-			// The lord alone is weaker than stage 10004.
-			StartBattle(aServer, false, 10004);
+			// The lord alone is weaker than the special stage 10101; the player holds the price of one revive.
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.KeepData.Diamond = 5);
+			Walk.PlayTutorial(aServer);
+			Walk.ToConfirm(10101, 2);
+			Walk.Start();
 			Assert.True(Until(() => MInfoBox.Self.gameObject.activeSelf));
 			Assert.Equal(Text(200594), Find("SystemFrame/Content").GetComponent<TextMesh>().text);
 			GameFixture.Tap(Find("SystemFrame/OkBtn"));
-			Assert.True(Until(() => aServer.mPlayers["1u"].KeepData.Diamond == 45));
+			Assert.True(Until(() => aServer.mPlayers["1u"].KeepData.Diamond == 0));
 			// Revived, the team fights the wave again, falls again and gives up.
 			Assert.True(Until(() => MInfoBox.Self.gameObject.activeSelf));
 			Assert.Equal(Text(200594), Find("SystemFrame/Content").GetComponent<TextMesh>().text);
 			GameFixture.Tap(Find("SystemFrame/CancelBtn"));
 			Assert.True(Until(() => MGameOverAnim.Self != null && MGameSys.Self.mMusic.mEffName == "jin_004.mp3"));
-			Assert.True(Until(() => MMapChanSys.Self.mScene == EScene.Lobby && Puzzle.Self == null));
+			Walk.BackFromBattle();
 			Assert.Equal(10001, GManData.mPlayer.NFID);
+
+			// The next fall: a revive with too few diamonds is refused, and the battle is lost.
+			Walk.ToConfirm(10101, 2);
+			Walk.Start();
+			Assert.True(Until(() => MInfoBox.Self.gameObject.activeSelf));
+			GameFixture.Tap(Find("SystemFrame/OkBtn"));
+			Assert.Equal(Text(200114), GameFixture.Message());
+			Assert.True(Until(() => MGameOverAnim.Self != null));
+			Walk.BackFromBattle();
+			Assert.Equal(10001, aServer.mPlayers["1u"].NFID);
 			Walk.Leave();
 		}
 	}

@@ -36,9 +36,9 @@ public class WarConfirmTests
 		{
 			GameFixture.EnterLobby(aServer);
 			Walk.PlayTutorial(aServer);
-			Walk.ToConfirm(10004);
+			Walk.ToConfirm(10101, 2);
 			Assert.Contains(Text(10018) + 1, Label("PageBtn_1/Word"));
-			Assert.Contains(Text(431004), Label("Word_SecondWar"));
+			Assert.Contains(Text(431101), Label("Word_SecondWar"));
 			// The lord has no leader skill.
 			Assert.Contains(Text(10223), Label("Word_LSKName_1"));
 
@@ -63,11 +63,11 @@ public class WarConfirmTests
 			Assert.Equal(1, aServer.mPlayers["1u"].FightTeamIDX);
 			Assert.Equal(30 - 5, GManData.mPlayer.Energy);
 			Assert.Equal(30 - 5, aServer.mPlayers["1u"].Energy);
-			// Waves: the foot-soldier groups 6001, 6002 and 6003 of the stage's row, then its boss.
+			// Waves: the foot-soldier groups 6002 and 6003 of the special stage's row, then its boss.
 			TMissonResultType aData = Puzzle.Self.mData;
-			Assert.Equal(10004, aData.ID);
-			Assert.Equal(new[] { 6001, 6002, 6003, 1004, 0 }, Array.ConvertAll(aData.DataAy, x => x.DataAy[0].ID)[0..5]);
-			Assert.Equal(new byte[] { 1, 1, 1, 1, 0 }, Array.ConvertAll(aData.DataAy, x => x.MK)[0..5]);
+			Assert.Equal(10101, aData.ID);
+			Assert.Equal(new[] { 6002, 6003, 1004, 0 }, Array.ConvertAll(aData.DataAy, x => x.DataAy[0].ID)[0..4]);
+			Assert.Equal(new byte[] { 1, 1, 1, 0 }, Array.ConvertAll(aData.DataAy, x => x.MK)[0..4]);
 			Assert.False(TWarConfirmManager.Self.mUI.gameObject.activeSelf);
 			Assert.Null(TMainUIManger.Self);
 			Walk.Leave();
@@ -89,11 +89,7 @@ public class WarConfirmTests
 			Walk.PlayTutorial(aServer);
 			Walk.ToConfirm(10001);
 			Walk.Start();
-			Assert.True(Walk.Until(() =>
-			{
-				if (Walk.Find("PlotPlane/InfoFrame_1_1") != null) { PlayerLoop.Run(1.1f); Walk.Tap("PlotPlane/InfoFrame_1_1"); }
-				return MMapChanSys.Self.mScene == EScene.Lobby && Puzzle.Self == null && TMainUIManger.Self?.mUI != null;
-			}));
+			Walk.BackFromBattle();
 			Assert.Equal(10002, aServer.mPlayers["1u"].NFID);
 
 			// A main-story stage is auto-cleared from level 40, once it is passed.

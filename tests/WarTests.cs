@@ -40,7 +40,7 @@ public class WarTests
 			// The menu entry, its list, the stages of that kind in the war tables and the names of the last.
 			var aKindAy = new (int mIdx, eWarState mState, int[] mIDAy, int[] mNameAy)[]
 			{
-				(1, eWarState.Normal, new[] { 10001, 10002, 10003, 10004 }, new[] { 430001, 431004 }),
+				(1, eWarState.Normal, new[] { 10001 }, new[] { 430001, 431001 }),
 				(2, eWarState.Specil, new[] { 10101 }, new[] { 430002, 431101 }),
 				(3, eWarState.YY, new[] { 30001, 30002, 30003 }, new[] { 432001, 432103 }),
 				(4, eWarState.EliteNormal, new[] { 20001 }, new[] { 430003, 431201 }),
@@ -72,43 +72,63 @@ public class WarTests
 		}
 	}
 
+	// From the lobby, the battle-kind menu's boss war, its first city and district iN: its detail shows the attempts used.
+	static string District(int iN)
+	{
+		Walk.OpenKind(0);
+		Assert.True(GameFixture.RunUntil(() => TLubuWarManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TLubuWarManager.Self.mUI
+			&& GameObject.Find(cAnchor + "Connecting") == null));
+		Assert.True(GMsgWar.mIsLubuWar);
+		Tap("MapWarSelect/CityFrame/City0");
+		return Detail(iN);
+	}
+
+	static string Detail(int iN)
+	{
+		Tap("MapWarSelect/DistrictFrame/District" + iN);
+		Assert.Equal(50001 + iN, TFileWar.sNowWarID);
+		return GameObject.Find(cAnchor + "MapWarDetail/OkBtn/Word").GetComponent<TextMesh>().text;
+	}
+
+	// The district's fight: its OK, the first helper, the war confirm's start (a stage of no stage group has one).
+	static void Fight()
+	{
+		Tap("MapWarDetail/OkBtn");
+		Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == TFriendHelpManager.Self.mUI && GameObject.Find(cAnchor + "MainMenu/BackBtn") != null));
+		Walk.PickHelper();
+		Tap("WarConfirm/OkBtn");
+	}
+
 	[Fact]
-	public void BossWarDetailShowsTheAttemptsUsedAndRefusesWhenNoneAreLeft()
+	public void BossWarDistrictsAreFoughtUntilTheirAttemptsAreUsedAndAFightBeyondTheEnergyIsRefused()
 	{
 		using (var aServer = new GameServer())
 		{
-			// Mark 1 (Outer Camp, 3 attempts) used once; mark 2 (Lu Bu's Tent, 1 attempt) used up.
-			lock (Messages.sLubuFightAy) Messages.sLubuFightAy["1u"] = new byte[] { 1, 1 };
-			GManData.mLubuFightNumber = null;
-			OpenWarKind(aServer);
-			GameFixture.Tap(Walk.Kind(0));
-			Assert.True(GameFixture.RunUntil(() => TLubuWarManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TLubuWarManager.Self.mUI));
-			Assert.True(GameFixture.RunUntil(() => GManData.mLubuFightNumber != null));
-			Assert.Equal(new byte[] { 1, 1 }, GManData.mLubuFightNumber);
-			Assert.True(GMsgWar.mIsLubuWar);
+			// A new player, his lord grown to level 50, past the tutorial.
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.ItemAy[0].Lv = 50);
+			Walk.PlayTutorial(aServer);
 
-			Assert.Equal(Text(434001), GameObject.Find(cAnchor + "MapWarSelect/CityFrame/City0").GetComponent<TextMesh>("Word").text);
-			Tap("MapWarSelect/CityFrame/City0");
-			Tap("MapWarSelect/DistrictFrame/District0");
-			Assert.Equal(50001, TFileWar.sNowWarID);
-			Assert.Contains(Text(434101), GameObject.Find(cAnchor + "MapWarDetail/TitleFrame/Word_Title").GetComponent<TextMesh>().text);
-			Assert.Equal(Text(201091) + "  1/3", GameObject.Find(cAnchor + "MapWarDetail/OkBtn/Word").GetComponent<TextMesh>().text);
-
-			Tap("MapWarSelect/DistrictFrame/District1");
-			Assert.Equal(50002, TFileWar.sNowWarID);
-			Assert.Equal(2, TLubuWarManager.Self.mUI.StageIndex);
-			Assert.Equal(Text(201091) + "  1/1", GameObject.Find(cAnchor + "MapWarDetail/OkBtn/Word").GetComponent<TextMesh>().text);
+			// Lu Bu's Tent (mark 2) has one attempt: fought once, it is refused.
+			Assert.Equal(Text(201091) + "  0/1", District(1));
+			Assert.Contains(Text(434102), GameObject.Find(cAnchor + "MapWarDetail/TitleFrame/Word_Title").GetComponent<TextMesh>().text);
+			Fight();
+			Walk.BackFromBattle();
+			Assert.Equal(Text(201091) + "  1/1", District(1));
 			Tap("MapWarDetail/OkBtn");
-			Assert.True(MInfoBox.Self.gameObject.activeSelf);
-			Assert.Equal(Text(200130), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
-			Tap("SystemFrame/OkBtn");
+			Assert.Equal(Text(200130), GameFixture.Message());
 
-			Tap("MapWarSelect/DistrictFrame/District0");
-			Tap("MapWarDetail/OkBtn");
-			Assert.False(MInfoBox.Self.gameObject.activeSelf);
-			Assert.True(TFriendHelpManager.Self.mUI.gameObject.activeSelf);
-			Assert.False(TLubuWarManager.Self.mUI.gameObject.activeSelf || TCityManager.Self.mUI.gameObject.activeSelf);
-			lock (Messages.sLubuFightAy) Messages.sLubuFightAy.Remove("1u");
+			// The Outer Camp (mark 1, three attempts) is fought until the energy (10 a fight of the 30) runs out.
+			Assert.Equal(Text(201091) + "  0/3", Detail(0));
+			Fight();
+			Walk.BackFromBattle();
+			Assert.Equal(Text(201091) + "  1/3", District(0));
+			Fight();
+			Walk.BackFromBattle();
+			Assert.Equal(0, GManData.mPlayer.Energy);
+			Assert.Equal(Text(201091) + "  2/3", District(0));
+			Fight();
+			Assert.Equal(Text(200591), GameFixture.Message());
+			Assert.Equal(new byte[] { 2, 1 }, aServer.mLubuFightAy["1u"]);
 			Walk.Leave();
 		}
 	}
@@ -255,17 +275,30 @@ public static class Walk
 	}
 
 	/// <summary>
-	/// A new player's first start plays the tutorial battle (from stage 10002, which has no story); back in the lobby,
-	/// he logs in again and the client reads the tutorial's mark.
+	/// Runs the battle about to start to its end and back to the lobby, tapping through the stage's story when it tells one.
+	/// </summary>
+	public static void BackFromBattle()
+	{
+		Assert.True(Until(() => Puzzle.Self != null));
+		Assert.True(Until(() =>
+		{
+			if (Find("PlotPlane/InfoFrame_1_1") != null) { PlayerLoop.Run(1.1f); Tap("PlotPlane/InfoFrame_1_1"); }
+			return MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self?.mUI != null && Puzzle.Self == null;
+		}));
+	}
+
+	/// <summary>
+	/// A new player's first start plays the tutorial battle (after the first stage's story); its end marks the tutorial played on both sides, and
+	/// the main story has not moved on.
 	/// </summary>
 	public static void PlayTutorial(GameServer iServer)
 	{
-		ToConfirm(10002);
+		ToConfirm(10001);
 		Start();
 		Assert.Equal(9001, Puzzle.Self.mData.ID);
-		Assert.True(Until(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self?.mUI != null && Puzzle.Self == null));
-		GameFixture.EnterLobby(iServer);
-		Assert.True(GMark.Is(GManData.mPlayer.GameMark, 1));
+		BackFromBattle();
+		Assert.True(GMark.Is(GManData.mPlayer.GameMark, 1) && GMark.Is(iServer.mPlayers["1u"].GameMark, 1));
+		Assert.Equal(10001, GManData.mPlayer.NFID);
 	}
 
 	/// <summary>

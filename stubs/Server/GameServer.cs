@@ -20,6 +20,9 @@ namespace Server
 		public readonly int mPort;
 		public readonly int mWebPort;
 		public readonly Dictionary<string, TBaseType> mPlayers = new Dictionary<string, TBaseType>();
+		// The boss-war attempts used, by account: one count a fight mark (TFileWarDataC.WarFightMark - 1); an account
+		// not here has used none. A boss-war stage entered counts one (War).
+		public readonly Dictionary<string, byte[]> mLubuFightAy = new Dictionary<string, byte[]>();
 		public readonly Dictionary<int, TOnMessage> mHandlers = new Dictionary<int, TOnMessage>();
 		// Jewel packs that a test's own call has marked paid (once each), through (6,3) or the receipt check; any
 		// other purchase is unpaid.

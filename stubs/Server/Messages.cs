@@ -8,10 +8,8 @@ namespace Server
 {
 	public static class Messages
 	{
-		// The boss-war attempts used, by account: one count a fight mark (TFileWarDataC.WarFightMark - 1), as
-		// many as the boss-war table's marks; an account not here has used none. The boss-war battles count them.
-		public static readonly Dictionary<string, byte[]> sLubuFightAy = new Dictionary<string, byte[]>();
-		const int cLubuMarkNum = 2;
+		// The fight marks of the boss-war table (TFileWarDataC.WarFightMark).
+		internal const int cLubuMarkNum = 2;
 		// Store prices the client does not compute: resetting a war prize box, clearing the stage cooldown.
 		const int cResetPrizeBoxDia = 10, cClearStageCDDia = 10;
 		// Refusal reasons of (6,1) that the client's Rec_StoreBuy_Msg shows: not enough diamonds, no more
@@ -106,8 +104,8 @@ namespace Server
 				else if (aKind == (ushort)ePlayerDataKind.LubuFightNumber)
 				{
 					byte[] aUsedAy;
-					lock (sLubuFightAy)
-						if (!sLubuFightAy.TryGetValue(iSession.mAccount, out aUsedAy)) aUsedAy = new byte[cLubuMarkNum];
+					lock (iServer.mLubuFightAy)
+						if (!iServer.mLubuFightAy.TryGetValue(iSession.mAccount, out aUsedAy)) aUsedAy = new byte[cLubuMarkNum];
 					aReply.Byte((byte)aUsedAy.Length).Bytes(aUsedAy);
 				}
 				return aReply.ToArray();

@@ -68,6 +68,15 @@ namespace Server
 
 				if (aRounds == 0)
 				{
+					// A boss-war stage's battle uses an attempt of its fight mark.
+					if (aWarID >= 50000 && aWarID < 60000)
+						lock (iServer.mLubuFightAy)
+						{
+							byte[] aUsedAy;
+							if (!iServer.mLubuFightAy.TryGetValue(iSession.mAccount, out aUsedAy))
+								iServer.mLubuFightAy[iSession.mAccount] = aUsedAy = new byte[Messages.cLubuMarkNum];
+							aUsedAy[aWars[aWarID].WarFightMark - 1]++;
+						}
 					iServer.Save(iSession, aPlayer);
 					return new TReply().Byte(1).Byte(0).Word(aPlayer.Energy).Json(Waves(aWarID, aWaveNum, aWaveAy, aBoss)).ToArray();
 				}
