@@ -6,9 +6,8 @@ using UnityEngine;
 /// The stage list of the battle kind picked in the battle-kind menu (mNowState): the main story (TFileWar rows of
 /// kind WK_Normal), the special stages (kind WK_Event), the hero stages (TFileYYWar) or the elite stages (TFileWar
 /// rows 20000-29999), one entry a stage with its area and stage names, in table order; the main story up to the
-/// player's next stage (NFID). A stage picked becomes
-/// TFileWar.sNowWarID, the lobby's fight a stage (PvE), and the friend-help screen follows. PrizeBtn opens the war prize boxes. The back button
-/// returns to the menu.
+/// player's next stage (NFID). A stage picked becomes TFileWar.sNowWarID, the lobby's fight a stage (PvE), and the
+/// friend-help screen follows. PrizeBtn opens the war prize boxes. The back button returns to the menu.
 /// </summary>
 public class MMainWarUI : MBaseUI
 {
@@ -55,7 +54,8 @@ public class MMainWarUI : MBaseUI
 		if (mNowState == eWarState.EliteNormal)
 			return iID >= 20000 && iID < 30000;
 		int aKind = mNowState == eWarState.Normal ? (int)E_WarKindID.WK_Normal : (int)E_WarKindID.WK_Event;
-		return iID < 20000 && TFileWar.Self.FindWar(iID).WKD == aKind && (aKind != (int)E_WarKindID.WK_Normal || iID <= GManData.mPlayer.NFID);
+		return iID < 20000 && TFileWar.Self.FindWar(iID).WKD == aKind
+			&& (aKind != (int)E_WarKindID.WK_Normal || iID <= GManData.mPlayer.NFID);
 	}
 
 	// A clone of the entry template, a row below the last, for stage iID.
