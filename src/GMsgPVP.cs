@@ -17,7 +17,9 @@ using System.Collections.Generic;
 ///   State: byte TGuildBossTime.eBossStatus, dword seconds left in it, word boss ID, dword HP, dword max HP,
 ///   byte LV, word weapon ID, byte own rank (0 unranked), dword own damage, JSON TInjureRankData[] (top 5),
 ///   JSON uint[] ManIDs of the members on the map.
-/// (9,3) world boss. Request: byte kind (1 attack); its reply belongs to the world boss screen.
+/// (9,3) world boss, one for the server's players. Request: byte kind: 1 attack, 2 enter. Reply 1: byte 0 refused
+///   (the boss has fallen), 1 the player's hit; unless refused: dword damage, then the boss. Reply 2: the boss.
+///   Boss: word boss ID, dword HP, word weapon ID.
 /// </summary>
 public static class GMsgPVP
 {
@@ -195,6 +197,25 @@ public static class GMsgPVP
 					aUI.PlaySmallEffect();
 				break;
 		}
+	}
+
+	public static void Rec_WorldBoss_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		byte aKind = iMsg.GetMsgToByte();
+		if (aKind == 1 && iMsg.GetMsgToByte() == 0)
+		{
+			MBossUI.mSelfAttack = false;
+			return;
+		}
+		uint aInjure = aKind == 1 ? iMsg.GetMsgToDWord() : 0;
+		MBossUI.mBossID = iMsg.GetMsgToWord();
+		MBossUI.mBossHp = iMsg.GetMsgToDWord();
+		MBossUI.mBossWeaponID = iMsg.GetMsgToWord();
+		if (aKind == 2)
+			MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(eMap.Boss));
+		else if (TBossManager.Self != null)
+			TBossManager.Self.mUI.Hit(aInjure);
 	}
 
 	private static void SetGuildBossState(ref TNetMsg iMsg)

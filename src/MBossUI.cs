@@ -1,20 +1,30 @@
 using UnityEngine;
 
 /// <summary>
-/// The world boss screen over the boss map: the boss (mBossID with weapon mBossWeaponID, mBossHp left) that
-/// MNpcManager builds, and the fight button, also sent by a click on the boss, which attacks it.
+/// The world boss screen over the boss map: the boss (mBossID with weapon mBossWeaponID, mBossHp left, shown in
+/// Word_HP) that MNpcManager builds, and the fight button, also sent by a click on the boss, which attacks it; after
+/// a hit the next attack waits out a cool-down (as the guild boss's) or buys it (store kind 9, which attacks). The
+/// top bar's back button leaves for the normal map.
 /// </summary>
 public class MBossUI : MBaseUI
 {
+	// The cool-down after a hit (seconds).
+	private const float cCDTime = 60f;
+
 	public static uint mBossHp;
 	public static int mBossID;
 	public static ushort mBossWeaponID;
 	// The player's own attack is on its way: the next boss strike aims at the player's role (MNpcManager.GetPlayerPos).
 	public static bool mSelfAttack;
+	// Time.realtimeSinceStartup at which the cool-down ends.
+	private static float sCDEnd;
+
+	private TextMesh mHpText;
 
 	public void Init()
 	{
 		SetBtn("FightBtn", "FightBtnEvent");
+		mHpText = GetComponent<TextMesh>("Word_HP");
 	}
 
 	/// <summary>
@@ -24,14 +34,39 @@ public class MBossUI : MBaseUI
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;
 		Show();
+		mHpText.text = mBossHp.ToString();
+		TMainUIManger.Self.BackBtn("ToNormalMap", TMainUIManger.Self.mUI.gameObject, TUITextManager.Self.GetUIText(TFileMonster.Self.mMonster.FindData(mBossID).NameID));
 	}
 
 	/// <summary>
-	/// Attacks the world boss (GMsgPVP kind 1, as the revive purchase re-sends it).
+	/// The player's attack hit the boss for iInjure: its HP shown, the cool-down started.
+	/// </summary>
+	public void Hit(uint iInjure)
+	{
+		Debug.Log("MBossUI.Hit " + iInjure + ", HP " + mBossHp);
+		mHpText.text = mBossHp.ToString();
+		sCDEnd = Time.realtimeSinceStartup + cCDTime;
+	}
+
+	/// <summary>
+	/// Attacks the world boss (GMsgPVP kind 1, as the revive purchase re-sends it); during the cool-down the attack is
+	/// bought, once confirmed.
 	/// </summary>
 	private void FightBtnEvent()
 	{
+		if (Time.realtimeSinceStartup < sCDEnd)
+		{
+			MInfoBox.Self.ShowBox(new TInfoBoxData(eBoxType.TwoBtn, TUITextManager.Self.GetUIText(100001), TUITextManager.Self.GetUIText(100002),
+				string.Empty, TUITextManager.Self.GetUIText(200609), BuyAttack, null, true));
+			return;
+		}
 		mSelfAttack = true;
 		GMsgPVP.Send_WorldBoss_Msg(1);
+	}
+
+	private void BuyAttack()
+	{
+		mSelfAttack = true;
+		GMsgStore.Send_StoreBuy_Msg(9, 0.0);
 	}
 }

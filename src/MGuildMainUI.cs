@@ -2,7 +2,7 @@ using System.Collections;
 
 /// <summary>
 /// The guild main screen over the guild map. BuildBtn opens the guild building menu once the guild's data have
-/// come from the server.
+/// come from the server; the top bar's back button leaves for the normal map.
 /// </summary>
 public class MGuildMainUI : MBaseUI
 {
@@ -18,6 +18,7 @@ public class MGuildMainUI : MBaseUI
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;
 		Show();
+		TMainUIManger.Self.BackBtn("ToNormalMap", TMainUIManger.Self.mUI.gameObject, (string)GManData.GuildData.Name);
 	}
 
 	private void BuildBtnEvent()

@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The lobby's 3D map: which map is shown (sNowMapState) and its ground, built from the map's package
-/// ("Map" + the map's name) on a map change; then the server tells who is on the map and the NPCs
-/// (MNpcManager) are rebuilt for it. When the lobby goes (TMainUIManger.Free), its NPCs go with it.
+/// ("Map" + the map's name) on a map change (the guild's maps after the guild's data); then the server tells
+/// who is on the map and the NPCs (MNpcManager) are rebuilt for it. When the lobby goes (TMainUIManger.Free), its
+/// NPCs go with it.
 /// </summary>
 public class MLobbyMap : MonoBehaviour
 {
@@ -38,6 +39,13 @@ public class MLobbyMap : MonoBehaviour
 		BundleInfoType aBundle = new BundleInfoType("Map" + iMap);
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(aBundle, FinishData));
 		GAssetDLoad.FreeBundle(aBundle);
+		// The guild's maps build its members (and the guild boss screen its chairman's button): the guild first.
+		if (iMap == eMap.Guild || iMap == eMap.GuildBoss)
+		{
+			GMsgGuild.Send_GuildData_Msg();
+			while (GMsgGuild.sWaitGuildData)
+				yield return null;
+		}
 		if (iMap == eMap.Guild)
 		{
 			for (eBuildingKind aKind = eBuildingKind.Weapon; aKind <= eBuildingKind.Wine; aKind++)

@@ -8,6 +8,8 @@ using UnityEngine;
 /// The menu buttons open the lobby's screens (StoreBtn the store hub, PVPBtn the PVP screen, KachaBtn the gacha
 /// lobby, STABtn the energy items, SoldierBtn the soldier menu: SoldierMenu/SoldierListBtn, ToolListBtn, SoulListBtn, ToolUpgradeBtn and PVPTeamBuildBtn) and
 /// are hidden while a screen is up; its back button brings them back (ToGame). WarBtn opens the battle-kind menu.
+/// GuildBossBtn and BossBtn lead to the guild boss's and the world boss's maps; leaving the guild map or the boss map
+/// (ToNormalMap) brings the normal map back.
 /// </summary>
 public class MMainUI : MBaseUI
 {
@@ -19,6 +21,8 @@ public class MMainUI : MBaseUI
 	private const string cPVPBtnPic = "BtnIconPic_0005";
 	// The menu buttons whose words are hidden while the award page is up.
 	private static readonly string[] cMenuBtnAy = { "WarBtn", "SoldierBtn", "PVPBtn", "KachaBtn", "StoreBtn", "FriendBtn" };
+	// The buttons to the guild boss's map and the world boss's map.
+	private static readonly string[] cMapBtnAy = { "GuildBossBtn", "BossBtn" };
 
 	public static TextMesh[] mWordAy = new TextMesh[0];
 
@@ -67,6 +71,8 @@ public class MMainUI : MBaseUI
 		SetBtn("KachaBtn", "KachaBtnEvent");
 		SetBtn(cSTABtn, "STABtnEvent");
 		SetBtn("SoldierBtn", "SoldierBtnEvent");
+		SetBtn("GuildBossBtn", "GuildBossBtnEvent");
+		SetBtn("BossBtn", "BossBtnEvent");
 		SetBtn("SoldierMenu/SoldierListBtn", "SoldierListBtnEvent");
 		SetBtn("SoldierMenu/ToolListBtn", "ToolListBtnEvent");
 		SetBtn("SoldierMenu/SoulListBtn", "SoulListBtnEvent");
@@ -134,6 +140,29 @@ public class MMainUI : MBaseUI
 	{
 		if (mIsSTABtn)
 			MGameSys.DoStartCoroutine(OpenScreen(TSTAInfoManager.Init(), () => TSTAInfoManager.Self.mUI.Show()));
+	}
+
+	// The guild boss's map (its reply changes the map).
+	private void GuildBossBtnEvent()
+	{
+		SwitchAllBtn(false);
+		GMsgPVP.Send_GuildBoss_Msg(2);
+	}
+
+	// The world boss's map (its reply changes the map).
+	private void BossBtnEvent()
+	{
+		SwitchAllBtn(false);
+		GMsgPVP.Send_WorldBoss_Msg(2);
+	}
+
+	/// <summary>
+	/// Leaves the guild map or the boss map, their screen with it, for the normal map.
+	/// </summary>
+	public void ToNormalMap()
+	{
+		ToLobby();
+		MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(eMap.Normal));
 	}
 
 	private void SoldierBtnEvent()
@@ -268,6 +297,8 @@ public class MMainUI : MBaseUI
 	public void SwitchAllBtn(bool iShow)
 	{
 		foreach (string aBtn in cMenuBtnAy)
+			FindChild(aBtn).gameObject.SetActive(iShow);
+		foreach (string aBtn in cMapBtnAy)
 			FindChild(aBtn).gameObject.SetActive(iShow);
 		FindChild(cSTABtn).gameObject.SetActive(iShow);
 	}

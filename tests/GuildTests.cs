@@ -28,15 +28,33 @@ public class GuildTests
 	static TBaseType ServerPlayer(GameServer iServer) { lock (iServer.mPlayers) return iServer.mPlayers["1u"]; }
 
 	/// <summary>
-	/// The player, given iGive, logs in, goes to the guild map and opens building iKind from the guild's building menu.
+	/// The player, given iGive, logs in and opens the guild boss from the main menu (the guild's data asked first).
+	/// </summary>
+	static void OpenGuildBoss(GameServer iServer, GameFixture.TGive iGive)
+	{
+		GameFixture.EnterLobby(iServer, iGive);
+		Tap("MainMenu/GuildBossBtn");
+		Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self != null && MGuildBossUI.Self.gameObject.activeSelf));
+		Assert.Equal(eMap.GuildBoss, MLobbyMap.sNowMapState);
+		PlayerLoop.Run(0.5f);
+	}
+
+	// The guild boss screen's back button, confirmed: the guild map and its main screen.
+	static void ToGuildMap()
+	{
+		GameFixture.Tap(MGuildBossUI.Self.FindChild("BackBth").gameObject);
+		Tap("SystemFrame/OkBtn");
+		Assert.True(GameFixture.RunUntil(() => TGuildMainManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TGuildMainManager.Self.mUI));
+		Assert.Equal(eMap.Guild, MLobbyMap.sNowMapState);
+	}
+
+	/// <summary>
+	/// The player, given iGive, goes from the guild boss to the guild map and opens building iKind from its building menu.
 	/// </summary>
 	static void OpenBuilding(GameServer iServer, GameFixture.TGive iGive, eBuildingKind iKind)
 	{
-		GameFixture.EnterLobby(iServer, iGive);
-		// The guild map builds the members known before it is entered (none here); the menu asks for the guild.
-		GManData.GuildData.Member = new TMemberType[0];
-		MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(eMap.Guild));
-		Assert.True(GameFixture.RunUntil(() => TGuildMainManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TGuildMainManager.Self.mUI));
+		OpenGuildBoss(iServer, iGive);
+		ToGuildMap();
 		Reopen(iKind);
 	}
 
@@ -66,18 +84,93 @@ public class GuildTests
 		}
 	}
 
+	// Back from the screen shown to the guild map's main screen, then to the normal map: the leader and the menu again.
 	static void Leave()
 	{
+		while (TMainUIManger.Self.mUI.mNowUI != TGuildMainManager.Self.mUI)
+			Tap("MainMenu/BackBtn");
 		Tap("MainMenu/BackBtn");
-		Assert.True(TMainUIManger.Self.mUI.mNowUI == TGuildBuildMenuManager.Self.mUI);
-		Tap("MainMenu/BackBtn");
-		Assert.True(TMainUIManger.Self.mUI.mNowUI == TGuildMainManager.Self.mUI);
+		Assert.True(GameFixture.RunUntil(() => GameObject.Find("MNpcManager/Npc9")?.GetComponent<TextMesh>("Name").text == "Hero"));
+		Assert.Equal(eMap.Normal, MLobbyMap.sNowMapState);
+		Assert.False(TGuildMainManager.Self.mUI.gameObject.activeSelf);
+		Assert.NotNull(GameObject.Find(cAnchor + "MainMenu/GuildBossBtn"));
 		MGameSys.DoStartCoroutine(TGuildMainManager.Free());
-		MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(eMap.Normal));
-		PlayerLoop.Run(0.5f);
-		GManData.GuildData = default(TGangDataType);
+		MGameSys.DoStartCoroutine(TPVPTeamBuildManager.Free());
+		MGameSys.DoStartCoroutine(TSoldierListManager.Free());
 		GSocket.Disconnect();
 		GameFixture.BackToLogin();
+	}
+
+	// The team screen once shown from the guild boss (its title 101175).
+	static void TeamShown()
+	{
+		Assert.True(GameFixture.RunUntil(() => TPVPTeamBuildManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPVPTeamBuildManager.Self.mUI
+			&& GameObject.Find(cAnchor + "MainMenu/Title")?.GetComponent<TextMesh>().text == UIText(101175)));
+		PlayerLoop.Run(0.3f);
+	}
+
+	[Fact]
+	public void TheGuildBossFromTheMenuTakesTheTeamEditedThereIsHitRankedAndFallsWithBoughtAttacksThenBackByTheGuildMap()
+	{
+		using (var aServer = new GameServer())
+		{
+			// Four soldiers 1002 beside the lord, 94 diamonds; the first to ask the guild leads it (the start button).
+			OpenGuildBoss(aServer, (ref TBaseType p) =>
+			{
+				p.ItemAy = new[] { p.ItemAy[0], new TSaveItem(true) { ID = 1002 }, new TSaveItem(true) { ID = 1002 }, new TSaveItem(true) { ID = 1002 }, new TSaveItem(true) { ID = 1002 } };
+				p.KeepData.Diamond = 94;
+			});
+			// The five soldiers in the attack team, from the boss's team button (the soldier list's cards, OK) and back.
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("TeamBuildBth").gameObject);
+			TeamShown();
+			Tap("MainMenu/RightBtn");
+			MSoldierListUI aList = TSoldierListManager.Self.mUI;
+			Assert.True(GameFixture.RunUntil(() => aList.gameObject.activeSelf));
+			for (int i = 0; i < 5; i++)
+				GameFixture.Tap(System.Linq.Enumerable.First(aList.GetComponentsInChildren<MItem>(), x => x.mIdx == i).gameObject);
+			GameFixture.Tap(aList.FindChild("TeamOkBtn").gameObject);
+			TeamShown();
+			Tap("MainMenu/BackBtn");
+			Assert.True(GameFixture.RunUntil(() => ServerPlayer(aServer).PvPTeam[4] == 5));
+			Assert.False(TPVPTeamBuildManager.Self.mUI.gameObject.activeSelf);
+			Assert.True(MGuildBossUI.Self.gameObject.activeSelf);
+			QualitySettings.SetQualityLevel(1);
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("StartBth").gameObject);
+			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.Start));
+			// Five soldiers: 5000 a hit, 20 hits for the boss's 100000 HP; the player ranked first.
+			GameObject aAttack = MGuildBossUI.Self.FindChild("BCBtn").gameObject;
+			GameFixture.Tap(aAttack);
+			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == 5000));
+			Assert.Equal(95000u, MGuildBossUI.mBossData.HP);
+			Assert.Equal(1, MGuildBossUI.mNowRank);
+			Assert.Equal("Hero", MGuildBossUI.mInjureRankData[0].Name);
+			Assert.Equal(5000u, MGuildBossUI.mInjureRankData[0].AtkValue);
+			Assert.False(TGuildBossTime.IsCDTimeZero);
+			// During the cool-down each attack is bought (store kind 9: 5 diamonds below VIP 3) while 94 last.
+			for (uint i = 2; i <= 19; i++)
+			{
+				GameFixture.Tap(aAttack);
+				Tap("SystemFrame/OkBtn");
+				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == i * 5000));
+				Assert.Equal(94 - 5 * (i - 1), GManData.mPlayer.KeepData.Diamond);
+			}
+			GameFixture.Tap(aAttack);
+			Tap("SystemFrame/OkBtn");
+			Assert.Equal(UIText(200044), GameFixture.Message());
+			// The cool-down waited out, the last attack; the boss falls with its fireworks.
+			PlayerLoop.Run(60f);
+			GameFixture.Tap(aAttack);
+			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mBossData.HP == 0));
+			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.End));
+			Assert.True(GameFixture.RunUntil(() => TGuildBossManager.Self.mFireWork.activeSelf, 30000));
+			Assert.Equal(10f, TGuildBossManager.Self.mFireWork.FindChild("FireWork").particleEmitter.maxEmission);
+			// A boss that fell takes no more attacks.
+			GameFixture.Tap(aAttack);
+			Assert.False(MInfoBox.Self.gameObject.activeSelf);
+			QualitySettings.SetQualityLevel(2);
+			ToGuildMap();
+			Leave();
+		}
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ public class LobbyTests
 {
 	public LobbyTests(GameFixture iGame) { }
 
-	const string cMenu = "UIRoot/Camera/Anchor/MainMenu/";
+	const string cMenu = "UIRoot/Camera/Anchor/MainMenu/", cBoss = "UIRoot/Camera/Anchor/BossAttack/";
 
 	static void Tap(string iPath) { GameFixture.Tap(GameObject.Find(iPath)); }
 
@@ -77,6 +77,9 @@ public class LobbyTests
 		return aNames.ToArray();
 	}
 
+	// The world boss screen's HP.
+	static string HP() { return GameObject.Find(cBoss + "Word_HP").GetComponent<TextMesh>().text; }
+
 	static void ChangeMap(eMap iMap)
 	{
 		bool aDone = false;
@@ -112,13 +115,11 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void MapChangeRebuildsTheRolesOfCastleBossAndGuild()
+	public void MapChangeRebuildsTheRolesOfTheCastle()
 	{
 		using (var aServer = new GameServer())
 		{
 			EnterWithPVPTeam(aServer);
-			MBossUI.mBossID = 9001;
-			GManData.GuildData.Member = new[] { new TMemberType { mManID = 9, mName = "Guildmate", mOnline = 1, mMData = new TFMonsterData { ID = 1003, EDataAy = new TFMonsterEquipData[3] } } };
 
 			// The siege lord of his first siege map, his PVP leader at its gate, then its back row one a second.
 			ChangeMap(eMap.Castle);
@@ -126,25 +127,42 @@ public class LobbyTests
 			Assert.Equal(new Vector3(2, 2, 2), Npc(1004).transform.localScale);
 			PlayerLoop.Run(1.5f);
 			Assert.Equal(new[] { 1004, 9, 1002 }, MNpcManager.Self.mNpcList.ConvertAll(x => x.mNPCID));
+			MGameSys.DoStartCoroutine(TPVPTeamBuildManager.Free());
+			MGameSys.DoStartCoroutine(TSoldierListManager.Free());
+			LeaveLobby();
+		}
+	}
 
-			// The world boss, fifteen times as large, and the player's PVP leader.
-			ChangeMap(eMap.Boss);
+	[Fact]
+	public void TheWorldBossFromTheMenuLosesHPToEachAttackTheCoolDownBoughtThenBackIsTheNormalMap()
+	{
+		using (var aServer = new GameServer())
+		{
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.KeepData.Diamond = 10);
+			Tap(cMenu + "BossBtn");
+			Assert.True(GameFixture.RunUntil(() => TBossManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TBossManager.Self.mUI));
+			// The server's boss, fifteen times as large, its HP, and the player's PVP leader (his lord).
+			Assert.Equal(eMap.Boss, MLobbyMap.sNowMapState);
 			Assert.Equal(9001, MNpcManager.Self.mBossAvatar.mNPCID);
 			Assert.Equal(new Vector3(15, 15, 15), MNpcManager.Self.mBossAvatar.transform.localScale);
 			Assert.Equal("Hero", Name(Npc(9)));
-			Assert.True(TBossManager.Self.mUI.gameObject.activeSelf);
-
-			// The player's leader, then the guild's online member.
-			ChangeMap(eMap.Guild);
-			Assert.Empty(MNpcManager.Self.mNpcList);
-			Assert.Null(MNpcManager.Self.mBossAvatar);
-			Assert.Null(Npc(1003));
-			PlayerLoop.Run(1.5f);
-			Assert.Equal("Guildmate", Name(Npc(1003)));
-
-			GManData.GuildData = default(TGangDataType);
+			Assert.Null(GameObject.Find(cMenu + "WarBtn"));
+			Assert.Equal("100000", HP());
+			// The lord alone hits 1000; the overlay closes with the answer.
+			Tap(cBoss + "FightBtn");
+			Assert.True(GameFixture.RunUntil(() => HP() == "99000" && GameObject.Find("UIRoot/Camera/Anchor/Connecting") == null));
+			// In the cool-down the attack is bought (5 diamonds), then sent.
+			Tap(cBoss + "FightBtn");
+			Tap("UIRoot/Camera/Anchor/SystemFrame/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => HP() == "98000" && GameObject.Find("UIRoot/Camera/Anchor/Connecting") == null));
+			Assert.Equal(5u, GManData.mPlayer.KeepData.Diamond);
+			// Back: the normal map with the leader, the menu again.
+			Tap(cMenu + "BackBtn");
+			Assert.True(GameFixture.RunUntil(() => MLobbyMap.sNowMapState == eMap.Normal && Npc(9)?.transform.Find("Name") != null && MNpcManager.Self.mBossAvatar == null));
+			Assert.Equal("Hero", Name(Npc(9)));
+			Assert.NotNull(GameObject.Find(cMenu + "BossBtn"));
+			Assert.Null(GameObject.Find(cBoss + "Word_HP"));
 			MGameSys.DoStartCoroutine(TBossManager.Free());
-			MGameSys.DoStartCoroutine(TGuildMainManager.Free());
 			LeaveLobby();
 		}
 	}

@@ -167,63 +167,6 @@ public class PVPTests
 		}
 	}
 
-	[Fact]
-	public void TheGuildBossTeamIsEditedThenTheChairmansBossIsHitRankedAndFallsWithBoughtAttacks()
-	{
-		using (var aServer = new GameServer())
-		{
-			// The guild's boss entry (its screen is not in the build), as the guild's chairman: the boss map and its
-			// screen. Diamonds buy the attacks during the cooldowns.
-			GameFixture.EnterLobby(aServer, Soldiers(50));
-			GManData.GuildData.Member = new[] { new TMemberType { mManID = (int)GManData.mPlayer.ManID, mPost = 1 } };
-			GMsgPVP.Send_GuildBoss_Msg(2);
-			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self != null && MGuildBossUI.Self.gameObject.activeSelf));
-			PlayerLoop.Run(0.5f);
-			// The five soldiers in the attack team, from the boss's team button and back to the boss.
-			GameFixture.Tap(MGuildBossUI.Self.FindChild("TeamBuildBth").gameObject);
-			MPVPTeamBuild aUI = TeamBuildShown(101175);
-			PickTeam(aUI, 0, 1, 2, 3, 4);
-			Back();
-			Assert.True(GameFixture.RunUntil(() => Saved(aServer).PvPTeam[4] == 5));
-			Assert.False(aUI.gameObject.activeSelf);
-			Assert.True(MGuildBossUI.Self.gameObject.activeSelf);
-			QualitySettings.SetQualityLevel(1);
-			GameFixture.Tap(MGuildBossUI.Self.FindChild("StartBth").gameObject);
-			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.Start));
-			// Five soldiers: 5000 a hit, 20 hits for the boss's 100000 HP.
-			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
-			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == 5000));
-			Assert.Equal(95000u, MGuildBossUI.mBossData.HP);
-			Assert.Equal(1, MGuildBossUI.mNowRank);
-			Assert.Equal(5000u, MGuildBossUI.mInjureRankData[0].AtkValue);
-			Assert.False(TGuildBossTime.IsCDTimeZero);
-			// During the cooldown each attack is bought (store kind 9: 5 diamonds below VIP 3).
-			uint aDiamond = GManData.mPlayer.KeepData.Diamond;
-			for (uint i = 2; i <= 20; i++)
-			{
-				GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
-				if (MInfoBox.Self.gameObject.activeSelf) Tap(cAnchor + "SystemFrame/OkBtn");
-				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mNowAtkValue == i * 5000));
-				Assert.Equal(aDiamond - 5 * (i - 1), GManData.mPlayer.KeepData.Diamond);
-			}
-			Assert.Equal(0u, MGuildBossUI.mBossData.HP);
-			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.End));
-			Assert.True(GameFixture.RunUntil(() => TGuildBossManager.Self.mFireWork.activeSelf, 30000));
-			Assert.Equal(10f, TGuildBossManager.Self.mFireWork.FindChild("FireWork").particleEmitter.maxEmission);
-			// A boss that fell takes no more attacks.
-			GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
-			Assert.False(MInfoBox.Self.gameObject.activeSelf);
-			QualitySettings.SetQualityLevel(2);
-			TGuildBossTime.BossStatus = TGuildBossTime.eBossStatus.Wait;
-			TGuildBossTime.mCDTime = 0;
-			GSocket.Disconnect();
-			MGameSys.Self.StartCoroutine(TPVPTeamBuildManager.Free());
-			MGameSys.Self.StartCoroutine(TGuildBossManager.Free());
-			GameFixture.BackToLogin();
-			GManData.GuildData = default(TGangDataType);
-		}
-	}
-
 	// The ally select's entry (its screen is not in the build): the player's siege stage, ally iAllies - 1 chosen
 	// (none for 0) with the player's attack team.
 	static MPVPTeamBuild OpenSiege(GameServer iServer, int iAllies, GameFixture.TGive iGive = null)

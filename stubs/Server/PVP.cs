@@ -15,6 +15,9 @@ namespace Server
 		const ushort cBossID = 1, cBossWeapon = 0;
 		const uint cBossHP = 100000, cBossSec = 1800, cSoldierDamage = 1000;
 		const byte cBossLV = 30;
+		// The world boss (GMsgPVP.WorldBoss), one for all players of the server: its monster, weapon and HP.
+		const ushort cWorldBossID = 9001, cWorldBossWeapon = 0;
+		const uint cWorldBossHP = 100000;
 		// The cross-server rule of the day (MCrossServerPVPUI.GetRuleContent, 101-109) and the rivals shown.
 		const byte cRule = 101;
 		const int cMaxRivals = 5;
@@ -49,6 +52,16 @@ namespace Server
 					.Byte(cBossLV).Word(cBossWeapon).Byte((byte)(aRank.IndexOf(iPlayer.ManID) + 1)).DWord(aOwn)
 					.Json(aTop.ToArray()).Json(mOnMap.ToArray());
 			}
+		}
+
+		// A boss attack's damage: cSoldierDamage for each soldier of the player's attack team.
+		static uint Damage(TBaseType iPlayer)
+		{
+			ushort[] aTeam = iPlayer.PvPTeamIDX == 1 ? iPlayer.PvPTeam2 : iPlayer.PvPTeamIDX == 2 ? iPlayer.PvPTeam3 : iPlayer.PvPTeam;
+			uint aHit = 0;
+			foreach (ushort aSlot in aTeam ?? new ushort[0])
+				if (aSlot != 0) aHit += cSoldierDamage;
+			return aHit;
 		}
 
 		public static void Add(GameServer iServer)
@@ -111,11 +124,7 @@ namespace Server
 					{
 						case 1:
 							if (aBoss.mStatus != 1 || aBoss.mHP == 0) return aReply.Byte(0).ToArray();
-							ushort[] aTeam = aPlayer.PvPTeamIDX == 1 ? aPlayer.PvPTeam2 : aPlayer.PvPTeamIDX == 2 ? aPlayer.PvPTeam3 : aPlayer.PvPTeam;
-							uint aHit = 0;
-							foreach (ushort aSlot in aTeam ?? new ushort[0])
-								if (aSlot != 0) aHit += cSoldierDamage;
-							aHit = System.Math.Min(aHit, aBoss.mHP);
+							uint aHit = System.Math.Min(Damage(aPlayer), aBoss.mHP);
 							aBoss.mHP -= aHit;
 							uint aSum;
 							aBoss.mDamage.TryGetValue(aPlayer.ManID, out aSum);
@@ -135,6 +144,26 @@ namespace Server
 							break;
 					}
 					return aBoss.State(aReply, aPlayer).ToArray();
+				}
+			});
+
+			// GMsgPVP.Send_WorldBoss_Msg: byte kind. 2 enter, 1 attack (while the boss stands: as the guild boss's, its
+			// damage off the HP the server's players share). Replies: see GMsgPVP.
+			uint[] aWorldHP = { cWorldBossHP };
+			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cWorldBoss, (iSession, iBody) =>
+			{
+				byte aKind = iBody.ReadByte();
+				TReply aReply = new TReply().Byte(aKind);
+				lock (aWorldHP)
+				{
+					if (aKind == 1)
+					{
+						if (aWorldHP[0] == 0) return aReply.Byte(0).ToArray();
+						uint aHit = System.Math.Min(Damage(iServer.Player(iSession)), aWorldHP[0]);
+						aWorldHP[0] -= aHit;
+						aReply.Byte(1).DWord(aHit);
+					}
+					return aReply.Word(cWorldBossID).DWord(aWorldHP[0]).Word(cWorldBossWeapon).ToArray();
 				}
 			});
 
