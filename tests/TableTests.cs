@@ -15,6 +15,10 @@ public class TableTests
 		Assert.Equal(4, TDataManger.Self.mNGUIDataAy.Count);
 		Assert.Equal("Start", TUITextManager.Self.GetUIText(1));
 		Assert.Equal("", TUITextManager.Self.GetUIText(999999));
+		// Each row holds one id: both texts of rows once merged, and the PVP team screen's labels.
+		Assert.Equal(new[] { "Secret store", "Card points", "MyCard", "Buy", "Team ", "Cancel", "Don't ask again", "Equipment", "Total cost" },
+			System.Array.ConvertAll(new[] { 10179, 10182, 200418, 200147, 10018, 100002, 201103, 200206, 200220 }, TUITextManager.Self.GetUIText));
+		Assert.Equal("Nobody has cleared this stage yet.", TUITextManager.Self.GetUIText(201079));
 	}
 
 	[Fact]
