@@ -45,6 +45,7 @@ public class CreationTests
 			Assert.Equal(Text(200199), Message());
 
 			aName.mInPutName.text = "Zhao";
+			Assert.True(aName.mInPutCode.gameObject.activeInHierarchy);
 			aName.mInPutCode.text = "WRONG";
 			Tap("PlayerName/OkBtn");
 			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
