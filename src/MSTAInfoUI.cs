@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The energy item screen: one line per energy item kind of the player record (UGEAy, kinds from 1), Item1,
-/// Item2, ..., each showing the count held (Num). The back button returns to the lobby.
+/// Item2, ..., each showing the count held (Num); a tap on a line asks the server for one more of that kind. The back
+/// button returns to the lobby.
 /// </summary>
 public class MSTAInfoUI : MBaseUI
 {
@@ -11,6 +12,17 @@ public class MSTAInfoUI : MBaseUI
 	public void Init()
 	{
 		SetAllNum();
+		for (int i = 1; GManData.mPlayer.UGEAy != null && i <= GManData.mPlayer.UGEAy.Length; i++)
+		{
+			UIButtonMessage aBtn = this.AddComponent<UIButtonMessage>("Item" + i);
+			aBtn.target = gameObject;
+			aBtn.functionName = "ItemEvent";
+		}
+	}
+
+	private void ItemEvent(GameObject iObj)
+	{
+		GMsgStore.Send_AddSTA_Msg(byte.Parse(iObj.name.Substring("Item".Length)));
 	}
 
 	public override void ShowFinish()

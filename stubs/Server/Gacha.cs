@@ -24,8 +24,9 @@ namespace Server
 		const int cPackKind = 10;
 		// The energy items of the eleven-draw for diamonds: kind and count.
 		const int cElevenEnergyItem = 1, cElevenEnergyNum = 2;
-		// Refusal reason of (3,9) that Rec_AddSTA_Msg shows: no such energy item.
-		const byte cNoSuchItem = 1;
+		// Refusal reasons of (3,9) that Rec_AddSTA_Msg shows: no such energy item (200104); the count of that kind
+		// at its most (200123).
+		const byte cNoSuchItem = 1, cItemFull = 3;
 
 		/// <summary>
 		/// One capsule: its currency, its price, the cards it draws, and whether they are weapons.
@@ -115,13 +116,15 @@ namespace Server
 			});
 
 			// GMsgStore.Send_AddSTA_Msg: byte kind. One energy item of that kind (UGEAy, kinds from 1) is given, as
-			// TSTAInfoManager's AddUGECount adds it: reply 1, kind; or 2, 1 when the player has no such kind.
+			// TSTAInfoManager's AddUGECount adds it: reply 1, kind; or 2 and the reason: the player has no such kind, or
+			// holds as many of it as a count can hold.
 			iServer.On(3, 9, (iSession, iBody) =>
 			{
 				byte aKind = iBody.ReadByte();
 				TBaseType aPlayer = iServer.Player(iSession);
 				if (aPlayer.UGEAy == null || aKind < 1 || aKind > aPlayer.UGEAy.Length) return new TReply().Byte(2).Byte(cNoSuchItem).ToArray();
-				aPlayer.UGEAy[aKind - 1] = (byte)Math.Min(aPlayer.UGEAy[aKind - 1] + 1, byte.MaxValue);
+				if (aPlayer.UGEAy[aKind - 1] == byte.MaxValue) return new TReply().Byte(2).Byte(cItemFull).ToArray();
+				aPlayer.UGEAy[aKind - 1]++;
 				iServer.Save(iSession, aPlayer);
 				return new TReply().Byte(1).Byte(aKind).ToArray();
 			});
