@@ -16,6 +16,8 @@ namespace Server
 		class TAccount
 		{
 			public string mPassword, mUser, mDevice;
+			// The reset query told this device it may bind the account again.
+			public bool mRebind;
 		}
 
 		public static void Add(GameServer iServer)
@@ -25,7 +27,8 @@ namespace Server
 			int aUsers = 0;
 
 			// Sign-up / bind: av, ap = Encrypt(pw), as, os, CheckSum, ts. Codes: 3 bad checksum; 8 empty account or
-			// password; 5 already registered (except FB, re-bound: the token changes every login); 1 registered.
+			// password; 5 already registered (except FB, re-bound: the token changes every login, and an account the reset query let its
+			// device bind again); 1 registered.
 			iServer.mPages["/signup"] = iRequest =>
 			{
 				Dictionary<string, string> aQuery = Query(iRequest);
@@ -40,11 +43,12 @@ namespace Server
 					TAccount aAccount;
 					if (aAccounts.TryGetValue(aAs, out aAccount))
 					{
-						if (aAs.Substring(aCut + 1) != cFB) return Reply(aTs, 5, null);
+						if (aAs.Substring(aCut + 1) != cFB && !(aAccount.mRebind && string.Equals(aAccount.mDevice, aAv, StringComparison.OrdinalIgnoreCase))) return Reply(aTs, 5, null);
 					}
 					else aAccounts[aAs] = aAccount = new TAccount { mUser = "u" + ++aUsers };
 					aAccount.mPassword = aPassword;
 					aAccount.mDevice = aAv;
+					aAccount.mRebind = false;
 					return Reply(aTs, 1, aAccount.mUser);
 				}
 			};
@@ -70,7 +74,7 @@ namespace Server
 
 			// Reset: rc, av (device id as-is), as (the bare account, any kind), ts, checkSum. Reply one integer:
 			// 3 bad checksum; rc=1 (query): 0 no such account, 1 bound by this device (the client goes on to make a
-			// new account), 2 bound by another device (the client asks, then calls again with rc=2); rc=2 (do it):
+			// new account: this device may bind it again), 2 bound by another device (the client asks, then calls again with rc=2); rc=2 (do it):
 			// the account is unbound (removed, all kinds) → 1, or 6 when there is none; another rc → 5.
 			// The real service's 4 (bound less than 30 days ago) is not used.
 			iServer.mPages["/reset"] = iRequest =>
@@ -94,6 +98,7 @@ namespace Server
 						if (aKeys.Count == 0) return "0";
 						foreach (string aKey in aKeys)
 							if (!string.Equals(aAccounts[aKey].mDevice, aAv, StringComparison.OrdinalIgnoreCase)) return "2";
+						foreach (string aKey in aKeys) aAccounts[aKey].mRebind = true;
 						return "1";
 					}
 					if (aRc == "2")
