@@ -18,7 +18,7 @@ public class MMainUI : MBaseUI
 	// The PVP button's icon when no PVP award waits.
 	private const string cPVPBtnPic = "BtnIconPic_0005";
 	// The menu buttons whose words are hidden while the award page is up.
-	private static readonly string[] cMenuBtnAy = { "WarBtn", "SoldierBtn", "PVPBtn", "KachaBtn", "StoreBtn", "FriendBtn" };
+	private static readonly string[] cMenuBtnAy = { "WarBtn", "SoldierBtn", "PVPBtn", "KachaBtn", "StoreBtn" };
 
 	public static TextMesh[] mWordAy = new TextMesh[0];
 

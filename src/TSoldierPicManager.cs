@@ -336,6 +336,8 @@ public class TSoldierPicManager
 		Extension.LocalScale(mSoldierObj,Vector3.one) ;
 		UISprite temp_CardBlack = Extension.GetComponent<UISprite>( mSoldierObj,"BlackBg");
 		temp_CardBlack.spriteName = "WhiteFrame_3";
+		// The master card is only cloned for the cards shown, never shown itself.
+		mSoldierObj.SetActive(false);
 	}
 	/// <summary>
 	/// 創建LV
@@ -539,6 +541,7 @@ public class TSoldierPicManager
 		}
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(lBundleType, Self.LoadPicFinishData)) ;
 		GameObject lObj = GBuild.BuildGameObject(mSoldierObj) ;
+		lObj.SetActive(true);
 
 		UILabel lUSE = Extension.GetComponent<UILabel>( lObj,"USE");
 		mStateList.Add(lUSE);
@@ -812,6 +815,7 @@ public class TSoldierPicManager
 	private void SetNoPic(GameObject iObj)
 	{
 		GameObject lObj = GBuild.BuildGameObject(mSoldierObj) ;
+		lObj.SetActive(true);
 		lObj.name = mSoldierObj.name ;
 		Extension.AddChild(iObj, lObj);
 		lObj.transform.localPosition = Vector3.zero;

@@ -20,6 +20,9 @@ public class MainMenuTests
 		using (var aServer = new GameServer())
 		{
 			GameFixture.EnterLobby(aServer);
+			foreach (Transform aChild in TMainUIManger.Self.mUI.transform)
+				Assert.NotEqual("FriendBtn", aChild.name);
+			Assert.Null(GameObject.Find("UIRoot/Camera/Anchor/SoldierFrame_1"));
 
 			// The taps that open each screen, and the screen; the soldier and tool lists open from the soldier menu.
 			var aScreenAy = new (string[] mTaps, Func<MBaseUI> mUI)[]
@@ -57,6 +60,32 @@ public class MainMenuTests
 			MGameSys.Self.StartCoroutine(TSTAInfoManager.Free());
 			MGameSys.Self.StartCoroutine(TSoldierListManager.Free());
 			MGameSys.Self.StartCoroutine(TToolListManager.Free());
+			GSocket.Disconnect();
+			GameFixture.BackToLogin();
+		}
+	}
+
+	[Fact]
+	public void AnEnergyItemLineTappedAddsOneOfItsKindOrShowsWhyNot()
+	{
+		using (var aServer = new GameServer())
+		{
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.UGEAy[1] = byte.MaxValue);
+			Tap("STABtn");
+			Assert.True(GameFixture.RunUntil(() => TSTAInfoManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TSTAInfoManager.Self.mUI));
+			TextMesh aNum = TSTAInfoManager.Self.mUI.GetComponent<TextMesh>("Item1/Num");
+			Assert.Equal("0", aNum.text);
+
+			GameFixture.Tap(TSTAInfoManager.Self.mUI.FindChild("Item1").gameObject);
+			Assert.True(GameFixture.RunUntil(() => aNum.text == "1"));
+			Assert.Equal(1, aServer.mPlayers["1u"].UGEAy[0]);
+			GameFixture.Tap(TSTAInfoManager.Self.mUI.FindChild("Item2").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Assert.Equal(GameFixture.Text(200123), GameFixture.Message());
+			Assert.Equal(byte.MaxValue, GManData.mPlayer.UGEAy[1]);
+
+			Tap("BackBtn");
+			MGameSys.Self.StartCoroutine(TSTAInfoManager.Free());
 			GSocket.Disconnect();
 			GameFixture.BackToLogin();
 		}
