@@ -101,6 +101,7 @@ public class LoginTests
 			Tap("Welcome/OkBtn");
 			Assert.False(aPage.visible);
 			Assert.True(GameFixture.RunUntil(() => Shown("DayAward")));
+			Assert.Equal(Text(200210) + 2, GameObject.Find(cAnchor + "DayAward/Word").GetComponent<TextMesh>().text);
 			Tap("DayAward/OkBtn");
 			Assert.True(GameFixture.RunUntil(() => TLoginAwardManager.Self == null));
 			GSocket.Disconnect();
@@ -147,6 +148,11 @@ public class LoginTests
 			Tap("IDInput/ResetBtn");
 			Assert.Equal(Text(10303), Message());
 			Assert.True(Shown("IDSet"));
+			Type("IDSet/Acount", "erin");
+			Type("IDSet/Password", "pw2");
+			Tap("IDSet/OkBtn");
+			Assert.True(Shown("ServerSelect/Sever0"));
+			Assert.Equal("erin", GIDMgr.NowUserID());
 
 			string aTs = System.DateTime.Now.ToString("yyyyMMddHHmmss");
 			string aAp = GSecurity.Encrypt("pw");

@@ -34,6 +34,9 @@ namespace Server
 		const string cBulletin = "Welcome to the game server stand-in.", cNews = "News of the game server stand-in.";
 		public static void Add(GameServer iServer)
 		{
+			// The days in a row each account logged in, for the daily award.
+			var aDays = new Dictionary<string, byte>();
+
 			// GMsgLogin.Send_Login_Msg: account, password (word-length texts). The web sign-in gives the game user
 			// name u as account Reverse(u), password u; a fast login sends the device id and no password. Reply 1,
 			// the player, the clock (JSON), the daily award's day and the bulletins (JSON) when the account has a
@@ -46,8 +49,15 @@ namespace Server
 				lock (iServer.mPlayers)
 					if (!iServer.mPlayers.ContainsKey(aAccount)) return new TReply().Byte(2).ToArray();
 				TBaseType aPlayer = iServer.Player(iSession);
-				// The first login of a day earns the daily award.
-				byte aAward = (byte)(aPlayer.KeepData.LoginTime.DotNETDateTime.Date < DateTime.Today ? 1 : 0);
+				// The first login of a day earns the daily award of the day in a row it is (day 1 after a day missed).
+				byte aAward = 0;
+				DateTime aLast = aPlayer.KeepData.LoginTime.DotNETDateTime.Date;
+				if (aLast < DateTime.Today)
+					lock (aDays)
+					{
+						aDays.TryGetValue(aAccount, out aAward);
+						aDays[aAccount] = aAward = (byte)(aLast == DateTime.Today.AddDays(-1) ? Math.Min(aAward + 1, byte.MaxValue) : 1);
+					}
 				aPlayer.KeepData.LoginTime = DateTime.Now;
 				iServer.Save(iSession, aPlayer);
 				return new TReply().Byte(1).Json(aPlayer).Json(new TDateTime(DateTime.Now)).Byte(aAward).Json(new[] { cBulletin }).ToArray();
