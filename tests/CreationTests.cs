@@ -46,6 +46,7 @@ public class CreationTests
 
 			aName.mInPutName.text = "Zhao";
 			Assert.True(aName.mInPutCode.gameObject.activeInHierarchy);
+			Assert.Equal("Invite code:", GameObject.Find(cAnchor + "PlayerName/Word_Title_2").GetComponent<TextMesh>().text);
 			aName.mInPutCode.text = "WRONG";
 			Tap("PlayerName/OkBtn");
 			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
