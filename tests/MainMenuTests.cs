@@ -22,7 +22,6 @@ public class MainMenuTests
 			GameFixture.EnterLobby(aServer);
 			foreach (Transform aChild in TMainUIManger.Self.mUI.transform)
 				Assert.NotEqual("FriendBtn", aChild.name);
-			Assert.Null(GameObject.Find("UIRoot/Camera/Anchor/SoldierFrame_1"));
 
 			// The taps that open each screen, and the screen; the soldier and tool lists open from the soldier menu.
 			var aScreenAy = new (string[] mTaps, Func<MBaseUI> mUI)[]
@@ -54,6 +53,8 @@ public class MainMenuTests
 				Assert.Null(TMainUIManger.Self.mUI.mNowUI);
 			}
 
+			// The soldier list's cards leave no card of their own over the lobby.
+			Assert.Null(GameObject.Find("UIRoot/Camera/Anchor/SoldierFrame_1"));
 			MGameSys.Self.StartCoroutine(TStoreManager.Free());
 			MGameSys.Self.StartCoroutine(TPVPManager.Free());
 			MGameSys.Self.StartCoroutine(TKachaLobbyManager.Free());
