@@ -18,6 +18,7 @@ using System.Collections.Generic;
 ///   byte LV, word weapon ID, byte own rank (0 unranked), dword own damage, JSON TInjureRankData[] (top 5),
 ///   JSON uint[] ManIDs of the members on the map.
 /// (9,3) world boss. Request: byte kind (1 attack); its reply belongs to the world boss screen.
+/// (9,4) siege allies. Request: nothing. Reply: JSON TFriendPVPTeamInfoData[], the allies offered for the siege.
 /// </summary>
 public static class GMsgPVP
 {
@@ -25,6 +26,7 @@ public static class GMsgPVP
 	public const byte cCrossServerPVP = 1;
 	public const byte cGuildBoss = 2;
 	public const byte cWorldBoss = 3;
+	public const byte cSiegeAlly = 4;
 
 	// The cross-server event is open: its buttons work only then.
 	public static bool mDSPVPIsOpen;
@@ -56,6 +58,29 @@ public static class GMsgPVP
 		GSocket.Clear();
 		TPacket.PushByte(iKind);
 		GSocket.SendMsg(cMsgNo, cWorldBoss);
+	}
+
+	public static void Send_SiegeAlly_Msg()
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		GSocket.SendMsg(cMsgNo, cSiegeAlly);
+	}
+
+	/// <summary>
+	/// The allies offered: the ally select lists them (the PVP screen's fight goes on there).
+	/// </summary>
+	public static void Rec_SiegeAlly_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		MFriendSelect.sPVPShowData = new List<TFriendPVPTeamInfoData>(iMsg.GetMsgToJsonType<TFriendPVPTeamInfoData[]>(true) ?? new TFriendPVPTeamInfoData[0]);
+		MGameSys.DoStartCoroutine(ToFriendSelect());
+	}
+
+	private static IEnumerator ToFriendSelect()
+	{
+		yield return MGameSys.DoStartCoroutine(TFriendSelectManager.Init());
+		TFriendSelectManager.Self.mUI.PVPToFriendSelect();
 	}
 
 	public static void Rec_CrossServerPVP_Msg(ref TNetMsg iMsg)

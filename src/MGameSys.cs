@@ -94,6 +94,7 @@ public class MGameSys : MonoBehaviour
 		GSocket.AddMsgProcs(6, 8, GMsgStore.Rec_BuyPoint_Msg);
 		GSocket.AddMsgProcs(GMsgPVP.cMsgNo, GMsgPVP.cCrossServerPVP, GMsgPVP.Rec_CrossServerPVP_Msg);
 		GSocket.AddMsgProcs(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, GMsgPVP.Rec_GuildBoss_Msg);
+		GSocket.AddMsgProcs(GMsgPVP.cMsgNo, GMsgPVP.cSiegeAlly, GMsgPVP.Rec_SiegeAlly_Msg);
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cPVPTeamBuild, GMsgSoliderItem.Rec_PVPTeamBuild_Msg);
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangePVPTeam, GMsgSoliderItem.Rec_ChangePVPTeam_Msg);
 		GSocket.AddMsgProcs(GMsgSoliderItem.cMsgNo, GMsgSoliderItem.cChangeTeam, GMsgSoliderItem.Rec_ChangeTeam_Msg);

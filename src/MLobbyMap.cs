@@ -10,6 +10,8 @@ public class MLobbyMap : MonoBehaviour
 {
 	public static MLobbyMap Self;
 	public static eMap sNowMapState = eMap.Normal;
+	// The map shown before the last change (the PVP screen's way back leaves the castle map for it).
+	public static eMap sLastMapState = eMap.Normal;
 
 	public GameObject mMapObj;
 	// The guild buildings' models on the guild map, by eBuildingKind.
@@ -34,6 +36,7 @@ public class MLobbyMap : MonoBehaviour
 	{
 		if (mMapObj != null)
 			Destroy(mMapObj);
+		sLastMapState = sNowMapState;
 		sNowMapState = iMap;
 		BundleInfoType aBundle = new BundleInfoType("Map" + iMap);
 		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(aBundle, FinishData));

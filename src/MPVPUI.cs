@@ -5,7 +5,9 @@ using UnityEngine;
 /// fight (NPID, with the PVP team) when a challenge is left and the cool-down is over, and otherwise offers to
 /// buy 5 challenges (store kind 10) or the end of the cool-down (kind 5). ResetBtn buys the castle line's
 /// restart (kind 6). AskConsumptionBtn turns the confirm before a purchase on or off (its Check shows it is on);
-/// with it off a purchase is made at once and the fight goes on when the store answers.
+/// with it off a purchase is made at once and the fight goes on when the store answers. The fight goes through the
+/// ally select (the allies the server offers) to the team screen in siege mode. CrossServerBtn opens the
+/// cross-server PVP (its own Back returns to the lobby). Back leaves the castle map a reset brought for the map before it.
 /// </summary>
 public class MPVPUI : MBaseUI
 {
@@ -23,6 +25,7 @@ public class MPVPUI : MBaseUI
 		SetBtn("FightBtn", "FightToGame");
 		SetBtn("ResetBtn", "ResetBtnEvent");
 		SetBtn("AskConsumptionBtn", "AskConsumptionEvent");
+		SetBtn("CrossServerBtn", "CrossServerEvent");
 		SetChallengeNum();
 	}
 
@@ -51,8 +54,15 @@ public class MPVPUI : MBaseUI
 		else
 		{
 			GManData.mPVPKind = 0;
-			GMsgWar.Send_IntoSiegeWar_Msg(GManData.mPlayer.NPID, false);
+			GMsgPVP.Send_SiegeAlly_Msg();
 		}
+	}
+
+	private void CrossServerEvent()
+	{
+		UnShow();
+		TMainUIManger.Self.mUI.RetrunBack(null, null);
+		GMsgPVP.Send_CrossServerPVP_Msg(1, 0, false, 0);
 	}
 
 	private void ResetBtnEvent()
@@ -80,5 +90,7 @@ public class MPVPUI : MBaseUI
 	{
 		UnShow();
 		TMainUIManger.Self.mUI.RetrunBack(TMainUIManger.Self.mUI.gameObject, "ToGame");
+		if (MLobbyMap.sNowMapState == eMap.Castle)
+			MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(MLobbyMap.sLastMapState));
 	}
 }

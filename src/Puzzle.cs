@@ -136,8 +136,10 @@ public class Puzzle : MonoBehaviour
 					yield return StartCoroutine(mCombo.SetComboHint(GMsgWar.mWaveCombo));
 					break;
 				}
-				// Revived, the team fights the wave again; else the battle is lost.
-				yield return StartCoroutine(AskRevive());
+				// Revived, the team fights the wave again; else the battle is lost. A PVP fight's fall is the server's
+				// result: no revive.
+				if (GManData.mPVPKind == 0)
+					yield return StartCoroutine(AskRevive());
 				mIsWin = !mIsDead;
 				if (!mIsWin)
 					break;

@@ -224,25 +224,31 @@ public class PVPTests
 		}
 	}
 
-	// The ally select's entry (its screen is not in the build): the player's siege stage, ally iAllies - 1 chosen
-	// (none for 0) with the player's attack team.
-	static MPVPTeamBuild OpenSiege(GameServer iServer, int iAllies, GameFixture.TGive iGive = null)
+	// The PVP screen from the main menu.
+	static MPVPUI OpenPVP()
 	{
-		OpenTeamBuild(iServer, iGive);
-		Back();
-		Back();
-		MFriendSelect.sPVPShowData.Clear();
-		for (int i = 0; i < iAllies; i++)
-		{
-			var aAlly = new TFriendPVPTeamInfoData(true);
-			aAlly.FMonsterAy[0] = new TFMonsterData(1004, 30, 0, 0, 0, 0, 4, 3, 3);
-			MFriendSelect.sPVPShowData.Add(aAlly);
-		}
-		MFriendSelect.sFriendSelectedIdx = iAllies - 1;
+		Tap(cMenu + "PVPBtn");
+		Assert.True(GameFixture.RunUntil(() => TPVPManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPVPManager.Self.mUI));
+		return TPVPManager.Self.mUI;
+	}
+
+	// A new player with the soldiers (and iGive), beside another player of the server, the ally offered.
+	static void EnterWithAlly(GameServer iServer, GameFixture.TGive iGive = null)
+	{
+		lock (iServer.mPlayers) iServer.mPlayers["2u"] = Messages.NewPlayer(8);
+		GameFixture.EnterLobby(iServer, iGive ?? Soldiers());
+	}
+
+	// The PVP screen's fight: the ally select, then its row iRow (List/Ally_0 the ally, NoAllyBtn none): the team
+	// screen with the siege's buttons.
+	static MPVPTeamBuild OpenSiege(string iRow)
+	{
+		GameFixture.Tap(OpenPVP().FindChild("FightBtn").gameObject);
+		Assert.True(GameFixture.RunUntil(() => TFriendSelectManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TFriendSelectManager.Self.mUI));
+		GameFixture.Tap(TFriendSelectManager.Self.mUI.FindChild(iRow).gameObject);
 		MPVPTeamBuild aUI = TPVPTeamBuildManager.Self.mUI;
-		aUI.gameObject.SetActive(true);
-		aUI.FriendSelectToPVPTeamBuild();
-		Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == aUI && aUI.FindChild("mStartAutoWarBtn").gameObject.activeSelf));
+		Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == aUI && aUI.gameObject.activeSelf));
+		Assert.True(aUI.FindChild("mStartAutoWarBtn").gameObject.activeSelf && aUI.FindChild("QuickRaidBtn").gameObject.activeSelf);
 		return aUI;
 	}
 
@@ -250,16 +256,33 @@ public class PVPTests
 	{
 		if (Puzzle.Self != null) UnityEngine.Object.Destroy(Puzzle.Self.gameObject);
 		MFriendSelect.sFriendSelectedIdx = -1;
-		MFriendSelect.sPVPShowData.Clear();
+		MGameSys.Self.StartCoroutine(TFriendSelectManager.Free());
+		MGameSys.Self.StartCoroutine(TPVPManager.Free());
 		Leave();
 	}
 
 	[Fact]
-	public void ASiegeWithAnAllyStartsTheStagesBattle()
+	public void ThePVPScreensFightListsTheAllyThenItsTeamScreenStartsTheSiegeAndBackReturnsToTheLobby()
 	{
 		using (var aServer = new GameServer())
 		{
-			MPVPTeamBuild aUI = OpenSiege(aServer, 1);
+			EnterWithAlly(aServer);
+			MPVPTeamBuild aUI = OpenSiege("List/Ally_0");
+			MFriendSelect aSelect = TFriendSelectManager.Self.mUI;
+			Assert.Equal("Player8", aSelect.FindChild("List/Ally_0/Word_Name").GetComponent<TextMesh>().text);
+			Assert.False(aSelect.FindChild("List/Ally_1").gameObject.activeSelf);
+			Assert.Equal(ePuzzleMode.SiegePvE, MMapChanSys.Self.mMode);
+			// Back: the ally select, the PVP screen (no siege), the lobby.
+			Back();
+			Assert.Same(aSelect, TMainUIManger.Self.mUI.mNowUI);
+			Back();
+			Assert.Same(TPVPManager.Self.mUI, TMainUIManger.Self.mUI.mNowUI);
+			Assert.Equal(ePuzzleMode.Normal, MMapChanSys.Self.mMode);
+			Back();
+			Assert.Null(TMainUIManger.Self.mUI.mNowUI);
+			Assert.NotNull(GameObject.Find(cMenu + "PVPBtn"));
+			// The siege with the ally.
+			aUI = OpenSiege("List/Ally_0");
 			GameFixture.Tap(aUI.FindChild("OkBtn").gameObject);
 			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
 			Assert.False(PuzzleConst.SiegePvEAuto);
@@ -271,22 +294,44 @@ public class PVPTests
 	}
 
 	[Fact]
+	public void TheCastleLinesResetShowsTheCastleMapAndBackReturnsToTheNormalMapWithTheLeader()
+	{
+		using (var aServer = new GameServer())
+		{
+			GameFixture.EnterLobby(aServer);
+			GameFixture.Tap(OpenPVP().FindChild("ResetBtn").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => MLobbyMap.sNowMapState == eMap.Castle && !GMsgLobby.sWaitPlayers));
+			PlayerLoop.Run(0.5f);
+			Back();
+			Assert.True(GameFixture.RunUntil(() => MLobbyMap.sNowMapState == eMap.Normal && GameObject.Find("MNpcManager/Npc9") != null));
+			MGameSys.Self.StartCoroutine(TPVPManager.Free());
+			Leave();
+		}
+	}
+
+	[Fact]
 	public void TheAutoSiegeNeedsAPassedStageAndTheAutoPushWithNoAllyThePlayersLevel()
 	{
 		using (var aServer = new GameServer())
 		{
 			// With an ally: three diamonds a wave (stage 40001 has two), on a stage passed before only.
-			MPVPTeamBuild aUI = OpenSiege(aServer, 1);
+			EnterWithAlly(aServer);
+			MPVPTeamBuild aUI = OpenSiege("List/Ally_0");
 			Assert.Equal(string.Format(TUITextManager.Self.GetUIText(200437).ToHtmlColor("#FFFF99"), 6), aUI.FindChild("mStartAutoWarBtn/mEenmyFight").GetComponent<TextMesh>().text);
 			GameFixture.Tap(aUI.FindChild("mStartAutoWarBtn").gameObject);
 			Assert.Equal(TUITextManager.Self.GetUIText(200438), GameFixture.Message());
-			LeaveSiege();
+			Back();
+			Back();
+			Back();
 			// With no ally: a new player is below the level.
-			aUI = OpenSiege(aServer, 0);
+			aUI = OpenSiege("NoAllyBtn");
 			GameFixture.Tap(aUI.FindChild("mStartAutoWarBtn").gameObject);
 			Assert.Equal(string.Format(TUITextManager.Self.GetUIText(200436), PuzzleConst.LvAutoSinglePvE), GameFixture.Message());
 			LeaveSiege();
-			aUI = OpenSiege(aServer, 0, (ref TBaseType p) => p.LV = PuzzleConst.LvAutoSinglePvE);
+			EnterWithAlly(aServer, (ref TBaseType p) => p.LV = PuzzleConst.LvAutoSinglePvE);
+			aUI = OpenSiege("NoAllyBtn");
 			GameFixture.Tap(aUI.FindChild("mStartAutoWarBtn").gameObject);
 			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
 			Assert.True(PuzzleConst.SiegePvEAuto);
@@ -299,7 +344,8 @@ public class PVPTests
 	{
 		using (var aServer = new GameServer())
 		{
-			MPVPTeamBuild aUI = OpenSiege(aServer, 1);
+			EnterWithAlly(aServer);
+			MPVPTeamBuild aUI = OpenSiege("List/Ally_0");
 			int aMoney = GManData.mPlayer.Money;
 			GameFixture.Tap(aUI.FindChild("QuickRaidBtn").gameObject);
 			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
@@ -322,8 +368,7 @@ public class PVPTests
 			aRival.Name = "Rival8";
 			lock (aServer.mPlayers) aServer.mPlayers["2u"] = aRival;
 			GameFixture.EnterLobby(aServer);
-			// The PVP screen's cross-server entry (that screen is not in the build).
-			GMsgPVP.Send_CrossServerPVP_Msg(1, 0, false, 0);
+			GameFixture.Tap(OpenPVP().FindChild("CrossServerBtn").gameObject);
 			Assert.True(GameFixture.RunUntil(() => TCrossServerPVPManager.Self?.mUI != null && TCrossServerPVPManager.Self.mUI.FindChild("PlayerChoose/Frame").gameObject.activeSelf));
 			PlayerLoop.Run(0.5f);
 			MCrossServerPVPUI aUI = TCrossServerPVPManager.Self.mUI;
@@ -346,15 +391,19 @@ public class PVPTests
 					Assert.Equal(0, TCrossServerPVPTime.mCDSecond);
 					Assert.Equal(aDiamond - aPrice, Saved(aServer).KeepData.Diamond);
 				}
+				// From the second fight the rival is above the player's level: the server counts it lost, the team falls.
+				if (i == 2)
+					lock (aServer.mPlayers) { aRival = aServer.mPlayers["2u"]; aRival.LV = 10; aServer.mPlayers["2u"] = aRival; }
 				GameFixture.Tap(aFight);
 				Assert.True(GameFixture.RunUntil(() => MPVPVSAnim.Self != null));
+				Assert.True(GameFixture.RunUntil(() => i == 1 ? MClearMission.Self != null : MGameOverAnim.Self != null, 60000));
 				Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self.mUI.mNowUI == aUI, 60000));
 				Assert.Equal(0, GManData.mPVPKind);
 				Assert.Equal(i, GManData.mPlayer.DSPVP.CHN);
 				Assert.Equal(i, Saved(aServer).DSPVP.CHN);
-				Assert.Equal(ePVPResult.IWin, MCrossServerPVPUI.mHistoryDataList[MCrossServerPVPUI.mHistoryDataList.Count - 1].Result);
+				Assert.Equal(i == 1 ? ePVPResult.IWin : ePVPResult.IFailure, MCrossServerPVPUI.mHistoryDataList[MCrossServerPVPUI.mHistoryDataList.Count - 1].Result);
 				Assert.True(TCrossServerPVPTime.mCDSecond > 0);
-				// The leader cheers, then the model goes.
+				// The leader cheers or falls, then the model goes.
 				Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
 				Assert.True(GameFixture.RunUntil(() => !aLeader.activeSelf, 20000));
 			}
@@ -370,9 +419,15 @@ public class PVPTests
 			GameFixture.Tap(aUI.FindChild("History").gameObject);
 			Assert.Equal(6, GManData.mPVPKind);
 			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
+			// Back: the lobby.
+			Assert.True(GameFixture.RunUntil(() => !aLeader.activeSelf, 20000));
+			GameFixture.Tap(aUI.FindChild("MainUi_Title/BackBtn").gameObject);
+			Assert.Null(TMainUIManger.Self.mUI.mNowUI);
+			Assert.NotNull(GameObject.Find(cMenu + "PVPBtn"));
 			GManData.mPVPKind = 0;
 			GSocket.Disconnect();
 			MGameSys.Self.StartCoroutine(TCrossServerPVPManager.Free());
+			MGameSys.Self.StartCoroutine(TPVPManager.Free());
 			GMsgPVP.mDSPVPIsOpen = false;
 			TCrossServerPVPTime.mCDSecond = 0;
 			MCrossServerPVPUI.mHistoryDataList?.Clear();

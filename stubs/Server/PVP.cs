@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
 // player's record, the guild boss (GMsgPVP.GuildBoss), one boss for all players of the server, and the siege
 // stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles), and the cross-server
-// PVP (GMsgPVP.CrossServerPVP) against the other players of the server.
+// PVP (GMsgPVP.CrossServerPVP) against the other players of the server, who are also the siege's allies offered
+// (GMsgPVP.SiegeAlly).
 using System.Collections.Generic;
 
 namespace Server
@@ -197,7 +198,7 @@ namespace Server
 			// rank, the combos, winnings 0, the cool-down, the rivals, then the battle (JSON TMissonResultType, stage
 			// 0: a wave for each soldier of the rival's attack team). Kind 4 (replay history row n, 1 = newest): the
 			// fight's ePVPResult (byte).
-			Dictionary<uint, List<ePVPResult>> aHistory = new Dictionary<uint, List<ePVPResult>>();
+			Dictionary<uint, List<ePVPResult>> aHistory = iServer.mCrossServerFightAy;
 			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cCrossServerPVP, (iSession, iBody) =>
 			{
 				byte aKind = iBody.ReadByte();
@@ -254,6 +255,24 @@ namespace Server
 							.DWord(cFightCD).Json(aRivals.ToArray()).Json(aBattle).ToArray();
 				}
 				return aReply.ToArray();
+			});
+
+			// GMsgPVP.Send_SiegeAlly_Msg: no body. The allies offered are the other players, at most cMaxRivals, each
+			// with his name, level and attack team. Reply: JSON TFriendPVPTeamInfoData[].
+			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cSiegeAlly, (iSession, iBody) =>
+			{
+				TBaseType aPlayer = iServer.Player(iSession);
+				var aAllies = new List<TFriendPVPTeamInfoData>();
+				lock (iServer.mPlayers)
+					foreach (TBaseType aOther in iServer.mPlayers.Values)
+					{
+						if (aOther.ManID == aPlayer.ManID || aAllies.Count == cMaxRivals) continue;
+						var aAlly = new TFriendPVPTeamInfoData(true) { Friend = new TFightFriendData(aOther.ManID, (string)aOther.Name, aOther.LV) };
+						for (int i = 0; aOther.PvPTeam != null && i < aOther.PvPTeam.Length && i < aAlly.FMonsterAy.Length; i++)
+							if (aOther.PvPTeam[i] != 0) aAlly.FMonsterAy[i] = new TFMonsterData(aOther.ItemAy[aOther.PvPTeam[i] - 1]);
+						aAllies.Add(aAlly);
+					}
+				return new TReply().Json(aAllies.ToArray()).ToArray();
 			});
 		}
 	}
