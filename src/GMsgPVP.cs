@@ -20,6 +20,7 @@ using System.Collections.Generic;
 /// (9,3) world boss, one for the server's players. Request: byte kind: 1 attack, 2 enter. Reply 1: byte 0 refused
 ///   (the boss has fallen), 1 the player's hit; unless refused: dword damage, then the boss. Reply 2: the boss.
 ///   Boss: word boss ID, dword HP, word weapon ID.
+/// (9,4) siege allies. Request: nothing. Reply: JSON TFriendPVPTeamInfoData[], the allies offered for the siege.
 /// </summary>
 public static class GMsgPVP
 {
@@ -27,6 +28,7 @@ public static class GMsgPVP
 	public const byte cCrossServerPVP = 1;
 	public const byte cGuildBoss = 2;
 	public const byte cWorldBoss = 3;
+	public const byte cSiegeAlly = 4;
 
 	// The cross-server event is open: its buttons work only then.
 	public static bool mDSPVPIsOpen;
@@ -58,6 +60,29 @@ public static class GMsgPVP
 		GSocket.Clear();
 		TPacket.PushByte(iKind);
 		GSocket.SendMsg(cMsgNo, cWorldBoss);
+	}
+
+	public static void Send_SiegeAlly_Msg()
+	{
+		TConnectManager.Self.Open();
+		GSocket.Clear();
+		GSocket.SendMsg(cMsgNo, cSiegeAlly);
+	}
+
+	/// <summary>
+	/// The allies offered: the ally select lists them (the PVP screen's fight goes on there).
+	/// </summary>
+	public static void Rec_SiegeAlly_Msg(ref TNetMsg iMsg)
+	{
+		TConnectManager.Self.Open(false);
+		MFriendSelect.sPVPShowData = new List<TFriendPVPTeamInfoData>(iMsg.GetMsgToJsonType<TFriendPVPTeamInfoData[]>(true) ?? new TFriendPVPTeamInfoData[0]);
+		MGameSys.DoStartCoroutine(ToFriendSelect());
+	}
+
+	private static IEnumerator ToFriendSelect()
+	{
+		yield return MGameSys.DoStartCoroutine(TFriendSelectManager.Init());
+		TFriendSelectManager.Self.mUI.PVPToFriendSelect();
 	}
 
 	public static void Rec_CrossServerPVP_Msg(ref TNetMsg iMsg)
