@@ -1,8 +1,8 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
-// player's record, the guild boss (GMsgPVP.GuildBoss), one boss for all players of the server, and the siege
-// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles), and the cross-server
-// PVP (GMsgPVP.CrossServerPVP) against the other players of the server, who are also the siege's allies offered
-// (GMsgPVP.SiegeAlly).
+// player's record, the guild boss (GMsgPVP.GuildBoss) and the world boss (GMsgPVP.WorldBoss), each one boss for all
+// players of the server, the siege stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage
+// table (src/Bundles), and the cross-server PVP (GMsgPVP.CrossServerPVP) against the other players of the server,
+// who are also the siege's allies offered (GMsgPVP.SiegeAlly).
 using System.Collections.Generic;
 
 namespace Server
