@@ -143,7 +143,7 @@ public class LobbyTests
 			Assert.True(GameFixture.RunUntil(() => TBossManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TBossManager.Self.mUI));
 			// The server's boss, fifteen times as large, its HP, and the player's PVP leader (his lord).
 			Assert.Equal(eMap.Boss, MLobbyMap.sNowMapState);
-			Assert.Equal(9001, MNpcManager.Self.mBossAvatar.mNPCID);
+			Assert.Equal(1004, MNpcManager.Self.mBossAvatar.mNPCID);
 			Assert.Equal(new Vector3(15, 15, 15), MNpcManager.Self.mBossAvatar.transform.localScale);
 			Assert.Equal("Hero", Name(Npc(9)));
 			Assert.Null(GameObject.Find(cMenu + "WarBtn"));

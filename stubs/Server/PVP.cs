@@ -17,7 +17,7 @@ namespace Server
 		const uint cBossHP = 100000, cBossSec = 1800, cSoldierDamage = 1000;
 		const byte cBossLV = 30;
 		// The world boss (GMsgPVP.WorldBoss), one for all players of the server: its monster, weapon and HP.
-		const ushort cWorldBossID = 9001, cWorldBossWeapon = 0;
+		const ushort cWorldBossID = 1004, cWorldBossWeapon = 0;
 		const uint cWorldBossHP = 100000;
 		// The cross-server rule of the day (MCrossServerPVPUI.GetRuleContent, 101-109) and the rivals shown.
 		const byte cRule = 101;
