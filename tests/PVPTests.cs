@@ -279,6 +279,25 @@ public class PVPTests
 			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
 			Assert.True(PuzzleConst.SiegePvEAuto);
 			LeaveSiege();
+
+			// The siege won with the ally, then the castle line reset: its first stage is passed. At the next login
+			// 5 diamonds are too few for the auto siege, 6 start it.
+			EnterWithAlly(aServer);
+			GameFixture.Tap(OpenSiege("List/Ally_0").FindChild("OkBtn").gameObject);
+			Walk.BackFromBattle();
+			Assert.Equal((40002, 40002), (Saved(aServer).NPID, Saved(aServer).NPID2));
+			GameFixture.Tap(OpenPVP().FindChild("ResetBtn").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Tap(cAnchor + "SystemFrame/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => Saved(aServer).NPID == 40001));
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.KeepData.Diamond = 5);
+			GameFixture.Tap(OpenSiege("List/Ally_0").FindChild("mStartAutoWarBtn").gameObject);
+			Assert.Equal(string.Format(TUITextManager.Self.GetUIText(200437), 6), GameFixture.Message());
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.KeepData.Diamond = 6);
+			GameFixture.Tap(OpenSiege("List/Ally_0").FindChild("mStartAutoWarBtn").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Game));
+			Assert.False(PuzzleConst.SiegePvEAuto);
+			LeaveSiege();
 		}
 	}
 

@@ -42,7 +42,7 @@ namespace Server
 
 			// WarEnd: int stage, byte won. Reply 1. A tutorial battle's end marks the tutorial played. A won stage: its group reaches its level, a limited stage
 			// (20000-39999) counts the play, an event stage moves SFID on, the main story's frontier NFID moves on,
-			// a siege stage (40001 and up) moves NPID along the normal push maps.
+			// a siege stage (40001 and up) moves NPID along the normal push maps, and NPID2 with it to the furthest reached.
 			iServer.On(GMsgWar.cMsgNo, GMsgWar.cWarEnd, (iSession, iBody) =>
 			{
 				int aWarID = iBody.ReadInt32();
@@ -54,6 +54,8 @@ namespace Server
 					int aNext = aPushMaps[aPlayer.NPID].NID;
 					if (!aPushMaps.ContainsKey(aNext) || aPushMaps[aNext].Kind == (byte)E_PushMapKind.Normal)
 						aPlayer.NPID = (ushort)(aNext == 0 ? 40001 : aNext);
+					// The furthest siege stage reached: the stages before it are passed (the auto siege's rule).
+					aPlayer.NPID2 = Math.Max(aPlayer.NPID2, aPlayer.NPID);
 				}
 				else if (aWin)
 				{

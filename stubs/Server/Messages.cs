@@ -266,7 +266,7 @@ namespace Server
 				case 3: ioPlayer.MaxBoxNum += 5; ioPlayer.KeepData.BuyBoxNum++; break;
 				case 4: ioPlayer.MaxEBoxNum += 5; ioPlayer.KeepData.BuyEBoxNum++; break;
 				case 5: ioPlayer.PvPCD++; break;
-				case 6: ioPlayer.NPNum++; break;
+				case 6: ioPlayer.NPNum++; ioPlayer.NPID = cFirstSiege; break;
 				case 7: case 8:
 					ioPlayer.RFCTN++;
 					if (ioPlayer.PushMapTBoxMark == null) ioPlayer.PushMapTBoxMark = new byte[1];
