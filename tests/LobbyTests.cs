@@ -80,19 +80,6 @@ public class LobbyTests
 	// The world boss screen's HP.
 	static string HP() { return GameObject.Find(cBoss + "Word_HP").GetComponent<TextMesh>().text; }
 
-	static void ChangeMap(eMap iMap)
-	{
-		bool aDone = false;
-		MGameSys.DoStartCoroutine(Then(MLobbyMap.Self.ChangeMap(iMap), () => aDone = true));
-		Assert.True(GameFixture.RunUntil(() => aDone));
-	}
-
-	static IEnumerator Then(IEnumerator iRoutine, Action iDone)
-	{
-		yield return iRoutine;
-		iDone();
-	}
-
 	[Fact]
 	public void LobbyShowsTheNewPlayersLeaderThenAnotherPlayerASecondLaterAndDropsHimWhenHeLeaves()
 	{
@@ -121,14 +108,21 @@ public class LobbyTests
 		{
 			EnterWithPVPTeam(aServer);
 
-			// The siege lord of his first siege map, his PVP leader at its gate, then its back row one a second.
-			ChangeMap(eMap.Castle);
+			// The PVP screen's castle line reset shows the castle map: the siege lord of his first siege map, his PVP
+			// leader at its gate, then its back row one a second.
+			Tap(cMenu + "PVPBtn");
+			Assert.True(GameFixture.RunUntil(() => TPVPManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPVPManager.Self.mUI));
+			GameFixture.Tap(TPVPManager.Self.mUI.FindChild("ResetBtn").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+			Tap("UIRoot/Camera/Anchor/SystemFrame/OkBtn");
+			Assert.True(GameFixture.RunUntil(() => MLobbyMap.sNowMapState == eMap.Castle && !GMsgLobby.sWaitPlayers && MNpcManager.Self.mNpcList.Count == 2));
 			Assert.Equal(new[] { 1004, 9 }, MNpcManager.Self.mNpcList.ConvertAll(x => x.mNPCID));
 			Assert.Equal(new Vector3(2, 2, 2), Npc(1004).transform.localScale);
 			PlayerLoop.Run(1.5f);
 			Assert.Equal(new[] { 1004, 9, 1002 }, MNpcManager.Self.mNpcList.ConvertAll(x => x.mNPCID));
 			MGameSys.DoStartCoroutine(TPVPTeamBuildManager.Free());
 			MGameSys.DoStartCoroutine(TSoldierListManager.Free());
+			MGameSys.DoStartCoroutine(TPVPManager.Free());
 			LeaveLobby();
 		}
 	}
