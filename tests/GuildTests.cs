@@ -173,89 +173,115 @@ public class GuildTests
 		}
 	}
 
+	// Building iKind's name, as its screens write it.
+	static string Name(eBuildingKind iKind) { return UIText(new[] { 0, 200987, 200989, 200990, 200988 }[(int)iKind]); }
+
+	// Contribution iCount (1-20) to building iKind shown, confirmed at its price (money for the first five, then diamonds).
+	static void Contribute(eBuildingKind iKind, int iCount)
+	{
+		Tap(cContribute);
+		Assert.Equal(iCount <= 5 ? string.Format(UIText(201023), iCount * 1000, 100, Name(iKind)) : string.Format(UIText(201024), (iCount - 5) * 5, 100, Name(iKind)), Message());
+		Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
+		Assert.Equal(UIText(201025), Message());
+		Assert.Equal(iCount, GManData.mPlayer.OrgBCount);
+	}
+
+	// The chairman raises building iKind a level for iCost of the guild's granary.
+	static void Upgrade(eBuildingKind iKind, int iCost)
+	{
+		Reopen(iKind);
+		byte aLv = GManData.GetGuildBuildingLv(iKind);
+		Tap(cUpgrade);
+		Assert.Equal(string.Format(UIText(201022), iCost, Name(iKind)), Message());
+		Assert.True(GameFixture.RunUntil(() => GManData.GetGuildBuildingLv(iKind) == aLv + 1));
+	}
+
 	[Fact]
-	public void ContributionChecksMoneyAndGranaryThenRaisesProgressAndCount()
+	public void ContributionChecksMoneyGranaryAndDiamondsRaisesProgressBetweenTheChairmansUpgradesAndStopsAtTwenty()
 	{
 		using (var aServer = new GameServer())
 		{
-			// The weapon workshop at level 1 (800 to complete); 3000 money: the first two contributions (1000, 2000).
-			OpenBuilding(aServer, (ref TBaseType p) => { p.ATKLV = 1; p.Money = 3000; }, eBuildingKind.Weapon);
+			// The first to ask the guild leads it (5000 granary, level 3); 14000 money: contributions 1-4, not the 5th's 5000.
+			OpenBuilding(aServer, (ref TBaseType p) => { p.Money = 14000; p.KeepData.Diamond = 0; }, eBuildingKind.Weapon);
 			Assert.Equal(UIText(201012) + ":" + Guild.cStartGranary, Text("BuildingDetail/Pic/Word_2"));
+			// The weapon workshop from level 0 to 1 (800 to complete); not yet complete again.
+			Upgrade(eBuildingKind.Weapon, 1000);
+			Tap(cUpgrade);
+			Assert.Equal(UIText(201021), Message());
 
-			// The own granary (99) short of the first's 100.
+			// The own granary (99) short of a contribution's 100: set, as no play spends it below 100 before the 20th.
 			Granary(aServer, 99);
 			Reopen(eBuildingKind.Weapon);
 			Tap(cContribute);
 			Assert.Equal(UIText(201016), Message());
-
 			Granary(aServer, Guild.cStartGranary);
 			Reopen(eBuildingKind.Weapon);
-			foreach (int aCount in new[] { 1, 2 })
-			{
-				Tap(cContribute);
-				Assert.Equal(string.Format(UIText(201023), aCount * 1000, 100, UIText(200987)), Message());
-				Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
-				Assert.Equal(UIText(201025), Message());
-				Assert.Equal(aCount, GManData.mPlayer.OrgBCount);
-			}
-			Assert.Equal(0, GManData.mPlayer.Money);
-			Assert.Equal(200, MGuildBuildDevelopUI.mWeaponExp);
-			Assert.Equal(Guild.cStartGranary - 200, GManData.GuildData.Member[0].mAllGranary);
-			Assert.Contains("25.00%", Text("BuildingDetail/Pic/Word_3"));
-			Assert.Equal(2, ServerPlayer(aServer).OrgBCount);
-			Assert.Equal(200, aServer.mGuild.mExp[(int)eBuildingKind.Weapon]);
-
-			// The third's 3000 money is not there.
+			for (int i = 1; i <= 4; i++)
+				Contribute(eBuildingKind.Weapon, i);
+			Assert.Equal(4000, GManData.mPlayer.Money);
+			Assert.Contains("50.00%", Text("BuildingDetail/Pic/Word_3"));
 			Tap(cContribute);
 			Assert.Equal(UIText(200650), Message());
+
+			// Given 1000 more and 4 diamonds: the 5th, then the 6th's 5 diamonds are not there.
+			Leave();
+			OpenBuilding(aServer, (ref TBaseType p) => { p.Money += 1000; p.KeepData.Diamond = 4; }, eBuildingKind.Weapon);
+			Contribute(eBuildingKind.Weapon, 5);
+			Tap(cContribute);
+			Assert.Equal(UIText(200044), Message());
+
+			// Given 600 diamonds (the 6th-20th): the workshop complete at the 8th; the other three raised to level 1
+			// leave the guild 1000, short of the workshop's next 2000.
+			Leave();
+			OpenBuilding(aServer, (ref TBaseType p) => p.KeepData.Diamond = 600, eBuildingKind.Weapon);
+			for (int i = 6; i <= 8; i++)
+				Contribute(eBuildingKind.Weapon, i);
+			Assert.Equal(800, MGuildBuildDevelopUI.mWeaponExp);
+			foreach (eBuildingKind aKind in new[] { eBuildingKind.Pharmacy, eBuildingKind.Military, eBuildingKind.Wine })
+				Upgrade(aKind, 1000);
+			Assert.Equal(1000, GManData.GuildData.Granary);
+			Reopen(eBuildingKind.Weapon);
+			Tap(cUpgrade);
+			Assert.Equal(UIText(201020), Message());
+
+			// The pharmacy complete with the 9th-16th, the military camp takes the 17th-20th; then no more.
+			Reopen(eBuildingKind.Pharmacy);
+			for (int i = 9; i <= 16; i++)
+				Contribute(eBuildingKind.Pharmacy, i);
+			Reopen(eBuildingKind.Military);
+			for (int i = 17; i <= 20; i++)
+				Contribute(eBuildingKind.Military, i);
+			Assert.Equal(400, MGuildBuildDevelopUI.mMilitaryExp);
+			Tap(cContribute);
+			Assert.Equal(UIText(201015), Message());
+			Assert.Equal(0u, GManData.mPlayer.KeepData.Diamond);
+			Assert.Equal(0, GManData.GuildData.Member[0].mAllGranary);
+			Assert.Equal(20, ServerPlayer(aServer).OrgBCount);
 			Leave();
 		}
 	}
 
 	[Fact]
-	public void UpgradeNeedsTheChairmanFullProgressAGuildAboveItAndTheGuildGranaryItShows()
+	public void UpgradeIsTheChairmansWhoAskedTheGuildFirst()
 	{
 		using (var aServer = new GameServer())
 		{
-			// Another player leads the guild; its pharmacy at level 2 is one short of complete (1200), its upgrade
-			// costs 3000 of the guild's 2000 granary, and the guild is at level 2.
-			lock (aServer.mGuild)
+			// Another player logs in and asks for the guild first: he leads it.
+			lock (aServer.mPlayers) aServer.mPlayers["2u"] = Messages.NewPlayer(8);
+			using (var aOther = new System.Net.Sockets.TcpClient("127.0.0.1", aServer.mPort))
 			{
-				aServer.mGuild.mChairManID = 99;
-				aServer.mGuild.mGranary = 2000;
-				aServer.mGuild.mLV = 2;
-				aServer.mGuild.mExp[(int)eBuildingKind.Pharmacy] = 1199;
+				var aStream = aOther.GetStream();
+				byte[] aAccount = System.Text.Encoding.UTF8.GetBytes("2u"), aPassword = System.Text.Encoding.UTF8.GetBytes("u2");
+				aStream.Write(GameServer.Frame(GMsgLogin.cMsgNo, GMsgLogin.cLogin, new TReply().Word(2).Bytes(aAccount).Word(2).Bytes(aPassword).ToArray()));
+				aStream.Write(GameServer.Frame(GMsgGuild.cMsgNo, GMsgGuild.cGuildData, new byte[0]));
+				var aReader = new System.IO.BinaryReader(aStream);
+				for (int i = 0; i < 2; i++)
+					aReader.ReadBytes(System.BitConverter.ToUInt16(aReader.ReadBytes(6), 2) - 6);
 			}
-			OpenBuilding(aServer, (ref TBaseType p) => p.HPLV = 2, eBuildingKind.Pharmacy);
+			OpenBuilding(aServer, null, eBuildingKind.Weapon);
+			Assert.Equal(8, GManData.GuildData.ChairManID);
 			Tap(cUpgrade);
 			Assert.Equal(UIText(200817), Message());
-
-			// Each in turn, as the guild changes: he leads it, the pharmacy is complete, the guild rises, its granary grows.
-			var aStepAy = new (System.Action<Guild> mChange, int mText)[]
-			{
-				(g => g.mChairManID = (int)ServerPlayer(aServer).ManID, 201021),
-				(g => g.mExp[(int)eBuildingKind.Pharmacy] = 1200, 201057),
-				(g => g.mLV = 3, 201020),
-			};
-			foreach (var aStep in aStepAy)
-			{
-				lock (aServer.mGuild) aStep.mChange(aServer.mGuild);
-				Reopen(eBuildingKind.Pharmacy);
-				Tap(cUpgrade);
-				Assert.Equal(UIText(aStep.mText), Message());
-			}
-			// 2000 covers the progress column (1200) but not the price shown (3000).
-			Assert.Equal(string.Format(UIText(201003), 3000), Text("BuildingDetail/Frame/Frame/Frame_1/Word_2"));
-
-			lock (aServer.mGuild) aServer.mGuild.mGranary = 5000;
-			Reopen(eBuildingKind.Pharmacy);
-			Tap(cUpgrade);
-			Assert.Equal(string.Format(UIText(201022), 3000, UIText(200989)), Message());
-			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.HPLV == 3));
-			Assert.Equal(3, ServerPlayer(aServer).HPLV);
-			Assert.Equal(2000, GManData.GuildData.Granary);
-			Assert.Equal(0, MGuildBuildDevelopUI.mPharmacyExp);
-			Assert.Equal(UIText(200989) + UIText(200162) + ":LV 3", Text("BuildingDetail/Pic/Word_1"));
 			Leave();
 		}
 	}

@@ -14,8 +14,9 @@ namespace Server
 	/// </summary>
 	public class Guild
 	{
-		// A member's own granary when he joins.
-		public const int cStartGranary = 1000;
+		// A member's own granary when he joins: 2000, the 100 each of all 20 contributions he may make
+		// (SangoGemGuildBuildTimes), as nothing else of the stand-in fills it.
+		public const int cStartGranary = 2000;
 		// The highest building level, and the contributions a player may make.
 		const int cMaxLv = 10, cMaxBuild = 20;
 
