@@ -73,17 +73,6 @@ public class GuildTests
 		Assert.True(TMainUIManger.Self.mUI.mNowUI == TGuildBuildDevelopManager.Self.mUI);
 	}
 
-	// The player's own granary in the guild, as the guild keeps it.
-	static void Granary(GameServer iServer, int iGranary)
-	{
-		lock (iServer.mGuild)
-		{
-			TMemberType aRow = iServer.mGuild.mMembers[0];
-			aRow.mAllGranary = iGranary;
-			iServer.mGuild.mMembers[0] = aRow;
-		}
-	}
-
 	// Back from the screen shown to the guild map's main screen, then to the normal map: the leader and the menu again.
 	static void Leave()
 	{
@@ -201,20 +190,13 @@ public class GuildTests
 	{
 		using (var aServer = new GameServer())
 		{
-			// The first to ask the guild leads it (5000 granary, level 3); 14000 money: contributions 1-4, not the 5th's 5000.
+			// The first to ask the guild leads it (3000 granary, level 1); 14000 money: contributions 1-4, not the 5th's 5000.
 			OpenBuilding(aServer, (ref TBaseType p) => { p.Money = 14000; p.KeepData.Diamond = 0; }, eBuildingKind.Weapon);
 			Assert.Equal(UIText(201012) + ":" + Guild.cStartGranary, Text("BuildingDetail/Pic/Word_2"));
 			// The weapon workshop from level 0 to 1 (800 to complete); not yet complete again.
 			Upgrade(eBuildingKind.Weapon, 1000);
 			Tap(cUpgrade);
 			Assert.Equal(UIText(201021), Message());
-
-			// The own granary (99) short of a contribution's 100: set, as no play spends it below 100 before the 20th.
-			Granary(aServer, 99);
-			Reopen(eBuildingKind.Weapon);
-			Tap(cContribute);
-			Assert.Equal(UIText(201016), Message());
-			Granary(aServer, Guild.cStartGranary);
 			Reopen(eBuildingKind.Weapon);
 			for (int i = 1; i <= 4; i++)
 				Contribute(eBuildingKind.Weapon, i);
@@ -230,21 +212,23 @@ public class GuildTests
 			Tap(cContribute);
 			Assert.Equal(UIText(200044), Message());
 
-			// Given 600 diamonds (the 6th-20th): the workshop complete at the 8th; the other three raised to level 1
-			// leave the guild 1000, short of the workshop's next 2000.
+			// Given 600 diamonds (the 6th-20th): the workshop complete at the 8th stays at the guild's level 1; the
+			// pharmacy and military camp raised to level 1 leave the guild no granary for the wine cellar's.
 			Leave();
 			OpenBuilding(aServer, (ref TBaseType p) => p.KeepData.Diamond = 600, eBuildingKind.Weapon);
 			for (int i = 6; i <= 8; i++)
 				Contribute(eBuildingKind.Weapon, i);
 			Assert.Equal(800, MGuildBuildDevelopUI.mWeaponExp);
-			foreach (eBuildingKind aKind in new[] { eBuildingKind.Pharmacy, eBuildingKind.Military, eBuildingKind.Wine })
+			Tap(cUpgrade);
+			Assert.Equal(UIText(201057), Message());
+			foreach (eBuildingKind aKind in new[] { eBuildingKind.Pharmacy, eBuildingKind.Military })
 				Upgrade(aKind, 1000);
-			Assert.Equal(1000, GManData.GuildData.Granary);
-			Reopen(eBuildingKind.Weapon);
+			Assert.Equal(0, GManData.GuildData.Granary);
+			Reopen(eBuildingKind.Wine);
 			Tap(cUpgrade);
 			Assert.Equal(UIText(201020), Message());
 
-			// The pharmacy complete with the 9th-16th, the military camp takes the 17th-20th; then no more.
+			// The pharmacy complete with the 9th-16th, the military camp takes the 17th-20th; then no more today.
 			Reopen(eBuildingKind.Pharmacy);
 			for (int i = 9; i <= 16; i++)
 				Contribute(eBuildingKind.Pharmacy, i);
@@ -257,6 +241,20 @@ public class GuildTests
 			Assert.Equal(0u, GManData.mPlayer.KeepData.Diamond);
 			Assert.Equal(0, GManData.GuildData.Member[0].mAllGranary);
 			Assert.Equal(20, ServerPlayer(aServer).OrgBCount);
+
+			// The next day (the last login moved a day back, as the clock would) the contributions start again, with
+			// 1000 more money, but the own granary is spent.
+			Leave();
+			lock (aServer.mPlayers)
+			{
+				TBaseType aPlayer = aServer.mPlayers["1u"];
+				aPlayer.KeepData.LoginTime = System.DateTime.Now.AddDays(-1);
+				aServer.mPlayers["1u"] = aPlayer;
+			}
+			OpenBuilding(aServer, (ref TBaseType p) => p.Money += 1000, eBuildingKind.Military);
+			Assert.Equal(0, GManData.mPlayer.OrgBCount);
+			Tap(cContribute);
+			Assert.Equal(UIText(201016), Message());
 			Leave();
 		}
 	}

@@ -14,16 +14,16 @@ namespace Server
 	/// </summary>
 	public class Guild
 	{
-		// A member's own granary when he joins: 2000, the 100 each of all 20 contributions he may make
-		// (SangoGemGuildBuildTimes), as nothing else of the stand-in fills it.
+		// A member's own granary when he joins: 2000, the 100 each of one day's 20 contributions
+		// (SangoGemGuildBuildTimes); nothing of the stand-in fills it again.
 		public const int cStartGranary = 2000;
-		// The highest building level, and the contributions a player may make.
+		// The highest building level, and the contributions a player may make a day.
 		const int cMaxLv = 10, cMaxBuild = 20;
 
 		public ushort mID = 1;
 		public string mName = "Guild";
-		public byte mLV = 3;
-		public int mGranary = 5000;
+		public byte mLV = 1;
+		public int mGranary = 3000;
 		public int mContribution;
 		public int mChairManID;
 		public readonly List<TMemberType> mMembers = new List<TMemberType>();

@@ -49,15 +49,19 @@ namespace Server
 				lock (iServer.mPlayers)
 					if (!iServer.mPlayers.ContainsKey(aAccount)) return new TReply().Byte(2).ToArray();
 				TBaseType aPlayer = iServer.Player(iSession);
-				// The first login of a day earns the daily award of the day in a row it is (day 1 after a day missed).
+				// The first login of a day earns the daily award of the day in a row it is (day 1 after a day missed),
+				// and gives the day's 20 guild building contributions (OrgBCount) anew.
 				byte aAward = 0;
 				DateTime aLast = aPlayer.KeepData.LoginTime.DotNETDateTime.Date;
 				if (aLast < DateTime.Today)
+				{
+					aPlayer.OrgBCount = 0;
 					lock (aDays)
 					{
 						aDays.TryGetValue(aAccount, out aAward);
 						aDays[aAccount] = aAward = (byte)(aLast == DateTime.Today.AddDays(-1) ? Math.Min(aAward + 1, byte.MaxValue) : 1);
 					}
+				}
 				aPlayer.KeepData.LoginTime = DateTime.Now;
 				iServer.Save(iSession, aPlayer);
 				return new TReply().Byte(1).Json(aPlayer).Json(new TDateTime(DateTime.Now)).Byte(aAward).Json(new[] { cBulletin }).ToArray();
