@@ -264,7 +264,7 @@ public class GuildTests
 	{
 		using (var aServer = new GameServer())
 		{
-			// Another player logs in and asks for the guild first: he leads it.
+			// Another player logs in and asks for the guild first: he leads it, and stays on the guild boss's map.
 			lock (aServer.mPlayers) aServer.mPlayers["2u"] = Messages.NewPlayer(8);
 			using (var aOther = new System.Net.Sockets.TcpClient("127.0.0.1", aServer.mPort))
 			{
@@ -272,11 +272,16 @@ public class GuildTests
 				byte[] aAccount = System.Text.Encoding.UTF8.GetBytes("2u"), aPassword = System.Text.Encoding.UTF8.GetBytes("u2");
 				aStream.Write(GameServer.Frame(GMsgLogin.cMsgNo, GMsgLogin.cLogin, new TReply().Word(2).Bytes(aAccount).Word(2).Bytes(aPassword).ToArray()));
 				aStream.Write(GameServer.Frame(GMsgGuild.cMsgNo, GMsgGuild.cGuildData, new byte[0]));
+				aStream.Write(GameServer.Frame(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, new byte[] { 2 }));
 				var aReader = new System.IO.BinaryReader(aStream);
-				for (int i = 0; i < 2; i++)
+				for (int i = 0; i < 3; i++)
 					aReader.ReadBytes(System.BitConverter.ToUInt16(aReader.ReadBytes(6), 2) - 6);
 			}
-			OpenBuilding(aServer, null, eBuildingKind.Weapon);
+			// He stands on the boss's map beside the player, then the player goes on to the weapon workshop.
+			OpenGuildBoss(aServer, null);
+			Assert.True(GameFixture.RunUntil(() => System.Linq.Enumerable.Any(GameObject.Find("MNpcManager").GetComponentsInChildren<TextMesh>(), x => x.text == "Player8")));
+			ToGuildMap();
+			Reopen(eBuildingKind.Weapon);
 			Assert.Equal(8, GManData.GuildData.ChairManID);
 			Tap(cUpgrade);
 			Assert.Equal(UIText(200817), Message());

@@ -115,7 +115,7 @@ namespace Server
 		/// <summary>
 		/// A player as a helper: his id, name and level, and the leader of his fight team with its equipment.
 		/// </summary>
-		static TFMonsterInfoData Helper(TBaseType iPlayer)
+		public static TFMonsterInfoData Helper(TBaseType iPlayer)
 		{
 			TSaveItem aLeader = Leader(iPlayer).Value;
 			var aMonster = new TFMonsterData(aLeader.ID, aLeader.Lv, aLeader.NSkillLv, aLeader.HPLv, aLeader.RHPLv, aLeader.ATKLv,

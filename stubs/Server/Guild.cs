@@ -117,7 +117,7 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The guild as the client reads it; the members carry their names of now, shown offline.
+		/// The guild as the client reads it; the members carry their names and leaders of now, shown offline.
 		/// </summary>
 		TGangDataType Data(GameServer iServer)
 		{
@@ -125,7 +125,11 @@ namespace Server
 			lock (iServer.mPlayers)
 				foreach (TBaseType aPlayer in iServer.mPlayers.Values)
 					for (int i = 0; i < aMembers.Length; i++)
-						if (aMembers[i].mManID == (int)aPlayer.ManID) aMembers[i].mName = (string)aPlayer.Name;
+						if (aMembers[i].mManID == (int)aPlayer.ManID)
+						{
+							aMembers[i].mName = (string)aPlayer.Name;
+							aMembers[i].mMData = Friends.Helper(aPlayer).FMonster;
+						}
 			return new TGangDataType { ID = mID, LV = mLV, Name = mName, Member = aMembers, Granary = mGranary, Contribution = mContribution, ChairManID = mChairManID };
 		}
 
