@@ -36,7 +36,9 @@ public class GiftTests
 			Assert.Contains(Text(200273), aPage.mTeachText.text);
 			GameFixture.Tap(aPage.gameObject);
 			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.KeepData.LoginGiftMark == 0xFE));
-			Assert.Equal(MNoviceTeachUI.mLoginGift[1].LoginMin * 60, (int)TActivityGiftTime.mSecond);
+			// The count ticks on its own second, which may fall right after the claim.
+			int aWait = MNoviceTeachUI.mLoginGift[1].LoginMin * 60;
+			Assert.InRange(TActivityGiftTime.mSecond, aWait - 1, aWait);
 
 			// A minute later, at the next login, the second has one minute to go.
 			TBaseType aPlayer;
