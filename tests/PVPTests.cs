@@ -337,6 +337,7 @@ public class PVPTests
 			Assert.True(GMsgPVP.mDSPVPIsOpen);
 			Assert.Equal("Rival8", MCrossServerPVPUI.mRivalDataAy[0].Name);
 			Assert.Equal(string.Empty, MCrossServerPVPUI.mRivalDataAy[1].Name);
+			Assert.StartsWith("Challenges left: ", aUI.GetComponent<TextMesh>("Info/ChallengeBtn/Word").text);
 			GameObject aFight = aUI.FindChild("PlayerChoose/Frame/PVPBtn").gameObject;
 			GameObject aLeader = aUI.GetComponentsInChildren<SangoAvatar>(true)[0].gameObject;
 			for (int i = 1; i <= TCrossServerPVPTime.cDayChallengeNum; i++)
