@@ -61,6 +61,13 @@ public static class GMsgCommon
 				for (int i = 0; i < GManData.mLubuFightNumber.Length; i++)
 					GManData.mLubuFightNumber[i] = iMsg.GetMsgToByte();
 				break;
+			// The challenges used today (int) and the cool-down left (DWord seconds); the PVP screen shows them.
+			case ePlayerDataKind.PVPChallenge:
+				GManData.mChallengeNum = iMsg.GetMsgToInt();
+				TPVPTime.StartCD((int)iMsg.GetMsgToDWord());
+				if (TPVPManager.Self != null)
+					TPVPManager.Self.mUI.SetChallengeNum();
+				break;
 			default:
 				Debug.Log("Rec_GetPlayerData_Msg kind " + aKind);
 				break;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// (9,1) cross-server PVP. Request: byte kind, byte rival row (1-based, kind 6), byte 1 when the player
 ///   starts a fight, byte history row (kind 4, 1 = newest). Kinds: 1 enter, 2 leave, 4 replay, 6 fight.
 ///   Reply 1: byte open, byte rule, int winnings, dword cool-down seconds, JSON TDSPVPType, JSON TRivalData[].
-///   Reply 2: nothing more. Reply 4: byte ePVPResult of the fight replayed.
+///   Reply 2: nothing more. Reply 4: byte ePVPResult of the fight replayed, JSON TMissonResultType (its battle).
 ///   Reply 6: byte result (0 lose, 1 win, 2 refused); unless refused: dword rank, JSON ushort[] combos,
 ///   int winnings, dword cool-down seconds, JSON TRivalData[], JSON TMissonResultType (the fight's battle).
 /// (9,2) guild boss. Request: byte kind: 1 attack, 2 enter, 3 leave, 4 replay (members again), 7 start the
@@ -103,9 +103,9 @@ public static class GMsgPVP
 				break;
 			case 4:
 				ePVPResult aResult = (ePVPResult)iMsg.GetMsgToByte();
-				bool aWin = aResult == ePVPResult.IWin || aResult == ePVPResult.RivalFailure;
+				GMsgWar.mData = iMsg.GetMsgToJsonType<TMissonResultType>(true);
 				if (aUI != null)
-					MGameSys.DoStartCoroutine(aUI.SetLeaderAnim(aWin ? eSangoAnim.Cheer : eSangoAnim.Die));
+					MGameSys.DoStartCoroutine(FightBattle(aUI, aResult == ePVPResult.IWin || aResult == ePVPResult.RivalFailure));
 				break;
 			case 6:
 				byte aFight = iMsg.GetMsgToByte();
@@ -150,9 +150,9 @@ public static class GMsgPVP
 	}
 
 	/// <summary>
-	/// The fight's battle (stage 0, the rival's soldiers as waves; GManData.mPVPKind, set by FightToGame, has it
-	/// open with the VS intro), then back on the cross-server screen (ShowUI clears the fight flags) the leader
-	/// cheers or falls as the server decided.
+	/// The fight's battle, or a history row's replayed (stage 0, the rival's soldiers as waves; GManData.mPVPKind, set
+	/// by FightToGame or LookHistoryEvent, has it open with the VS intro), then back on the cross-server screen behind
+	/// the loading overlay (ShowUI clears the fight flags and closes it) the leader cheers or falls as the server decided.
 	/// </summary>
 	private static IEnumerator FightBattle(MCrossServerPVPUI iUI, bool iWin)
 	{
@@ -162,6 +162,7 @@ public static class GMsgPVP
 		yield return MGameSys.DoStartCoroutine(MMapChanSys.Self.ToGame());
 		while (MMapChanSys.Self.mScene != EScene.Lobby)
 			yield return null;
+		MGameSys.Self.LoadingIsOpen();
 		iUI.ToCrossServerPVP();
 		yield return MGameSys.DoStartCoroutine(iUI.SetRivalInfo());
 		yield return MGameSys.DoStartCoroutine(iUI.SetLeaderAnim(iWin ? eSangoAnim.Cheer : eSangoAnim.Die));

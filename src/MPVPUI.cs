@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The PVP screen: the challenges left today (Word_Challenge) and FightBtn, which starts the castle line's next
+/// The PVP screen: the challenges left today (Word_Challenge, with the cool-down as the server tells them each time
+/// the screen is shown) and FightBtn, which starts the castle line's next
 /// fight (NPID, with the PVP team) when a challenge is left and the cool-down is over, and otherwise offers to
 /// buy 5 challenges (store kind 10) or the end of the cool-down (kind 5). ResetBtn buys the castle line's
 /// restart (kind 6). AskConsumptionBtn turns the confirm before a purchase on or off (its Check shows it is on);
@@ -33,7 +34,7 @@ public class MPVPUI : MBaseUI
 	{
 		TMainUIManger.Self.mUI.mNowUI = this;
 		TMainUIManger.Self.BackBtn("PVPToMain", gameObject, TUITextManager.Self.GetUIText(cTitleTextID));
-		SetChallengeNum();
+		GMsgCommon.Send_GetPlayerData_Msg((ushort)ePlayerDataKind.PVPChallenge);
 	}
 
 	public void SetChallengeNum()

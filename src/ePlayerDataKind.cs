@@ -12,4 +12,6 @@ public enum ePlayerDataKind : ushort
 	PassStage = 20,
 	// The boss-war attempts used (GManData.mLubuFightNumber).
 	LubuFightNumber = 40,
+	// The castle line's challenges used today (GManData.mChallengeNum) and its cool-down (TPVPTime).
+	PVPChallenge = 41,
 }

@@ -167,12 +167,23 @@ public class PVPTests
 		}
 	}
 
-	// The PVP screen from the main menu.
+	// The PVP screen from the main menu, once the server told it the day's challenges and the cool-down.
 	static MPVPUI OpenPVP()
 	{
 		Tap(cMenu + "PVPBtn");
-		Assert.True(GameFixture.RunUntil(() => TPVPManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPVPManager.Self.mUI));
+		Assert.True(GameFixture.RunUntil(() => TPVPManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TPVPManager.Self.mUI
+			&& GameObject.Find(cAnchor + "Connecting") == null));
 		return TPVPManager.Self.mUI;
+	}
+
+	// The PVP screen's fight during the cool-down: its end is offered at its price and bought.
+	static void BuyCoolDown(MPVPUI iUI)
+	{
+		int aPrice = GManData.GetPVPCDNeedDiamond();
+		GameFixture.Tap(iUI.FindChild("FightBtn").gameObject);
+		Assert.Equal(aPrice + GameFixture.Text(200208), GameFixture.Message());
+		Assert.Equal(GameFixture.Text(200043), GameFixture.Message());
+		Assert.Equal(0, TPVPTime.mCDSecond);
 	}
 
 	// A new player with the soldiers (and iGive), beside another player of the server, the ally offered.
@@ -182,11 +193,13 @@ public class PVPTests
 		GameFixture.EnterLobby(iServer, iGive ?? Soldiers());
 	}
 
-	// The PVP screen's fight: the ally select, then its row iRow (List/Ally_0 the ally, NoAllyBtn none): the team
-	// screen with the siege's buttons.
-	static MPVPTeamBuild OpenSiege(string iRow)
+	// The PVP screen's fight (after the cool-down of the last fight is bought, iBuyCoolDown): the ally select, then its
+	// row iRow (List/Ally_0 the ally, NoAllyBtn none): the team screen with the siege's buttons.
+	static MPVPTeamBuild OpenSiege(string iRow, bool iBuyCoolDown = false)
 	{
-		GameFixture.Tap(OpenPVP().FindChild("FightBtn").gameObject);
+		MPVPUI aPVP = OpenPVP();
+		if (iBuyCoolDown) BuyCoolDown(aPVP);
+		GameFixture.Tap(aPVP.FindChild("FightBtn").gameObject);
 		Assert.True(GameFixture.RunUntil(() => TFriendSelectManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TFriendSelectManager.Self.mUI));
 		GameFixture.Tap(TFriendSelectManager.Self.mUI.FindChild(iRow).gameObject);
 		MPVPTeamBuild aUI = TPVPTeamBuildManager.Self.mUI;
@@ -280,13 +293,16 @@ public class PVPTests
 			Assert.True(PuzzleConst.SiegePvEAuto);
 			LeaveSiege();
 
-			// The siege won with the ally, then the castle line reset: its first stage is passed. At the next login
-			// 5 diamonds are too few for the auto siege, 6 start it.
-			EnterWithAlly(aServer);
-			GameFixture.Tap(OpenSiege("List/Ally_0").FindChild("OkBtn").gameObject);
+			// The siege won with the ally, the lord's level meeting the stage's power (the auto push's fight ran the
+			// cool-down), then the castle line reset: its first stage is passed. At the next login 5 diamonds are too few
+			// for the auto siege, 6 start it.
+			EnterWithAlly(aServer, (ref TBaseType p) => p.ItemAy[0].Lv = 50);
+			GameFixture.Tap(OpenSiege("List/Ally_0", true).FindChild("OkBtn").gameObject);
 			Walk.BackFromBattle();
 			Assert.Equal((40002, 40002), (Saved(aServer).NPID, Saved(aServer).NPID2));
-			GameFixture.Tap(OpenPVP().FindChild("ResetBtn").gameObject);
+			MPVPUI aPVP = OpenPVP();
+			BuyCoolDown(aPVP);
+			GameFixture.Tap(aPVP.FindChild("ResetBtn").gameObject);
 			Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
 			Tap(cAnchor + "SystemFrame/OkBtn");
 			Assert.True(GameFixture.RunUntil(() => Saved(aServer).NPID == 40001));
@@ -340,6 +356,10 @@ public class PVPTests
 			Assert.StartsWith("Challenges left: ", aUI.GetComponent<TextMesh>("Info/ChallengeBtn/Word").text);
 			GameObject aFight = aUI.FindChild("PlayerChoose/Frame/PVPBtn").gameObject;
 			GameObject aLeader = aUI.GetComponentsInChildren<SangoAvatar>(true)[0].gameObject;
+			// No exception on the way back from the first fight.
+			var aLog = new System.IO.StringWriter();
+			System.IO.TextWriter aError = System.Console.Error;
+			System.Console.SetError(aLog);
 			for (int i = 1; i <= TCrossServerPVPTime.cDayChallengeNum; i++)
 			{
 				if (i > 1)
@@ -354,9 +374,10 @@ public class PVPTests
 					Assert.Equal(0, TCrossServerPVPTime.mCDSecond);
 					Assert.Equal(aDiamond - aPrice, Saved(aServer).KeepData.Diamond);
 				}
-				// From the second fight the rival is above the player's level: the server counts it lost, the team falls.
+				// From the second fight the rival's lord has risen to a level that makes his team the stronger: the server
+				// counts it lost, the team falls.
 				if (i == 2)
-					lock (aServer.mPlayers) { aRival = aServer.mPlayers["2u"]; aRival.LV = 10; aServer.mPlayers["2u"] = aRival; }
+					lock (aServer.mPlayers) aServer.mPlayers["2u"].ItemAy[0].Lv = 50;
 				GameFixture.Tap(aFight);
 				Assert.True(GameFixture.RunUntil(() => MPVPVSAnim.Self != null));
 				Assert.True(GameFixture.RunUntil(() => i == 1 ? MClearMission.Self != null : MGameOverAnim.Self != null, 60000));
@@ -369,6 +390,11 @@ public class PVPTests
 				// The leader cheers or falls, then the model goes.
 				Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
 				Assert.True(GameFixture.RunUntil(() => !aLeader.activeSelf, 20000));
+				if (i == 1)
+				{
+					System.Console.SetError(aError);
+					Assert.DoesNotContain("Exception", aLog.ToString());
+				}
 			}
 			// No challenge left: one is bought.
 			GameFixture.Tap(aUI.FindChild("Info/ChallengeBtn_2").gameObject);
@@ -378,23 +404,72 @@ public class PVPTests
 			Assert.Equal(1, TCrossServerPVPTime.GetChallengeNum());
 			Assert.Equal(1, Saved(aServer).DSPVP.BCHN);
 			Assert.Equal(TCrossServerPVPTime.cDayChallengeNum - 1, Saved(aServer).DSPVP.CHN);
-			// The history row replays the fight: the leader cheers.
+			// The oldest history row replays the first fight, won, as its battle with the VS intro; back on the screen the
+			// leader cheers.
 			GameFixture.Tap(aUI.FindChild("History").gameObject);
 			Assert.Equal(6, GManData.mPVPKind);
+			Assert.True(GameFixture.RunUntil(() => MPVPVSAnim.Self != null));
+			Assert.True(GameFixture.RunUntil(() => MClearMission.Self != null, 60000));
+			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.Self.mUI.mNowUI == aUI, 60000));
 			Assert.True(GameFixture.RunUntil(() => aLeader.activeSelf));
-			// Back: the lobby.
 			Assert.True(GameFixture.RunUntil(() => !aLeader.activeSelf, 20000));
+			Assert.Equal(TCrossServerPVPTime.cDayChallengeNum - 1, Saved(aServer).DSPVP.CHN);
+			// Back: the lobby. The next story battle is no PVP fight: a fall offers the revive.
 			GameFixture.Tap(aUI.FindChild("MainUi_Title/BackBtn").gameObject);
 			Assert.Null(TMainUIManger.Self.mUI.mNowUI);
 			Assert.NotNull(GameObject.Find(cMenu + "PVPBtn"));
-			GManData.mPVPKind = 0;
-			GSocket.Disconnect();
+			Walk.PlayTutorial(aServer);
+			Walk.ToConfirm(10101, 2);
+			Walk.Start();
+			Assert.True(Walk.Until(() => MInfoBox.Self.gameObject.activeSelf));
+			Assert.Equal(GameFixture.Text(200594), GameObject.Find(cAnchor + "SystemFrame/Content").GetComponent<TextMesh>().text);
 			MGameSys.Self.StartCoroutine(TCrossServerPVPManager.Free());
 			MGameSys.Self.StartCoroutine(TPVPManager.Free());
 			GMsgPVP.mDSPVPIsOpen = false;
 			TCrossServerPVPTime.mCDSecond = 0;
 			MCrossServerPVPUI.mHistoryDataList?.Clear();
-			GameFixture.BackToLogin();
+			Walk.Leave();
+		}
+	}
+
+	[Fact]
+	public void TheCastleLinesFightsUseTheDaysChallengesAndStartTheCoolDownWhoseEndAndFiveMoreChallengesAreBought()
+	{
+		using (var aServer = new GameServer())
+		{
+			// The cool-down's ends cost 5, 10, 15 and 20 diamonds, five more challenges 10: 10 more than a new player's.
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.KeepData.Diamond += 10);
+			for (int i = 0; i < TPVPTime.cDayChallengeNum; i++)
+			{
+				MPVPUI aPVP = OpenPVP();
+				Assert.Equal((TPVPTime.cDayChallengeNum - i).ToString(), aPVP.GetComponent<TextMesh>("Word_Challenge").text);
+				Assert.Equal(i > 0, TPVPTime.mCDSecond > 0);
+				if (i > 0) BuyCoolDown(aPVP);
+				GameFixture.Tap(aPVP.FindChild("FightBtn").gameObject);
+				Assert.True(GameFixture.RunUntil(() => TFriendSelectManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TFriendSelectManager.Self.mUI));
+				GameFixture.Tap(TFriendSelectManager.Self.mUI.FindChild("NoAllyBtn").gameObject);
+				MPVPTeamBuild aUI = TPVPTeamBuildManager.Self.mUI;
+				Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == aUI && aUI.gameObject.activeSelf));
+				GameFixture.Tap(aUI.FindChild("OkBtn").gameObject);
+				// The lord alone is weaker than the first siege stage: the team falls, the revive is given up, the siege lost.
+				Assert.True(Walk.Until(() => MInfoBox.Self.gameObject.activeSelf));
+				Tap(cAnchor + "SystemFrame/CancelBtn");
+				Assert.True(Walk.Until(() => MGameOverAnim.Self != null));
+				Walk.BackFromBattle();
+				Assert.Equal(40001, Saved(aServer).NPID);
+			}
+			// None left: the fight offers five more.
+			MPVPUI aLast = OpenPVP();
+			Assert.Equal("0", aLast.GetComponent<TextMesh>("Word_Challenge").text);
+			GameFixture.Tap(aLast.FindChild("FightBtn").gameObject);
+			Assert.Equal(GManData.GetBuyPVPChallengeNumDia() + GameFixture.Text(200208), GameFixture.Message());
+			Assert.Equal(GameFixture.Text(200043), GameFixture.Message());
+			Back();
+			Assert.Equal(TPVPTime.cDayChallengeNum.ToString(), OpenPVP().GetComponent<TextMesh>("Word_Challenge").text);
+			Assert.Equal(0u, Saved(aServer).KeepData.Diamond);
+			MGameSys.Self.StartCoroutine(TFriendSelectManager.Free());
+			MGameSys.Self.StartCoroutine(TPVPManager.Free());
+			Leave();
 		}
 	}
 }

@@ -23,7 +23,8 @@ namespace Server
 			Dictionary<int, TFilePushMapWarC> aPushMaps = War.Table<TFilePushMapWarC>("SangoGemPushMapWarC", x => x.ID);
 
 			// WarFight: int stage, byte wave, int fight power. Reply 1, then 1 won or 2 fallen (a team weaker than
-			// the stage's Power; in a cross-server fight, stage 0, a fight PVP decided lost), then the combos:
+			// the stage's Power, a siege stage's FRM; in a cross-server fight, stage 0, a fight PVP decided lost, fought
+			// or replayed), then the combos:
 			// cEvenCombo per the stage's power in the team's, at most the counter's most.
 			iServer.On(GMsgWar.cMsgNo, GMsgWar.cWarFight, (iSession, iBody) =>
 			{
@@ -32,9 +33,10 @@ namespace Server
 				int aPower = iBody.ReadInt32();
 				int aStage = aWarID >= 30000 && aWarID < 40000 ? (aYYWars.ContainsKey(aWarID) ? aYYWars[aWarID].Power : 0)
 					: (aWars.ContainsKey(aWarID) ? aWars[aWarID].Power : 0);
-				List<ePVPResult> aPVP;
-				if (aWarID == 0 && iServer.mCrossServerFightAy.TryGetValue(iServer.Player(iSession).ManID, out aPVP) && aPVP.Count > 0)
-					lock (aPVP) aPower = aPVP[aPVP.Count - 1] == ePVPResult.IFailure ? -1 : aPower;
+				if (aWarID > 40000 && aPushMaps.ContainsKey(aWarID)) aStage = aPushMaps[aWarID].FRM;
+				PVP.TFight aPVP;
+				if (aWarID == 0 && iServer.mCrossServerBattleAy.TryGetValue(iServer.Player(iSession).ManID, out aPVP))
+					aPower = aPVP.mResult == ePVPResult.IFailure ? -1 : aPower;
 				if (aPower < aStage) return new TReply().Byte(1).Byte(GMsgWar.cWaveLost).Byte(0).ToArray();
 				int aCombo = aStage == 0 ? PuzzleConst.MaxCombo : Math.Min(PuzzleConst.MaxCombo, aPower * cEvenCombo / aStage);
 				return new TReply().Byte(1).Byte(GMsgWar.cWaveWon).Byte((byte)aCombo).ToArray();

@@ -23,8 +23,12 @@ namespace Server
 		// The boss-war attempts used, by account: one count a fight mark (TFileWarDataC.WarFightMark - 1); an account
 		// not here has used none. A boss-war stage entered counts one (War).
 		public readonly Dictionary<string, byte[]> mLubuFightAy = new Dictionary<string, byte[]>();
-		// The cross-server fights' results, by ManID, oldest first (PVP); the last one's battle plays it (Battle).
-		public readonly Dictionary<uint, List<ePVPResult>> mCrossServerFightAy = new Dictionary<uint, List<ePVPResult>>();
+		// The cross-server fights, by ManID, the last five, oldest first (PVP); and the one whose battle plays now, the
+		// last fought or replayed (Battle).
+		public readonly Dictionary<uint, List<PVP.TFight>> mCrossServerFightAy = new Dictionary<uint, List<PVP.TFight>>();
+		public readonly Dictionary<uint, PVP.TFight> mCrossServerBattleAy = new Dictionary<uint, PVP.TFight>();
+		// The castle line's day, by account (PVP): its siege fights less the challenges bought, and its cool-down.
+		public readonly Dictionary<string, PVP.TCastleDay> mCastleDayAy = new Dictionary<string, PVP.TCastleDay>();
 		public readonly Dictionary<int, TOnMessage> mHandlers = new Dictionary<int, TOnMessage>();
 		// Jewel packs that a test's own call has marked paid (once each), through (6,3) or the receipt check; any
 		// other purchase is unpaid.

@@ -101,7 +101,8 @@ namespace Server
 
 			// GMsgCommon.Send_GetPlayerData_Msg: word kind, byte sub kind, byte flag. Reply the kind, then for Player
 			// the player (JSON); for a receipt (the web check has credited it) the diamond total and the diamonds
-			// bought in all (DWords); the helpers of his strangers or friends, the last clears of his next stage (JSON).
+			// bought in all (DWords); the helpers of his strangers or friends, the last clears of his next stage (JSON); the
+			// castle line's challenges used today (int) and its cool-down left (DWord seconds).
 			iServer.On(GMsgCommon.cMsgNo, GMsgCommon.cGetPlayerData, (iSession, iBody) =>
 			{
 				ushort aKind = iBody.ReadUInt16();
@@ -114,6 +115,11 @@ namespace Server
 				{
 					TBaseType aPlayer = iServer.Player(iSession);
 					aReply.DWord(aPlayer.KeepData.Diamond).DWord(aPlayer.KeepData.AddDia);
+				}
+				else if (aKind == (ushort)ePlayerDataKind.PVPChallenge)
+				{
+					PVP.TCastleDay aDay = PVP.Castle(iServer, iSession);
+					aReply.Int(aDay.mUsed).DWord(aDay.CDLeft());
 				}
 				else if (aKind == (ushort)ePlayerDataKind.LubuFightNumber)
 				{
@@ -133,6 +139,9 @@ namespace Server
 				byte aRefuse = StoreBuy(ref aPlayer, aKind);
 				if (aRefuse != 0) return new TReply().Byte(2).Byte(aRefuse).ToArray();
 				iServer.Save(iSession, aPlayer);
+				// The castle line's cool-down ended, or five more challenges today.
+				if (aKind == 5) PVP.Castle(iServer, iSession).mCDEnd = DateTime.Now;
+				else if (aKind == 10) PVP.Castle(iServer, iSession).mUsed -= 5;
 				return new TReply().Byte(1).Byte(aKind).DWord(aPlayer.KeepData.Diamond).ToArray();
 			});
 

@@ -1,8 +1,9 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
 // player's record, the guild boss (GMsgPVP.GuildBoss) and the world boss (GMsgPVP.WorldBoss), each one boss for all
 // players of the server, the siege stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage
-// table (src/Bundles), and the cross-server PVP (GMsgPVP.CrossServerPVP) against the other players of the server,
+// table (src/Bundles), which uses a challenge of the castle line's day and starts its cool-down, and the cross-server PVP (GMsgPVP.CrossServerPVP) against the other players of the server,
 // who are also the siege's allies offered (GMsgPVP.SiegeAlly).
+using System;
 using System.Collections.Generic;
 
 namespace Server
@@ -22,11 +23,49 @@ namespace Server
 		// The cross-server rule of the day (MCrossServerPVPUI.GetRuleContent, 101-109) and the rivals shown.
 		const byte cRule = 101;
 		const int cMaxRivals = 5;
-		// The cool-down (seconds) after a cross-server fight.
-		const uint cFightCD = 300;
+		// The cool-down (seconds) after a cross-server fight and after a siege fight of the castle line, and the
+		// cross-server fights kept for the history.
+		const uint cFightCD = 300, cSiegeCD = 300;
+		const int cMaxHistory = 5;
 		// The siege stage table, and the waves of a battle and monsters of a wave (as War's).
 		const string cSiegeTable = "SangoGemPushMapWarC";
 		const int cMaxWave = 10, cMaxWaveMonster = 5;
+
+		/// <summary>
+		/// A cross-server fight kept: its result and its battle (the rival's waves), which a replay plays again.
+		/// </summary>
+		public class TFight
+		{
+			public ePVPResult mResult;
+			public TMissonResultType mBattle;
+		}
+
+		/// <summary>
+		/// A player's castle line of the day: the siege fights (challenges) used less 5 for each pack bought, as the
+		/// client's GManData.mChallengeNum counts them, and when the cool-down ends.
+		/// </summary>
+		public class TCastleDay
+		{
+			public DateTime mDay = DateTime.Today;
+			public int mUsed;
+			public DateTime mCDEnd;
+
+			public uint CDLeft() { return (uint)Math.Max(0, Math.Ceiling((mCDEnd - DateTime.Now).TotalSeconds)); }
+		}
+
+		/// <summary>
+		/// The session's castle line today (a new day's starts again).
+		/// </summary>
+		public static TCastleDay Castle(GameServer iServer, TSession iSession)
+		{
+			lock (iServer.mCastleDayAy)
+			{
+				TCastleDay aDay;
+				if (!iServer.mCastleDayAy.TryGetValue(iSession.mAccount, out aDay) || aDay.mDay != DateTime.Today)
+					iServer.mCastleDayAy[iSession.mAccount] = aDay = new TCastleDay();
+				return aDay;
+			}
+		}
 
 		/// <summary>
 		/// The guild boss of a server: its state (TGuildBossTime.eBossStatus), HP and each player's damage.
@@ -55,18 +94,41 @@ namespace Server
 			}
 		}
 
+		// The player's attack team (PvPTeamIDX).
+		static ushort[] Team(TBaseType iPlayer)
+		{
+			return (iPlayer.PvPTeamIDX == 1 ? iPlayer.PvPTeam2 : iPlayer.PvPTeamIDX == 2 ? iPlayer.PvPTeam3 : iPlayer.PvPTeam) ?? new ushort[0];
+		}
+
 		// A boss attack's damage: cSoldierDamage for each soldier of the player's attack team.
 		static uint Damage(TBaseType iPlayer)
 		{
-			ushort[] aTeam = iPlayer.PvPTeamIDX == 1 ? iPlayer.PvPTeam2 : iPlayer.PvPTeamIDX == 2 ? iPlayer.PvPTeam3 : iPlayer.PvPTeam;
 			uint aHit = 0;
-			foreach (ushort aSlot in aTeam ?? new ushort[0])
+			foreach (ushort aSlot in Team(iPlayer))
 				if (aSlot != 0) aHit += cSoldierDamage;
 			return aHit;
 		}
 
+		// The fight power of the player's attack team, as the client counts a soldier's (GManData.GetPVPFightPower).
+		static int Power(TBaseType iPlayer)
+		{
+			int aPower = 0;
+			foreach (ushort aSlot in Team(iPlayer))
+				if (aSlot != 0) aPower += GManData.GetPVPFightPower((TFMonsterData)iPlayer.ItemAy[aSlot - 1]);
+			return aPower;
+		}
+
 		public static void Add(GameServer iServer)
 		{
+			// The soldiers' stats that the fight power counts: the client's monster table (a player started in this
+			// process already has it).
+			if (TFileMonster.Self == null)
+			{
+				new TFileMonster().mMonster = new TSortMgr<TFileMonsterDataC>();
+				foreach (TFileMonsterDataC aRow in War.Table<TFileMonsterDataC>("SangoGemMonsterC", x => x.ID).Values)
+					TFileMonster.Self.mMonster.Add(aRow.ID, aRow);
+			}
+
 			// GMsgSoliderItem.Send_PVPTeamBuild_Msg: byte kind (5, 7, 8 = attack team 1, 2, 3; 6 = defence team),
 			// byte slot count, word each slot (ItemAy index plus one, 0 = empty). The team is saved when its slots
 			// are as many as the team's and name his soldiers, each once (an attack team with its leader slot
@@ -169,7 +231,7 @@ namespace Server
 			});
 
 			// GMsgWar.Send_IntoSiegeWar_Msg: word stage (NPID, a row of SangoGemPushMapWarC), byte automatic siege
-			// with the ally. Reply (Rec_IntoSiegeWar_Msg, the layout of Rec_IntoWar_Msg's battle): 1, 0 rounds,
+			// with the ally. The fight uses a challenge of the castle line's day and starts its cool-down. Reply (Rec_IntoSiegeWar_Msg, the layout of Rec_IntoWar_Msg's battle): 1, 0 rounds,
 			// the energy (word), the stage's waves (JSON TMissonResultType: one wave a foot-soldier group of WAAy
 			// up to its first 0, then the boss); 2, GMsgWar.cNoPlay for a stage not in the table.
 			Dictionary<int, TFilePushMapWarC> aSieges = War.Table<TFilePushMapWarC>(cSiegeTable, x => x.ID);
@@ -192,6 +254,9 @@ namespace Server
 				}
 				aData.DataAy[aWave].MK = 1;
 				aData.DataAy[aWave].DataAy[0].ID = aStage.Boss;
+				TCastleDay aDay = Castle(iServer, iSession);
+				aDay.mUsed++;
+				aDay.mCDEnd = DateTime.Now.AddSeconds(cSiegeCD);
 				return new TReply().Byte(1).Byte(0).Word(aPlayer.Energy).Json(aData).ToArray();
 			});
 
@@ -222,12 +287,12 @@ namespace Server
 			// (enter): open 1, rule cRule, winnings 0, cool-down 0, the player's DSPVP (JSON), the rivals; kind 2
 			// (leave): the kind alone. Kind 6 (fight rival row n, 1-based): refused (2) with no such rival or no
 			// challenge left today (DSPVP.CHN against TCrossServerPVPTime.cDayChallengeNum); else the player wins
-			// when his level is at least the rival's and then takes the rival's better rank (0 = unranked); the
-			// challenge is used, the fight kept for the history, the cool-down cFightCD starts; reply the result, the
-			// rank, the combos, winnings 0, the cool-down, the rivals, then the battle (JSON TMissonResultType, stage
-			// 0: a wave for each soldier of the rival's attack team). Kind 4 (replay history row n, 1 = newest): the
-			// fight's ePVPResult (byte).
-			Dictionary<uint, List<ePVPResult>> aHistory = iServer.mCrossServerFightAy;
+			// when his attack team's fight power is at least the rival's and then takes the rival's better rank (0 =
+			// unranked); the challenge is used, the fight kept for the history (its last cMaxHistory), the cool-down
+			// cFightCD starts; reply the result, the rank, the combos, winnings 0, the cool-down, the rivals, then the
+			// battle (JSON TMissonResultType, stage 0: a wave for each soldier of the rival's attack team). Kind 4
+			// (replay history row n, 1 = newest): the fight's ePVPResult (byte) and its battle, which plays again.
+			Dictionary<uint, List<TFight>> aHistory = iServer.mCrossServerFightAy;
 			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cCrossServerPVP, (iSession, iBody) =>
 			{
 				byte aKind = iBody.ReadByte();
@@ -249,26 +314,26 @@ namespace Server
 					}
 				// A player who never fought has no combos yet: small, middle and big are 0.
 				if (aPlayer.DSPVP.Combo == null) aPlayer.DSPVP.Combo = new ushort[3];
-				List<ePVPResult> aPast;
+				List<TFight> aPast;
 				lock (aHistory)
-					if (!aHistory.TryGetValue(aPlayer.ManID, out aPast)) aHistory[aPlayer.ManID] = aPast = new List<ePVPResult>();
+					if (!aHistory.TryGetValue(aPlayer.ManID, out aPast)) aHistory[aPlayer.ManID] = aPast = new List<TFight>();
+				TFight aFight;
 				switch (aKind)
 				{
 					case 1:
 						return aReply.Byte(1).Byte(cRule).Int(0).DWord(0).Json(aPlayer.DSPVP).Json(aRivals.ToArray()).ToArray();
 					case 4:
-						lock (aPast)
-							return aHisRow < 1 || aHisRow > aPast.Count ? aReply.Byte((byte)ePVPResult.IFailure).ToArray()
-								: aReply.Byte((byte)aPast[aPast.Count - aHisRow]).ToArray();
+						lock (aPast) aFight = aPast[aPast.Count - aHisRow];
+						lock (iServer.mCrossServerBattleAy) iServer.mCrossServerBattleAy[aPlayer.ManID] = aFight;
+						return aReply.Byte((byte)aFight.mResult).Json(aFight.mBattle).ToArray();
 					case 6:
 						if (aRow < 1 || aRow > aRivals.Count || aPlayer.DSPVP.CHN >= TCrossServerPVPTime.cDayChallengeNum)
 							return aReply.Byte(2).ToArray();
 						TBaseType aFoe = aRivalPlayers[aRow - 1];
-						bool aWin = aPlayer.LV >= aFoe.LV;
+						bool aWin = Power(aPlayer) >= Power(aFoe);
 						if (aWin && aFoe.DSPVP.PVPOrder != 0 && (aPlayer.DSPVP.PVPOrder == 0 || aFoe.DSPVP.PVPOrder < aPlayer.DSPVP.PVPOrder))
 							aPlayer.DSPVP.PVPOrder = aFoe.DSPVP.PVPOrder;
 						aPlayer.DSPVP.CHN++;
-						lock (aPast) aPast.Add(aWin ? ePVPResult.IWin : ePVPResult.IFailure);
 						iServer.Save(iSession, aPlayer);
 						var aBattle = new TMissonResultType { DataAy = new TMRMonsterType2[cMaxWave] };
 						for (int i = 0; i < cMaxWave; i++)
@@ -280,6 +345,13 @@ namespace Server
 								aBattle.DataAy[aWave].MK = 1;
 								aBattle.DataAy[aWave++].DataAy[0].ID = aFoe.ItemAy[aSlot - 1].ID;
 							}
+						aFight = new TFight { mResult = aWin ? ePVPResult.IWin : ePVPResult.IFailure, mBattle = aBattle };
+						lock (aPast)
+						{
+							aPast.Add(aFight);
+							if (aPast.Count > cMaxHistory) aPast.RemoveAt(0);
+						}
+						lock (iServer.mCrossServerBattleAy) iServer.mCrossServerBattleAy[aPlayer.ManID] = aFight;
 						return aReply.Byte((byte)(aWin ? 1 : 0)).DWord(aPlayer.DSPVP.PVPOrder).Json(aPlayer.DSPVP.Combo).Int(0)
 							.DWord(cFightCD).Json(aRivals.ToArray()).Json(aBattle).ToArray();
 				}
