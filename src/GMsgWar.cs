@@ -99,7 +99,8 @@ public static class GMsgWar
 
 	/// <summary>
 	/// The quick raid's result: the money, experience and soldiers won are the player's, and a notice tells them
-	/// (the sweep's text, one round); a refusal is told.
+	/// (the sweep's text, one round); the player record is asked anew for the level the experience raised. A
+	/// refusal is told.
 	/// </summary>
 	public static void Rec_QuickRaid_Msg(ref TNetMsg iMsg)
 	{
@@ -120,6 +121,7 @@ public static class GMsgWar
 			GManData.mNowItemNum++;
 		}
 		MInfoBox.Self.ShowMessage(string.Format(TUITextManager.Self.GetUIText(cSweepTextID), 1, aResult.MN, aResult.EXP, aResult.ITAy.Length), TUITextManager.Self.GetUIText(cNoticeTextID));
+		GMsgCommon.Send_GetPlayerData_Msg((ushort)ePlayerDataKind.Player);
 	}
 
 	public static void Send_IntoNormalWar_Msg(int iWarID, bool iAuto) { SendInto(cIntoNormalWar, iWarID, (byte)(iAuto ? 1 : 0)); }
@@ -141,7 +143,8 @@ public static class GMsgWar
 
 	/// <summary>
 	/// The reply to the four stage entries: a battle goes to the battle scene with its waves; a sweep is paid
-	/// at once (TFileWar.Clearance counts each round), starts the cooldown and closes the war confirm.
+	/// at once (TFileWar.Clearance counts each round), starts the cooldown, closes the war confirm and asks the
+	/// player record anew for the level the experience raised.
 	/// </summary>
 	public static void Rec_IntoWar_Msg(ref TNetMsg iMsg)
 	{
@@ -182,6 +185,7 @@ public static class GMsgWar
 		PuzzleConst.BuyNormalWarClear = false;
 		TWarConfirmManager.Self.mUI.ToGameProcess();
 		MInfoBox.Self.ShowMessage(string.Format(TUITextManager.Self.GetUIText(cSweepTextID), aRounds, aMoney, aExp, aSoldiers), TUITextManager.Self.GetUIText(cNoticeTextID));
+		GMsgCommon.Send_GetPlayerData_Msg((ushort)ePlayerDataKind.Player);
 	}
 
 	/// <summary>

@@ -75,17 +75,13 @@ public class WarConfirmTests
 	}
 
 	[Fact]
-	public void AutoClearWantsLevel40AndAPassedStageAndRoundSweepsCheckPlaysBagAndPowerInTurn()
+	public void AutoClearWantsLevel40AndAPassedStageAndRoundSweepsCheckPlaysBagAndPowerInTurnAndRaiseTheLevel()
 	{
 		using (var aServer = new GameServer())
 		{
-			// A new player at level 39, his store of 50 holding 45 soldiers, plays the tutorial, then taps through the
+			// A new player at level 1, his store of 50 holding 45 soldiers, plays the tutorial, then taps through the
 			// first stage's story and wins it.
-			GameFixture.EnterLobby(aServer, (ref TBaseType p) =>
-			{
-				p.LV = 39;
-				p.ItemAy = p.ItemAy.Concat(Enumerable.Repeat(new TSaveItem(true) { ID = 1001 }, 44)).ToArray();
-			});
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.ItemAy = p.ItemAy.Concat(Enumerable.Repeat(new TSaveItem(true) { ID = 1001 }, 44)).ToArray());
 			Walk.PlayTutorial(aServer);
 			Walk.ToConfirm(10001);
 			Walk.Start();
@@ -97,11 +93,6 @@ public class WarConfirmTests
 			Assert.Contains(Text(200479), Label("mClearStageBtn/Word"));
 			Tap("mClearStageBtn");
 			Assert.Equal(string.Format(Text(200480), 40), Message());
-			BackToLobby();
-			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.LV = 40);
-			Walk.ToConfirm(10002);
-			Tap("mClearStageBtn");
-			Assert.Equal(Text(200481), Message());
 			BackToLobby();
 
 			// Stage 20001 sweeps in rounds: 11 go past its 10 plays a day, 2 bring 6 soldiers into a store with room
@@ -134,6 +125,10 @@ public class WarConfirmTests
 			Assert.Equal(1, GManData.mPlayer.ClearStageAy[1]);
 			Assert.InRange(PuzzleConst.ClearStageTime - Time.time, 599f, 600f);
 			Assert.False(aUI.gameObject.activeSelf);
+			// Its 140 experience pass level 1's 100: the player record brings level 2, one more lead power and two
+			// more rooms in each store, as the level table gives.
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.LV == 2));
+			Assert.Equal((140u, 16, 52, 52), (GManData.mPlayer.EXP, (int)GManData.mPlayer.LeadPower, GManData.mMaxItemNum, GManData.mMaxEItemNum));
 			BackToLobby();
 
 			// The sweep cools down: 10 minutes, bought off for 10 diamonds.
@@ -145,6 +140,11 @@ public class WarConfirmTests
 			Assert.Equal(Text(200043), Message());
 			Assert.Equal(0f, PuzzleConst.ClearStageTime);
 			Assert.Equal(40u, GManData.mPlayer.KeepData.Diamond);
+			BackToLobby();
+			GameFixture.EnterLobby(aServer, (ref TBaseType p) => p.LV = 40);
+			Walk.ToConfirm(10002);
+			Tap("mClearStageBtn");
+			Assert.Equal(Text(200481), Message());
 			BackToLobby();
 
 			// A passed main-story stage: its auto-clear is a battle that plays itself.

@@ -31,6 +31,8 @@ namespace Server
 		// The first stage of the main story (NFID) and of the siege push maps (NPID).
 		const ushort cFirstStage = 10001, cFirstSiege = 40001;
 		static readonly Dictionary<int, TFileMissonBonusTimeC> sMissions = War.Table<TFileMissonBonusTimeC>("SangoGemMBonusTimeC", x => x.MID);
+		// The level table: by level, the experience (a total, as the client adds it up) that passes it, and what it gives.
+		static readonly Dictionary<int, TFilePlayerStatusAddC> sLevels = War.Table<TFilePlayerStatusAddC>("SangoGemPStatusAddC", x => x.LV);
 		const string cBulletin = "Welcome to the game server stand-in.", cNews = "News of the game server stand-in.";
 		public static void Add(GameServer iServer)
 		{
@@ -281,6 +283,22 @@ namespace Server
 				case 13: ioPlayer.DSPVP.CHN--; ioPlayer.DSPVP.BCHN++; break;
 			}
 			return 0;
+		}
+
+		/// <summary>
+		/// The player earns iExp: each level whose experience he passes raises him one level, up to the table's last;
+		/// his lead power and his soldier and equipment rooms grow by what the new level's row gives more than the old's.
+		/// </summary>
+		internal static void AddExp(ref TBaseType ioPlayer, int iExp)
+		{
+			ioPlayer.EXP += (uint)iExp;
+			while (sLevels.ContainsKey(ioPlayer.LV + 1) && ioPlayer.EXP >= sLevels[ioPlayer.LV].EXP)
+			{
+				TFilePlayerStatusAddC aOld = sLevels[ioPlayer.LV], aNew = sLevels[++ioPlayer.LV];
+				ioPlayer.LeadPower += (ushort)(aNew.LPG - aOld.LPG);
+				ioPlayer.MaxBoxNum += (ushort)(aNew.SLG - aOld.SLG);
+				ioPlayer.MaxEBoxNum += (ushort)(aNew.EQG - aOld.EQG);
+			}
 		}
 
 		/// <summary>

@@ -207,7 +207,7 @@ namespace Server
 				int aWaveNum = System.Array.IndexOf(aStage.WAAy, (ushort)0);
 				TMissonResultSave aResult = War.Reward(aStage.ID, aWaveNum < 0 ? aStage.WAAy.Length : aWaveNum, aStage.WAAy, aGroups);
 				aPlayer.Money += aResult.MN;
-				aPlayer.EXP += (uint)aResult.EXP;
+				Messages.AddExp(ref aPlayer, aResult.EXP);
 				foreach (TMissonResultItem aItem in aResult.ITAy)
 				{
 					System.Array.Resize(ref aPlayer.ItemAy, aPlayer.ItemAy.Length + 1);

@@ -85,7 +85,7 @@ namespace Server
 				{
 					aResultAy[i] = Reward(aWarID, aWaveNum, aWaveAy, aGroups);
 					aPlayer.Money += aResultAy[i].MN;
-					aPlayer.EXP += (uint)aResultAy[i].EXP;
+					Messages.AddExp(ref aPlayer, aResultAy[i].EXP);
 					foreach (TMissonResultItem aItem in aResultAy[i].ITAy)
 					{
 						Array.Resize(ref aPlayer.ItemAy, aPlayer.ItemAy.Length + 1);
