@@ -46,6 +46,8 @@ public class MLoginUI : MBaseUI
 
 	private void SwitchBtnEvent()
 	{
+		if (mNowUI != null)
+			mNowUI.UnShow();
 		mNowUI = TIDSelectManager.Self.mUI;
 		mNowUI.Show();
 		ShowTitle(TUITextManager.Self.GetUIText(cIDSelectTitleTextID));

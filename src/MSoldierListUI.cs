@@ -35,6 +35,14 @@ public class MSoldierListUI : MBaseUI
 		mCosNum = GetComponent<TextMesh>("CosNum");
 		SetBtn("FilterBtn", "FilterBtnEvent");
 		SetBtn("TeamOkBtn", "TeamOkBtnEvent").gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Shows the list with the soldiers held now and their count.
+	/// </summary>
+	public override void Show()
+	{
+		base.Show();
 		UpdateBoxNum();
 		MGameSys.DoStartCoroutine(ReSetContent());
 	}

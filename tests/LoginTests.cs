@@ -132,6 +132,10 @@ public class LoginTests
 			TServerManager.Self.mUI.UnShow();
 			Tap("LoginMenu/StartBtn");
 			Assert.True(Shown("ServerSelect/Sever0"));
+			// Switch leaves the server list for the saved accounts.
+			Tap("LoginMenu/SwitchBtn");
+			Assert.True(Shown("IDSelect/NewBtn"));
+			Assert.False(Shown("ServerSelect"));
 		}
 	}
 

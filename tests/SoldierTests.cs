@@ -28,6 +28,11 @@ public class SoldierTests
 			ioPlayer.ItemAy = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(ioPlayer.ItemAy, iItemAy));
 			ioPlayer.EItemAy = iEItemAy;
 		});
+		ShowSoldierList();
+	}
+
+	static void ShowSoldierList()
+	{
 		Tap(cMenu + "SoldierBtn");
 		Tap(cMenu + "SoldierMenu/SoldierListBtn");
 		Assert.True(GameFixture.RunUntil(() => TSoldierListManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TSoldierListManager.Self.mUI));
@@ -70,7 +75,18 @@ public class SoldierTests
 			Assert.Equal("[FFFF99]400[-]", Text(aUI, "Frame/Word_TotalHp_Num"));
 			Assert.Equal("50", Text(aUI, "Frame/Word_Heart_Num"));
 			Assert.Equal("120", Text(aUI, "Frame/Word_Green_Num"));
-			Leave();
+
+			// Back to the lobby, a soldier drawn with the new player's diamonds: the list opened again holds him.
+			for (int i = 0; i < 3; i++) Tap(cMenu + "BackBtn");
+			Tap(cMenu + "KachaBtn");
+			Assert.True(GameFixture.RunUntil(() => TKachaLobbyManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TKachaLobbyManager.Self.mUI));
+			Tap("UIRoot/Camera/Anchor/KachaLobby/KachaBtn_4");
+			Assert.True(GameFixture.RunUntil(() => GManData.mPlayer.ItemAy.Length == 2));
+			Tap(cMenu + "BackBtn");
+			ShowSoldierList();
+			Assert.Equal("2/50", Text(TSoldierListManager.Self.mUI, "BoxNum"));
+			Assert.Equal(1, TSoldierListManager.Self.mUI.FindChild("Content/Soldier1").GetComponent<MItem>().mIdx);
+			Leave(TKachaLobbyManager.Free());
 		}
 	}
 
