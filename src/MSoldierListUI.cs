@@ -99,8 +99,11 @@ public class MSoldierListUI : MBaseUI
 				mCellBtnNum = i + 1;
 			}
 			if (i < mShowAy.Count)
-				yield return MGameSys.DoStartCoroutine(DrawCell(aCell, mShowAy[i]));
+				aCell.GetComponent<MItem>().mIdx = mShowAy[i];
 		}
+		// The cards are drawn once each cell holds its soldier, so a cell tapped meanwhile is already its own.
+		for (int i = 0; i < mShowAy.Count; i++)
+			yield return MGameSys.DoStartCoroutine(DrawCell(FindChild("Content/Soldier" + i).gameObject, mShowAy[i]));
 	}
 
 	/// <summary>
