@@ -13,12 +13,14 @@ using System.Collections.Generic;
 /// (9,2) guild boss. Request: byte kind: 1 attack, 2 enter, 3 leave, 4 replay (members again), 7 start the
 ///   boss (post 1), 8 screen shown. Reply 1: byte 0 refused, 1 the player's hit, 2 another member's hit;
 ///   unless refused: dword damage, then the state. Replies 2, 4, 7, 8: the state. Reply 3: nothing more.
-///   Reply 5 (sent by the server alone): byte 1 the boss's big attack, 0 its small one.
-///   State: byte TGuildBossTime.eBossStatus, dword seconds left in it, word boss ID, dword HP, dword max HP,
-///   byte LV, word weapon ID, byte own rank (0 unranked), dword own damage, JSON TInjureRankData[] (top 5),
-///   JSON uint[] ManIDs of the members on the map.
+///   Reply 1 with 2 is sent by the server alone, to the others on the boss's map, as is reply 5: byte 1 the boss's big
+///   attack, 0 its small one, while it fights.
+///   State: byte TGuildBossTime.eBossStatus, dword seconds left in it (of the fight, from its start), word boss ID,
+///   dword HP, dword max HP, byte LV, word weapon ID, byte own rank (0 unranked), dword own damage,
+///   JSON TInjureRankData[] (top 5), JSON uint[] ManIDs of the members on the map.
 /// (9,3) world boss, one for the server's players. Request: byte kind: 1 attack, 2 enter. Reply 1: byte 0 refused
-///   (the boss has fallen), 1 the player's hit; unless refused: dword damage, then the boss. Reply 2: the boss.
+///   (the boss has fallen), 1 the player's hit, 2 another player's hit (sent by the server alone to the others on the
+///   boss's map); unless refused: dword damage, then the boss. Reply 2: the boss.
 ///   Boss: word boss ID, dword HP, word weapon ID.
 /// (9,4) siege allies. Request: nothing. Reply: JSON TFriendPVPTeamInfoData[], the allies offered for the siege.
 /// </summary>
@@ -209,6 +211,7 @@ public static class GMsgPVP
 				if (aUI == null)
 					break;
 				aUI.SetRankData();
+				aUI.SetBossBloodBar();
 				aUI.ShowRankData(TGuildBossTime.BossStatus != TGuildBossTime.eBossStatus.Wait);
 				if (MNpcManager.Self != null)
 					MGameSys.DoStartCoroutine(MNpcManager.Self.BuildGuildBossPlayer());
@@ -229,7 +232,8 @@ public static class GMsgPVP
 	{
 		TConnectManager.Self.Open(false);
 		byte aKind = iMsg.GetMsgToByte();
-		if (aKind == 1 && iMsg.GetMsgToByte() == 0)
+		byte aWho = aKind == 1 ? iMsg.GetMsgToByte() : (byte)0;
+		if (aKind == 1 && aWho == 0)
 		{
 			MBossUI.mSelfAttack = false;
 			return;
@@ -241,7 +245,7 @@ public static class GMsgPVP
 		if (aKind == 2)
 			MGameSys.DoStartCoroutine(MLobbyMap.Self.ChangeMap(eMap.Boss));
 		else if (TBossManager.Self != null)
-			TBossManager.Self.mUI.Hit(aInjure);
+			TBossManager.Self.mUI.Hit(aInjure, aWho == 1);
 	}
 
 	private static void SetGuildBossState(ref TNetMsg iMsg)

@@ -39,13 +39,15 @@ public class MBossUI : MBaseUI
 	}
 
 	/// <summary>
-	/// The player's attack hit the boss for iInjure: its HP shown, the cool-down started.
+	/// The player's attack (iOwn) or another player's hit the boss for iInjure: its HP shown; the player's starts the
+	/// cool-down.
 	/// </summary>
-	public void Hit(uint iInjure)
+	public void Hit(uint iInjure, bool iOwn)
 	{
 		Debug.Log("MBossUI.Hit " + iInjure + ", HP " + mBossHp);
 		mHpText.text = mBossHp.ToString();
-		sCDEnd = Time.realtimeSinceStartup + cCDTime;
+		if (iOwn)
+			sCDEnd = Time.realtimeSinceStartup + cCDTime;
 	}
 
 	/// <summary>

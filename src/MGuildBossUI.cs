@@ -502,8 +502,12 @@ public class MGuildBossUI : MBaseUI
 	{
 		if (!mIsTeamSelect)
 		{
-			// mGBossPlayerList is cleared here without a null check, unlike in BackToGuildLobby.
-			MNpcManager.mGBossPlayerList.Clear();
+			// The members built leave the map (the player stays) and the reply builds those the server lists, from the
+			// guild asked anew (members who joined since included).
+			foreach (uint aManID in MNpcManager.mGBossPlayerList.FindAll(x => x != GManData.mPlayer.ManID))
+				MNpcManager.Self.RemovePlayer(aManID);
+			MNpcManager.mGBossPlayerList.RemoveAll(x => x != GManData.mPlayer.ManID);
+			GMsgGuild.Send_GuildData_Msg();
 			GMsgPVP.Send_GuildBoss_Msg(4);
 		}
 	}
@@ -677,7 +681,7 @@ public class MGuildBossUI : MBaseUI
 		mBossName.text = (TUITextManager.Self.GetUIText(nameID) + " LV" + mBossData.LV).ToHtmlColor("#000000");
 	}
 
-	private void SetBossBloodBar()
+	public void SetBossBloodBar()
 	{
 		if (!(mBossBloodBar == null) && !(mBossBloodText == null))
 		{

@@ -153,9 +153,12 @@ public class GuildTests
 			Assert.True(GameFixture.RunUntil(() => TGuildBossTime.BossStatus == TGuildBossTime.eBossStatus.End));
 			Assert.True(GameFixture.RunUntil(() => TGuildBossManager.Self.mFireWork.activeSelf, 30000));
 			Assert.Equal(10f, TGuildBossManager.Self.mFireWork.FindChild("FireWork").particleEmitter.maxEmission);
-			// A boss that fell takes no more attacks.
+			// A boss that fell takes no more attacks; started again, its bar is full at once.
 			GameFixture.Tap(aAttack);
 			Assert.False(MInfoBox.Self.gameObject.activeSelf);
+			GameFixture.Tap(MGuildBossUI.Self.FindChild("StartBth").gameObject);
+			Assert.True(GameFixture.RunUntil(() => MGuildBossUI.mBossData.HP == 100000));
+			Assert.Equal("100.00%", MGuildBossUI.Self.GetComponent<TextMesh>("Blood/Word_Num").text);
 			QualitySettings.SetQualityLevel(2);
 			ToGuildMap();
 			Leave();
@@ -276,16 +279,33 @@ public class GuildTests
 				var aReader = new System.IO.BinaryReader(aStream);
 				for (int i = 0; i < 3; i++)
 					aReader.ReadBytes(System.BitConverter.ToUInt16(aReader.ReadBytes(6), 2) - 6);
+				// He stands on the boss's map beside the player, each of them once after a replay.
+				OpenGuildBoss(aServer, null);
+				Assert.True(GameFixture.RunUntil(() => System.Array.IndexOf(Names(), "Player8") >= 0));
+				GameFixture.Tap(MGuildBossUI.Self.FindChild("BtnReplay").gameObject);
+				Assert.True(GameFixture.RunUntil(() => MNpcManager.mGBossPlayerList.Count == 2 && string.Join(",", Names()) == "Hero,Player8"));
+				PlayerLoop.Run(1f);
+				Assert.Equal("Hero,Player8", string.Join(",", Names()));
+				// He starts the boss and hits it: the player's screen shows his hit.
+				aStream.Write(GameServer.Frame(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, new byte[] { 7 }));
+				aStream.Write(GameServer.Frame(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, new byte[] { 1 }));
+				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self.GetComponent<TextMesh>("Blood/Word_Num").text == "99.00%"));
+				Assert.Equal("Player8", MGuildBossUI.mInjureRankData[0].Name);
+				// Logged in, he is shown on the guild map too; the player goes on to the weapon workshop.
+				ToGuildMap();
+				Assert.True(GameFixture.RunUntil(() => string.Join(",", Names()) == "Hero,Player8"));
+				Reopen(eBuildingKind.Weapon);
+				Assert.Equal(8, GManData.GuildData.ChairManID);
+				Tap(cUpgrade);
+				Assert.Equal(UIText(200817), Message());
+				Leave();
 			}
-			// He stands on the boss's map beside the player, then the player goes on to the weapon workshop.
-			OpenGuildBoss(aServer, null);
-			Assert.True(GameFixture.RunUntil(() => System.Linq.Enumerable.Any(GameObject.Find("MNpcManager").GetComponentsInChildren<TextMesh>(), x => x.text == "Player8")));
-			ToGuildMap();
-			Reopen(eBuildingKind.Weapon);
-			Assert.Equal(8, GManData.GuildData.ChairManID);
-			Tap(cUpgrade);
-			Assert.Equal(UIText(200817), Message());
-			Leave();
 		}
+	}
+
+	// The names over the people on the map, in the order they were built.
+	static string[] Names()
+	{
+		return System.Array.ConvertAll(GameObject.Find("MNpcManager").GetComponentsInChildren<TextMesh>(), x => x.text);
 	}
 }

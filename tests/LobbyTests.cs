@@ -150,6 +150,13 @@ public class LobbyTests
 			Tap("UIRoot/Camera/Anchor/SystemFrame/OkBtn");
 			Assert.True(GameFixture.RunUntil(() => HP() == "98000" && GameObject.Find("UIRoot/Camera/Anchor/Connecting") == null));
 			Assert.Equal(5u, GManData.mPlayer.KeepData.Diamond);
+			// Another player's hit shows on the screen.
+			lock (aServer.mPlayers) aServer.mPlayers["2u"] = Messages.NewPlayer(8);
+			using (TcpClient aVisitor = Visitor(aServer, "2u"))
+			{
+				aVisitor.GetStream().Write(GameServer.Frame(GMsgPVP.cMsgNo, GMsgPVP.cWorldBoss, new byte[] { 1 }));
+				Assert.True(GameFixture.RunUntil(() => HP() == "97000"));
+			}
 			// Back: the normal map with the leader, the menu again.
 			Tap(cMenu + "BackBtn");
 			Assert.True(GameFixture.RunUntil(() => MLobbyMap.sNowMapState == eMap.Normal && Npc(9)?.transform.Find("Name") != null && MNpcManager.Self.mBossAvatar == null));

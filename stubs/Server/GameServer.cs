@@ -44,6 +44,9 @@ namespace Server
 		public readonly Dictionary<string, Func<HttpListenerRequest, byte[]>> mFiles = new Dictionary<string, Func<HttpListenerRequest, byte[]>>();
 		// Told when a session's connection closes (Lobby: its player leaves his map).
 		public event Action<TSession> Closed;
+		// The connections open (a logged-in one has its account), and the lobby map (eMap) each session shows (Lobby).
+		public readonly List<TSession> mSessions = new List<TSession>();
+		public readonly Dictionary<TSession, byte> mMaps = new Dictionary<TSession, byte>();
 		readonly TcpListener mListener;
 		readonly HttpListener mWeb = new HttpListener();
 
@@ -112,6 +115,9 @@ namespace Server
 
 		public void Save(TSession iSession, TBaseType iPlayer) { lock (mPlayers) mPlayers[iSession.mAccount] = iPlayer; }
 
+		// The account is logged in on an open connection.
+		public bool Online(string iAccount) { lock (mSessions) return mSessions.Exists(x => x.mAccount == iAccount); }
+
 		void Accept()
 		{
 			try
@@ -128,6 +134,7 @@ namespace Server
 		void Talk(TcpClient iClient)
 		{
 			var aSession = new TSession();
+			lock (mSessions) mSessions.Add(aSession);
 			try
 			{
 				using (iClient)
@@ -152,7 +159,11 @@ namespace Server
 				}
 			}
 			catch (IOException) { }
-			finally { Closed?.Invoke(aSession); }
+			finally
+			{
+				lock (mSessions) mSessions.Remove(aSession);
+				Closed?.Invoke(aSession);
+			}
 		}
 
 		/// <summary>

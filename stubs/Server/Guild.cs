@@ -117,18 +117,19 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The guild as the client reads it; the members carry their names and leaders of now, shown offline.
+		/// The guild as the client reads it; the members carry their names and leaders of now, online while logged in.
 		/// </summary>
 		TGangDataType Data(GameServer iServer)
 		{
 			TMemberType[] aMembers = mMembers.ToArray();
 			lock (iServer.mPlayers)
-				foreach (TBaseType aPlayer in iServer.mPlayers.Values)
+				foreach (KeyValuePair<string, TBaseType> aPair in iServer.mPlayers)
 					for (int i = 0; i < aMembers.Length; i++)
-						if (aMembers[i].mManID == (int)aPlayer.ManID)
+						if (aMembers[i].mManID == (int)aPair.Value.ManID)
 						{
-							aMembers[i].mName = (string)aPlayer.Name;
-							aMembers[i].mMData = Friends.Helper(aPlayer).FMonster;
+							aMembers[i].mName = (string)aPair.Value.Name;
+							aMembers[i].mMData = Friends.Helper(aPair.Value).FMonster;
+							aMembers[i].mOnline = (byte)(iServer.Online(aPair.Key) ? 1 : 0);
 						}
 			return new TGangDataType { ID = mID, LV = mLV, Name = mName, Member = aMembers, Granary = mGranary, Contribution = mContribution, ChairManID = mChairManID };
 		}

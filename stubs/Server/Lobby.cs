@@ -12,7 +12,7 @@ namespace Server
 		public static void Add(GameServer iServer)
 		{
 			// The map (eMap) each session shows.
-			var aMaps = new Dictionary<TSession, byte>();
+			var aMaps = iServer.mMaps;
 
 			// GMsgLobby.Send_EnterMap_Msg: byte map. Reply: the players on that map, the sender too (JSON
 			// TPlayerData[]), after the system's weather (Weather: byte). Those on the map he leaves are told he

@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
 // player's record, the guild boss (GMsgPVP.GuildBoss) and the world boss (GMsgPVP.WorldBoss), each one boss for all
-// players of the server, the siege stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage
-// table (src/Bundles), which uses a challenge of the castle line's day and starts its cool-down, and the cross-server PVP (GMsgPVP.CrossServerPVP) against the other players of the server,
+// players of the server, each hit (and the guild boss's own attacks) pushed to the others on its map, the siege
+// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles), which uses a challenge of the castle line's day and starts its cool-down, and the cross-server PVP (GMsgPVP.CrossServerPVP) against the other players of the server,
 // who are also the siege's allies offered (GMsgPVP.SiegeAlly).
 using System;
 using System.Collections.Generic;
@@ -13,9 +13,11 @@ namespace Server
 		// Slots of an attack team and of the defence team.
 		const int cAttackSlots = 5, cDefenceSlots = 10;
 		// The guild boss: its monster (a lord of the monster table), HP, level and weapon, the seconds its fight
-		// lasts, and the damage of one attack for each soldier of the attack team used.
+		// lasts, the damage of one attack for each soldier of the attack team used, and the milliseconds between the
+		// boss's own attacks while it fights.
 		const ushort cBossID = 1, cBossWeapon = 0;
 		const uint cBossHP = 100000, cBossSec = 1800, cSoldierDamage = 1000;
+		const int cBossAtkMs = 10000;
 		const byte cBossLV = 30;
 		// The world boss (GMsgPVP.WorldBoss), one for all players of the server: its monster, weapon and HP.
 		const ushort cWorldBossID = 1004, cWorldBossWeapon = 0;
@@ -68,7 +70,8 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The guild boss of a server: its state (TGuildBossTime.eBossStatus), HP and each player's damage.
+		/// The guild boss of a server: its state (TGuildBossTime.eBossStatus), HP, each player's damage, when its fight's
+		/// time is out, and its own attacks (the timer and their count).
 		/// </summary>
 		class TBoss
 		{
@@ -77,6 +80,16 @@ namespace Server
 			public readonly Dictionary<uint, uint> mDamage = new Dictionary<uint, uint>();
 			public readonly Dictionary<uint, string> mNames = new Dictionary<uint, string>();
 			public readonly List<uint> mOnMap = new List<uint>();
+			public DateTime mEnd;
+			public System.Threading.Timer mAttack;
+			public int mAttacks;
+
+			// The fight goes on; when the boss has fallen or its time is out, it is over (status 2).
+			public bool Fights()
+			{
+				if (mStatus == 1 && (mHP == 0 || DateTime.Now >= mEnd)) mStatus = 2;
+				return mStatus == 1;
+			}
 
 			// The state part of the replies (see GMsgPVP), for iPlayer.
 			public TReply State(TReply iReply, TBaseType iPlayer)
@@ -88,9 +101,34 @@ namespace Server
 					aTop.Add(new MGuildBossUI.TInjureRankData(i + 1, mNames[aRank[i]], mDamage[aRank[i]]));
 				uint aOwn;
 				mDamage.TryGetValue(iPlayer.ManID, out aOwn);
-				return iReply.Byte(mStatus).DWord(mStatus == 1 ? cBossSec : 0).Word(cBossID).DWord(mHP).DWord(cBossHP)
+				uint aLeft = Fights() ? (uint)Math.Ceiling((mEnd - DateTime.Now).TotalSeconds) : 0;
+				return iReply.Byte(mStatus).DWord(aLeft).Word(cBossID).DWord(mHP).DWord(cBossHP)
 					.Byte(cBossLV).Word(cBossWeapon).Byte((byte)(aRank.IndexOf(iPlayer.ManID) + 1)).DWord(aOwn)
 					.Json(aTop.ToArray()).Json(mOnMap.ToArray());
+			}
+		}
+
+		// Sends each other session on lobby map iMap (those who see that boss) the message iBody makes for it.
+		static void PushMap(GameServer iServer, TSession iFrom, eMap iMap, byte iSubNo, Func<TSession, byte[]> iBody)
+		{
+			lock (iServer.mMaps)
+				foreach (KeyValuePair<TSession, byte> aPair in iServer.mMaps)
+					if (aPair.Value == (byte)iMap && aPair.Key != iFrom) iServer.Push(aPair.Key, GMsgPVP.cMsgNo, iSubNo, iBody(aPair.Key));
+		}
+
+		// The boss's attack while it fights, every third its big one, to those on its map (reply 5); the fight over,
+		// the attacks stop.
+		static void BossAttack(GameServer iServer, TBoss iBoss)
+		{
+			lock (iBoss)
+			{
+				if (!iBoss.Fights())
+				{
+					iBoss.mAttack.Dispose();
+					return;
+				}
+				byte[] aBody = new TReply().Byte(5).Byte((byte)(++iBoss.mAttacks % 3 == 0 ? 1 : 0)).ToArray();
+				PushMap(iServer, null, eMap.GuildBoss, GMsgPVP.cGuildBoss, x => aBody);
 			}
 		}
 
@@ -172,8 +210,9 @@ namespace Server
 
 			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave, 4 replay and
 			// 8 screen shown (the state again), 7 start (the client offers it to the chairman, post 1; the boss's HP is
-			// full again), 1 attack (while the boss fights: each soldier of the player's attack team hits cSoldierDamage;
-			// at HP 0 the fight ends). Replies: see GMsgPVP.
+			// full again, its fight lasts cBossSec and it attacks each cBossAtkMs), 1 attack (while the boss fights: each
+			// soldier of the player's attack team hits cSoldierDamage, told to the others on the boss's map; at HP 0 the
+			// fight ends). Replies: see GMsgPVP.
 			TBoss aBoss = new TBoss();
 			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, (iSession, iBody) =>
 			{
@@ -186,13 +225,14 @@ namespace Server
 					switch (aKind)
 					{
 						case 1:
-							if (aBoss.mStatus != 1 || aBoss.mHP == 0) return aReply.Byte(0).ToArray();
+							if (!aBoss.Fights()) return aReply.Byte(0).ToArray();
 							uint aHit = System.Math.Min(Damage(aPlayer), aBoss.mHP);
 							aBoss.mHP -= aHit;
 							uint aSum;
 							aBoss.mDamage.TryGetValue(aPlayer.ManID, out aSum);
 							aBoss.mDamage[aPlayer.ManID] = aSum + aHit;
-							if (aBoss.mHP == 0) aBoss.mStatus = 2;
+							PushMap(iServer, iSession, eMap.GuildBoss, GMsgPVP.cGuildBoss,
+								x => aBoss.State(new TReply().Byte(1).Byte(2).DWord(aHit), iServer.Player(x)).ToArray());
 							return aBoss.State(aReply.Byte(1).DWord(aHit), aPlayer).ToArray();
 						case 3:
 							aBoss.mOnMap.Remove(aPlayer.ManID);
@@ -201,6 +241,9 @@ namespace Server
 							aBoss.mStatus = 1;
 							aBoss.mHP = cBossHP;
 							aBoss.mDamage.Clear();
+							aBoss.mEnd = DateTime.Now.AddSeconds(cBossSec);
+							aBoss.mAttack?.Dispose();
+							aBoss.mAttack = new System.Threading.Timer(x => BossAttack(iServer, aBoss), null, cBossAtkMs, cBossAtkMs);
 							break;
 						case 2:
 							if (!aBoss.mOnMap.Contains(aPlayer.ManID)) aBoss.mOnMap.Add(aPlayer.ManID);
@@ -211,7 +254,7 @@ namespace Server
 			});
 
 			// GMsgPVP.Send_WorldBoss_Msg: byte kind. 2 enter, 1 attack (while the boss stands: as the guild boss's, its
-			// damage off the HP the server's players share). Replies: see GMsgPVP.
+			// damage off the HP the server's players share, told to the others on the boss's map). Replies: see GMsgPVP.
 			uint[] aWorldHP = { cWorldBossHP };
 			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cWorldBoss, (iSession, iBody) =>
 			{
@@ -224,6 +267,8 @@ namespace Server
 						if (aWorldHP[0] == 0) return aReply.Byte(0).ToArray();
 						uint aHit = System.Math.Min(Damage(iServer.Player(iSession)), aWorldHP[0]);
 						aWorldHP[0] -= aHit;
+						byte[] aOther = new TReply().Byte(1).Byte(2).DWord(aHit).Word(cWorldBossID).DWord(aWorldHP[0]).Word(cWorldBossWeapon).ToArray();
+						PushMap(iServer, iSession, eMap.Boss, GMsgPVP.cWorldBoss, x => aOther);
 						aReply.Byte(1).DWord(aHit);
 					}
 					return aReply.Word(cWorldBossID).DWord(aWorldHP[0]).Word(cWorldBossWeapon).ToArray();
