@@ -1,8 +1,9 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
 // player's record, the guild boss (GMsgPVP.GuildBoss) and the world boss (GMsgPVP.WorldBoss), each one boss for all
 // players of the server, each hit (and the guild boss's own attacks) pushed to the others on its map, the siege
-// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles), which uses a challenge of the castle line's day and starts its cool-down, and the cross-server PVP (GMsgPVP.CrossServerPVP) against the other players of the server,
-// who are also the siege's allies offered (GMsgPVP.SiegeAlly).
+// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles), which uses a
+// challenge of the castle line's day and starts its cool-down, and the cross-server PVP (GMsgPVP.CrossServerPVP)
+// against the other players of the server, who are also the siege's allies offered (GMsgPVP.SiegeAlly).
 using System;
 using System.Collections.Generic;
 
