@@ -52,14 +52,14 @@ public class MBossUI : MBaseUI
 
 	/// <summary>
 	/// Attacks the world boss (GMsgPVP kind 1, as the revive purchase re-sends it); during the cool-down the attack is
-	/// bought, once confirmed.
+	/// bought, once confirmed (its price by VIP level, as the guild boss's box asks it).
 	/// </summary>
 	private void FightBtnEvent()
 	{
 		if (Time.realtimeSinceStartup < sCDEnd)
 		{
 			MInfoBox.Self.ShowBox(new TInfoBoxData(eBoxType.TwoBtn, TUITextManager.Self.GetUIText(100001), TUITextManager.Self.GetUIText(100002),
-				string.Empty, TUITextManager.Self.GetUIText(200609), BuyAttack, null, true));
+				string.Empty, TUITextManager.Self.GetUIText(GManData.mPlayer.KeepData.VIP >= 3 ? 200755 : 200609), BuyAttack, null, true));
 			return;
 		}
 		mSelfAttack = true;
