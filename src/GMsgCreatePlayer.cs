@@ -54,6 +54,7 @@ public static class GMsgCreatePlayer
 		}
 		GManData.mPlayer = iMsg.GetMsgToJsonType<TBaseType>(true);
 		GManData.SetBoxNum();
+		GManData.mSeverTime = iMsg.GetMsgToJsonType<TDateTime>(true);
 		TCreatPlayerManager.Self.mSortInfoUI.bCreatePlayerSuccess = true;
 		TCreatPlayerManager.Self.mSortInfoUI.CreatRoleSucess();
 		MGameSys.DoStartCoroutine(MMapChanSys.Self.LoginToLobby());

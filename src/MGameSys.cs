@@ -10,6 +10,7 @@ public class MGameSys : MonoBehaviour
 	public static MGameSys Self;
 
 	private const int cLinkFailTextID = 100010;
+	private float mLastRealTime;
 
 	public GameObject Anchor2D;
 	public Camera mCamera2D;
@@ -68,6 +69,9 @@ public class MGameSys : MonoBehaviour
 	void Update()
 	{
 		GSocket.Update();
+		// The server clock runs on from what the server last sent, by the real time of each frame.
+		GManData.mSeverTime.AddSeconds(Time.realtimeSinceStartup - mLastRealTime);
+		mLastRealTime = Time.realtimeSinceStartup;
 		// The card pictures' flashing labels ("+n", "@bonus").
 		if (TSoldierPicManager.Self != null)
 			TSoldierPicManager.Self.Update();

@@ -65,9 +65,13 @@ public class CreationTests
 			PlayerLoop.Run(3f);
 			Assert.Equal(Text(13), GameObject.Find(cAnchor + "SortInfo/Word_Name").GetComponent<UILabel>().text);
 
+			float aGameTime = Time.realtimeSinceStartup;
+			System.DateTime aNow = System.DateTime.Now;
 			Tap("SortInfo/OkBtn");
 			if (MInfoBox.Self.gameObject.activeSelf) Tap("SystemFrame/CancelBtn");
 			Assert.True(GameFixture.RunUntil(() => MMapChanSys.Self.mScene == EScene.Lobby));
+			// The server's clock came with the new player and runs on with the game.
+			Assert.InRange(GManData.mSeverTime.DotNETDateTime, aNow.AddSeconds(-1), System.DateTime.Now.AddSeconds(Time.realtimeSinceStartup - aGameTime + 1));
 			Assert.Equal("Zhao", (string)GManData.mPlayer.Name);
 			Assert.Equal("Zhao", (string)aServer.mPlayers["1u"].Name);
 			Assert.Null(TLoginManager.Self);

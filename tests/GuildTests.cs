@@ -286,11 +286,18 @@ public class GuildTests
 				Assert.True(GameFixture.RunUntil(() => MNpcManager.mGBossPlayerList.Count == 2 && string.Join(",", Names()) == "Hero,Player8"));
 				PlayerLoop.Run(1f);
 				Assert.Equal("Hero,Player8", string.Join(",", Names()));
-				// He starts the boss and hits it: the player's screen shows his hit.
+				// He starts the boss: the player's screen shows the fight, its clock and ranking, and the attack. Then he hits
+				// it: the player's screen shows his hit; the player's attack follows.
 				aStream.Write(GameServer.Frame(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, new byte[] { 7 }));
+				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self.FindChild("BCBtn").gameObject.activeSelf));
+				Assert.False(MGuildBossUI.Self.FindChild("StartBth").gameObject.activeSelf);
+				Assert.True(MGuildBossUI.Self.FindChild("RankFrame").gameObject.activeSelf);
+				Assert.Contains(UIText(101173), MGuildBossUI.Self.GetComponent<TextMesh>("Title/Word_End").text);
 				aStream.Write(GameServer.Frame(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, new byte[] { 1 }));
 				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self.GetComponent<TextMesh>("Blood/Word_Num").text == "99.00%"));
 				Assert.Equal("Player8", MGuildBossUI.mInjureRankData[0].Name);
+				GameFixture.Tap(MGuildBossUI.Self.FindChild("BCBtn").gameObject);
+				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.Self.GetComponent<TextMesh>("Blood/Word_Num").text == "98.00%"));
 				// Logged in, he is shown on the guild map too; the player goes on to the weapon workshop.
 				ToGuildMap();
 				Assert.True(GameFixture.RunUntil(() => string.Join(",", Names()) == "Hero,Player8"));

@@ -354,6 +354,11 @@ public class PVPTests
 			Assert.Equal("Rival8", MCrossServerPVPUI.mRivalDataAy[0].Name);
 			Assert.Equal(string.Empty, MCrossServerPVPUI.mRivalDataAy[1].Name);
 			Assert.StartsWith("Challenges left: ", aUI.GetComponent<TextMesh>("Info/ChallengeBtn/Word").text);
+			// The countdown to 21:30 runs on the server's clock: ten seconds later it shows ten less (00:00:00 after).
+			System.TimeSpan aCountdown = System.TimeSpan.Parse(aUI.GetComponent<UILabel>("MainUi_Title/Word_Time").text);
+			PlayerLoop.Run(10f);
+			System.TimeSpan aLater = System.TimeSpan.Parse(aUI.GetComponent<UILabel>("MainUi_Title/Word_Time").text);
+			Assert.InRange(aLater.TotalSeconds, System.Math.Max(0, aCountdown.TotalSeconds - 11), System.Math.Max(0, aCountdown.TotalSeconds - 9));
 			GameObject aFight = aUI.FindChild("PlayerChoose/Frame/PVPBtn").gameObject;
 			GameObject aLeader = aUI.GetComponentsInChildren<SangoAvatar>(true)[0].gameObject;
 			// No exception on the way back from the first fight.
@@ -394,6 +399,11 @@ public class PVPTests
 				{
 					System.Console.SetError(aError);
 					Assert.DoesNotContain("Exception", aLog.ToString());
+					// The cool-down still runs after the screen is left and opened again.
+					GameFixture.Tap(aUI.FindChild("MainUi_Title/BackBtn").gameObject);
+					GameFixture.Tap(OpenPVP().FindChild("CrossServerBtn").gameObject);
+					Assert.True(GameFixture.RunUntil(() => TMainUIManger.Self.mUI.mNowUI == aUI && GameObject.Find(cAnchor + "Connecting") == null));
+					Assert.InRange(TCrossServerPVPTime.mCDSecond, 1, 300);
 				}
 			}
 			// No challenge left: one is bought.

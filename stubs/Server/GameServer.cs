@@ -27,6 +27,7 @@ namespace Server
 		// last fought or replayed (Battle).
 		public readonly Dictionary<uint, List<PVP.TFight>> mCrossServerFightAy = new Dictionary<uint, List<PVP.TFight>>();
 		public readonly Dictionary<uint, PVP.TFight> mCrossServerBattleAy = new Dictionary<uint, PVP.TFight>();
+		public readonly Dictionary<uint, DateTime> mCrossServerCDAy = new Dictionary<uint, DateTime>();
 		// The castle line's day, by account (PVP): its siege fights less the challenges bought, and its cool-down.
 		public readonly Dictionary<string, PVP.TCastleDay> mCastleDayAy = new Dictionary<string, PVP.TCastleDay>();
 		public readonly Dictionary<int, TOnMessage> mHandlers = new Dictionary<int, TOnMessage>();

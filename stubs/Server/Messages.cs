@@ -78,7 +78,7 @@ namespace Server
 				new TReply().Byte((byte)(NameTaken(iServer, Text(iBody)) ? 2 : 1)).ToArray());
 
 			// GMsgCreatePlayer.Send_CreatePlayer_Msg: name, sex, feature, player kind. The session's account gets
-			// its player, led by the lord chosen: reply 1 and the player (JSON); 2 when the name is taken.
+			// its player, led by the lord chosen: reply 1, the player and the clock (JSON); 2 when the name is taken.
 			iServer.On(GMsgCreatePlayer.cMsgNo, GMsgCreatePlayer.cCreatePlayer, (iSession, iBody) =>
 			{
 				string aName = Text(iBody);
@@ -88,7 +88,7 @@ namespace Server
 				aPlayer.Name = aName;
 				SetLord(ref aPlayer, iBody.ReadByte());
 				iServer.Save(iSession, aPlayer);
-				return new TReply().Byte(1).Json(aPlayer).ToArray();
+				return new TReply().Byte(1).Json(aPlayer).Json(new TDateTime(DateTime.Now)).ToArray();
 			});
 
 			// GMsgFriend.Send_CheckEntertainCode_Msg: code. Reply 1 when it is a player's invite code, else 2.
@@ -141,9 +141,10 @@ namespace Server
 				byte aRefuse = StoreBuy(ref aPlayer, aKind);
 				if (aRefuse != 0) return new TReply().Byte(2).Byte(aRefuse).ToArray();
 				iServer.Save(iSession, aPlayer);
-				// The castle line's cool-down ended, or five more challenges today.
+				// The castle line's cool-down ended, or five more challenges today; the cross-server cool-down ended.
 				if (aKind == 5) PVP.Castle(iServer, iSession).mCDEnd = DateTime.Now;
 				else if (aKind == 10) PVP.Castle(iServer, iSession).mUsed -= 5;
+				else if (aKind == 12) lock (iServer.mCrossServerCDAy) iServer.mCrossServerCDAy[aPlayer.ManID] = DateTime.Now;
 				return new TReply().Byte(1).Byte(aKind).DWord(aPlayer.KeepData.Diamond).ToArray();
 			});
 

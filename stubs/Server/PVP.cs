@@ -1,9 +1,10 @@
 // Stand-in for the game's server: the PVP teams (GMsgSoliderItem.PVPTeamBuild and ChangePVPTeam), kept in the
 // player's record, the guild boss (GMsgPVP.GuildBoss) and the world boss (GMsgPVP.WorldBoss), each one boss for all
-// players of the server, each hit (and the guild boss's own attacks) pushed to the others on its map, the siege
-// stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles), which uses a
-// challenge of the castle line's day and starts its cool-down, and the cross-server PVP (GMsgPVP.CrossServerPVP)
-// against the other players of the server, who are also the siege's allies offered (GMsgPVP.SiegeAlly).
+// players of the server, each hit (and the guild boss's start and own attacks) pushed to the others on its map, the
+// siege stage entry with an ally (GMsgWar.IntoSiegeWar), from the client's siege stage table (src/Bundles), which
+// uses a challenge of the castle line's day and starts its cool-down, and the cross-server PVP
+// (GMsgPVP.CrossServerPVP) against the other players of the server, who are also the siege's allies offered
+// (GMsgPVP.SiegeAlly).
 using System;
 using System.Collections.Generic;
 
@@ -209,11 +210,11 @@ namespace Server
 				return new TReply().Byte(1).Byte(aIdx).ToArray();
 			});
 
-			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave, 4 replay and
-			// 8 screen shown (the state again), 7 start (the client offers it to the chairman, post 1; the boss's HP is
-			// full again, its fight lasts cBossSec and it attacks each cBossAtkMs), 1 attack (while the boss fights: each
-			// soldier of the player's attack team hits cSoldierDamage, told to the others on the boss's map; at HP 0 the
-			// fight ends). Replies: see GMsgPVP.
+			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave, 4 replay and 8
+			// screen shown (the state again), 7 start (the client offers it to the chairman, post 1; the boss's HP is
+			// full again, its fight lasts cBossSec and it attacks each cBossAtkMs; told to the others on the boss's
+			// map), 1 attack (while the boss fights: each soldier of the player's attack team hits cSoldierDamage, told
+			// to the others on the boss's map; at HP 0 the fight ends). Replies: see GMsgPVP.
 			TBoss aBoss = new TBoss();
 			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, (iSession, iBody) =>
 			{
@@ -245,6 +246,7 @@ namespace Server
 							aBoss.mEnd = DateTime.Now.AddSeconds(cBossSec);
 							aBoss.mAttack?.Dispose();
 							aBoss.mAttack = new System.Threading.Timer(x => BossAttack(iServer, aBoss), null, cBossAtkMs, cBossAtkMs);
+							PushMap(iServer, iSession, eMap.GuildBoss, GMsgPVP.cGuildBoss, x => aBoss.State(new TReply().Byte(7), iServer.Player(x)).ToArray());
 							break;
 						case 2:
 							if (!aBoss.mOnMap.Contains(aPlayer.ManID)) aBoss.mOnMap.Add(aPlayer.ManID);
@@ -330,7 +332,7 @@ namespace Server
 
 			// GMsgPVP.Send_CrossServerPVP_Msg: byte kind, byte rival row, byte fight, byte history row. The rivals (JSON
 			// TRivalData[]) are the other players, at most cMaxRivals, each with his attack team's leader. Kind 1
-			// (enter): open 1, rule cRule, winnings 0, cool-down 0, the player's DSPVP (JSON), the rivals; kind 2
+			// (enter): open 1, rule cRule, winnings 0, the cool-down left, the player's DSPVP (JSON), the rivals; kind 2
 			// (leave): the kind alone. Kind 6 (fight rival row n, 1-based): refused (2) with no such rival or no
 			// challenge left today (DSPVP.CHN against TCrossServerPVPTime.cDayChallengeNum); else the player wins
 			// when his attack team's fight power is at least the rival's and then takes the rival's better rank (0 =
@@ -367,7 +369,9 @@ namespace Server
 				switch (aKind)
 				{
 					case 1:
-						return aReply.Byte(1).Byte(cRule).Int(0).DWord(0).Json(aPlayer.DSPVP).Json(aRivals.ToArray()).ToArray();
+						DateTime aCDEnd;
+						lock (iServer.mCrossServerCDAy) iServer.mCrossServerCDAy.TryGetValue(aPlayer.ManID, out aCDEnd);
+						return aReply.Byte(1).Byte(cRule).Int(0).DWord((uint)Math.Max(0, Math.Ceiling((aCDEnd - DateTime.Now).TotalSeconds))).Json(aPlayer.DSPVP).Json(aRivals.ToArray()).ToArray();
 					case 4:
 						lock (aPast) aFight = aPast[aPast.Count - aHisRow];
 						lock (iServer.mCrossServerBattleAy) iServer.mCrossServerBattleAy[aPlayer.ManID] = aFight;
@@ -398,6 +402,7 @@ namespace Server
 							if (aPast.Count > cMaxHistory) aPast.RemoveAt(0);
 						}
 						lock (iServer.mCrossServerBattleAy) iServer.mCrossServerBattleAy[aPlayer.ManID] = aFight;
+						lock (iServer.mCrossServerCDAy) iServer.mCrossServerCDAy[aPlayer.ManID] = DateTime.Now.AddSeconds(cFightCD);
 						return aReply.Byte((byte)(aWin ? 1 : 0)).DWord(aPlayer.DSPVP.PVPOrder).Json(aPlayer.DSPVP.Combo).Int(0)
 							.DWord(cFightCD).Json(aRivals.ToArray()).Json(aBattle).ToArray();
 				}
