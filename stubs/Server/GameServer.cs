@@ -24,7 +24,7 @@ namespace Server
 		// not here has used none. A boss-war stage entered counts one (War).
 		public readonly Dictionary<string, byte[]> mLubuFightAy = new Dictionary<string, byte[]>();
 		// The cross-server fights, by ManID, the last five, oldest first (PVP); and the one whose battle plays now, the
-		// last fought or replayed (Battle).
+		// last fought or replayed (Battle); when each player's cool-down ends.
 		public readonly Dictionary<uint, List<PVP.TFight>> mCrossServerFightAy = new Dictionary<uint, List<PVP.TFight>>();
 		public readonly Dictionary<uint, PVP.TFight> mCrossServerBattleAy = new Dictionary<uint, PVP.TFight>();
 		public readonly Dictionary<uint, DateTime> mCrossServerCDAy = new Dictionary<uint, DateTime>();
