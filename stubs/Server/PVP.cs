@@ -54,8 +54,11 @@ namespace Server
 			public int mUsed;
 			public DateTime mCDEnd;
 
-			public uint CDLeft() { return (uint)Math.Max(0, Math.Ceiling((mCDEnd - DateTime.Now).TotalSeconds)); }
+			public uint CDLeft() { return Left(mCDEnd); }
 		}
+
+		// The whole seconds left until iEnd (0 once passed).
+		static uint Left(DateTime iEnd) { return (uint)Math.Max(0, Math.Ceiling((iEnd - DateTime.Now).TotalSeconds)); }
 
 		/// <summary>
 		/// The session's castle line today (a new day's starts again).
@@ -371,7 +374,7 @@ namespace Server
 					case 1:
 						DateTime aCDEnd;
 						lock (iServer.mCrossServerCDAy) iServer.mCrossServerCDAy.TryGetValue(aPlayer.ManID, out aCDEnd);
-						return aReply.Byte(1).Byte(cRule).Int(0).DWord((uint)Math.Max(0, Math.Ceiling((aCDEnd - DateTime.Now).TotalSeconds))).Json(aPlayer.DSPVP).Json(aRivals.ToArray()).ToArray();
+						return aReply.Byte(1).Byte(cRule).Int(0).DWord(Left(aCDEnd)).Json(aPlayer.DSPVP).Json(aRivals.ToArray()).ToArray();
 					case 4:
 						lock (aPast) aFight = aPast[aPast.Count - aHisRow];
 						lock (iServer.mCrossServerBattleAy) iServer.mCrossServerBattleAy[aPlayer.ManID] = aFight;
