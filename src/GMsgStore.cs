@@ -198,10 +198,11 @@ public class GMsgStore
                         }
                         break;
                     case 5:
-                        // The PVP cooldown is cleared locally. If the screen is in ask-consumption
-                        // mode the player only gets a success notice; otherwise the fight starts
-                        // straight away.
+                        // The PVP cooldown is cleared locally and the clear bought counted (its next price). If
+                        // the screen is in ask-consumption mode the player only gets a success notice; otherwise
+                        // the fight starts straight away.
                         TPVPTime.mCDSecond = 0;
+                        GManData.mPlayer.PvPCD++;
                         if (TPVPManager.Self != null)
                         {
                             if(TPVPManager.Self.mUI.mAskConsumptionOn == true)

@@ -305,6 +305,21 @@ public class GuildTests
 				Assert.Equal(8, GManData.GuildData.ChairManID);
 				Tap(cUpgrade);
 				Assert.Equal(UIText(200817), Message());
+				// His connection closed, he is off the boss's map: opened again from the normal map, once built, the screen's own
+				// state (ShowUI clears sIsDataSet) shows the player alone.
+				aOther.Close();
+				Assert.True(GameFixture.RunUntil(() => !aServer.Online("2u")));
+				while (TMainUIManger.Self.mUI.mNowUI != TGuildMainManager.Self.mUI)
+					Tap("MainMenu/BackBtn");
+				Tap("MainMenu/BackBtn");
+				Assert.True(GameFixture.RunUntil(() => GameObject.Find("MNpcManager/Npc9")?.GetComponent<TextMesh>("Name").text == "Hero"));
+				PlayerLoop.Run(1f);
+				Tap("MainMenu/GuildBossBtn");
+				Assert.True(GameFixture.RunUntil(() => !MGuildBossUI.sIsDataSet));
+				Assert.True(GameFixture.RunUntil(() => MGuildBossUI.sIsDataSet));
+				PlayerLoop.Run(1f);
+				Assert.Equal("Hero", string.Join(",", Names()));
+				ToGuildMap();
 				Leave();
 			}
 		}

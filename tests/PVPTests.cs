@@ -454,6 +454,7 @@ public class PVPTests
 				MPVPUI aPVP = OpenPVP();
 				Assert.Equal((TPVPTime.cDayChallengeNum - i).ToString(), aPVP.GetComponent<TextMesh>("Word_Challenge").text);
 				Assert.Equal(i > 0, TPVPTime.mCDSecond > 0);
+				if (i > 0) Assert.Equal(5 * i, GManData.GetPVPCDNeedDiamond());
 				if (i > 0) BuyCoolDown(aPVP);
 				GameFixture.Tap(aPVP.FindChild("FightBtn").gameObject);
 				Assert.True(GameFixture.RunUntil(() => TFriendSelectManager.Self?.mUI != null && TMainUIManger.Self.mUI.mNowUI == TFriendSelectManager.Self.mUI));

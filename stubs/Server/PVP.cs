@@ -213,7 +213,7 @@ namespace Server
 				return new TReply().Byte(1).Byte(aIdx).ToArray();
 			});
 
-			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave, 4 replay and 8
+			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave (as does a closed connection), 4 replay and 8
 			// screen shown (the state again), 7 start (the client offers it to the chairman, post 1; the boss's HP is
 			// full again, its fight lasts cBossSec and it attacks each cBossAtkMs; told to the others on the boss's
 			// map), 1 attack (while the boss fights: each soldier of the player's attack team hits cSoldierDamage, told
@@ -258,6 +258,7 @@ namespace Server
 					return aBoss.State(aReply, aPlayer).ToArray();
 				}
 			});
+			iServer.Closed += iSession => { if (iSession.mAccount.Length > 0) lock (aBoss) aBoss.mOnMap.Remove(iServer.Player(iSession).ManID); };
 
 			// GMsgPVP.Send_WorldBoss_Msg: byte kind. 2 enter, 1 attack (while the boss stands: as the guild boss's, its
 			// damage off the HP the server's players share, told to the others on the boss's map). Replies: see GMsgPVP.
