@@ -213,11 +213,12 @@ namespace Server
 				return new TReply().Byte(1).Byte(aIdx).ToArray();
 			});
 
-			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave (as does a closed connection), 4 replay and 8
-			// screen shown (the state again), 7 start (the client offers it to the chairman, post 1; the boss's HP is
-			// full again, its fight lasts cBossSec and it attacks each cBossAtkMs; told to the others on the boss's
-			// map), 1 attack (while the boss fights: each soldier of the player's attack team hits cSoldierDamage, told
-			// to the others on the boss's map; at HP 0 the fight ends). Replies: see GMsgPVP.
+			// GMsgPVP.Send_GuildBoss_Msg: byte kind. 2 enter (the player joins the boss's map), 3 leave (as does a
+			// closed connection), 4 replay and 8 screen shown (the state again), 7 start (the client offers it to the
+			// chairman, post 1; the boss's HP is full again, its fight lasts cBossSec and it attacks each cBossAtkMs;
+			// told to the others on the boss's map), 1 attack (while the boss fights: each soldier of the player's
+			// attack team hits cSoldierDamage, told to the others on the boss's map; at HP 0 the fight ends). Replies:
+			// see GMsgPVP.
 			TBoss aBoss = new TBoss();
 			iServer.On(GMsgPVP.cMsgNo, GMsgPVP.cGuildBoss, (iSession, iBody) =>
 			{
