@@ -11,7 +11,7 @@ public class OpenWebTest : MonoBehaviour
 
 	private string mUrl;
 
-	public OpenWebTest()
+	private void Awake()
 	{
 		// The page sits under the asset save folder inside persistent data.
 		this.mUrl = Application.persistentDataPath + GAssetDLoad.sSavePath + "/index.htm";

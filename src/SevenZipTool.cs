@@ -87,13 +87,13 @@ public static class SevenZipTool
 		mZCount = ToCountDataCount(directories, files);
 		mZCount2 = 0f;
 		Encoder iCoder = new Encoder();
-		FileStream fileStream = new FileStream(iTargetFileName, FileMode.Create);
-		fileStream.Position = 0L;
-		iCoder.WriteCoderProperties(fileStream);
-		fileStream.Write(BitConverter.GetBytes((int)mZCount), 0, 4);
-		Compression(fileStream, iCoder, iPathFolder.Length + 1, directories, files);
-		fileStream.Dispose();
-		fileStream = null;
+		using (FileStream fileStream = new FileStream(iTargetFileName, FileMode.Create))
+		{
+			fileStream.Position = 0L;
+			iCoder.WriteCoderProperties(fileStream);
+			fileStream.Write(BitConverter.GetBytes((int)mZCount), 0, 4);
+			Compression(fileStream, iCoder, iPathFolder.Length + 1, directories, files);
+		}
 	}
 
 	public static void DeCompression(string iSourceFileName, string iTargetPath)
@@ -102,10 +102,12 @@ public static class SevenZipTool
 		{
 			Directory.CreateDirectory(iTargetPath);
 		}
-		FileStream fileStream = new FileStream(iSourceFileName, FileMode.Open, FileAccess.Read);
-		byte[] iByteArray = new byte[fileStream.Length];
-		fileStream.Read(iByteArray, 0, (int)fileStream.Length);
-		fileStream.Dispose();
+		byte[] iByteArray;
+		using (FileStream fileStream = new FileStream(iSourceFileName, FileMode.Open, FileAccess.Read))
+		{
+			iByteArray = new byte[fileStream.Length];
+			fileStream.Read(iByteArray, 0, (int)fileStream.Length);
+		}
 		DeCompression(ref iByteArray, iTargetPath);
 	}
 

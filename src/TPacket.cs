@@ -396,9 +396,9 @@ public class GSocket : TPacket
 
     public static void Connect(string ip, int port)
     {
-        ResetSocket();
         try
         {
+            ResetSocket();
             IPAddress[] aAddr = Dns.GetHostAddresses(ip);
 
             int nPort = Convert.ToInt32(port);

@@ -79,7 +79,7 @@ public class UnZipClass
             {
                 if (zipEntry.CompressedSize == 0)
                 {
-                    break;
+                    continue;
                 }
 
                 //根據壓縮實體名稱創造第2個實體
@@ -99,8 +99,8 @@ public class UnZipClass
                     }
                 }
 
-                // Yields only after a file is written; folder entries and empty names produce no
-                // yield.
+                // Yields only after a file is written; folder entries, empty names and empty entries
+                // produce no yield.
                 yield return true;
             }
         }
@@ -127,18 +127,15 @@ public class UnZipClass
                 
                 if (!String.IsNullOrEmpty(directoryName))
                 {
-                    // This folder is created relative to the process working directory, not under
-                    // the target path.
-                    Directory.CreateDirectory(directoryName);
+                    Directory.CreateDirectory(unZipDirecotyPath + directoryName);
                 }
 
                 if (!String.IsNullOrEmpty(fileName))
                 {
                     if (theEntry.CompressedSize == 0)
                     {
-                        // As in the flat versions, a zero compressed size ends extraction for all
-                        // remaining entries.
-                        break;
+                        // An empty entry is skipped; the entries after it are still written.
+                        continue;
                     }
 
                     if (theEntry.IsDirectory)

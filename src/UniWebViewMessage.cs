@@ -15,7 +15,7 @@ public struct UniWebViewMessage
 			string aRest = string.Empty;
 			for( int i = 1; i < aParts.Length; i++ )
 			{
-				aRest += aParts[ i ];
+				aRest += ( i > 1 ? "://" : string.Empty ) + aParts[ i ];
 			}
 
 			// Only the text between the first and second '?' is read as the query.

@@ -71,7 +71,7 @@ public class NetTests
 	}
 
 	[Fact]
-	public void RefusedPortRaisesLinkFailAndShowsItsMessage()
+	public void RefusedPortOrUnknownHostRaisesLinkFailAndShowsItsMessage()
 	{
 		var aProbe = new TcpListener(IPAddress.Loopback, 0);
 		aProbe.Start();
@@ -82,8 +82,11 @@ public class NetTests
 
 		GSocket.Connect();
 
-		Assert.True(GameFixture.RunUntil(() => MInfoBox.Self.gameObject.activeSelf));
-		Assert.Equal(TUITextManager.Self.GetUIText(100010), GameObject.Find("UIRoot/Camera/Anchor/SystemFrame/Content").GetComponent<TextMesh>().text);
-		GameFixture.Tap(GameObject.Find("UIRoot/Camera/Anchor/SystemFrame/OkBtn"));
+		Assert.Equal(TUITextManager.Self.GetUIText(100010), GameFixture.Message());
+
+		// A host name that does not resolve fails the same way.
+		GSocket.SetIPPort("nohost.invalid", aPort);
+		GSocket.Connect();
+		Assert.Equal(TUITextManager.Self.GetUIText(100010), GameFixture.Message());
 	}
 }
