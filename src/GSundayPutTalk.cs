@@ -18,7 +18,7 @@ public static class GSundayPutTalk
         aNow = new DateTime(aNow.Year,aNow.Month, aNow.Day, 10,0,0);
 
         // 前回までにログインに何週間分かかったか
-        var aWeek = (aNow.Subtract(aData.LastSunday).TotalDays+1.0)/ 7.0;
+        var aWeek = (aNow.Subtract(aData.LastSunday).TotalDays+7.0)/ 7.0;
 
         // スタンド配置しなかったのを記録する
         for (int i = (int)Math.Min(aWeek,cMaxPutTalkCount),aIe=0; aIe<i; ++aIe) {

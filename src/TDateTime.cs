@@ -60,13 +60,10 @@ public struct TDateTime {
 		get{return mJavaMilliSecond;}
 	}
 	
-	/// <summary>
-	/// Changes only the DateTime; JavaMilliSecond keeps the old value, so the two drift apart and
-	/// JSON writes the old time.
-	/// </summary>
 	public void AddSeconds(double iValue)
 	{
 		mDateTime = mDateTime.AddSeconds(iValue);
+		mJavaMilliSecond = (long)(mDateTime.ToUniversalTime().Subtract(utcBaseTime).TotalMilliseconds);
 	}
 	
 	public TDateTime(long aValue)

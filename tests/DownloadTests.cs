@@ -209,6 +209,10 @@ public class DownloadTests
 			GSundayPutTalk.Check();
 			Assert.Equal(aBefore + 7, GPutTalk.Queued().Count);
 			Assert.Equal(aSixths + 1, GPutTalk.Queued().FindAll(aSixth).Count);
+
+			XmlSaveLoad<TSundayPutTalkDataType>.SaveXMLToPlayerPrefs(new TSundayPutTalkDataType { LastSunday = aToday, DataMark = 0x3F }, "SundayPutTalk");
+			GSundayPutTalk.Check();
+			Assert.Equal(aBefore + 8, GPutTalk.Queued().Count);
 		}
 		finally
 		{

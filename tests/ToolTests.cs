@@ -66,5 +66,8 @@ public class ToolTests : IDisposable
 		Assert.Equal(1588748889000L, aBack.JavaMilliSecond);
 		Assert.Equal(new DateTime(2020, 5, 6, 7, 8, 9, DateTimeKind.Utc), aBack.DotNETDateTime.ToUniversalTime());
 		Assert.ThrowsAny<Exception>(() => JsonConvert.DeserializeObject<TDateTime>("\"2020-05-06\""));
+
+		aTime.AddSeconds(1.5);
+		Assert.Equal("1588748890500", JsonConvert.SerializeObject(aTime));
 	}
 }
