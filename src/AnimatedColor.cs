@@ -1,23 +1,23 @@
 using UnityEngine;
 
 /// <summary>
-/// Applies the specified color to the label every frame.
+/// Applies the specified color to the widget every frame.
 /// </summary>
 
 [ExecuteInEditMode]
 [RequireComponent(typeof(UIWidget))]
 public class AnimatedColor : MonoBehaviour
 {
-	UILabel mLabel;
+	UIWidget mWidget;
 	public Color color = Color.white;
 	
 	void Awake ()
 	{
-		mLabel = GetComponent<UILabel>();
+		mWidget = GetComponent<UIWidget>();
 	}
 
 	void Update ()
 	{
-		mLabel.color = color;
+		mWidget.color = color;
 	}
 }

@@ -44,6 +44,7 @@ public class MGestureSlip : MonoBehaviour
     void OnTouchDown(Vector2 iPos)
     {
         mNowSRate = new Vector2(0, 0);
+        mSpeedRate = new Vector2(0, 0);
         mAddTimer1 = 0;
         mAddTimer2 = 0;
         mOldPos = iPos;
@@ -57,11 +58,13 @@ public class MGestureSlip : MonoBehaviour
         if (mOnMove != null)
             mOnMove(tMove);
 
-        // Two move events in the same frame give zero elapsed time, so the speed becomes infinite
-        // or NaN.
+        // A move in the same frame as the last event has no elapsed time and keeps the speed it had.
         float mTime = Time.time - mOldTime;
-        mSpeedRate.x = (tMove.x) / mTime;
-        mSpeedRate.y = (tMove.y) / mTime;
+        if (mTime > 0)
+        {
+            mSpeedRate.x = (tMove.x) / mTime;
+            mSpeedRate.y = (tMove.y) / mTime;
+        }
 
         mOldTime = Time.time;
 

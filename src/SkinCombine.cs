@@ -66,8 +66,7 @@ public class SkinCombine : MonoBehaviour
 	  
 	  SkinnedMeshRenderer r = gameObject.AddComponent<SkinnedMeshRenderer>();
 	  r.sharedMesh = new Mesh();
-	  // mergeSubMeshes is true, so one submesh per source material cannot be relied on.
-	  r.sharedMesh.CombineMeshes(combineInstance.ToArray(), true, true);
+	  r.sharedMesh.CombineMeshes(combineInstance.ToArray(), false, true);
 	  r.bones = boneList.ToArray();
 	  r.sharedMesh.boneWeights = boneWeightList.ToArray();
 	  r.sharedMesh.bindposes = bindpose.ToArray();

@@ -52,12 +52,13 @@ public class SkinnedMeshCombiner : MonoBehaviour
                 boneList.Add(tr);
             }
 
-            // Only renderers with a main texture add an atlas entry, so rr lines up with renderers
-            // only when every renderer has one.
+            // One atlas entry per renderer, so rr lines up with renderers; one without a main texture adds a white one.
             if (s.material.mainTexture != null)
             {
                 atlas.Add(s.renderer.material.mainTexture as Texture2D);
             }
+            else
+                atlas.Add(Texture2D.whiteTexture);
 
             // Start collecting combine instances
             CombineInstance c = new CombineInstance();

@@ -96,7 +96,7 @@ public class VisualTests
 		Assert.Equal(0, aSkin.sharedMesh.boneWeights[99].boneIndex0);
 		Assert.Equal(20, aSkin.sharedMesh.boneWeights[100].boneIndex0);
 		Assert.Equal(30, aSkin.sharedMesh.bindposes.Length);
-		Assert.Equal(1, aSkin.sharedMesh.subMeshCount);
+		Assert.Equal(2, aSkin.sharedMesh.subMeshCount);
 		Assert.Equal(2, aSkin.sharedMaterials.Length);
 		UnityEngine.Object.Destroy(aRoot);
 	}
@@ -116,6 +116,27 @@ public class VisualTests
 		Assert.Equal(0.75f, aSkin.sharedMesh.uv[4].x, 4);
 		Assert.Equal(2, aSkin.sharedMesh.boneWeights[4].boneIndex0);
 		UnityEngine.Object.Destroy(aRoot);
+
+		aRoot = new GameObject("Body");
+		Part(aRoot, "Head", 4, 2);
+		Part(aRoot, "Legs", 4, 2).material.mainTexture = new Texture2D(64, 64);
+		aRoot.AddComponent<SkinnedMeshCombiner>();
+		PlayerLoop.Step();
+		aSkin = aRoot.GetComponent<SkinnedMeshRenderer>();
+		Assert.True(aSkin.sharedMesh.uv[0].x > 0.5f);
+		Assert.Equal(0.25f, aSkin.sharedMesh.uv[4].x, 4);
+		UnityEngine.Object.Destroy(aRoot);
+	}
+
+	[Fact]
+	public void AnimatedColourTintsASprite()
+	{
+		var aObj = new GameObject("Tint");
+		UISprite aSprite = aObj.AddComponent<UISprite>();
+		aObj.AddComponent<AnimatedColor>().color = Color.red;
+		PlayerLoop.Step();
+		Assert.Equal(Color.red, aSprite.color);
+		UnityEngine.Object.Destroy(aObj);
 	}
 
 	[Fact]
@@ -170,6 +191,12 @@ public class VisualTests
 			aPrev = aLast;
 		}
 		Assert.Equal(0f, aLast, 3);
+
+		aObj.SendMessage("OnTouchDown", new Vector2(0f, 0f));
+		aObj.SendMessage("OnTouchMove", new Vector2(5f, 0f));
+		aObj.SendMessage("OnTouchUp", new Vector2(5f, 0f));
+		PlayerLoop.Step();
+		Assert.Equal(0f, aLast);
 		UnityEngine.Object.Destroy(aObj);
 	}
 

@@ -78,6 +78,7 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public TextureFormat format;
+		public static readonly Texture2D whiteTexture = new Texture2D(4, 4);
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; this.format = format; }
 
