@@ -5,15 +5,15 @@ public class CustomCursor : MonoBehaviour
     public Texture2D cursorTexture;
     public bool ccEnabled;
 
-    private void Start()
+    private void OnEnable()
     {
-        // Set after a 2 second delay; if the object is disabled first, the Invoke still fires
-        // later and sets the cursor again.
+        // Set after a 2 second delay; a disable before then cancels it.
         Invoke("SetCustomCursor", 2f);
     }
 
     private void OnDisable()
     {
+        CancelInvoke("SetCustomCursor");
         // A null texture brings back the system cursor.
         Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
         ccEnabled = false;
