@@ -52,7 +52,8 @@ public class SkinnedMeshCombiner : MonoBehaviour
                 boneList.Add(tr);
             }
 
-            // One atlas entry per renderer, so rr lines up with renderers; one without a main texture adds a white one.
+            // One atlas entry per renderer, so rr lines up with renderers; one without a main texture
+            // adds a white one.
             if (s.material.mainTexture != null)
             {
                 atlas.Add(s.renderer.material.mainTexture as Texture2D);
