@@ -1379,7 +1379,7 @@ public class GMsgStore
                     MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(200408), TUITextManager.Self.GetUIText(200156));
                 }
 
-                Debug.Log("Msg 6-8:  Result 失敗 kind " + lStr);
+                Debug.Log("Msg 6-8:  Result 失敗 kind " + lKind);
                 break;
 
             default:

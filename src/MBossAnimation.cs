@@ -197,8 +197,8 @@ public class MBossAnimation : MonoBehaviour
             yield break;
 		//#################################################################################################
 		mAnimTwo.SetActive( true );
-		mSmoke1.emit = false;
-		mSmoke2.emit = false;
+		mSmoke1.emit = true;
+		mSmoke2.emit = true;
 		
 		mAvatar.gameObject.SetActive( true );
 		yield return StartCoroutine( mAvatar.PlayAnim( eSangoAnim.Ready ) );

@@ -169,8 +169,8 @@ public class MCityUI : MBaseUI
             aIndex= aWarData.WarFightMark - 1;
         }
 
-        // Unlike SetContent, this has no null check on mLubuFightNumber.
-        if (GManData.mLubuFightNumber[aIndex] >= aWarData.WarFightNumber)
+        // As in SetContent, attempts not yet loaded count as none used.
+        if (GManData.mLubuFightNumber != null && GManData.mLubuFightNumber[aIndex] >= aWarData.WarFightNumber)
         {
 	        MInfoBox.Self.ShowMessage(TUITextManager.Self.GetUIText(200130), string.Empty, null);
 	        return;

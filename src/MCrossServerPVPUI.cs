@@ -460,13 +460,11 @@ public class MCrossServerPVPUI : MBaseUI
 			double	aSeconds = (aNowTime - aTempData.
 				HisDateTime.DotNETDateTime).TotalSeconds;
 			string	aTimeHappenMsg = string.Empty;
-			// An age of exactly 3600 seconds fails both of the first two tests and falls through
-			// to the day branch, where it shows as 0 days.
 			if(aSeconds < 3600)
 			{
 				aTimeHappenMsg = TUITextManager.Self.GetUIText(200163);
 			}
-			else if(aSeconds > 3600 && aSeconds < 86400)
+			else if(aSeconds >= 3600 && aSeconds < 86400)
 			{
 				aTimeHappenMsg =	((int)(aSeconds/3600)).ToString() +
 					TUITextManager.Self.GetUIText(200167);

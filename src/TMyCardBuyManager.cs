@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Lazily created singleton for the crystal store screen, built from its asset bundle.
 /// </summary>
-public class TMyCardBuyManager : MonoBehaviour
+public class TMyCardBuyManager
 {
 	public static TMyCardBuyManager Self;
 

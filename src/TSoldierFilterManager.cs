@@ -41,6 +41,7 @@ public class TSoldierFilterManager
 		}
 
 		yield return true;
+		GameObject.Destroy(TSoldierFilterManager.Self.mUI.transform.parent.gameObject);
 		TSoldierFilterManager.Self.mUI.RemoveParent();
 		GAltasManger.FreeAltasBundle(TSoldierFilterManager.Self.mUI.gameObject);
 		GAssetDLoad.FreeBundle(CBundle.ArrayList);
