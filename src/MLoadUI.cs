@@ -275,8 +275,6 @@ public class MLoadUI : MonoBehaviour
             return;
         }
 
-        iCount -= 1;
-
         // Each nested level adds a sleep, so the parent's next AddPercent after this level ends
         // adds nothing. The child's steps have already covered that share.
         if (mLoadKindCount != 0)
@@ -538,6 +536,12 @@ public class MLoadUI : MonoBehaviour
         if (iVisible)
         {
             MGameSys.Self.mTimeEvent.Remove(ref mCloseEvtID);
+            CancelInvoke();
+            // The picture of a screen whose close was cancelled (or still shrinking) goes now.
+            if (mLoadPic != null)
+            {
+                Destroy(mLoadPic.transform.parent.gameObject);
+            }
             mLimitLoadValue = 0.0f;
 
             GameObject aObj = GBuild.BuildPrefab("Loading/Load");

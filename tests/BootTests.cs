@@ -21,6 +21,21 @@ public class BootTests
 	}
 
 	[Fact]
+	public void LoadingOpenedAgainBeforeItsCloseStaysUpUntilClosedAgain()
+	{
+		Func<int> aShown = () => { int n = 0; foreach (Transform t in MGameSys.Self.Anchor2D.transform) if (t.name == "Load") n++; return n; };
+		MGameSys.Self.LoadingIsOpen();
+		MGameSys.Self.LoadingIsOpen(false);
+		PlayerLoop.Run(0.1f);
+		MGameSys.Self.LoadingIsOpen();
+		PlayerLoop.Run(1f);
+		Assert.Equal(1, aShown());
+		MGameSys.Self.LoadingIsOpen(false);
+		PlayerLoop.Run(0.5f);
+		Assert.Equal(0, aShown());
+	}
+
+	[Fact]
 	public void MessageBoxShowsTextAndTitleAndItsOkButtonRunsTheCallback()
 	{
 		int aCalls = 0;
