@@ -41,8 +41,7 @@ public class MMapChanSys : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The lobby is ready once the welcome bulletin (when there is one) and the login award are closed; the
-	/// welcome page may call this twice.
+	/// The lobby is ready once the welcome bulletin (when there is one) and the login award are closed.
 	/// </summary>
 	public void LoginToLobbyFinish()
 	{

@@ -104,13 +104,8 @@ public class MWelcomeUI : MonoBehaviour
     {
         MWebViewConsole.Self.OpenWebView( false );
         this.gameObject.SetActive( false );
-        MNpcManager.Self.Visible( true );
-        TMainUIManger.sLobbyState = eLobby.None;
-        mIsWelcomeFinish = true;
-        // Login-to-lobby completion also runs again in FBPostEvent when there is no reward or the
-        // reward screen is freed.
-        MMapChanSys.Self.LoginToLobbyFinish();
-
+        // The login flow ends in FBPostEvent, at once when there is no reward, else once the reward
+        // screen is freed.
         LoginAwardEvent();
     }
     void LoginAwardEvent()

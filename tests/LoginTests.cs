@@ -102,8 +102,10 @@ public class LoginTests
 			Assert.False(aPage.visible);
 			Assert.True(GameFixture.RunUntil(() => Shown("DayAward")));
 			Assert.Equal(Text(200210) + 2, GameObject.Find(cAnchor + "DayAward/Word").GetComponent<TextMesh>().text);
+			// The login ends once the award is closed.
+			Assert.False(MWelcomeUI.mIsWelcomeFinish);
 			Tap("DayAward/OkBtn");
-			Assert.True(GameFixture.RunUntil(() => TLoginAwardManager.Self == null));
+			Assert.True(GameFixture.RunUntil(() => TLoginAwardManager.Self == null && MWelcomeUI.mIsWelcomeFinish));
 			GSocket.Disconnect();
 			GameFixture.BackToLogin();
 		}
