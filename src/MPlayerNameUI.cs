@@ -179,9 +179,9 @@ public class MPlayerNameUI : MBaseUI
 		else
 		{
 			MNewUserGuide.Self.mStep = MNewUserGuide.NewUserGuideStep.PlayerName_Step_2;
-			// On SANGO_LU2 at quality level 1 the map shader and effect are switched back, undoing
+			// On SANGO_LU2 at quality level 0 the map shader and effect are switched back, undoing
 			// what ShowFinish sets at level 0.
-			if(CSystem.cLoginMapType == (int)TLoginMapType.SANGO_LU2 && QualitySettings.GetQualityLevel() == 1 )
+			if(CSystem.cLoginMapType == (int)TLoginMapType.SANGO_LU2 && QualitySettings.GetQualityLevel() == 0 )
 			{
 				if(TLoginMap.Self != null && TLoginMap.Self.mMapObj != null)
 				{
