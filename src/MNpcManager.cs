@@ -31,6 +31,7 @@ public class MNpcManager : MonoBehaviour
     private SangoAvatar mTempAvatar;
     private float mBuildTime;
     private bool mBuildingFlag;
+    private bool mTeamBuilding;
 
     ushort[] mNPCID = new ushort[6]; // 記錄攻城旗主與陣中武將ID
 
@@ -114,8 +115,7 @@ public class MNpcManager : MonoBehaviour
         // and status icons created during the build read mFont and mAtlas.
         yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.Msjhbd_32_5, Self.FinishDataMsjhbd_32_5));
         yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.ModePic, Self.ModeFinishData));
-        yield return Self.StartCoroutine(Self.BuildProcess());
-
+        // The Boss map's build reads the online friends, so the lists exist before it.
         if (mOnLineFriendManID == null)
         {
             mOnLineFriendManID = new List<uint>();
@@ -124,6 +124,7 @@ public class MNpcManager : MonoBehaviour
         {
             mOnLineGuildMemberManID = new List<int>();
         }
+        yield return Self.StartCoroutine(Self.BuildProcess());
     }
     /// <summary>
     /// Frees the asset bundles, destroys the manager and clears the shared list of online players,
@@ -177,8 +178,8 @@ public class MNpcManager : MonoBehaviour
         }
 
         // Batches run only in the lobby scene while the lobby UI is in its normal state.
-        // mBuildingFlag keeps two batches from overlapping.
-        if (MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.sLobbyState == eLobbyState.NORMAL && !mBuildingFlag)
+        // mBuildingFlag keeps two batches from overlapping, mTeamBuilding a batch and ChangeTeam.
+        if (MMapChanSys.Self.mScene == EScene.Lobby && TMainUIManger.sLobbyState == eLobbyState.NORMAL && !mBuildingFlag && !mTeamBuilding)
         {
             mBuildTime += Time.deltaTime;
             if (mBuildTime > 1.0f)
@@ -731,10 +732,9 @@ public class MNpcManager : MonoBehaviour
             }
         }
 
-        // A quaternion of all zeros is not a valid rotation. This is left as it stands.
         if (MLobbyMap.sNowMapState == eMap.Boss)
         {
-            aTextMesh.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            aTextMesh.transform.localRotation = Quaternion.identity;
         }
         // The Guild scene overrides the scale chosen above with 0.8, whatever the view size.
         if (MLobbyMap.sNowMapState == eMap.Guild)
@@ -1005,6 +1005,7 @@ public class MNpcManager : MonoBehaviour
     {
         if (mWaitBuildList.Count == 0) yield break;
         mBuildingFlag = true;
+        uint aMainID = mWaitBuildList[0].MainID;
 
         if (mWaitBuildList[0].Kind == 0)
         {
@@ -1050,6 +1051,13 @@ public class MNpcManager : MonoBehaviour
                 mWaitBuildList[0].NpcData.Pos, 
                 mWaitBuildList[0].NpcData.WeaponID, 
                 mWaitBuildList[0].NpcData.FCard));
+            // A player who left during the build is no longer at the head (RemovePlayer took him
+            // off), so his avatar goes.
+            if (mWaitBuildList.Count == 0 || mWaitBuildList[0].MainID != aMainID)
+            {
+                RemovePlayer(aMainID);
+                yield break;
+            }
         }
         else if (mWaitBuildList[0].Kind == 2)
         {
@@ -1066,11 +1074,12 @@ public class MNpcManager : MonoBehaviour
             }
         }
         // The queue head is removed only after its build finishes, so an entry that is still being
-        // built can still be found by the duplicate checks in CreatPlayer and ChangeSoldierMode.
-        if (mWaitBuildList.Count == 0) yield break;
+        // built can still be found by the duplicate checks in CreatPlayer and ChangeSoldierMode. A
+        // head that RemovePlayer took off meanwhile is not there to remove.
+        if (mWaitBuildList.Count == 0 || mWaitBuildList[0].MainID != aMainID) yield break;
         mWaitBuildList.RemoveAt(0);
-        // mTempAvatar holds the avatar built last, and that may be this batch's avatar. It is
-        // hidden when the lobby has left its normal state during the build.
+        // mTempAvatar holds this batch's avatar (a swap's too, set by SetNPCID). It is hidden when
+        // the lobby has left its normal state during the build.
         if (TMainUIManger.sLobbyState != eLobbyState.NORMAL)
         {
             mTempAvatar.gameObject.SetActive(false);
@@ -1098,19 +1107,21 @@ public class MNpcManager : MonoBehaviour
         mWaitBuildList.Add(new TBuildNpcData(1, iMainID, iName, new TNpcData(iSoldierID, new Vector3(aX, -22.3792f, aZ), eSangoAnim.Idle, new Vector3(0.0f, 180.0f, 0.0f), iWeaponID, iFCard)));
     }
     /// <summary>
-    /// After a removal, at most one player from the shared list who has no avatar is queued, and
-    /// only while the count is within the cap. CreatPlayer's duplicate check stops players who are
-    /// already queued from being added again.
+    /// The player's queued entries go too. After a removal, at most one player from the shared list
+    /// who has no avatar is queued, and only while the count is within the cap. CreatPlayer's
+    /// duplicate check stops players who are already queued from being added again.
     /// </summary>
     public void RemovePlayer(uint iMainID)
     {
+        mWaitBuildList.RemoveAll(x => x.MainID == iMainID);
         for (int i = 0; i < mPlayerList.Count; i++)
         {
             if (mPlayerList[i].MainID == iMainID)
             {
                 Destroy(mPlayerList[i].RoleAvatar.gameObject);
                 mPlayerList.RemoveAt(i);
-                mPlayerCount--;
+                // The local player's avatar (BuildMovePlayer1) is not in the count.
+                if (iMainID != GManData.mPlayer.ManID) mPlayerCount--;
             }
         }
         if (mPlayerCount > mLimitPlayerCount) return;
@@ -1178,6 +1189,10 @@ public class MNpcManager : MonoBehaviour
     /// <returns></returns>
     public IEnumerator ChangeTeam()
     {
+        // BuildNpc hands its avatar over in mTempAvatar, so a batch (or team change) that is building
+        // finishes first, and no batch starts until the team is built.
+        while (mBuildingFlag || mTeamBuilding) yield return null;
+        mTeamBuilding = true;
         ushort[] aItemIdxAy = GManData.mPlayer.TeamDataAy[GManData.mPlayer.FightTeamIDX].DataAy;
         ushort aLeaderID = GManData.mPlayer.ItemAy[aItemIdxAy[0] - 1].ID;
 
@@ -1231,6 +1246,7 @@ public class MNpcManager : MonoBehaviour
         // The timers are rebuilt only after the loop. Until then the length check in Update pauses
         // the idle animations.
         mNowTimeAy = new float[mRandomList.Count];
+        mTeamBuilding = false;
     }
 
     IEnumerator SetNPCID(TPlayerNpcData iData, int iSoldierID, ushort iWeaponID, bool iFCard)
@@ -1247,6 +1263,7 @@ public class MNpcManager : MonoBehaviour
         }
         SangoAvatar.FreeBundleDataInLobby();
         yield return StartCoroutine(iData.RoleAvatar.PlayAnim(eSangoAnim.Idle));
+        mTempAvatar = iData.RoleAvatar;
     }
 
 
@@ -1379,12 +1396,12 @@ public class MNpcManager : MonoBehaviour
 
     public Vector3 GetEffectTargetPosition()
     {
-        if (mPlayerList.Count == 0)
+        // With no one left at the picked index (players removed after the pick), the result is off-screen.
+        if (mEffectTargetIndex >= mPlayerList.Count)
         {
             return new Vector3(1000, 1000, 1000);
         }
 
-        // mEffectTargetIndex can be out of range if players were removed after the pick.
         return mPlayerList[mEffectTargetIndex].RoleAvatar.gameObject.transform.position;
     }
 

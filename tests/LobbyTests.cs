@@ -94,6 +94,13 @@ public class LobbyTests
 				PlayerLoop.Run(1.5f);
 				Assert.Equal(new[] { "Hero", "Player8" }, Names(9));
 				Assert.Empty(MNpcManager.Self.mNpcList);
+				// One who comes and goes before his turn in the queue is not built.
+				lock (aServer.mPlayers) aServer.mPlayers["3u"] = Messages.NewPlayer(7);
+				using (Visitor(aServer, "3u"))
+					Assert.True(GameFixture.RunUntil(() => GPlayersData.mPlayerAy.Exists(x => x.MainID == 7)));
+				Assert.True(GameFixture.RunUntil(() => !GPlayersData.mPlayerAy.Exists(x => x.MainID == 7)));
+				PlayerLoop.Run(2f);
+				Assert.Equal(new[] { "Hero", "Player8" }, Names(9));
 			}
 			Assert.True(GameFixture.RunUntil(() => Names(9).Length == 1));
 			Assert.Equal("Hero", Names(9)[0]);
