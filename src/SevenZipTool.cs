@@ -9,35 +9,35 @@ public static class SevenZipTool
 {
 	private static float mZCount;
 
-	private static float mZCount2;
+	private static float mZDoneCount;
 
 	private static int ToCountDataCount(string[] iFolderNameAy, string[] iFileNameAy)
 	{
-		int num = iFolderNameAy.Length;
+		int count = iFolderNameAy.Length;
 		for (int i = 0; i < iFolderNameAy.Length; i++)
 		{
 			string[] directories = Directory.GetDirectories(iFolderNameAy[i]);
 			string[] files = Directory.GetFiles(iFolderNameAy[i]);
-			num += ToCountDataCount(directories, files);
+			count += ToCountDataCount(directories, files);
 		}
 		if (iFileNameAy != null)
 		{
-			num += iFileNameAy.Length;
+			count += iFileNameAy.Length;
 		}
-		return num;
+		return count;
 	}
 
 	private static void Compression(FileStream iFile, Encoder iCoder, int iBasePathLen, string[] iPathFolderAy, string[] iFileNameAy)
 	{
 		for (int i = 0; i < iPathFolderAy.Length; i++)
 		{
-			mZCount2 += 1f;
+			mZDoneCount += 1f;
 			iFile.WriteByte(2);
-			string fileName = iPathFolderAy[i].Substring(iBasePathLen);
-			UnityEngine.Debug.Log(fileName);
-			iFile.Write(BitConverter.GetBytes(Encoding.UTF8.GetByteCount(fileName)), 0, 4);
-			byte[] bytes = Encoding.UTF8.GetBytes(fileName);
-			iFile.Write(bytes, 0, bytes.Length);
+			string folderName = iPathFolderAy[i].Substring(iBasePathLen);
+			UnityEngine.Debug.Log(folderName);
+			iFile.Write(BitConverter.GetBytes(Encoding.UTF8.GetByteCount(folderName)), 0, 4);
+			byte[] nameBytes = Encoding.UTF8.GetBytes(folderName);
+			iFile.Write(nameBytes, 0, nameBytes.Length);
 			iFile.Flush();
 			string[] directories = Directory.GetDirectories(iPathFolderAy[i]);
 			string[] files = Directory.GetFiles(iPathFolderAy[i]);
@@ -45,32 +45,32 @@ public static class SevenZipTool
 		}
 		for (int j = 0; j < iFileNameAy.Length; j++)
 		{
-			mZCount2 += 1f;
+			mZDoneCount += 1f;
 			iFile.WriteByte(1);
-			using (MemoryStream memoryStream = new MemoryStream())
+			using (MemoryStream entryStream = new MemoryStream())
 			{
-				string fileName2 = iFileNameAy[j].Substring(iBasePathLen);
-				memoryStream.Write(BitConverter.GetBytes(Encoding.UTF8.GetByteCount(fileName2)), 0, 4);
-				byte[] bytes2 = Encoding.UTF8.GetBytes(fileName2);
-				memoryStream.Write(bytes2, 0, bytes2.Length);
-				byte[] array;
+				string fileName = iFileNameAy[j].Substring(iBasePathLen);
+				entryStream.Write(BitConverter.GetBytes(Encoding.UTF8.GetByteCount(fileName)), 0, 4);
+				byte[] nameBytes = Encoding.UTF8.GetBytes(fileName);
+				entryStream.Write(nameBytes, 0, nameBytes.Length);
+				byte[] data;
 				using (FileStream fileStream = new FileStream(iFileNameAy[j], FileMode.Open))
 				{
-					array = new byte[fileStream.Length];
-					fileStream.Read(array, 0, (int)fileStream.Length);
+					data = new byte[fileStream.Length];
+					fileStream.Read(data, 0, (int)fileStream.Length);
 				}
-				memoryStream.Write(array, 0, array.Length);
-				memoryStream.Position = 0L;
-				iFile.Write(BitConverter.GetBytes(memoryStream.Length), 0, 8);
-				using (MemoryStream memoryStream2 = new MemoryStream())
+				entryStream.Write(data, 0, data.Length);
+				entryStream.Position = 0L;
+				iFile.Write(BitConverter.GetBytes(entryStream.Length), 0, 8);
+				using (MemoryStream packedStream = new MemoryStream())
 				{
-					iCoder.Code(memoryStream, memoryStream2, memoryStream.Length, -1L, null);
-					iFile.Write(BitConverter.GetBytes(memoryStream2.Length), 0, 8);
-					memoryStream2.Position = 0L;
-					array = new byte[memoryStream2.Length];
-					memoryStream2.Read(array, 0, (int)memoryStream2.Length);
+					iCoder.Code(entryStream, packedStream, entryStream.Length, -1L, null);
+					iFile.Write(BitConverter.GetBytes(packedStream.Length), 0, 8);
+					packedStream.Position = 0L;
+					data = new byte[packedStream.Length];
+					packedStream.Read(data, 0, (int)packedStream.Length);
 				}
-				iFile.Write(array, 0, array.Length);
+				iFile.Write(data, 0, data.Length);
 				iFile.Flush();
 			}
 		}
@@ -85,14 +85,14 @@ public static class SevenZipTool
 		string[] directories = Directory.GetDirectories(iPathFolder);
 		string[] files = Directory.GetFiles(iPathFolder);
 		mZCount = ToCountDataCount(directories, files);
-		mZCount2 = 0f;
-		Encoder iCoder = new Encoder();
+		mZDoneCount = 0f;
+		Encoder coder = new Encoder();
 		using (FileStream fileStream = new FileStream(iTargetFileName, FileMode.Create))
 		{
 			fileStream.Position = 0L;
-			iCoder.WriteCoderProperties(fileStream);
+			coder.WriteCoderProperties(fileStream);
 			fileStream.Write(BitConverter.GetBytes((int)mZCount), 0, 4);
-			Compression(fileStream, iCoder, iPathFolder.Length + 1, directories, files);
+			Compression(fileStream, coder, iPathFolder.Length + 1, directories, files);
 		}
 	}
 
@@ -129,70 +129,70 @@ public static class SevenZipTool
 		iTargetPath += "/";
 		string baseFullPath = Path.GetFullPath(iTargetPath);
 		iMemory.Position = 0L;
-		byte[] array = new byte[5];
-		iMemory.Read(array, 0, 5);
+		byte[] properties = new byte[5];
+		iMemory.Read(properties, 0, 5);
 		Decoder decoder = new Decoder();
-		decoder.SetDecoderProperties(array);
-		byte[] array2 = new byte[8];
-		byte[] array3 = new byte[4];
-		iMemory.Read(array3, 0, 4);
-		mZCount = BitConverter.ToInt32(array3, 0);
-		mZCount2 = 0f;
+		decoder.SetDecoderProperties(properties);
+		byte[] longBytes = new byte[8];
+		byte[] intBytes = new byte[4];
+		iMemory.Read(intBytes, 0, 4);
+		mZCount = BitConverter.ToInt32(intBytes, 0);
+		mZDoneCount = 0f;
 		while (iMemory.Position < iMemory.Length)
 		{
-			int num = iMemory.ReadByte();
-			if (num == 1)
+			int kind = iMemory.ReadByte();
+			if (kind == 1)
 			{
-				using (MemoryStream memoryStream = new MemoryStream())
+				using (MemoryStream entryStream = new MemoryStream())
 				{
-					iMemory.Read(array2, 0, 8);
-					long num2 = BitConverter.ToInt64(array2, 0);
-					iMemory.Read(array2, 0, 8);
-					long num3 = BitConverter.ToInt64(array2, 0);
-					byte[] buffer = new byte[num3];
-					iMemory.Read(buffer, 0, (int)num3);
-					using (MemoryStream memoryStream2 = new MemoryStream())
+					iMemory.Read(longBytes, 0, 8);
+					long unpackedSize = BitConverter.ToInt64(longBytes, 0);
+					iMemory.Read(longBytes, 0, 8);
+					long packedSize = BitConverter.ToInt64(longBytes, 0);
+					byte[] packed = new byte[packedSize];
+					iMemory.Read(packed, 0, (int)packedSize);
+					using (MemoryStream packedStream = new MemoryStream())
 					{
-						memoryStream2.Write(buffer, 0, (int)num3);
-						memoryStream2.Flush();
-						memoryStream2.Position = 0L;
-						decoder.Code(memoryStream2, memoryStream, num3, num2, null);
-						memoryStream.Flush();
-						memoryStream.Position = 0L;
+						packedStream.Write(packed, 0, (int)packedSize);
+						packedStream.Flush();
+						packedStream.Position = 0L;
+						decoder.Code(packedStream, entryStream, packedSize, unpackedSize, null);
+						entryStream.Flush();
+						entryStream.Position = 0L;
 					}
-					memoryStream.Read(array3, 0, 4);
-					int num4 = BitConverter.ToInt32(array3, 0);
-					byte[] array4 = new byte[num4];
-					memoryStream.Read(array4, 0, num4);
-					string @string = Encoding.UTF8.GetString(array4);
-					UnityEngine.Debug.Log(num4 + ":" + @string);
-					if (IsInsideFolder(baseFullPath, iTargetPath + @string))
+					entryStream.Read(intBytes, 0, 4);
+					int nameLength = BitConverter.ToInt32(intBytes, 0);
+					byte[] nameBytes = new byte[nameLength];
+					entryStream.Read(nameBytes, 0, nameLength);
+					string fileName = Encoding.UTF8.GetString(nameBytes);
+					UnityEngine.Debug.Log(nameLength + ":" + fileName);
+					if (IsInsideFolder(baseFullPath, iTargetPath + fileName))
 					{
-						using (FileStream fileStream = new FileStream(iTargetPath + @string, FileMode.Create))
+						using (FileStream fileStream = new FileStream(iTargetPath + fileName, FileMode.Create))
 						{
-							long num5 = memoryStream.Length - memoryStream.Position;
-							byte[] buffer2 = new byte[num5];
-							memoryStream.Read(buffer2, 0, (int)num5);
-							fileStream.Write(buffer2, 0, (int)num5);
+							long dataLength = entryStream.Length - entryStream.Position;
+							byte[] data = new byte[dataLength];
+							entryStream.Read(data, 0, (int)dataLength);
+							fileStream.Write(data, 0, (int)dataLength);
 							fileStream.Flush();
 						}
 					}
 				}
-				mZCount2 += 1f;
+				mZDoneCount += 1f;
 			}
-			else if (num == 2)
+			else if (kind == 2)
 			{
-				iMemory.Read(array3, 0, 4);
-				int num6 = BitConverter.ToInt32(array3, 0);
-				byte[] array5 = new byte[num6];
-				iMemory.Read(array5, 0, num6);
-				string string2 = Encoding.UTF8.GetString(array5);
-				UnityEngine.Debug.Log(string2);
-				if (IsInsideFolder(baseFullPath, iTargetPath + string2) && !Directory.Exists(iTargetPath + string2))
+				iMemory.Read(intBytes, 0, 4);
+				int nameLength = BitConverter.ToInt32(intBytes, 0);
+				byte[] nameBytes = new byte[nameLength];
+				iMemory.Read(nameBytes, 0, nameLength);
+				string folderName = Encoding.UTF8.GetString(nameBytes);
+				UnityEngine.Debug.Log(folderName);
+				if (IsInsideFolder(baseFullPath, iTargetPath + folderName) && !Directory.Exists(iTargetPath + folderName))
 				{
-					Directory.CreateDirectory(iTargetPath + string2);
+					Directory.CreateDirectory(iTargetPath + folderName);
 				}
-				mZCount2 += 1f;
+				mZDoneCount += 1f;
 			}
 		}
 	}
