@@ -64,14 +64,14 @@ public class MIDBindUI : MBaseUI
 		}
 		if (!DefineCenter.sCloseFB)
 		{
-			fbBtn.LocalPostion(new Vector3(-307.4299f, 317.5339f - 121f * (float)row, -8.583068E-05f));
+			fbBtn.LocalPostion(new Vector3(-307.4299f, 317.5339f - 121f * row, -8.583068E-05f));
 			row++;
 		}
 		else
 		{
 			fbBtn.gameObject.SetActive(false);
 		}
-		selfBtn.LocalPostion(new Vector3(-307.4299f, 317.5339f - 121f * (float)row, -8.583068E-05f));
+		selfBtn.LocalPostion(new Vector3(-307.4299f, 317.5339f - 121f * row, -8.583068E-05f));
 		row++;
 		UIButtonMessage ucBtn = base.AddComponent<UIButtonMessage>("Frame_3");
 		this.mUCBtnWord = ucBtn.GetComponent<TextMesh>("Btn/Word");
@@ -328,33 +328,33 @@ public class MIDBindUI : MBaseUI
 
 	private void LoginCallback(FBResult result)
 	{
-		string text = "FB Login Call Back >>";
+		string logText = "FB Login Call Back >>";
 		if (this.mFBLoginBackLock)
 		{
-			text = text + "Login Result Locking!!";
-			Debug.Log(text);
+			logText = logText + "Login Result Locking!!";
+			Debug.Log(logText);
 			return;
 		}
 		this.mFBLoginBackLock = true;
 		base.Invoke("FBLockStateChange", 3f);
 		if (result.Error != null)
 		{
-			Debug.LogWarning(text + "Error Response:\n" + result.Error);
+			Debug.LogWarning(logText + "Error Response:\n" + result.Error);
 			this.mFBLoginBackLock = false;
 			TConnectManager.Self.Close();
 			return;
 		}
 		if (!FB.IsLoggedIn)
 		{
-			Debug.Log(text + "Login cancelled by Player");
+			Debug.Log(logText + "Login cancelled by Player");
 			this.mFBLoginBackLock = false;
 			TConnectManager.Self.Close();
 			return;
 		}
 		TFBConsole.Self.ResultLogin = JsonConvert.DeserializeObject<TFBLoginData>(result.Text);
-		text = text + "\nUserID = " + TFBConsole.Self.ResultLogin.user_id + "\nLogin was successful!";
+		logText = logText + "\nUserID = " + TFBConsole.Self.ResultLogin.user_id + "\nLogin was successful!";
 		MGameSys.Self.StartCoroutine(this.FBBind());
-		Debug.Log(text);
+		Debug.Log(logText);
 	}
 
 	private void FBLockStateChange()

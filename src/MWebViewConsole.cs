@@ -76,8 +76,7 @@ public class MWebViewConsole : MonoBehaviour
         {
             return;
         }
-        string _url = iUrl;
-        LoadUrl(_url ,iLoadShow);
+        LoadUrl(iUrl ,iLoadShow);
 
         // The stored URL is updated only after a load was issued; with no web view the old URL is
         // kept.

@@ -290,8 +290,7 @@ public class GSocket : TPacket
             FSendHeader[5] = Kind2;
             ResetSendTemp();
 
-            TSendTemp Temp = new TSendTemp(FSendHeader, SendBuf);
-            sSendTemp = Temp;
+            sSendTemp = new TSendTemp(FSendHeader, SendBuf);
 
             Disconnect();
             Connect();
@@ -309,8 +308,7 @@ public class GSocket : TPacket
             {
                 ResetSendTemp();
 
-                TSendTemp Temp = new TSendTemp(FSendHeader, SendBuf);
-                sSendTemp = Temp;
+                sSendTemp = new TSendTemp(FSendHeader, SendBuf);
 
                 if (FSocket == null)
                     throw new NullReferenceException();
@@ -322,8 +320,7 @@ public class GSocket : TPacket
             {
                 ResetSendTemp();
 
-                TSendTemp Temp = new TSendTemp(FSendHeader, SendBuf);
-                sSendTemp = Temp;
+                sSendTemp = new TSendTemp(FSendHeader, SendBuf);
                 Debug.Log(error);
 
                 Disconnect();
@@ -400,8 +397,6 @@ public class GSocket : TPacket
         {
             ResetSocket();
             IPAddress[] aAddr = Dns.GetHostAddresses(ip);
-
-            int nPort = Convert.ToInt32(port);
 
             // The socket is non-blocking, so Connect normally throws WouldBlock; that is treated
             // as Connecting below. Only the first DNS address is tried.
