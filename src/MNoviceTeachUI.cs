@@ -261,7 +261,7 @@ public class MNoviceTeachUI : MBaseUI
                 yield return MGameSys.DoStartCoroutine(mTeacher.SetNPCID(282));
             }
         }
-        else if((int)TActivityGiftTime.GetAwardMode() == 0)
+        else if(TActivityGiftTime.GetAwardMode() == eAwardMode.OnLine)
         {
             // GameMark bits are tested in order 3, 2, 4, 12; the first set bit wins, so the order
             // decides which guide appears when several are set.
@@ -367,7 +367,7 @@ public class MNoviceTeachUI : MBaseUI
         {
             aAnimStep = 13;
         }
-        else if (TActivityGiftTime.GetAwardMode() == 0)
+        else if (TActivityGiftTime.GetAwardMode() == eAwardMode.OnLine)
         {
             if (bFirstAward)
             {
@@ -408,7 +408,7 @@ public class MNoviceTeachUI : MBaseUI
     {
         // The first tap on a first award only swaps in the tier 0 gift text and returns, so the
         // page stays open for a second tap.
-        if (TActivityGiftTime.GetAwardMode() == 0 && bFirstAward)
+        if (TActivityGiftTime.GetAwardMode() == eAwardMode.OnLine && bFirstAward)
         {
             bFirstAward = false;
             mTeachText.text = (TUITextManager.Self.GetUIText(200273) +
@@ -432,7 +432,7 @@ public class MNoviceTeachUI : MBaseUI
             TMainUIManger.Self.mUI.bPVPAward = false;
             TMainUIManger.Self.mUI.mPVPBtnPic.spriteName = "BtnIconPic_0005";
         }
-        else if (TActivityGiftTime.GetAwardMode() == 0)
+        else if (TActivityGiftTime.GetAwardMode() == eAwardMode.OnLine)
         {
             if (TActivityGiftTime.bTimeZero)
             {
@@ -455,7 +455,7 @@ public class MNoviceTeachUI : MBaseUI
         {
             if (TActivityGiftTime.bTimeZero)
             {
-                if ((int)TActivityGiftTime.mActivityEvent == 0) 
+                if (TActivityGiftTime.mActivityEvent == eActivityEvent.First) 
                 {
                     GMsgGiftBouns.Send_ActivityGift_Msg(1);
                 }
@@ -527,7 +527,7 @@ public class MNoviceTeachUI : MBaseUI
             mTeachText.text = aText.ToHtmlColor("#000000");
             TActivityGiftTime.bSetContentFinish = true;     
         }
-        else if (TActivityGiftTime.GetAwardMode() == 0)
+        else if (TActivityGiftTime.GetAwardMode() == eAwardMode.OnLine)
         {
             // Scans the eight tier bits; the lowest set bit picks the tier shown. Bit 0 alone ends
             // with a fixed message instead of reward amounts.

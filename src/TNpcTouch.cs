@@ -28,7 +28,7 @@ public class TNpcTouch : MonoBehaviour
         {
             switch (CSystem.cLoginMapType)
             {
-                case 0:
+                case (int)TLoginMapType.SANGO_LU1:
                     // Only quality level 1 gets the full cutscene, and every other level uses the
                     // low version.
                     if (QualitySettings.GetQualityLevel() == 1)
@@ -41,11 +41,11 @@ public class TNpcTouch : MonoBehaviour
                     }
                     break;
 
-                case 1:
+                case (int)TLoginMapType.SANGO_LU2:
                     mCutsceneType = TCutsceneType.CY_SUNQUAN2;
                     break;
 
-                case 3:
+                case (int)TLoginMapType.TABLE_BOARD:
                     mCutsceneType = TCutsceneType.CY_SUNQUAN3;
                     break;
 
@@ -67,15 +67,15 @@ public class TNpcTouch : MonoBehaviour
         {
             switch (CSystem.cLoginMapType)
             {
-                case 0:
+                case (int)TLoginMapType.SANGO_LU1:
                     mCutsceneType = TCutsceneType.CY_CAOCAO;
                     break;
 
-                case 1:
+                case (int)TLoginMapType.SANGO_LU2:
                     mCutsceneType = TCutsceneType.CY_CAOCAO2;
                     break;
 
-                case 3:
+                case (int)TLoginMapType.TABLE_BOARD:
                     mCutsceneType = TCutsceneType.CY_CAOCAO3;
                     break;
                 
@@ -90,15 +90,15 @@ public class TNpcTouch : MonoBehaviour
         {
             switch (CSystem.cLoginMapType)
             {
-                case 0:
+                case (int)TLoginMapType.SANGO_LU1:
                     mCutsceneType = TCutsceneType.CY_LIUBEI;
                     break;
                 
-                case 1:
+                case (int)TLoginMapType.SANGO_LU2:
                     mCutsceneType = TCutsceneType.CY_LIUBEI2;
                     break;
 
-                case 3:
+                case (int)TLoginMapType.TABLE_BOARD:
                     mCutsceneType = TCutsceneType.CY_LIUBEI3;
                     break;
                 
@@ -114,15 +114,15 @@ public class TNpcTouch : MonoBehaviour
         {            
 			switch (CSystem.cLoginMapType)
             {
-                case 0:
+                case (int)TLoginMapType.SANGO_LU1:
                     mCutsceneType = TCutsceneType.CY_LUIBU3;
                     break;
                 
-                case 1:
+                case (int)TLoginMapType.SANGO_LU2:
                     mCutsceneType = TCutsceneType.CY_LUIBU3;
                     break;
 
-                case 3:
+                case (int)TLoginMapType.TABLE_BOARD:
                     mCutsceneType = TCutsceneType.CY_LUIBU3;
                     break;
                 

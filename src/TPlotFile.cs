@@ -23,7 +23,7 @@ public class TPlotFile
 
 		Self.mNowID = iID;
 		
-		BundleInfoType aBundleInfo = new BundleInfoType("Plot" + iID.ToString(), 1);
+		BundleInfoType aBundleInfo = new BundleInfoType("Plot" + iID.ToString(), (uint)ERsrcTypeFolder.Common);
 		
         yield return MGameSys.Self.StartCoroutine(
             GAssetDLoad.LoadAsset(aBundleInfo, Self.FinishPlot)
@@ -42,7 +42,7 @@ public class TPlotFile
 		Type[] aTypeAy = new Type[]{
 			typeof(TStep), typeof(List<TSceneSolder>), typeof(TTalkSolder), typeof(List<TStep>), typeof(TPlot)};
 		mNowPlot = iBundle.XmlToData<TPlot>("Plot" + Self.mNowID.ToString(), aTypeAy);
-		BundleInfoType aBundleInfo = new BundleInfoType("Plot" + Self.mNowID.ToString(), 1);
+		BundleInfoType aBundleInfo = new BundleInfoType("Plot" + Self.mNowID.ToString(), (uint)ERsrcTypeFolder.Common);
 		GAssetDLoad.FreeBundle(aBundleInfo);
     }
 	//-----------------------------------------------------------------------

@@ -96,7 +96,7 @@ public class MSortInfoUI : MBaseUI
 
         // Login map type 3 has four touchable lords and the other maps have three, so only that
         // many entries of mLoginNpcList are cleared.
-        if (CSystem.cLoginMapType == 3)
+        if (CSystem.cLoginMapType == (int)TLoginMapType.TABLE_BOARD)
         {
             for (int i = 0; i < 4; i++)
             {
