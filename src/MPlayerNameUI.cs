@@ -12,7 +12,7 @@ public class MPlayerNameUI : MBaseUI
 	public UIInput mInPutCode;
 	UIButtonMessage mOkBtn;
 	UIButtonMessage mRandomBtn;
-	TextMesh mTestWord;
+	TextMesh mTitleWord;
 	float mCursorBlinkTime;
 	bool mCutSceneOnceFlag = false;
 
@@ -56,9 +56,9 @@ public class MPlayerNameUI : MBaseUI
 			TDynamicTextManager.Self.AddFont(aNameTitle);
 		}
 
-		mTestWord = this.GetComponent<TextMesh>("Word_Title");
-		TDynamicTextManager.Self.AddFont(mTestWord);
-		mTestWord.text = TUITextManager.Self.GetUIText(200198).ToHtmlColor("#000000");
+		mTitleWord = this.GetComponent<TextMesh>("Word_Title");
+		TDynamicTextManager.Self.AddFont(mTitleWord);
+		mTitleWord.text = TUITextManager.Self.GetUIText(200198).ToHtmlColor("#000000");
 		// Parks NGUI's own label at 10000,10000 so only mWordName is visible; removing this would
 		// show the text twice.
 		mInPutName.FindChild("Label").gameObject.LocalPostion(new Vector3(10000f, 10000f, 0f));
@@ -118,7 +118,7 @@ public class MPlayerNameUI : MBaseUI
 			// shrinks, so CheckNameFinish always sees an empty code.
 			if(TFileWeb.Self.IsOpen(2) == false)
 			{
-				EnableCode();
+				DisableCode();
 			}
 		}
 		// Caps typed characters; OkBtnEvent separately checks the Big5 length against 16.
@@ -332,7 +332,7 @@ public class MPlayerNameUI : MBaseUI
 	}
 
 	//關閉密碼功能
-	public void EnableCode()
+	public void DisableCode()
 	{
 		this.FindChild("Frame_Code").gameObject.SetActive(false);
 		this.FindChild("Word").gameObject.SetActive(false);

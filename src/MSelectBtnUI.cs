@@ -102,7 +102,7 @@ public class MSelectBtnUI : MBaseUI
 	
     public void SelectBtnEvent(GameObject iBtn)
 	{
-		TSelectRoleData iData = (TSelectRoleData)iBtn.GetComponent<MItem>().mObject;
+		TSelectRoleData aData = (TSelectRoleData)iBtn.GetComponent<MItem>().mObject;
 		//檢查創角其他介面是否處於displaying
 		if(TCreatPlayerManager.Self.mSortInfoUI.gameObject.activeSelf == true)
 			return;
@@ -110,7 +110,7 @@ public class MSelectBtnUI : MBaseUI
 		TCreatPlayerManager.Self.mSelectBtnUI.bCreatePlayer = false;
 		
 		TCreatPlayerManager.Self.mSortInfoUI.gameObject.SetActive(true);
-		TCreatPlayerManager.Self.mSortInfoUI.SetContent(iData);
+		TCreatPlayerManager.Self.mSortInfoUI.SetContent(aData);
 		TCreatPlayerManager.Self.mSortInfoUI.SelectBtnToSortInfo();
 		MNewUserGuide.Self.mStep = MNewUserGuide.NewUserGuideStep.SelectMainSoldier_2;
 	}

@@ -14,8 +14,8 @@ public class MVideoSys : MonoBehaviour
   IEnumerator Start()
   {
       MLoadUI.Init();
-      AsyncOperation mAsyncOperation = Application.LoadLevelAsync("Map02");
-      yield return mAsyncOperation;
+      AsyncOperation aAsyncOperation = Application.LoadLevelAsync("Map02");
+      yield return aAsyncOperation;
   }
 
 }

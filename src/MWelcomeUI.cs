@@ -42,12 +42,12 @@ public class MWelcomeUI : MonoBehaviour
         mOkBtn.target = this.gameObject;
         // Set to OkBtnEvent_2, so OkBtnEvent and the bulletin paging are not used by this button.
         mOkBtn.functionName = "OkBtnEvent_2";
-        BoxCollider iBox = mOkBtn.GetComponent<BoxCollider>();
-        iBox.size = new Vector3( 200, 80, 1 );
-        iBox.center = new Vector3( 0, 0, 0 );
-        TextMesh iText = mOkBtn.GetComponent<TextMesh>( "Word" );
-        iText.text = TUITextManager.Self.GetUIText( 200014 );
-        TDynamicTextManager.Self.AddFont( iText );
+        BoxCollider aBox = mOkBtn.GetComponent<BoxCollider>();
+        aBox.size = new Vector3( 200, 80, 1 );
+        aBox.center = new Vector3( 0, 0, 0 );
+        TextMesh aText = mOkBtn.GetComponent<TextMesh>( "Word" );
+        aText.text = TUITextManager.Self.GetUIText( 200014 );
+        TDynamicTextManager.Self.AddFont( aText );
         TMainUIManger.sLobbyState = eLobby.Welcome;
         this.gameObject.SetActive( true );
 
@@ -61,9 +61,9 @@ public class MWelcomeUI : MonoBehaviour
         mText.text = mSystemBulletinAy[0];
         SetBulletinBoardWidth( 0 );
 
-        iBox = this.AddComponent<BoxCollider>();
-        iBox.size = new Vector3( 1000, 1600, 1 );
-        iBox.center = new Vector3( 0, 250, 0 );
+        aBox = this.AddComponent<BoxCollider>();
+        aBox.size = new Vector3( 1000, 1600, 1 );
+        aBox.center = new Vector3( 0, 250, 0 );
         // The native frames and text are hidden; the notice is shown in the web view that
         // ShowBulletin_2 loads.
         mInnerFrame.gameObject.SetActive( false );
@@ -177,9 +177,9 @@ public class MWelcomeUI : MonoBehaviour
 
     public void ShowBulletin_2()
     {        
-        string iFilePath = TFileWeb.Self.GetWebUrl( 13 );
-        Debug.Log( "Path: " + iFilePath );
-        MWebViewConsole.Self.LoadUrl( iFilePath, true );
+        string aFilePath = TFileWeb.Self.GetWebUrl( 13 );
+        Debug.Log( "Path: " + aFilePath );
+        MWebViewConsole.Self.LoadUrl( aFilePath, true );
     }
 
     public void ShowBulletin()
@@ -203,25 +203,25 @@ public class MWelcomeUI : MonoBehaviour
             System.Array.Resize( ref mSystemBulletinAy, iSize );
         }
     }
-    void SetBulletinBoardWidth( int i )
+    void SetBulletinBoardWidth( int iBulletinNum )
     {
         // Counts "\n" to size the board; with 2 newlines the inner frame is 67+60=127 high and the
         // outer 258+60=318.
-        char[] iAy = mSystemBulletinAy[i].ToCharArray();
-        int iLineNum = 0;
-        for( int j = 0 ; j < iAy.Length ; j++ )
+        char[] aCharAy = mSystemBulletinAy[iBulletinNum].ToCharArray();
+        int aLineNum = 0;
+        for( int j = 0 ; j < aCharAy.Length ; j++ )
         {
-            if( iAy[j].ToString() == "\n" )
+            if( aCharAy[j].ToString() == "\n" )
             {
-                iLineNum++;
+                aLineNum++;
             }
         }
 
-        mInnerFrame.LocalScale( new Vector3( 431.6513f, 67 + 30 * iLineNum, 1 ) );
-        mOuterFrame.LocalScale( new Vector3( 505.3124f, 258 + 30 * iLineNum, 1 ) );
-        mOkBtn.LocalPostion( new Vector3( -46.13919f, 125 - 30 * iLineNum, -18.6145f ) );
+        mInnerFrame.LocalScale( new Vector3( 431.6513f, 67 + 30 * aLineNum, 1 ) );
+        mOuterFrame.LocalScale( new Vector3( 505.3124f, 258 + 30 * aLineNum, 1 ) );
+        mOkBtn.LocalPostion( new Vector3( -46.13919f, 125 - 30 * aLineNum, -18.6145f ) );
         // The text moves 15 per line, half of the frame growth, so it stays centred.
-        mText.gameObject.LocalPostion( new Vector3( -243.875f, 209 - 15 * iLineNum, -6.503052f ) );
+        mText.gameObject.LocalPostion( new Vector3( -243.875f, 209 - 15 * aLineNum, -6.503052f ) );
     }
 
     void test()

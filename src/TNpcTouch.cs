@@ -229,9 +229,9 @@ public class TNpcTouch : MonoBehaviour
         StartCoroutine(gameObject.GetComponent<SangoAvatar>().PlayAnim(mSangoAnim));
     }
 
-    public void PlayNpcAni(eSangoAnim aSangoAnim)
+    public void PlayNpcAni(eSangoAnim iSangoAnim)
     {
-        mSangoAnim = aSangoAnim;
+        mSangoAnim = iSangoAnim;
         StartCoroutine(gameObject.GetComponent<SangoAvatar>().PlayAnim(mSangoAnim));
     }
 
