@@ -80,11 +80,8 @@ public class MLoadUI : MonoBehaviour
     private void Awake()
     {
         Self = this;
-        Vector3 aPos = Self.transform.position;
         mFTPMaxSize = 0;
         mFTPNowSize = 0;
-
-        Self.transform.position = aPos;
 
         FirstLoadObj = GBuild.BuildPrefab("Loading/FirstLoad");
         mLoadBar = FirstLoadObj.GetComponent<UISlider>("Bar");

@@ -482,7 +482,7 @@ public class MNpcManager : MonoBehaviour
                             }
                             Self.mWaitBuildList.Add(new TBuildNpcData(1,
                                 mOnLineFriendManID[i],
-                                (string)GManData.mFriendData[j].Friend.Name,
+                                GManData.mFriendData[j].Friend.Name,
                                 new TNpcData(GManData.mFriendData[j].FMonster.ID,
                                 new Vector3(aX, -22.3792f, aZ),
                                 eSangoAnim.Idle,
@@ -1252,7 +1252,6 @@ public class MNpcManager : MonoBehaviour
     IEnumerator SetNPCID(TPlayerNpcData iData, int iSoldierID, ushort iWeaponID, bool iFCard)
     {
         iData.RoleAvatar.gameObject.SetActive(true);
-        bool aFCard = false;
         yield return MGameSys.DoStartCoroutine(iData.RoleAvatar.SetNPCID(iSoldierID, iFCard, true));
         iData.RoleAvatar.oRole.transform.localScale =  iData.RoleAvatar.gameObject.GetComponent<Avatar>().mOrigScale;
         iData.RoleAvatar.transform.localScale = Vector3.one;

@@ -187,7 +187,7 @@ public class MPlayerNameUI : MBaseUI
 				{
 					TLoginMap.Self.mMapObj.renderer.sharedMaterials[0].shader = Shader.Find("Custom/Transparent Cutout");
 					Transform pEffectTransform = TLoginMap.Self.mMapObj.FindChild("effect");
-					if(pEffectTransform != (Transform)null)
+					if(pEffectTransform != null)
 						pEffectTransform.gameObject.SetActive(true);
 				}
 			}
@@ -253,8 +253,8 @@ public class MPlayerNameUI : MBaseUI
 	{
 		// Random.Range with int bounds excludes the upper bound, so for example with mFirstIndex 5
 		// the result is 0 to 4.
-		int aFirstIndex = UnityEngine.Random.Range(0,(int)TPlayerRandomName.Self.mFirstIndex);
-		int aSecondIndex = UnityEngine.Random.Range(0,(int)TPlayerRandomName.Self.mSecondIndex);
+		int aFirstIndex = UnityEngine.Random.Range(0,TPlayerRandomName.Self.mFirstIndex);
+		int aSecondIndex = UnityEngine.Random.Range(0,TPlayerRandomName.Self.mSecondIndex);
 		
 		string pInputInit="";
 		
@@ -357,7 +357,7 @@ public class MPlayerNameUI : MBaseUI
 			{
 				TLoginMap.Self.mMapObj.renderer.sharedMaterials[0].shader = Shader.Find("Custom/Transparent");
 				Transform pEffectTransform = TLoginMap.Self.mMapObj.FindChild("effect");
-				if(pEffectTransform != (Transform)null)
+				if(pEffectTransform != null)
 					pEffectTransform.gameObject.SetActive(false);
 			}
 		}

@@ -192,7 +192,7 @@ public class MPlotPlayer : MonoBehaviour
             mTalkSolderAy[i].transform.parent = transform;
 
             // Each avatar is loaded one at a time; Init waits until all are built and hidden.
-            yield return StartCoroutine(mTalkSolderAy[i].SetNPCID((int)mNowPlot.TalkSolderList[i]));
+            yield return StartCoroutine(mTalkSolderAy[i].SetNPCID(mNowPlot.TalkSolderList[i]));
             yield return StartCoroutine(mTalkSolderAy[i].PlayAnim(eSangoAnim.Idle));
 
             mTalkSolderAy[i].oRole.transform.localScale = Vector3.one;
@@ -206,7 +206,7 @@ public class MPlotPlayer : MonoBehaviour
             GameObject aObj = new GameObject("SceneSodler" + i);
             aObj.AddComponent<Avatar>();
             mSceneSolderAy[i] = aObj.AddComponent<SangoAvatar>();
-            yield return StartCoroutine(mSceneSolderAy[i].SetNPCID((int)mNowPlot.SceneSolderList[i]));
+            yield return StartCoroutine(mSceneSolderAy[i].SetNPCID(mNowPlot.SceneSolderList[i]));
             yield return StartCoroutine(mSceneSolderAy[i].PlayAnim(eSangoAnim.Idle));
 
             mSceneSolderAy[i].oRole.transform.localScale = Vector3.one;
@@ -341,7 +341,7 @@ public class MPlotPlayer : MonoBehaviour
     private void LoadPlot()
     {
         string aFolderPath = Application.dataPath + "/" + cLoadPath;
-        mPlotList = XmlSaveLoad<List<TPlot>>.LoadXmlToPC(aFolderPath, "Plot.xml", (byte) 0,
+        mPlotList = XmlSaveLoad<List<TPlot>>.LoadXmlToPC(aFolderPath, "Plot.xml", 0,
             new Type[] { typeof(TStep), typeof(List<TStep>), typeof(TPlot) });
     }
 

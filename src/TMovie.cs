@@ -28,7 +28,7 @@ public class TMovie
 		}
 
 		TMovie.Self = new TMovie();
-		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.Movie, new GAssetDLoad.TOnAssetBundle(TMovie.Self.FinishMovie)));
+		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.Movie, TMovie.Self.FinishMovie));
 	}
 
 	public static IEnumerator Free()
@@ -53,11 +53,11 @@ public class TMovie
 		// The bundle is released right after parsing because only the parsed data is kept.
 		GAssetDLoad.FreeBundle(CBundle.Movie);
 		this.mMovieData = new TSortMgr<TMovieData>();
-		foreach (TMovieData aF in aDataAy)
+		foreach (TMovieData aData in aDataAy)
 		{
-			if (this.mMovieData.Add(aF.WarID, aF) == -1)
+			if (this.mMovieData.Add(aData.WarID, aData) == -1)
 			{
-				Debug.Log("TMovieData ID " + aF.WarID + " repeat");
+				Debug.Log("TMovieData ID " + aData.WarID + " repeat");
 			}
 		}
 

@@ -38,10 +38,10 @@ public class TPlotTalk
         GAssetDLoad.FreeBundle (CBundle.PlotTalk);
         
         mPlotTalk = new TSortMgr<TPlotTalkData>();
-        foreach (TPlotTalkData aM in aPlotTalkAy)
+        foreach (TPlotTalkData aData in aPlotTalkAy)
         {
-            if(mPlotTalk.Add(aM.ID, aM) == -1){
-                Debug.Log("TFileMonsterDataC ID " + aM.ID + " repeat");
+            if(mPlotTalk.Add(aData.ID, aData) == -1){
+                Debug.Log("TFileMonsterDataC ID " + aData.ID + " repeat");
             }
         }
     }
@@ -51,24 +51,18 @@ public class TPlotTalk
         {
             case "TW":
             case "HK":
-                TPlotTalkData aData1 = mPlotTalk.FindData(iID);
-                return aData1.Chinese;
+                return mPlotTalk.FindData(iID).Chinese;
             case "SC":
             case "MA":
-                TPlotTalkData aData2 = mPlotTalk.FindData(iID);
-                return aData2.SimplifiedChinese;
+                return mPlotTalk.FindData(iID).SimplifiedChinese;
             case "EN":
-                TPlotTalkData aData3 = mPlotTalk.FindData(iID);
-                return aData3.English;
+                return mPlotTalk.FindData(iID).English;
             case "TAI":
-                TPlotTalkData aData4 = mPlotTalk.FindData(iID);
-                return aData4.Thailand;
+                return mPlotTalk.FindData(iID).Thailand;
             case "KR":
-                TPlotTalkData aData5 = mPlotTalk.FindData(iID);
-                return aData5.Korea;
+                return mPlotTalk.FindData(iID).Korea;
             case "ID":
-                TPlotTalkData aData6 = mPlotTalk.FindData(iID);
-                return aData6.Indonesia;
+                return mPlotTalk.FindData(iID).Indonesia;
             default:
                 return mPlotTalk.FindData(iID).Chinese;
         }

@@ -206,7 +206,7 @@ public class TSortInfoManager
 
         Self = new TSortInfoManager();
 
-        yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.SortInfo, new GAssetDLoad.TOnAssetBundle(Self.FinishData)));
+        yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.SortInfo, Self.FinishData));
     }
 
     public static IEnumerator Free()
