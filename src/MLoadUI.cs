@@ -16,8 +16,8 @@ public class MLoadUI : MonoBehaviour
     /// Hint text IDs are drawn from this range. Both ends are included because the upper bound gets
     /// +1 before Random.Range.
     /// </summary>
-    private const int mMinTextRange = 230001;
-    private const int mMaxTextRange = 230134;
+    private const int cMinTextRange = 230001;
+    private const int cMaxTextRange = 230134;
 
     static public MLoadUI Self;                         ///< メンバーアクセス用ポインタ
 
@@ -563,7 +563,7 @@ public class MLoadUI : MonoBehaviour
             string aText = string.Empty;
             if (mFlower != null)
             {
-                int aTextRND = UnityEngine.Random.Range(mMinTextRange,mMaxTextRange+1);
+                int aTextRND = UnityEngine.Random.Range(cMinTextRange,cMaxTextRange+1);
                 if( CSystem.cLanguage == "EN" 
                 ||  CSystem.cLanguage == "KR")
                 {
@@ -631,7 +631,7 @@ public class MLoadUI : MonoBehaviour
         }
         
         string aText = string.Empty;
-        int aTextRND = UnityEngine.Random.Range(mMinTextRange,mMaxTextRange+1);
+        int aTextRND = UnityEngine.Random.Range(cMinTextRange,cMaxTextRange+1);
         if( CSystem.cLanguage == "EN" 
         ||  CSystem.cLanguage == "KR") {
             aText = TUITextManager.Self.GetUIText(aTextRND).ToNewline(36);

@@ -201,9 +201,9 @@ public class MNoviceTeachUI : MBaseUI
 
         this.GetComponent<UISlicedSprite>("TeachFrame").LocalScale(new Vector3(430, 400, 1));
 
-        UnityEngine.Object bundleObj = (UnityEngine.Resources.Load("TextMesh/Text")) as GameObject;
+        UnityEngine.Object aPrefab = (UnityEngine.Resources.Load("TextMesh/Text")) as GameObject;
 
-        GameObject aFont = ((UnityEngine.Object.Instantiate(bundleObj)) as GameObject);
+        GameObject aFont = ((UnityEngine.Object.Instantiate(aPrefab)) as GameObject);
         aFont.transform.parent = this.transform;
         aFont.LocalPostion( new Vector3 (73.29856f, 15.04153f, -140));
         aFont.LocalScale( new Vector3 (1, 1, 1));

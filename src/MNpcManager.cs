@@ -783,7 +783,7 @@ public class MNpcManager : MonoBehaviour
     /// others. In the lobby scenes it is built first and so becomes mPlayerList[0], the entry that
     /// ChangeTeam, Visible and GetPlayerPos treat as the local player.
     /// </summary>
-    IEnumerator BuildMovePlayer1(uint iMainID, string iName, ushort iShowID, bool iIsplayer, Vector3 OrinPos, ushort iWeaponID, bool iFcard)
+    IEnumerator BuildMovePlayer1(uint iMainID, string iName, ushort iShowID, bool iIsplayer, Vector3 iOrinPos, ushort iWeaponID, bool iFcard)
     {
         TNpcData aNpcData;
 
@@ -792,14 +792,14 @@ public class MNpcManager : MonoBehaviour
         if (MLobbyMap.sNowMapState == eMap.Boss || MLobbyMap.sNowMapState == eMap.GuildBoss)
         {
             aNpcData = new TNpcData(iShowID,
-                OrinPos,
+                iOrinPos,
                 eSangoAnim.Idle,
                 new Vector3(0.0f, 0.0f, 0.0f), iWeaponID, iFcard);
         }
         else
         {
             aNpcData = new TNpcData(iShowID,
-                OrinPos,
+                iOrinPos,
                 eSangoAnim.Idle,
                 new Vector3(0.0f, 180.0f, 0.0f), iWeaponID, iFcard);
         }
@@ -812,7 +812,7 @@ public class MNpcManager : MonoBehaviour
         TPlayerNpcData aData = new TPlayerNpcData(iMainID, mTempAvatar, aMove);
         mPlayerList.Add(aData);
     }
-    IEnumerator BuildMovePlayer(uint iMainID, string iName, ushort iShowID, bool iIsplayer, Vector3 OrinPos, ushort iWeaponID, bool iFcard)
+    IEnumerator BuildMovePlayer(uint iMainID, string iName, ushort iShowID, bool iIsplayer, Vector3 iOrinPos, ushort iWeaponID, bool iFcard)
     {
         // The count goes up before the build yields, so the cap check in BatchesBuild already
         // includes builds that are still loading.
@@ -822,14 +822,14 @@ public class MNpcManager : MonoBehaviour
         if (MLobbyMap.sNowMapState == eMap.Boss || MLobbyMap.sNowMapState == eMap.GuildBoss)
         {
             aNpcData = new TNpcData(iShowID,
-                OrinPos,
+                iOrinPos,
                 eSangoAnim.Idle,
                 new Vector3(0.0f, 0.0f, 0.0f), iWeaponID, iFcard);
         }
         else
         {
             aNpcData = new TNpcData(iShowID,
-                OrinPos,
+                iOrinPos,
                 eSangoAnim.Idle,
                 new Vector3(0.0f, 180.0f, 0.0f), iWeaponID, iFcard);
         }
@@ -855,7 +855,7 @@ public class MNpcManager : MonoBehaviour
     IEnumerator BuildNpc(TNpcData iNpc)
     {
         GameObject aObj = new GameObject("Npc" + iNpc.ID);       
-        Avatar aAvatarObkj = aObj.AddComponent<Avatar>();
+        Avatar aAvatarObj = aObj.AddComponent<Avatar>();
         SangoAvatar aAvatar = aObj.AddComponent<SangoAvatar>();
         // An ID of 0 falls back to model 1. This changes only the local copy of the struct, so the
         // caller's data keeps 0.
@@ -872,7 +872,7 @@ public class MNpcManager : MonoBehaviour
         // Bundle data is freed only after both the model and the weapon have been loaded from it.
         SangoAvatar.FreeBundleDataInLobby();
 
-        aAvatar.oRole.transform.localScale = aAvatarObkj.mOrigScale;
+        aAvatar.oRole.transform.localScale = aAvatarObj.mOrigScale;
         aAvatar.transform.eulerAngles = iNpc.Angles;
         aAvatar.transform.position = iNpc.Pos;
         // Castle NPCs are drawn at twice the scale. All other scenes use unit scale.
