@@ -12,7 +12,7 @@ public class MPlayerNameUI : MBaseUI
 	public UIInput mInPutCode;
 	UIButtonMessage mOkBtn;
 	UIButtonMessage mRandomBtn;
-	TextMesh mTestWord;
+	TextMesh mTitleWord;
 	float mCursorBlinkTime;
 	bool mCutSceneOnceFlag = false;
 
@@ -56,9 +56,9 @@ public class MPlayerNameUI : MBaseUI
 			TDynamicTextManager.Self.AddFont(aNameTitle);
 		}
 
-		mTestWord = this.GetComponent<TextMesh>("Word_Title");
-		TDynamicTextManager.Self.AddFont(mTestWord);
-		mTestWord.text = TUITextManager.Self.GetUIText(200198).ToHtmlColor("#000000");
+		mTitleWord = this.GetComponent<TextMesh>("Word_Title");
+		TDynamicTextManager.Self.AddFont(mTitleWord);
+		mTitleWord.text = TUITextManager.Self.GetUIText(200198).ToHtmlColor("#000000");
 		// Parks NGUI's own label at 10000,10000 so only mWordName is visible; removing this would
 		// show the text twice.
 		mInPutName.FindChild("Label").gameObject.LocalPostion(new Vector3(10000f, 10000f, 0f));
@@ -118,7 +118,7 @@ public class MPlayerNameUI : MBaseUI
 			// shrinks, so CheckNameFinish always sees an empty code.
 			if(TFileWeb.Self.IsOpen(2) == false)
 			{
-				EnableCode();
+				DisableCode();
 			}
 		}
 		// Caps typed characters; OkBtnEvent separately checks the Big5 length against 16.
@@ -187,7 +187,7 @@ public class MPlayerNameUI : MBaseUI
 				{
 					TLoginMap.Self.mMapObj.renderer.sharedMaterials[0].shader = Shader.Find("Custom/Transparent Cutout");
 					Transform pEffectTransform = TLoginMap.Self.mMapObj.FindChild("effect");
-					if(pEffectTransform != (Transform)null)
+					if(pEffectTransform != null)
 						pEffectTransform.gameObject.SetActive(true);
 				}
 			}
@@ -253,8 +253,8 @@ public class MPlayerNameUI : MBaseUI
 	{
 		// Random.Range with int bounds excludes the upper bound, so for example with mFirstIndex 5
 		// the result is 0 to 4.
-		int aFirstIndex = UnityEngine.Random.Range(0,(int)TPlayerRandomName.Self.mFirstIndex);
-		int aSecondIndex = UnityEngine.Random.Range(0,(int)TPlayerRandomName.Self.mSecondIndex);
+		int aFirstIndex = UnityEngine.Random.Range(0,TPlayerRandomName.Self.mFirstIndex);
+		int aSecondIndex = UnityEngine.Random.Range(0,TPlayerRandomName.Self.mSecondIndex);
 		
 		string pInputInit="";
 		
@@ -332,7 +332,7 @@ public class MPlayerNameUI : MBaseUI
 	}
 
 	//關閉密碼功能
-	public void EnableCode()
+	public void DisableCode()
 	{
 		this.FindChild("Frame_Code").gameObject.SetActive(false);
 		this.FindChild("Word").gameObject.SetActive(false);
@@ -357,7 +357,7 @@ public class MPlayerNameUI : MBaseUI
 			{
 				TLoginMap.Self.mMapObj.renderer.sharedMaterials[0].shader = Shader.Find("Custom/Transparent");
 				Transform pEffectTransform = TLoginMap.Self.mMapObj.FindChild("effect");
-				if(pEffectTransform != (Transform)null)
+				if(pEffectTransform != null)
 					pEffectTransform.gameObject.SetActive(false);
 			}
 		}
