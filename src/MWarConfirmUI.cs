@@ -618,16 +618,16 @@ public class MWarConfirmUI : MBaseUI
 		// An empty leader slot leaves the previous skill text as it was.
 		if(GManData.mPlayer.TeamDataAy[iIndex].DataAy[0]-1 < 0)	
 			return;
-		TSaveItem aIDAy = GManData.mPlayer.ItemAy[GManData.mPlayer.TeamDataAy[iIndex].DataAy[0]-1];
-		TFileMonsterDataC aData = TFileMonster.Self.mMonster.FindData(aIDAy.ID);
+		TSaveItem aLeader = GManData.mPlayer.ItemAy[GManData.mPlayer.TeamDataAy[iIndex].DataAy[0]-1];
+		TFileMonsterDataC aData = TFileMonster.Self.mMonster.FindData(aLeader.ID);
 
 		ushort aLDSkill = aData.LK;
-		if(TAwakeSkill.Self.mData.IsHave(aIDAy.ID))
+		if(TAwakeSkill.Self.mData.IsHave(aLeader.ID))
 		{
-			TAwakeSkillData aAwakeData = TAwakeSkill.Self.mData.FindData(aIDAy.ID);
+			TAwakeSkillData aAwakeData = TAwakeSkill.Self.mData.FindData(aLeader.ID);
 			
 			if(aAwakeData.Skill[1].AwakeNum != 0 &&
-				aIDAy.AtkBonus + aIDAy.HpBonus + aIDAy.RhpBonus >= aAwakeData.Skill[1].AwakeNum)
+				aLeader.AtkBonus + aLeader.HpBonus + aLeader.RhpBonus >= aAwakeData.Skill[1].AwakeNum)
 			{
 				aLDSkill = (ushort)aAwakeData.Skill[1].SkillID;
 			}
@@ -1035,28 +1035,28 @@ public class MWarConfirmUI : MBaseUI
 	/// </summary>
 	public static int GetPvETeamFightPower(byte iTeamIdx , float iIndex=-1)
 	{
-		int atk , heal , hp , atkIdx;
-		atk = heal = hp = atkIdx = 0;
+		int atk , heal , hp , atkTotal;
+		atk = heal = hp = atkTotal = 0;
 		int[] elementAtkAry = new int[8];
 		//Atk Heal Hp 戰力
 		
 		
-		byte iStart = 0,iEnd = 0;
+		byte aStart = 0,aEnd = 0;
 		// A single slot is read through a byte cast, so fractional values are truncated.
 		if(iIndex == -1)
 		{
-			iStart = 0;
-			iEnd = (byte)(GManData.mPlayer.TeamDataAy[iTeamIdx].DataAy.Length-1);
+			aStart = 0;
+			aEnd = (byte)(GManData.mPlayer.TeamDataAy[iTeamIdx].DataAy.Length-1);
 		}
 		else
 		{
-			iStart = (byte)iIndex;
-			iEnd = (byte)iIndex;
+			aStart = (byte)iIndex;
+			aEnd = (byte)iIndex;
 		}
 		
 		if(iIndex >= -1 && iIndex <=4)
 		{	
-			for(int j=iStart ; j <= iEnd ;j++)
+			for(int j=aStart ; j <= aEnd ;j++)
 			{
 				// A slot value of 0 is empty. Any other value is a 1-based index into ItemAy.
 				if(GManData.mPlayer.TeamDataAy[iTeamIdx].DataAy[j] != 0)
@@ -1088,7 +1088,7 @@ public class MWarConfirmUI : MBaseUI
 					// attack and the equipment's Status for weapon attack. The per-element totals
 					// are not part of the result.
 					elementAtkAry[aSoldierData.EME]+= aAtkCC;
-					atkIdx += aAtkCC;
+					atkTotal += aAtkCC;
 					
 					if(bItem.EquipAy[0] != 0)
 					{
@@ -1097,12 +1097,12 @@ public class MWarConfirmUI : MBaseUI
 						TWeaponRefineStatusAdd aStatus = TWeaponRefineData.Self.mWeaponRefineData.FindData(bEItem.AddLv);
 						int aAtkEC = Puzzle.CalcToolStats(aEquipData,aStatus,bEItem);
 						elementAtkAry[aEquipData.Status]+= aAtkEC;
-						atkIdx += aAtkEC;
+						atkTotal += aAtkEC;
 					}
 					
-					// atkIdx is already a running total, so atk is assigned here while heal and hp
+					// atkTotal is already a running total, so atk is assigned here while heal and hp
 					// are added up.
-					atk = atkIdx;
+					atk = atkTotal;
 					heal += aHealCC;
 					hp += aHpCC;
 				}
