@@ -134,12 +134,10 @@ public class MFriendHelpUI : MBaseUI
         mBarAy[0] = mItemAy[0].GetComponent<UISprite>("WoodFrame");
         mPlayerTitleAy[0] = mItemAy[0].GetComponent<TextMesh>("Word_1");
         mPlayerTitleAy[0].characterSize = 8;
-        // The font size reuses cItemMaxNum's value of 30. Changing the item count would also
-        // change the text size.
-        mPlayerTitleAy[0].fontSize = cItemMaxNum;
+        mPlayerTitleAy[0].fontSize = 30;
         mPlayerNameAy[0] = mItemAy[0].GetComponent<TextMesh>("Word_PlayerName");
         mPlayerNameAy[0].characterSize = 8f;
-        mPlayerNameAy[0].fontSize = cItemMaxNum;
+        mPlayerNameAy[0].fontSize = 30;
         TDynamicTextManager.Self.AddFont(mPlayerTitleAy[0]);
         TDynamicTextManager.Self.AddFont(mPlayerNameAy[0]);
 
@@ -161,10 +159,10 @@ public class MFriendHelpUI : MBaseUI
 
             mPlayerTitleAy[i] = mItemAy[i].GetComponent<TextMesh>("Word_1");
             mPlayerTitleAy[i].characterSize = 8;
-            mPlayerTitleAy[i].fontSize = cItemMaxNum;
+            mPlayerTitleAy[i].fontSize = 30;
             mPlayerNameAy[i] = mItemAy[i].GetComponent<TextMesh>("Word_PlayerName");
             mPlayerNameAy[i].characterSize = 8f;
-            mPlayerNameAy[i].fontSize = cItemMaxNum;
+            mPlayerNameAy[i].fontSize = 30;
             TDynamicTextManager.Self.AddFont(mPlayerTitleAy[i]);
             TDynamicTextManager.Self.AddFont(mPlayerNameAy[i]);
             mPointWordAy[i] = mItemAy[i].GetComponent<TextMesh>("Word_2");
@@ -714,10 +712,10 @@ public class MFriendHelpUI : MBaseUI
         else
         {
             List<TFMonsterInfoData> aData = new List<TFMonsterInfoData>();
-            TFMonsterInfoData[] mDataAy = GManData.mStrangerData.ToArray();
-            for (int i = 0; i < mDataAy.Length; i++)
+            TFMonsterInfoData[] aStrangerAy = GManData.mStrangerData.ToArray();
+            for (int i = 0; i < aStrangerAy.Length; i++)
             {
-                aData.Add(mDataAy[i]);
+                aData.Add(aStrangerAy[i]);
             }
             // Takes up to three strangers in rotation starting at mRandenIdx, removing each one
             // taken. An entry with ManID 0 still uses up one of the three tries. When the index
