@@ -120,8 +120,8 @@ public class MCityUI : MBaseUI
 
         // Scale is relative to a 224 reference; e.g. a size of 0.75 with font 224 gives 0.75, so
         // 10 lines put the lower bound at 190 - 10*25*0.75 = 2.5.
-        float SelfScale = mStory.characterSize * mStory.fontSize / 224;
-        mDragDownLimit.LocalPostion(new Vector3(0f, 190f - aLineNum * 25 * SelfScale, 0f));
+        float aScale = mStory.characterSize * mStory.fontSize / 224;
+        mDragDownLimit.LocalPostion(new Vector3(0f, 190f - aLineNum * 25 * aScale, 0f));
 
         // WarFightMark is 1-based into mLubuFightNumber; 0 or negative falls back to slot 0.
         int aIndex = 0;

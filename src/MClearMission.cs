@@ -19,8 +19,8 @@ public class MClearMission : MonoBehaviour
             yield break;
         }
 
-        GameObject iGameObj = new GameObject("ClearMission");
-        Self = iGameObj.AddComponent<MClearMission>();
+        GameObject aGameObj = new GameObject("ClearMission");
+        Self = aGameObj.AddComponent<MClearMission>();
 
         yield return Self.StartCoroutine(Self.Build());
 

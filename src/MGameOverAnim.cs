@@ -17,8 +17,8 @@ public class MGameOverAnim : MonoBehaviour
             yield break;
         }
 
-        GameObject iGameObj = new GameObject("GameOver");
-        Self = iGameObj.AddComponent<MGameOverAnim>();
+        GameObject aGameObj = new GameObject("GameOver");
+        Self = aGameObj.AddComponent<MGameOverAnim>();
 
         yield return Self.StartCoroutine(Self.Build());
 

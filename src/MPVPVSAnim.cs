@@ -6,7 +6,7 @@ public class MPVPVSAnim : MonoBehaviour
     /// <summary>
     /// Seconds both names stay on screen in Play.
     /// </summary>
-    const float mAnimTime = 2.5f;
+    const float cAnimTime = 2.5f;
 
     public static MPVPVSAnim Self;
     GameObject mPVPVSObj = null;
@@ -25,8 +25,8 @@ public class MPVPVSAnim : MonoBehaviour
             yield break;
         }
 
-        GameObject iGameObj = new GameObject("MPVPVSAnim");
-        Self = iGameObj.AddComponent<MPVPVSAnim>();
+        GameObject aGameObj = new GameObject("MPVPVSAnim");
+        Self = aGameObj.AddComponent<MPVPVSAnim>();
 
         yield return Self.StartCoroutine( Self.BuildUI());
     }
@@ -80,7 +80,7 @@ public class MPVPVSAnim : MonoBehaviour
         Self.gameObject.SetActive(true);
         // The same object is hidden again after the wait, so Play can be called again with new
         // names.
-        yield return new WaitForSeconds(mAnimTime);
+        yield return new WaitForSeconds(cAnimTime);
         Self.gameObject.SetActive(false);
     }
 }

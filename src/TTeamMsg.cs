@@ -57,8 +57,7 @@ public struct TFMonsterData
 
     public static implicit operator TFMonsterData(TSaveItem iValue)
     {
-        TFMonsterData iMonster = new TFMonsterData(iValue);
-        return iMonster;
+        return new TFMonsterData(iValue);
     }
 }
 #pragma warning restore 414
@@ -81,8 +80,7 @@ public struct TFMonsterEquipData
     }
     public static implicit operator TFMonsterEquipData(TSaveEItem iValue)
     {
-        TFMonsterEquipData iMonster = new TFMonsterEquipData(iValue);
-        return iMonster;
+        return new TFMonsterEquipData(iValue);
     }
 }
 

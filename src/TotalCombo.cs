@@ -38,10 +38,10 @@ public class TotalCombo : MonoBehaviour
 	void Awake()
 	{
         //-- 載入物件
-        GameObject _T = Resources.Load("Puzzle/Combo_2") as GameObject;
+        GameObject aPrefab = Resources.Load("Puzzle/Combo_2") as GameObject;
         // Both UI prefabs are created once in Awake and parented under the puzzle UI root, then
         // kept hidden until a combo is shown.
-        mComboObj = GameObject.Instantiate (_T) as GameObject;
+        mComboObj = GameObject.Instantiate (aPrefab) as GameObject;
 
         //-- 設定父子物件
         Puzzle.Self.mUI.AddChild(mComboObj.gameObject);
@@ -60,8 +60,8 @@ public class TotalCombo : MonoBehaviour
 
 
         //-- 載入物件
-        _T = Resources.Load("Puzzle/ComboCenter") as GameObject;
-        mComboHintObj = GameObject.Instantiate (_T) as GameObject;
+        aPrefab = Resources.Load("Puzzle/ComboCenter") as GameObject;
+        mComboHintObj = GameObject.Instantiate (aPrefab) as GameObject;
 
         //-- 設定父子物件
         Puzzle.Self.mUI.AddChild(mComboHintObj.gameObject);
@@ -92,10 +92,10 @@ public class TotalCombo : MonoBehaviour
         // Memory level 1 loads the HD banner atlas; every other level uses the standard one.
         if (MGameSys.Self.mMemoryLevel == 1)
         { 
-            mComboHintPic.atlas = ((Transform) ((GameObject) Resources.Load(_Path + "/ComboLanguage_HD", typeof(GameObject))).transform).GetComponent<UIAtlas>();
+            mComboHintPic.atlas = ((GameObject) Resources.Load(_Path + "/ComboLanguage_HD", typeof(GameObject))).transform.GetComponent<UIAtlas>();
         }
         else { 
-            mComboHintPic.atlas = ((Transform) ((GameObject) Resources.Load(_Path + "/ComboLanguage", typeof(GameObject))).transform).GetComponent<UIAtlas>();
+            mComboHintPic.atlas = ((GameObject) Resources.Load(_Path + "/ComboLanguage", typeof(GameObject))).transform.GetComponent<UIAtlas>();
         }
     }
 
