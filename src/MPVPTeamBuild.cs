@@ -799,7 +799,7 @@ public class MPVPTeamBuild : MBaseUI
         int tHeart = 0;//恢復
         // Indexed by element number, so both a monster's EME and a weapon's Status must stay below
         // 8. Only entries 1 to 5 are displayed (green, red, blue, black, light).
-        int[] tAryTemp = new int[8];//屬性綠紅藍黑
+        int[] tElementAtkAy = new int[8];//屬性綠紅藍黑
         int tAllAtk = 0;
         int tFightPower = 0;//累加戰力
         TFileMonsterDataC tFMonsterDataC;
@@ -829,7 +829,7 @@ public class MPVPTeamBuild : MBaseUI
             tHeart += GManData.GetPvpHeal((TFMonsterData)aItem);
 
             int tAtkValue = GManData.GetPvpATKForSoldier((TFMonsterData)aItem);
-            tAryTemp[tFMonsterDataC.EME] += tAtkValue;
+            tElementAtkAy[tFMonsterDataC.EME] += tAtkValue;
             tAllAtk += tAtkValue;
 
             // EquipAy entries use the same plus-one rule. A weapon adds its attack to the element
@@ -840,7 +840,7 @@ public class MPVPTeamBuild : MBaseUI
                 TFileEquipDataC tFileEquipDataC = TEquip.Self.mData.FindData(aEItem.ID);
                 TWeaponRefineStatusAdd tWeaponRefineStatusAdd = TWeaponRefineData.Self.mWeaponRefineData.FindData(aEItem.AddLv);
                 int tAtkValue1 = GManData.GetPvpATKForWeapon((TFMonsterData)aItem);
-                tAryTemp[tFileEquipDataC.Status] += tAtkValue1;
+                tElementAtkAy[tFileEquipDataC.Status] += tAtkValue1;
                 tAllAtk += tAtkValue1;
             }
             tAllCos += tFMonsterDataC.GVR;
@@ -892,7 +892,7 @@ public class MPVPTeamBuild : MBaseUI
                     tHeart += GManData.GetPvpHeal(tFriendPVPTeamInfoDataTmp.FMonsterAy[i]);
 
                     int tAtkValue = GManData.GetPvpATKForSoldier(tFriendPVPTeamInfoDataTmp.FMonsterAy[i]);
-                    tAryTemp[tFMonsterDataC.EME] += tAtkValue;
+                    tElementAtkAy[tFMonsterDataC.EME] += tAtkValue;
                     tAllAtk += tAtkValue;
 
                     if (tFriendPVPTeamInfoDataTmp.FMonsterAy[i].EDataAy[0].ID != 0)
@@ -910,7 +910,7 @@ public class MPVPTeamBuild : MBaseUI
                         tSaveEItem.Mark = tFriendPVPTeamInfoDataTmp.FMonsterAy[i].EDataAy[0].Mark;
 
                         int tAtkValue1 = GManData.GetPvpATKForWeapon(tFriendPVPTeamInfoDataTmp.FMonsterAy[i]);
-                        tAryTemp[tFileEquipDataC.Status] += tAtkValue1;
+                        tElementAtkAy[tFileEquipDataC.Status] += tAtkValue1;
                         tAllAtk += tAtkValue1;
                     }
                     tAllCos += tFMonsterDataC.GVR;
@@ -945,17 +945,16 @@ public class MPVPTeamBuild : MBaseUI
         }
         mHp.text = Extension.ToHtmlColor(tAllHP.ToString(), "#FFFF99");
         mHeart.text = tHeart.ToString();
-        mGreenAtk.text = tAryTemp[1].ToString();
-        mRedAtk.text = tAryTemp[2].ToString();
-        mBlueAtk.text = tAryTemp[3].ToString();
-        mBlackAtk.text = tAryTemp[4].ToString();
-        mLightAtk.text = tAryTemp[5].ToString();
+        mGreenAtk.text = tElementAtkAy[1].ToString();
+        mRedAtk.text = tElementAtkAy[2].ToString();
+        mBlueAtk.text = tElementAtkAy[3].ToString();
+        mBlackAtk.text = tElementAtkAy[4].ToString();
+        mLightAtk.text = tElementAtkAy[5].ToString();
         // The stored total is what MonsterChange subtracts from the limit to give the budget for a
         // replacement.
         mAllLeaderCos = tAllCos;
-        int tFightLv = tFightPower;
         //战力评级
-        int tTempFight = 0;
+        int tFightRating = 0;
         // The rating is the number of ascending thresholds reached, and counting stops at the
         // first one missed. For example, with thresholds 100, 200, 300 and power 250 the rating is
         // 2. The result indexes sPVPEvaluateAy, so that array needs one more entry than the
@@ -964,7 +963,7 @@ public class MPVPTeamBuild : MBaseUI
         {
             if (tFightPower >= CSystem.sFightPVPRangeAy[i])
             {
-                tTempFight++;
+                tFightRating++;
             }
             else
             {
@@ -974,13 +973,13 @@ public class MPVPTeamBuild : MBaseUI
 
         // Below rating 10 the whole line is green. At 10 or above the rating text is left out of
         // the green wrapper so that its own markup shows.
-        if (tTempFight < 10)
+        if (tFightRating < 10)
         {
-            mFightPower.text = Extension.ToHtmlColor(TUITextManager.Self.GetUIText(200233) + ":" + CSystem.sPVPEvaluateAy[tTempFight] + "                                              " + TUITextManager.Self.GetUIText(200232) + ":" + tFightLv, "#99CC33");
+            mFightPower.text = Extension.ToHtmlColor(TUITextManager.Self.GetUIText(200233) + ":" + CSystem.sPVPEvaluateAy[tFightRating] + "                                              " + TUITextManager.Self.GetUIText(200232) + ":" + tFightPower, "#99CC33");
         }
         else
         {
-            mFightPower.text = Extension.ToHtmlColor(TUITextManager.Self.GetUIText(200233) + ":", "#99CC33") + CSystem.sPVPEvaluateAy[tTempFight] + Extension.ToHtmlColor("                                              " + TUITextManager.Self.GetUIText(200232) + ":" + tFightLv, "#99CC33");
+            mFightPower.text = Extension.ToHtmlColor(TUITextManager.Self.GetUIText(200233) + ":", "#99CC33") + CSystem.sPVPEvaluateAy[tFightRating] + Extension.ToHtmlColor("                                              " + TUITextManager.Self.GetUIText(200232) + ":" + tFightPower, "#99CC33");
         }
 
         // The enemy strength comes from the current stage record at NPID, and the colour compares
@@ -989,12 +988,12 @@ public class MPVPTeamBuild : MBaseUI
         TFilePushMapWarC tFPMapWarData = TFilePushWar.Self.mData.FindData(GManData.mPlayer.NPID);
         mEenmyFight.text = "(" + TUITextManager.Self.GetUIText(200244) + ":" + tFPMapWarData.FRM + ")";
 
-        if (tFightLv >= tFPMapWarData.FRM)
+        if (tFightPower >= tFPMapWarData.FRM)
         {//打贏
             TweenColor.Begin(mEenmyFight.gameObject, 0.8f, Color.white);
             mEenmyFight.GetComponent<TweenColor>().style = UITweener.Style.PingPong;
         }
-        else if (tFightLv >= tFPMapWarData.FRM * 0.5f)
+        else if (tFightPower >= tFPMapWarData.FRM * 0.5f)
         {//五五開
             TweenColor.Begin(mEenmyFight.gameObject, 0.8f, Color.green);
             mEenmyFight.GetComponent<TweenColor>().style = UITweener.Style.PingPong;
@@ -1605,22 +1604,22 @@ public class MPVPTeamBuild : MBaseUI
         {
             for (int j = 0; j < mTempPVPTeamAy[i].DataAy.Length; j++)
             {
-                ushort[] tTempArr;
+                ushort[] tSavedTeam;
                 if (i == 1)
                 {
-                    tTempArr = GManData.mPlayer.PvPTeam2;
+                    tSavedTeam = GManData.mPlayer.PvPTeam2;
                 }
                 else if (i == 2)
                 {
-                    tTempArr = GManData.mPlayer.PvPTeam3;
+                    tSavedTeam = GManData.mPlayer.PvPTeam3;
                 }
                 else
                 {
-                    tTempArr = GManData.mPlayer.PvPTeam;
+                    tSavedTeam = GManData.mPlayer.PvPTeam;
                 }
                 // A team whose temporary slots differ from the saved ones has its pictures
                 // redrawn.
-                if (mTempPVPTeamAy[i].DataAy[j] != tTempArr[j])
+                if (mTempPVPTeamAy[i].DataAy[j] != tSavedTeam[j])
                 {
                     MGameSys.DoStartCoroutine(ResetSoldierPic(i));
                     break;
@@ -1711,10 +1710,10 @@ public class MPVPTeamBuild : MBaseUI
     }
 
     /// <summary>
-    /// mIdxAy holds zero-based item indices, and its length must not exceed the team length. The
-    /// team is cleared first, so slots beyond mIdxAy stay empty.
+    /// iIdxAy holds zero-based item indices, and its length must not exceed the team length. The
+    /// team is cleared first, so slots beyond iIdxAy stay empty.
     /// </summary>
-    public void ChangeTeamData(int[] mIdxAy)
+    public void ChangeTeamData(int[] iIdxAy)
     {
         if (mState == ePVPTeam.PVPTeam)
         {
@@ -1722,9 +1721,9 @@ public class MPVPTeamBuild : MBaseUI
             {
                 mTempPVPTeamAy[mNowShowTeamIdx].DataAy[i] = 0;
             }
-            for (int i = 0; i < mIdxAy.Length; i++)
+            for (int i = 0; i < iIdxAy.Length; i++)
             {
-                mTempPVPTeamAy[mNowShowTeamIdx].DataAy[i] = (ushort)(mIdxAy[i] + 1);
+                mTempPVPTeamAy[mNowShowTeamIdx].DataAy[i] = (ushort)(iIdxAy[i] + 1);
             }
             mIsPVPChangeData = true;
             if (MMapChanSys.Self.mMode == ePuzzleMode.SiegePvE)
@@ -1738,9 +1737,9 @@ public class MPVPTeamBuild : MBaseUI
             {
                 GManData.mPlayer.DBattleTeam[i] = 0;
             }
-            for (int i = 0; i < mIdxAy.Length; i++)
+            for (int i = 0; i < iIdxAy.Length; i++)
             {
-                GManData.mPlayer.DBattleTeam[i] = (ushort)(mIdxAy[i] + 1);
+                GManData.mPlayer.DBattleTeam[i] = (ushort)(iIdxAy[i] + 1);
             }
             mIsDBChangeData = true;
         }
@@ -1751,24 +1750,24 @@ public class MPVPTeamBuild : MBaseUI
     /// </summary>
     public bool CheckSoldierID()
     {
-        int tTempTotal;
-        bool tIsTrue = false;
+        int tEmptyCount;
+        bool tHasEmptyTeam = false;
         for (int i = 0; i < mTempPVPTeamAy.Length; i++)
         {
-            tTempTotal = 0;
+            tEmptyCount = 0;
             for (int j = 0; j < mTempPVPTeamAy[i].DataAy.Length; j++)
             {
                 if (mTempPVPTeamAy[i].DataAy[j] == 0)
                 {
-                    tTempTotal++;
+                    tEmptyCount++;
                 }
-                if (tTempTotal >= 5)
+                if (tEmptyCount >= 5)
                 {
-                    tIsTrue = true;
+                    tHasEmptyTeam = true;
                 }
             }
         }
-        return tIsTrue;
+        return tHasEmptyTeam;
 
     }
     #endregion
