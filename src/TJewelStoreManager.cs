@@ -19,7 +19,7 @@ public class TJewelStoreManager
         }
         Self = new TJewelStoreManager();
 
-        yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.JewelStore, new GAssetDLoad.TOnAssetBundle(Self.JewelStoreFinishData)));
+        yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.JewelStore, Self.JewelStoreFinishData));
     }
 
     public static IEnumerator Free()

@@ -21,7 +21,7 @@ public class TMyCardBuyManager
 		}
 
 		TMyCardBuyManager.Self = new TMyCardBuyManager();
-		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.JewelStore, new GAssetDLoad.TOnAssetBundle(TMyCardBuyManager.Self.JewelStoreFinishData)));
+		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.JewelStore, TMyCardBuyManager.Self.JewelStoreFinishData));
 	}
 
 	/// <summary>

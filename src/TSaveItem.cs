@@ -57,10 +57,9 @@ public struct TSaveItem
         Equip2 = 0;
     }
 
-    public static implicit operator TSaveItem(TFMonsterData aValue)
+    public static implicit operator TSaveItem(TFMonsterData iValue)
     {
-        var iValue = new TSaveItem(aValue);
-        return iValue;
+        return new TSaveItem(iValue);
     }
 }
 #pragma warning restore 414

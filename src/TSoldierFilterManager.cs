@@ -30,7 +30,7 @@ public class TSoldierFilterManager
 		}
 
 		TSoldierFilterManager.Self = new TSoldierFilterManager();
-		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.ArrayList, new GAssetDLoad.TOnAssetBundle(TSoldierFilterManager.Self.FinishData)));
+		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.ArrayList, TSoldierFilterManager.Self.FinishData));
 	}
 
 	public static IEnumerator Free()

@@ -25,7 +25,7 @@ public class TSoulListManager
 		if (TSoulListManager.Self == null)
 		{
 			TSoulListManager.Self = new TSoulListManager();
-			yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.SoldierList, new GAssetDLoad.TOnAssetBundle(TSoulListManager.Self.SoldierListFinishData)));
+			yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.SoldierList, TSoulListManager.Self.SoldierListFinishData));
 		}
 
 		yield break;

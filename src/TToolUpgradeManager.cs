@@ -19,7 +19,7 @@ public class TToolUpgradeManager
 		}
 
 		TToolUpgradeManager.Self = new TToolUpgradeManager();
-		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.PowerMixPro, new GAssetDLoad.TOnAssetBundle(TToolUpgradeManager.Self.ToolUpgradeManagerFinishData)));
+		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.PowerMixPro, TToolUpgradeManager.Self.ToolUpgradeManagerFinishData));
 	}
 
 	/// <summary>
