@@ -94,7 +94,7 @@ public class MGuildBossUI : MBaseUI
 
 	public static bool sIsDataSet;
 
-	public static TInjureRankData[] mInjureRankData = new TInjureRankData[5];
+	public static TInjureRankData[] mInjureRankData = new TInjureRankData[mInjureObjCount];
 
 	public static uint mBossInjure;
 
@@ -264,7 +264,7 @@ public class MGuildBossUI : MBaseUI
 		// for everyone else it stays a plain label.
 		for (int i = 0; i < GManData.GuildData.Member.Length; i++)
 		{
-			if ((long)GManData.GuildData.Member[i].mManID == (long)GManData.mPlayer.ManID && GManData.GuildData.Member[i].mPost == 1)
+			if (GManData.GuildData.Member[i].mManID == GManData.mPlayer.ManID && GManData.GuildData.Member[i].mPost == 1)
 			{
 				listener = mStartBtn.AddComponent<UIEventListener>();
 				listener.onClick = StartEvent;
@@ -326,22 +326,22 @@ public class MGuildBossUI : MBaseUI
 		title = this.GetComponent<TextMesh>("RankFrame/Word_Now");
 		TDynamicTextManager.Self.AddFont(title);
 		title.text = TUITextManager.Self.GetUIText(200565).ToHtmlColor("#ffff00");
-		mInjureRankObj = new GameObject[5];
-		mInjureRankText = new TextMesh[5];
-		mInjureNameText = new TextMesh[5];
-		mInjureValueText = new TextMesh[5];
-		mInjurePercentText = new TextMesh[5];
+		mInjureRankObj = new GameObject[mInjureObjCount];
+		mInjureRankText = new TextMesh[mInjureObjCount];
+		mInjureNameText = new TextMesh[mInjureObjCount];
+		mInjureValueText = new TextMesh[mInjureObjCount];
+		mInjurePercentText = new TextMesh[mInjureObjCount];
 		mInjureRankObj[0] = this.FindChild("Rank").gameObject;
 		mInjureRankObj[0].LocalPostion(new Vector3(-316.2571f, -100f, -55.2f));
 		// Rows 1 to 4 are copies of row 0, placed 28 units apart below it.
-		for (int j = 1; j < 5; j++)
+		for (int j = 1; j < mInjureObjCount; j++)
 		{
 			mInjureRankObj[j] = GBuild.BuildGameObject(mInjureRankObj[0]);
 			mInjureRankObj[j].transform.parent = base.transform;
-			mInjureRankObj[j].LocalPostion(new Vector3(-316.2571f, -100f - (float)j * 28f, -55.2f));
+			mInjureRankObj[j].LocalPostion(new Vector3(-316.2571f, -100f - j * 28f, -55.2f));
 			mInjureRankObj[j].LocalScale(Vector3.one);
 		}
-		for (int k = 0; k < 5; k++)
+		for (int k = 0; k < mInjureObjCount; k++)
 		{
 			mInjureRankText[k] = mInjureRankObj[k].GetComponent<TextMesh>("Word_Rank");
 			mInjureNameText[k] = mInjureRankObj[k].GetComponent<TextMesh>("Word_Name");
@@ -683,7 +683,7 @@ public class MGuildBossUI : MBaseUI
 
 	public void SetBossBloodBar()
 	{
-		if (!(mBossBloodBar == null) && !(mBossBloodText == null))
+		if (mBossBloodBar != null && mBossBloodText != null)
 		{
 			mBossBloodBar.sliderValue = mBossData.Percent;
 			mBossBloodText.text = (mBossData.Percent * 100f).ToString("f2") + "%";
@@ -746,7 +746,7 @@ public class MGuildBossUI : MBaseUI
 		{
 			mDustParticle.Play();
 		}
-		if (!(TGuildBossManager.Self != null))
+		if (TGuildBossManager.Self == null)
 		{
 			yield break;
 		}
@@ -791,13 +791,13 @@ public class MGuildBossUI : MBaseUI
 
 	public void SetRankData()
 	{
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < mInjureObjCount; i++)
 		{
 			mInjureRankText[i].text = mInjureRankData[i].Rank + ".";
 			mInjureNameText[i].text = mInjureRankData[i].Name.ToHtmlColor("#66FF00");
 			mInjureValueText[i].text = mInjureRankData[i].AtkValue.ToString().ToHtmlColor("#FF0000");
 			// Each entry's share of max HP, e.g. 12345 damage on 1000000 MHP shows 1.23%.
-			mInjurePercentText[i].text = ((100f * (float)mInjureRankData[i].AtkValue / (float)mBossData.MHP).ToString("f2") + "%").ToHtmlColor("#00FFFF");
+			mInjurePercentText[i].text = ((100f * mInjureRankData[i].AtkValue / mBossData.MHP).ToString("f2") + "%").ToHtmlColor("#00FFFF");
 		}
 		// A rank of 0 means the player is not in the ranking, shown as ">50."; the other own-row
 		// fields keep whatever text they had.
@@ -809,7 +809,7 @@ public class MGuildBossUI : MBaseUI
 		mNowRankText.text = mNowRank + ".";
 		mNowNameText.text = ((string)GManData.mPlayer.Name).ToHtmlColor("#66FF00");
 		mNowValueText.text = mNowAtkValue.ToString().ToHtmlColor("#FF0000");
-		mNowPercentText.text = ((100f * (float)mNowAtkValue / (float)mBossData.MHP).ToString("f2") + "%").ToHtmlColor("#00FFFF");
+		mNowPercentText.text = ((100f * mNowAtkValue / mBossData.MHP).ToString("f2") + "%").ToHtmlColor("#00FFFF");
 	}
 
 	public void ShowRankData(bool iShow)
@@ -821,7 +821,7 @@ public class MGuildBossUI : MBaseUI
 			return;
 		}
 		this.FindChild("RankFrame").gameObject.SetActive(iShow);
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < mInjureObjCount; i++)
 		{
 			mInjureRankObj[i].SetActive(iShow);
 		}
@@ -894,7 +894,7 @@ public class MGuildBossUI : MBaseUI
 
 	private void SetBossAnimation(eSangoAnim iAnimation)
 	{
-		if (!mBossDie && !(MNpcManager.Self == null))
+		if (!mBossDie && MNpcManager.Self != null)
 		{
 			MNpcManager.Self.mBossAvatar.StopAnim();
 			MGameSys.DoStartCoroutine(MNpcManager.Self.mBossAvatar.PlayAnim(iAnimation));
