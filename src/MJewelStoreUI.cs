@@ -69,7 +69,7 @@ public class MJewelStoreUI : MBaseUI
     {
         this.isInit = true;
 
-        ((BoxCollider)this.GetComponent<BoxCollider>("Frame/Frame/BuyBtn")).enabled = false;
+        this.GetComponent<BoxCollider>("Frame/Frame/BuyBtn").enabled = false;
 
         if (CSystem.cUseGoogleIAB && this.skus != null && this.skus.Count != 0)
         {
@@ -86,7 +86,7 @@ public class MJewelStoreUI : MBaseUI
         this.mPriceAy = new TextMesh[this.mMaxCount];
         this.mCountAy = new TextMesh[this.mMaxCount];
 
-        this.mBuyJewelBtnEventAy[0] = (UIButtonMessage)this.AddComponent<UIButtonMessage>("Frame/Frame");
+        this.mBuyJewelBtnEventAy[0] = this.AddComponent<UIButtonMessage>("Frame/Frame");
         this.mBuyJewelBtnEventAy[0].trigger = UIButtonMessage.Trigger.OnClick;
         this.mBuyJewelBtnEventAy[0].target = base.gameObject;
         this.mBuyJewelBtnEventAy[0].functionName = "BuyJewelBtnEvent";
@@ -95,15 +95,15 @@ public class MJewelStoreUI : MBaseUI
 
         BoxCollider box_collider = this.mBuyJewelBtnEventAy[0].GetComponent<BoxCollider>();
         box_collider.size = new Vector3(650f, 130f, 1f);
-        ((UIButtonOffset)this.mBuyJewelBtnEventAy[0].GetComponent<UIButtonOffset>("BuyBtn")).enabled = false;
-        ((BoxCollider)this.mBuyJewelBtnEventAy[0].GetComponent<BoxCollider>("BuyBtn")).enabled = false;
+        this.mBuyJewelBtnEventAy[0].GetComponent<UIButtonOffset>("BuyBtn").enabled = false;
+        this.mBuyJewelBtnEventAy[0].GetComponent<BoxCollider>("BuyBtn").enabled = false;
 
-        mBannerBtnEvent = (UIButtonMessage)this.AddComponent<UIButtonMessage>("Frame/Frame_Banner/OkBtn");
+        mBannerBtnEvent = this.AddComponent<UIButtonMessage>("Frame/Frame_Banner/OkBtn");
         mBannerBtnEvent.trigger = UIButtonMessage.Trigger.OnClick;
         mBannerBtnEvent.target = base.gameObject;
         mBannerBtnEvent.functionName = "BannerBtnEvent";
 
-        ((UIButtonOffset)mBannerBtnEvent.GetComponent<UIButtonOffset>()).enabled = false;
+        mBannerBtnEvent.GetComponent<UIButtonOffset>().enabled = false;
 
         mBannerBtnEvent.LocalScale(Vector3.one);
         mBannerBtnEvent.LocalPostion(new Vector3(14.54721f, -123.0886f, -23f));
@@ -112,36 +112,36 @@ public class MJewelStoreUI : MBaseUI
 
         box_collider.size = new Vector3(650f, 350f, 1f);
 
-        TextMesh component = mBannerBtnEvent.GetComponent<TextMesh>("Word");
+        TextMesh aWordText = mBannerBtnEvent.GetComponent<TextMesh>("Word");
         mBannerBtnEvent.LocalScale(Vector3.one);
-        component.text = String.Format(TUITextManager.Self.GetUIText(200315), mJewelDataAy[0].Price);
+        aWordText.text = String.Format(TUITextManager.Self.GetUIText(200315), mJewelDataAy[0].Price);
 
-        TDynamicTextManager.Self.AddFont(component);
-        ((UISlicedSprite)this.GetComponent<UISlicedSprite>("Frame/Frame_Banner/Banner")).spriteName = "Banner_2";
-        GameObject gameObject = GBuild.BuildGameObject(this.FindChild("Frame/Frame_Banner").gameObject);
-        ((UnityEngine.Object)gameObject).name = "Frame_Banner2";
-        this.FindChild("Frame").gameObject.AddChild(gameObject);
-        gameObject.LocalScale(new Vector3(1f, 1f, 1f));
-        this.mBannerBtn150Event = (UIButtonMessage)this.GetComponent<UIButtonMessage>("Frame/Frame_Banner2/OkBtn");
+        TDynamicTextManager.Self.AddFont(aWordText);
+        this.GetComponent<UISlicedSprite>("Frame/Frame_Banner/Banner").spriteName = "Banner_2";
+        GameObject aBanner2Obj = GBuild.BuildGameObject(this.FindChild("Frame/Frame_Banner").gameObject);
+        aBanner2Obj.name = "Frame_Banner2";
+        this.FindChild("Frame").gameObject.AddChild(aBanner2Obj);
+        aBanner2Obj.LocalScale(new Vector3(1f, 1f, 1f));
+        this.mBannerBtn150Event = this.GetComponent<UIButtonMessage>("Frame/Frame_Banner2/OkBtn");
         this.mBannerBtn150Event.trigger = UIButtonMessage.Trigger.OnClick;
         this.mBannerBtn150Event.target = base.gameObject;
         this.mBannerBtn150Event.functionName = "BannerBtn150Event";
-        ((UIButtonOffset)this.mBannerBtn150Event.GetComponent<UIButtonOffset>()).enabled = false;
+        this.mBannerBtn150Event.GetComponent<UIButtonOffset>().enabled = false;
         UnityEngine.Object.Destroy(this.mBannerBtn150Event.GetComponent<UIButtonColor>());
         this.mBannerBtn150Event.LocalScale(Vector3.one);
         this.mBannerBtn150Event.LocalPostion(new Vector3(14.54721f, -123.0886f, -23f));
         box_collider = this.mBannerBtn150Event.transform.parent.GetComponent<BoxCollider>();
         box_collider.size = new Vector3(650f, 350f, 1f);
-        component = this.mBannerBtn150Event.GetComponent<TextMesh>("Word");
-        component.text = String.Format(TUITextManager.Self.GetUIText(200606), mJewelDataAy[1].Price);
+        aWordText = this.mBannerBtn150Event.GetComponent<TextMesh>("Word");
+        aWordText.text = String.Format(TUITextManager.Self.GetUIText(200606), mJewelDataAy[1].Price);
 
-        TDynamicTextManager.Self.AddFont(component);
-        ((UISlicedSprite)this.GetComponent<UISlicedSprite>("Frame/Frame_Banner2/Banner")).spriteName = "Banner_150";
+        TDynamicTextManager.Self.AddFont(aWordText);
+        this.GetComponent<UISlicedSprite>("Frame/Frame_Banner2/Banner").spriteName = "Banner_150";
         this.mBannerBtn150Event.GetComponent<UISprite>("Background").color = new Color(1f, 1f, 1f, 1f);
         this.BuildContent();
         this.SetContent();
         this.SetWordPosition();
-        this.mDragPanel = (UIDraggablePanel)this.GetComponent<UIDraggablePanel>("Frame");
+        this.mDragPanel = this.GetComponent<UIDraggablePanel>("Frame");
         this.mDragPanel.GetComponent<UIPanel>().clipRange = new Vector4(0f, -534.952f, 700f, 560f);
         this.mDragPanel.GetComponent<UIPanel>().Refresh();
         this.CloseBanner();
@@ -454,7 +454,7 @@ public class MJewelStoreUI : MBaseUI
     {
         for (int i = 0; i < this.mMaxCount; i++)
         {
-            ((UISprite)this.mBuyJewelBtnEventAy[i].GetComponent<UISprite>("Pic")).LocalPostion(new Vector3(-284.596f, 47.56834f, -40f));
+            this.mBuyJewelBtnEventAy[i].GetComponent<UISprite>("Pic").LocalPostion(new Vector3(-284.596f, 47.56834f, -40f));
         }
     }
 
