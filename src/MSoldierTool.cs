@@ -488,7 +488,7 @@ public class MSoldierTool : MBaseUI
 
 	private void ResetEvent()
 	{
-		int i = -1;
+		int aSoldierIdx = -1;
 		// The same NumStack-then-ID lookup as ChangeToolEvent. It stores the index
 		// SetDataChangeFinish will later clear. If nothing matches, nothing is sent.
 		for (int aidx = 0; aidx < GManData.mPlayer.ItemAy.Length; aidx++)
@@ -498,7 +498,7 @@ public class MSoldierTool : MBaseUI
 				if (mSoldierData.ID == GManData.mPlayer.ItemAy[aidx].ID)
 				{
 					mSoldierIdx = aidx;
-					i = aidx;
+					aSoldierIdx = aidx;
 					break;
 				}
 				else
@@ -507,7 +507,7 @@ public class MSoldierTool : MBaseUI
 				}
 			}
 		}
-		if (i < 0) return;
+		if (aSoldierIdx < 0) return;
 
 		// One unequip request goes out per occupied slot, and mSendCount records how many replies
 		// SetDataChangeFinish must wait for. With nothing equipped no request is sent and the
@@ -519,7 +519,7 @@ public class MSoldierTool : MBaseUI
 			if (mSoldierData.EquipAy[iIdx] != 0)
 			{
 				++mSendCount;
-				GMsgSoliderItem.Send_ItemEquip_Msg((ushort)i, 2, (byte)iIdx, 1);
+				GMsgSoliderItem.Send_ItemEquip_Msg((ushort)aSoldierIdx, 2, (byte)iIdx, 1);
 			}
 		}
 		if (mSoldierData.Equip2 != 0)
@@ -527,7 +527,7 @@ public class MSoldierTool : MBaseUI
 			++mSendCount;
 			// The sub-weapon is sent as slot 3 with its own type argument, separate from the three
 			// EquipAy slots.
-			GMsgSoliderItem.Send_ItemEquip_Msg((ushort)i, 4, 3, 1);
+			GMsgSoliderItem.Send_ItemEquip_Msg((ushort)aSoldierIdx, 4, 3, 1);
 		}
 	}
 
