@@ -86,7 +86,7 @@ public class MGuildBossUI : MBaseUI
 		public byte Kind2;
 	}
 
-	public const int mInjureObjCount = 5;
+	public const int cInjureObjCount = 5;
 
 	public static MGuildBossUI Self;
 
@@ -94,7 +94,7 @@ public class MGuildBossUI : MBaseUI
 
 	public static bool sIsDataSet;
 
-	public static TInjureRankData[] mInjureRankData = new TInjureRankData[mInjureObjCount];
+	public static TInjureRankData[] mInjureRankData = new TInjureRankData[cInjureObjCount];
 
 	public static uint mBossInjure;
 
@@ -326,22 +326,22 @@ public class MGuildBossUI : MBaseUI
 		title = this.GetComponent<TextMesh>("RankFrame/Word_Now");
 		TDynamicTextManager.Self.AddFont(title);
 		title.text = TUITextManager.Self.GetUIText(200565).ToHtmlColor("#ffff00");
-		mInjureRankObj = new GameObject[mInjureObjCount];
-		mInjureRankText = new TextMesh[mInjureObjCount];
-		mInjureNameText = new TextMesh[mInjureObjCount];
-		mInjureValueText = new TextMesh[mInjureObjCount];
-		mInjurePercentText = new TextMesh[mInjureObjCount];
+		mInjureRankObj = new GameObject[cInjureObjCount];
+		mInjureRankText = new TextMesh[cInjureObjCount];
+		mInjureNameText = new TextMesh[cInjureObjCount];
+		mInjureValueText = new TextMesh[cInjureObjCount];
+		mInjurePercentText = new TextMesh[cInjureObjCount];
 		mInjureRankObj[0] = this.FindChild("Rank").gameObject;
 		mInjureRankObj[0].LocalPostion(new Vector3(-316.2571f, -100f, -55.2f));
 		// Rows 1 to 4 are copies of row 0, placed 28 units apart below it.
-		for (int j = 1; j < mInjureObjCount; j++)
+		for (int j = 1; j < cInjureObjCount; j++)
 		{
 			mInjureRankObj[j] = GBuild.BuildGameObject(mInjureRankObj[0]);
 			mInjureRankObj[j].transform.parent = base.transform;
 			mInjureRankObj[j].LocalPostion(new Vector3(-316.2571f, -100f - j * 28f, -55.2f));
 			mInjureRankObj[j].LocalScale(Vector3.one);
 		}
-		for (int k = 0; k < mInjureObjCount; k++)
+		for (int k = 0; k < cInjureObjCount; k++)
 		{
 			mInjureRankText[k] = mInjureRankObj[k].GetComponent<TextMesh>("Word_Rank");
 			mInjureNameText[k] = mInjureRankObj[k].GetComponent<TextMesh>("Word_Name");
@@ -791,7 +791,7 @@ public class MGuildBossUI : MBaseUI
 
 	public void SetRankData()
 	{
-		for (int i = 0; i < mInjureObjCount; i++)
+		for (int i = 0; i < cInjureObjCount; i++)
 		{
 			mInjureRankText[i].text = mInjureRankData[i].Rank + ".";
 			mInjureNameText[i].text = mInjureRankData[i].Name.ToHtmlColor("#66FF00");
@@ -821,7 +821,7 @@ public class MGuildBossUI : MBaseUI
 			return;
 		}
 		this.FindChild("RankFrame").gameObject.SetActive(iShow);
-		for (int i = 0; i < mInjureObjCount; i++)
+		for (int i = 0; i < cInjureObjCount; i++)
 		{
 			mInjureRankObj[i].SetActive(iShow);
 		}
