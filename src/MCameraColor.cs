@@ -35,7 +35,7 @@ public class MCameraColor : MonoBehaviour
 			{
 				// Wraps back to CC_Null after CC_W4 (5), so pressing the button cycles through all
 				// six filters including "none".
-				mCCIndex = (((int)mCCIndex +1) >= 6 ? (eCameraColor.CC_Null) : (mCCIndex +1));
+				mCCIndex = (((int)mCCIndex +1) >= (int)eCameraColor.CC_Count ? (eCameraColor.CC_Null) : (mCCIndex +1));
 				TextSetCameraColor( mCCIndex );
 			}
 			

@@ -24,7 +24,7 @@ public class UISizeAdj : MonoBehaviour
 		{
 			// Forces a 2:3 width-to-height camera on these platforms, whatever the real screen
 			// shape. This needs an object at "UIRoot/Camera" to exist in the scene.
-			GameObject.Find("UIRoot/Camera").GetComponent<Camera>().aspect = 0.666666710376739F;
+			GameObject.Find("UIRoot/Camera").GetComponent<Camera>().aspect = 2f / 3f;
 		}
 		else
 		{
