@@ -21,16 +21,16 @@ public static class GSundayPutTalk
         var aWeek = (aNow.Subtract(aData.LastSunday).TotalDays+7.0)/ 7.0;
 
         // スタンド配置しなかったのを記録する
-        for (int i = (int)Math.Min(aWeek,cMaxPutTalkCount),aIe=0; aIe<i; ++aIe) {
+        for (int aCount = (int)Math.Min(aWeek,cMaxPutTalkCount),i=0; i<aCount; ++i) {
             // Clears one mark per elapsed week, starting from the highest index, up to six marks.
-            GMark.Is(ref aData.DataMark, (cMaxPutTalkCount-1) - aIe, false);
+            GMark.Is(ref aData.DataMark, (cMaxPutTalkCount-1) - i, false);
         }
 
         // 本日の日曜日の更新にいつか
         aNow = aNow.AddDays(7 - (int)aNow.DayOfWeek);
 
         // 現在からあと何秒か
-        var aWeek2 = aNow.Subtract(DateTime.Now).TotalSeconds;
+        var aSeconds = aNow.Subtract(DateTime.Now).TotalSeconds;
 
         // スタンド配置
         for (int i=0; i<cMaxPutTalkCount; ++i) {
@@ -38,7 +38,7 @@ public static class GSundayPutTalk
             if( GMark.Is(aData.DataMark,i) == false)
             {
                 // 604800 is the number of seconds in one week.
-                var aTime = aWeek2 + i * 604800; // 1週間導き足す
+                var aTime = aSeconds + i * 604800; // 1週間導き足す
 
                 GPutTalk.Add((int)aTime,"Sunday PutTalk","BTN TEST");
                 GMark.Is(ref aData.DataMark,i,true);

@@ -59,11 +59,11 @@ public class MGestureSlip : MonoBehaviour
             mOnMove(tMove);
 
         // A move in the same frame as the last event has no elapsed time and keeps the speed it had.
-        float mTime = Time.time - mOldTime;
-        if (mTime > 0)
+        float tTime = Time.time - mOldTime;
+        if (tTime > 0)
         {
-            mSpeedRate.x = (tMove.x) / mTime;
-            mSpeedRate.y = (tMove.y) / mTime;
+            mSpeedRate.x = (tMove.x) / tTime;
+            mSpeedRate.y = (tMove.y) / tTime;
         }
 
         mOldTime = Time.time;

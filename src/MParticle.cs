@@ -247,7 +247,7 @@ public class MParticle : MonoBehaviour
 	/// <summary>
 	/// Text
 	/// </summary>
-	public void TextSetParticle(eWeatherParticle aWPIndex)
+	public void TextSetParticle(eWeatherParticle iWPIndex)
 	{
 		if (this == null)
 			return;
@@ -256,18 +256,18 @@ public class MParticle : MonoBehaviour
 			return;
 		
 		// This object is replaced by the game 3D camera on both branches.
-		Camera iCam = new Camera();
+		Camera tCam = new Camera();
 		
 		if (MMapChanSys.Self.mScene == EScene.Game)
 		{
-			iCam = MGameSys.Self.mCamera3D;
+			tCam = MGameSys.Self.mCamera3D;
 		}
 		else
 		{
-			iCam = MGameSys.Self.mCamera3D;
+			tCam = MGameSys.Self.mCamera3D;
 		}
 		
-		SetParticle(aWPIndex, iCam, new Vector3(0.0f, 0.0f, 2.0f));
+		SetParticle(iWPIndex, tCam, new Vector3(0.0f, 0.0f, 2.0f));
 	}
 	
 	/// <summary>

@@ -9,14 +9,14 @@ public class TDateTimeConverter : JsonConverter
 	/// </summary>
 	public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
     {
-		long mJavaMilliSecond = 0;
+		long aJavaMilliSecond = 0;
 		
 		if(value is TDateTime )
-			mJavaMilliSecond = ((TDateTime)value).JavaMilliSecond;
+			aJavaMilliSecond = ((TDateTime)value).JavaMilliSecond;
 		else
 			throw new Exception("Expected TDateTime object value.");
 		
-		writer.WriteValue(mJavaMilliSecond);
+		writer.WriteValue(aJavaMilliSecond);
     }
  
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
@@ -25,9 +25,9 @@ public class TDateTimeConverter : JsonConverter
 		if(reader.TokenType != Newtonsoft.Json.JsonToken.Integer )
 			throw new Exception(string.Format("Unexpected token parsing date. Expected Integer, got {0}.", reader.TokenType));
 		
-		long mJavaMilliSecond = (long)reader.Value;
+		long aJavaMilliSecond = (long)reader.Value;
 		
-		return new TDateTime(mJavaMilliSecond);		
+		return new TDateTime(aJavaMilliSecond);		
     }
 	
     public override bool CanWrite { get { return base.CanWrite; } }
