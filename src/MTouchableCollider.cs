@@ -36,14 +36,13 @@ public class MTouchableCollider : MonoBehaviour
 		{
 			Touch aTouch = Input.GetTouch(i);
 			// Only a touch's first frame counts, so a held finger fires once.
-			bool aIsBegin = aTouch.phase == TouchPhase.Began;
-			if (aIsBegin)
+			if (aTouch.phase == TouchPhase.Began)
 			{
 				Ray aRay = this.mCamera.ScreenPointToRay(aTouch.position);
-				RaycastHit aTmp;
+				RaycastHit aHit;
 				// Rays are tested up to 10000 units, and the message is sent only while the target
 				// is active.
-				if (this.mCollider.Raycast(aRay, out aTmp, 10000f) && mTarget.activeSelf)
+				if (this.mCollider.Raycast(aRay, out aHit, 10000f) && mTarget.activeSelf)
 				{
 					this.mTarget.SendMessage(this.mFunctionName, SendMessageOptions.DontRequireReceiver);
 				}
