@@ -71,7 +71,7 @@ public struct TDateTime {
 		mJavaMilliSecond = aValue;
 		// One millisecond is 10000 ticks; the result is changed to local time. For example 1000 ms
 		// gives 00:00:01 UTC.
-		mDateTime = utcBaseTime.Add( new TimeSpan(mJavaMilliSecond * 10000) ).ToLocalTime();
+		mDateTime = utcBaseTime.Add( new TimeSpan(mJavaMilliSecond * TimeSpan.TicksPerMillisecond) ).ToLocalTime();
 	}
 	
 	public TDateTime(DateTime dt)
