@@ -81,16 +81,16 @@ public class SkinnedMeshCombiner : MonoBehaviour
         }
 
         // Calculate new uv's
-        SkinnedMeshRenderer r_ = gameObject.AddComponent<SkinnedMeshRenderer>();
-        r_.sharedMesh = new Mesh();
-        r_.sharedMesh.CombineMeshes(combineInstances.ToArray(), true, true);
+        SkinnedMeshRenderer r = gameObject.AddComponent<SkinnedMeshRenderer>();
+        r.sharedMesh = new Mesh();
+        r.sharedMesh.CombineMeshes(combineInstances.ToArray(), true, true);
 
         // PackTextures grows this 128x128 texture as needed and returns one normalized rect per
         // input texture, in input order.
         Texture2D t2d = new Texture2D(128, 128);
         Rect[] rr = t2d.PackTextures(atlas.ToArray(), 0);
 
-        Vector2[] uva = r_.sharedMesh.uv;
+        Vector2[] uva = r.sharedMesh.uv;
         Vector2[] uvb = new Vector2[uva.Length];
 
         int index = 0;
@@ -114,15 +114,15 @@ public class SkinnedMeshCombiner : MonoBehaviour
         Material mat = new Material(Shader.Find("Diffuse"));
 
         mat.mainTexture = t2d;
-        r_.sharedMesh.uv = uvb;
-        r_.sharedMaterial = mat;
+        r.sharedMesh.uv = uvb;
+        r.sharedMaterial = mat;
 
         // Assign to new SkinnedMeshRenderer on our gameobject
-        r_.bones = boneList.ToArray();
-        r_.sharedMesh.boneWeights = boneWeightList.ToArray();
-        r_.sharedMesh.bindposes = bindpose.ToArray();
+        r.bones = boneList.ToArray();
+        r.sharedMesh.boneWeights = boneWeightList.ToArray();
+        r.sharedMesh.bindposes = bindpose.ToArray();
 
         // Calculate correct bounds
-        r_.sharedMesh.RecalculateBounds();
+        r.sharedMesh.RecalculateBounds();
     }
 }
