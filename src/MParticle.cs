@@ -255,8 +255,8 @@ public class MParticle : MonoBehaviour
 		if (PuzzleConst.IsWeatherOpen == false)
 			return;
 		
-		// This object is replaced by the game 3D camera on both branches.
-		Camera tCam = new Camera();
+		// Both branches take the game 3D camera.
+		Camera tCam;
 		
 		if (MMapChanSys.Self.mScene == EScene.Game)
 		{

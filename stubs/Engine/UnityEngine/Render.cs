@@ -210,8 +210,6 @@ namespace UnityEngine
 		public bool orthographic;
 		float mAspect = -1f;
 
-		public Camera() { }
-
 		public float aspect { get { return mAspect > 0 ? mAspect : (float)Screen.width / Screen.height; } set { mAspect = value; } }
 
 		// The first enabled camera, on an active object tagged "MainCamera".
