@@ -9,15 +9,15 @@ public class TTextMeshTouch : MonoBehaviour
 	private TextMesh m3DText;
 	#endregion
 
-	/// <summary>
-	/// Unity creates MonoBehaviours itself, so this constructor is not run for components added in
-	/// the normal way, and the camera passed here is not used by TouchTextMesh.
-	/// </summary>
 	// Components are made without arguments; the fields keep their defaults.
 	public TTextMeshTouch()
 	{
 	}
 
+	/// <summary>
+	/// Unity creates MonoBehaviours itself, so this constructor is not run for components added in
+	/// the normal way, and the camera passed here is not used by TouchTextMesh.
+	/// </summary>
 	public TTextMeshTouch(Camera iCamera)
 	{
 		mCamera = iCamera;
