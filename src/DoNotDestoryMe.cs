@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class DoNotDestoryMe : MonoBehaviour
 {
-	public DoNotDestoryMe()
-	{
-	}
-
 	private void Awake()
 	{
 		// Done in Awake so the object survives the first scene change.
