@@ -25,7 +25,7 @@ public class TCameraColorMgr
 		Self.mCameraColorUI = new GameObject("CameraColorMgr").AddComponent<MCameraColor>();
 		
 		yield return MGameSys.Self.StartCoroutine( GAssetDLoad.LoadAsset(CBundle.CameraColor,
-					new GAssetDLoad.TOnAssetBundle(Self.FinishData)
+					Self.FinishData
 					) );
 	}
 

@@ -14,10 +14,10 @@ public class TIDBindMgr
 			yield break;
 		}
 		TIDBindMgr.Self = new TIDBindMgr();
-		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.IDBind, new GAssetDLoad.TOnAssetBundle(TIDBindMgr.Self.FinishData)));
+		yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.IDBind, TIDBindMgr.Self.FinishData));
 		if (CSystem.cLanguage == "KR")
 		{
-			yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.AgreePage, new GAssetDLoad.TOnAssetBundle(TIDBindMgr.Self.FinishDataAgreePage)));
+			yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.AgreePage, TIDBindMgr.Self.FinishDataAgreePage));
 		}
 		yield break;
 	}

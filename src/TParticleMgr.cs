@@ -30,7 +30,7 @@ public class TParticleMgr
 		// Finish runs as the bundle callback, so the particle holder does not exist until this
 		// load completes.
 		yield return MGameSys.Self.StartCoroutine( GAssetDLoad.LoadAsset(CBundle.WParticle,
-					new GAssetDLoad.TOnAssetBundle(Self.FinishData)
+					Self.FinishData
 					) );			
 	}
 

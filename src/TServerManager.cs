@@ -28,7 +28,7 @@ public class TServerManager
         Self = new TServerManager();
 
         // Resolves only after the bundle callback has finished building and initialising mUI.
-        yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.ServerSelect, new GAssetDLoad.TOnAssetBundle(Self.ServerSelectFinishData)));
+        yield return MGameSys.Self.StartCoroutine(GAssetDLoad.LoadAsset(CBundle.ServerSelect, Self.ServerSelectFinishData));
     }
 
     public static IEnumerator Free()
