@@ -247,8 +247,7 @@ public class MLoadUI : MonoBehaviour
         mPercentText.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
         mPercentText.transform.localPosition = new Vector3(-124.2932f,-443.1414f,-31.44949f);
         mPercentText.characterSize = 8.0f;
-        // Font size reuses cLoadCount, so it is 30.
-        mPercentText.fontSize = cLoadCount;
+        mPercentText.fontSize = 30;
         mPercentText.text = string.Empty;
     }
 
@@ -573,7 +572,7 @@ public class MLoadUI : MonoBehaviour
                 }
                 else
                 {
-                    aText = TUITextManager.Self.GetUIText(aTextRND).ToNewline(cLoadCount);
+                    aText = TUITextManager.Self.GetUIText(aTextRND).ToNewline(30);
                 }
             }
             mLoadText.fontStyle = FontStyle.Normal;
@@ -639,7 +638,7 @@ public class MLoadUI : MonoBehaviour
             aText = TUITextManager.Self.GetUIText(aTextRND).ToNewline(60);
         }
         else {
-            aText = TUITextManager.Self.GetUIText(aTextRND).ToNewline(cLoadCount);
+            aText = TUITextManager.Self.GetUIText(aTextRND).ToNewline(30);
         }
         mLoadText.text = aText.ToHtmlColor("#000000");  
     }
