@@ -8,8 +8,7 @@ using System.Collections;
 public class MLoadUI : MonoBehaviour
 {
     /// <summary>
-    /// Number of load artworks; an ID is drawn from 1 to this value inclusive. The same value also
-    /// sets the percent text font size and the default hint wrap width.
+    /// Number of load artworks; an ID is drawn from 1 to this value inclusive.
     /// </summary>
     private const int cLoadCount = 30;                  ///< ランダムに出る画像の枚数
     /// <summary>
