@@ -35,6 +35,12 @@ public class CreationTests
 			Tap("ServerSelect/Sever0");
 			Assert.True(GameFixture.RunUntil(() => TCreatPlayerManager.Self != null && TCreatPlayerManager.Self.mSortInfoUI != null && TCreatPlayerManager.Self.mPlayerNameUI.gameObject.activeSelf));
 			MPlayerNameUI aName = TCreatPlayerManager.Self.mPlayerNameUI;
+			// A connection closed before the lord is named makes no player: the next login is again answered "new player".
+			GSocket.Disconnect();
+			Assert.True(GameFixture.RunUntil(() => !aServer.Online("1u")));
+			GMsgLogin.Send_Login_Msg();
+			Assert.True(GameFixture.RunUntil(() => GameObject.Find(cAnchor + "Connecting") == null));
+			lock (aServer.mPlayers) Assert.False(aServer.mPlayers.ContainsKey("1u"));
 
 			aName.mInPutName.text = "Z";
 			Tap("PlayerName/OkBtn");

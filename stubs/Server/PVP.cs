@@ -259,7 +259,12 @@ namespace Server
 					return aBoss.State(aReply, aPlayer).ToArray();
 				}
 			});
-			iServer.Closed += iSession => { if (iSession.mAccount.Length > 0) lock (aBoss) aBoss.mOnMap.Remove(iServer.Player(iSession).ManID); };
+			iServer.Closed += iSession =>
+			{
+				TBaseType aPlayer;
+				lock (iServer.mPlayers) if (iSession.mAccount.Length == 0 || !iServer.mPlayers.TryGetValue(iSession.mAccount, out aPlayer)) return;
+				lock (aBoss) aBoss.mOnMap.Remove(aPlayer.ManID);
+			};
 
 			// GMsgPVP.Send_WorldBoss_Msg: byte kind. 2 enter, 1 attack (while the boss stands: as the guild boss's, its
 			// damage off the HP the server's players share, told to the others on the boss's map). Replies: see GMsgPVP.
